@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+
+using Android.App;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+
+/// <summary>
+/// Each row shows a photo with a button. Pressing the button reports the item's Caption through
+/// ItemAction and removes the item from the list.
+/// </summary>
+class ButtonListAdapter : BaseAdapter<PhotoEntry>
+{
+    //============================ DATI DI SCAMBIO
+    public delegate void ItemActionCallback(string value);
+    public ItemActionCallback ItemAction;
+    List<PhotoEntry> items;
+    Activity context;
+    public ButtonListAdapter(Activity context, List<PhotoEntry> items)
+    {
+        this.context = context;
+        this.items = items;
+    }
+
+    public override long GetItemId(int position)
+    {
+        return position;
+    }
+    public override PhotoEntry this[int position]
+    {
+        get { return items[position]; }
+    }
+    public override int Count
+    {
+        get { return items.Count; }
+    }
+
+    public override View GetView(int position, View convertView, ViewGroup parent)
+    {
+        var item = items[position];
+        View view = convertView;
+
+        if (view == null)
+        {
+            view = context.LayoutInflater.Inflate(2131492931, null);
+        }
+
+        var button = view.FindViewById<Button>(2131296382);
+
+        var image = view.FindViewById<ImageView>(2131296274);
+        image.SetImageBitmap(item.Image);
+        // Image and button are made non-focusable so the list row itself can still take item
+        // clicks.
+        image.Focusable = false;
+        image.FocusableInTouchMode = false;
+        image.Clickable = true;
+
+        button.Focusable = false;
+        button.FocusableInTouchMode = false;
+        button.Clickable = true;
+
+        button.Click += (object sender, EventArgs e) =>
+        {
+            if (ItemAction != null)
+            {
+                context.RunOnUiThread(() =>
+                {
+                    ItemAction(item.Caption);
+                });
+            }
+            // The item is removed from the list the caller passed in, so the caller's list shrinks
+            // too. The refresh runs on the UI thread because ListView must see count changes
+            // there.
+            items.Remove(item);
+            context.RunOnUiThread(() =>
+            {
+                NotifyDataSetChanged();
+            });
+        };
+
+        return view;
+    }
+}

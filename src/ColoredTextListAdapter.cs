@@ -1,0 +1,61 @@
+using Android.App;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+
+using System.Collections.Generic;
+using System.Linq;
+
+class ColoredTextListAdapter : BaseAdapter<AddressBlock>
+{
+    List<AddressBlock> items;
+    Activity context;
+    public ColoredTextListAdapter(Activity context, List<AddressBlock> items)
+    {
+        this.context = context;
+        this.items = items;
+    }
+
+    public override long GetItemId(int position)
+    {
+        return position;
+    }
+    public override AddressBlock this[int position]
+    {
+        get { return items[position]; }
+    }
+    public override int Count
+    {
+        get { return items.Count; }
+    }
+    public override View GetView(int position, View convertView, ViewGroup parent)
+    {
+        var item = items[position];
+        View view = convertView;
+
+        if (view == null)
+        {
+            view = context.LayoutInflater.Inflate(2131492939, null);
+        }
+
+        view.FindViewById<TextView>(2131296557).Text = item.Street;
+        view.FindViewById<TextView>(2131296686).Text = item.Locality;
+
+        // When Region matches the looked-up value, the third line shows a fixed label in red and
+        // ZipCode is left out. Otherwise it shows a label, a separator and ZipCode in a parsed
+        // colour.
+        if (item.Region == StringResources.Lookup(28487))
+        {
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28501));
+            // Text colour is set in both branches, so a recycled row never keeps the colour of the
+            // other branch.
+            view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
+        }
+        else
+        {
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28527)) + StringResources.Lookup(28536) + item.ZipCode;
+            view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28542)));
+        }
+        return view;
+    }
+}

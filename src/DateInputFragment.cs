@@ -1,0 +1,231 @@
+using System;
+
+using Android.OS;
+using Android.App;
+using Android.Views;
+using Android.Widget;
+
+using SelneRex.Classi;
+
+/// <summary>
+/// Asks for a code and a day/month/year date, with buttons that step the date by one day, and hands
+/// the result back through DateEntered.
+/// </summary>
+internal class DateInputFragment : Fragment
+{
+    private MainActivity m_Contesto;
+    private string strTitolo = "";
+    private string strDescrizione = "";
+    private int visOggi;
+    private int currentSett;
+    private string strRadiodataBroker = "";
+    private DateTime sceltaDataMauiCalendar = DataOra.Blank;
+    private View rootView;
+
+    public DateInputFragment.DateEnteredHandler DateEntered;
+
+    public delegate void DateEnteredHandler(bool alternate, string value, DateTime date);
+
+    public DateInputFragment(string title, string description, int mode, int step, string value, DateTime date)
+    {
+        this.strRadiodataBroker = value;
+        this.sceltaDataMauiCalendar = date;
+        this.visOggi = mode;
+        this.currentSett = step;
+        this.strDescrizione = description;
+        this.strTitolo = title + StringResources.Lookup(1141) + ViewHelper.Translate(StringResources.Lookup(1145));
+
+        // A date that is not set falls back to today so the day, month and year fields always
+        // start filled.
+        if (DataOra.IsValorizzata(this.sceltaDataMauiCalendar) == false)
+        {
+            this.sceltaDataMauiCalendar = DateTime.Today;
+        }
+    }
+
+    public override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        this.m_Contesto = (MainActivity)base.Activity;
+    }
+
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        this.rootView = inflater.Inflate(2131493007, container, false);
+
+        this.rootView.FindViewById<Button>(2131296390).Click += new EventHandler(this.OnBackClick);
+        this.rootView.FindViewById<Button>(2131296366).Click += new EventHandler(this.OnConfirmClick);
+        this.rootView.FindViewById<Button>(2131296399).Click += new EventHandler(this.OnAlternateClick);
+        this.rootView.FindViewById<ImageButton>(2131296374).Click += new EventHandler(this.OnPreviousDayClick);
+        this.rootView.FindViewById<ImageButton>(2131296375).Click += new EventHandler(this.OnNextDayClick);
+
+        ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text = this.strRadiodataBroker;
+        this.rootView.FindViewById<EditText>(2131296865).Text = this.sceltaDataMauiCalendar.Day.ToString();
+        this.rootView.FindViewById<EditText>(2131296871).Text = this.sceltaDataMauiCalendar.Month.ToString();
+        this.rootView.FindViewById<EditText>(2131296857).Text = this.sceltaDataMauiCalendar.Year.ToString();
+
+        // Mode 1 hides the alternate button, so that path is offered only in other modes.
+        if (this.visOggi == 1)
+        {
+            this.rootView.FindViewById<Button>(2131296399).Visibility = ViewStates.Gone;
+        }
+
+        this.rootView.FindViewById<TextView>(2131296699).Text = this.strTitolo;
+        this.rootView.FindViewById<TextView>(2131296562).Text = this.strDescrizione;
+        ButtonLayoutHelper.ShowNthImage(this.rootView, this.visOggi, this.currentSett);
+        this.ApplyLabels();
+        return this.rootView;
+    }
+
+    private void OnBackClick(object sender, EventArgs e)
+    {
+        FragmentNavigator.Pop();
+    }
+
+    private void OnConfirmClick(object sender, EventArgs e)
+    {
+        // The code is required before the date is checked; each failure shows a message and keeps
+        // the screen open.
+        string userRadiodate = ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text;
+        int iGio = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
+        int iMes = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
+        int iAnn = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+
+        if (TextParser.HasText(userRadiodate) == false)
+        {
+            Dialogs.ShowMessage(this.m_Contesto, ViewHelper.Translate(StringResources.Lookup(1207)));
+            return;
+        }
+
+        if (this.IsDateValid() == false)
+        {
+            Dialogs.ShowMessage(this.m_Contesto, ViewHelper.Translate(StringResources.Lookup(1258)));
+            return;
+        }
+
+        // The screen is popped before the callback runs; DateEntered must be assigned or this call
+        // throws.
+        FragmentNavigator.Pop();
+        // Valid here because IsDateValid has just accepted the same field values; the code is
+        // passed in upper case.
+        this.DateEntered(false, userRadiodate.ToUpper(), new DateTime(iAnn, iMes, iGio));
+    }
+
+    /// <summary>
+    /// The alternate path skips the checks: an invalid date becomes DataOra.Blank, and the code is
+    /// passed as typed, empty or not.
+    /// </summary>
+    private void OnAlternateClick(object sender, EventArgs e)
+    {
+        DateTime dtDataOra;
+        string userRadiodate = ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text;
+        int iGio = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
+        int iMes = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
+        int iAnn = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+
+        if (this.IsDateValid() == true)
+        {
+            dtDataOra = new DateTime(iAnn, iMes, iGio);
+        }
+        else
+        {
+            dtDataOra = SelneRex.Classi.DataOra.Blank;
+        }
+
+        FragmentNavigator.Pop();
+        this.DateEntered(true, userRadiodate, dtDataOra);
+    }
+
+    /// <summary>
+    /// Does nothing while the fields do not form a valid date, so stepping cannot build an
+    /// impossible DateTime.
+    /// </summary>
+    private void OnPreviousDayClick(object sender, EventArgs e)
+    {
+        if (this.IsDateValid() == false)
+        {
+            return;
+        }
+
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text));
+        // AddDays rolls over months and years, e.g. 1/3/2024 steps back to 29/2/2024.
+        DateTime prevDataOra = dtDataOra.AddDays(-1);
+
+        this.rootView.FindViewById<EditText>(2131296865).Text = prevDataOra.Day.ToString();
+        this.rootView.FindViewById<EditText>(2131296871).Text = prevDataOra.Month.ToString();
+        this.rootView.FindViewById<EditText>(2131296857).Text = prevDataOra.Year.ToString();
+    }
+
+    private void OnNextDayClick(object sender, EventArgs e)
+    {
+        if (this.IsDateValid() == false)
+        {
+            return;
+        }
+
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text));
+        DateTime nextDataOra = dtDataOra.AddDays(1);
+
+        this.rootView.FindViewById<EditText>(2131296865).Text = nextDataOra.Day.ToString();
+        ((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text = nextDataOra.Month.ToString();
+        this.rootView.FindViewById<EditText>(2131296857).Text = nextDataOra.Year.ToString();
+    }
+
+    /// <summary>
+    /// Accepts only real dates from 2000 to 2100, with the day checked against the actual month
+    /// length, leap years included.
+    /// </summary>
+    private bool IsDateValid()
+    {
+        byte bGGOra = TextParser.ToByte(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
+        byte iMesOra = TextParser.ToByte(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
+        short iAnnoOra = TextParser.ToShort(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+
+        // The year is checked before DaysInMonth is called, since that call throws for a year or
+        // month out of range.
+        if (iAnnoOra < 2000)
+        {
+            return false;
+        }
+
+        if (iAnnoOra > 2100)
+        {
+            return false;
+        }
+
+        if (iMesOra < 1)
+        {
+            return false;
+        }
+
+        if (iMesOra > 12)
+        {
+            return false;
+        }
+
+        if (bGGOra < 1)
+        {
+            return false;
+        }
+
+        if (bGGOra > DateTime.DaysInMonth(iAnnoOra, iMesOra))
+        {
+            return false;
+        }
+
+        return true;
+    }
+
+    private void ApplyLabels()
+    {
+        ViewHelper.SetText(this.rootView, 2131296594, StringResources.Lookup(1388));
+        ViewHelper.SetText(this.rootView, 2131296556, StringResources.Lookup(1877));
+        ViewHelper.SetButtonText(this.rootView, 2131296366, StringResources.Lookup(1839));
+        ViewHelper.SetButtonText(this.rootView, 2131296399, StringResources.Lookup(1428));
+    }
+}

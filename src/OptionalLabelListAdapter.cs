@@ -1,0 +1,69 @@
+using Android.App;
+using Android.Graphics;
+using Android.Views;
+using Android.Widget;
+
+using SelneRex.Classi;
+
+using System.Collections.Generic;
+using System.Linq;
+
+class OptionalLabelListAdapter : BaseAdapter<TransactionHeader>
+{
+    List<TransactionHeader> items;
+    Activity context;
+    public OptionalLabelListAdapter(Activity context, List<TransactionHeader> items)
+    {
+        this.context = context;
+        this.items = items;
+    }
+
+    public override long GetItemId(int position)
+    {
+        return position;
+    }
+    public override TransactionHeader this[int position]
+    {
+        get { return items[position]; }
+    }
+    public override int Count
+    {
+        get { return items.Count; }
+    }
+    public override View GetView(int position, View convertView, ViewGroup parent)
+    {
+        var item = items[position];
+        View view = convertView;
+
+        if (view == null)
+        {
+            view = context.LayoutInflater.Inflate(2131492943, null);
+        }
+
+        view.FindViewById<TextView>(2131296557).Text = item.Code;
+        view.FindViewById<TextView>(2131296587).Text = item.Description;
+        view.FindViewById<TextView>(2131296686).Text = item.Reference;
+
+        // Active headers show a label, a separator and the short date-time of Date. Inactive ones
+        // show a fixed red label with no date.
+        if (item.IsActive)
+        {
+            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.a(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.Date));
+            view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28550)));
+        }
+        else
+        {
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28590));
+            view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
+        }
+
+        // The description line uses Gone, not Invisible, so it takes no space when TextParser.f
+        // rejects it. Visibility is set both ways because rows are recycled.
+        if (TextParser.f(item.Description))
+            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Visible;
+        else
+            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Gone;
+
+        return view;
+    }
+}

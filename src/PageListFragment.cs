@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Android.App;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+[global::System.ObsoleteAttribute]
+internal class PageListFragment : global::Android.App.Fragment
+{
+    public PageListFragment()
+    {
+    }
+
+    [global::System.ObsoleteAttribute]
+    public override void OnCreate(global::Android.OS.Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        this.mainActivity = (MainActivity)this.Activity;
+        // Records load off the UI thread; until LoadRecords assigns them, records stays the empty
+        // list set at construction.
+        ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoadInBackground));
+    }
+
+    [global::System.ObsoleteAttribute]
+    public override void OnActivityCreated(global::Android.OS.Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    [global::System.ObsoleteAttribute]
+    public override global::Android.Views.View OnCreateView(global::Android.Views.LayoutInflater inflater, global::Android.Views.ViewGroup container, global::Android.OS.Bundle savedInstanceState)
+    {
+        this.rootView = inflater.Inflate(Resource.Layout.app_bar_ws_itip, container, false);
+        ListView listView = this.rootView.FindViewById<ListView>(Resource.Id.ws_itip_listView);
+        ((global::Android.Views.View)this.rootView.FindViewById<Button>(Resource.Id.ws_iti_selRoute_cancel_btn)).Click += new EventHandler(this.OnCancelClick);
+        ((AdapterView)listView).ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(this.OnItemClick);
+        this.SetTitle();
+        return this.rootView;
+    }
+
+    private void OnCancelClick(object sender, EventArgs e)
+    {
+        FragmentNavigator.Pop();
+    }
+
+    private void OnItemClick(object sender, AdapterView.ItemClickEventArgs e)
+    {
+        // An empty list means loading has not finished or failed; a tap then does nothing instead
+        // of indexing past the end.
+        if (this.records.Count == 0)
+        {
+            return;
+        }
+
+        // Position indexes the list the adapter was built from; records is assigned after
+        // BindAdapter is queued, so both refer to the same Provider.Records.
+        CustomerSnapshot snapshot = this.records[e.Position];
+        // Selection state is reset before the snapshot's fields are copied in, so no value from an
+        // earlier selection survives.
+        AppState.a();
+        AppState2.a.Clear();
+        AppState.em = snapshot.a;
+        AppState.en = snapshot.a;
+        AppState.eo = snapshot.b;
+        AppState.ep = snapshot.c;
+        AppState.eq = snapshot.d;
+        AppState.er = snapshot.e;
+        AppState.es = snapshot.f;
+        AppState.et = snapshot.g;
+        AppState.eu = snapshot.h;
+        AppState.ev = snapshot.i;
+        AppState.ew = snapshot.j;
+        AppState.ex = snapshot.k;
+        AppState.ey = snapshot.l;
+        AppState.ez = snapshot.m;
+        AppState.fa = snapshot.n;
+        AppState.fb = snapshot.b;
+        AppState.fc = snapshot.a;
+        AppState.fd = snapshot.b;
+
+        ReportSubmitter submitter = new ReportSubmitter();
+        // Submit runs on the thread that raised the click, so the error dialog is posted through
+        // RunOnUiThread; on failure no later step runs and the page stays.
+        if (!submitter.Submit(this.mainActivity, snapshot.a))
+        {
+            this.mainActivity.RunOnUiThread(new Action(this.ShowSubmitError));
+            return;
+        }
+
+        // Sync and validation happen only when the grouped flag is set; otherwise a successful
+        // submit goes straight to the next page.
+        if (FeatureFlags.IsGrouped)
+        {
+            SessionSync sync = new SessionSync();
+            if (!sync.Sync(AppState.em))
+            {
+                this.mainActivity.RunOnUiThread(new Action(this.ShowSyncError));
+                return;
+            }
+
+            // A validated session shows a message and stops here rather than opening the next
+            // page.
+            if (sync.Validated)
+            {
+                this.mainActivity.RunOnUiThread(new Action(this.ShowValidationMessage));
+                return;
+            }
+        }
+
+        FragmentNavigator.Push((global::Android.App.Fragment)new ExtrasFragment());
+    }
+
+    private void LoadRecords()
+    {
+        PageListFragment.PageLoader loader = new PageListFragment.PageLoader();
+        loader.Owner = this;
+        loader.Provider = new RecordListLoader2();
+        if (!loader.Provider.LoadRecords())
+        {
+            // On load failure the error dialog is shown and no adapter is bound.
+            this.mainActivity.RunOnUiThread(new Action(loader.ExitLoader));
+            return;
+        }
+
+        this.mainActivity.RunOnUiThread(new Action(loader.BindAdapter));
+        // Assigned only when loading succeeds; after a failure records remains empty and item taps
+        // are ignored.
+        this.records = loader.Provider.Records;
+    }
+
+    private void SetTitle()
+    {
+        ViewHelper.a(this.rootView, Resource.Id.ws_itip_titulo_lbl, StringResources.Lookup(14192));
+    }
+
+    /// <summary>
+    /// Carries the owner and provider into the UI-thread callbacks queued by LoadRecords.
+    /// </summary>
+    private sealed class PageLoader
+    {
+        public PageListFragment Owner;
+        public RecordListLoader2 Provider;
+
+        public PageLoader()
+        {
+        }
+
+        internal void ExitLoader()
+        {
+            Dialogs.k(this.Owner.mainActivity);
+        }
+
+        internal void BindAdapter()
+        {
+            ((AdapterView<IListAdapter>)this.Owner.rootView.FindViewById<ListView>(Resource.Id.ws_itip_listView)).Adapter = (IListAdapter)new SummaryListAdapter(this.Owner.mainActivity, this.Provider.Records);
+        }
+    }
+
+    private MainActivity mainActivity;
+    private global::Android.Views.View rootView;
+    private List<CustomerSnapshot> records = new List<CustomerSnapshot>();
+
+    private void LoadInBackground(object state)
+    {
+        this.LoadRecords();
+    }
+
+    private void ShowSubmitError()
+    {
+        Dialogs.k(this.mainActivity);
+    }
+
+    private void ShowSyncError()
+    {
+        Dialogs.k(this.mainActivity);
+    }
+
+    private void ShowValidationMessage()
+    {
+        Dialogs.i(this.mainActivity, ViewHelper.a(StringResources.Lookup(14217)));
+    }
+}

@@ -1,0 +1,619 @@
+using System;
+using System.Timers;
+using System.Collections.Generic;
+using System.IO;
+
+using Android.App;
+using Android.Content;
+using Android.Views;
+using Android.OS;
+using Android.Widget;
+using Android.Preferences;
+using Android.Graphics;
+using Android.Provider;
+
+using AndroidX.Core.Content;
+
+using Java.IO;
+
+using SelneRex.Classi;
+
+[Obsolete]
+class PhotoGalleryFragment : Android.App.Fragment
+{
+    public SaveCallback SaveCallback_Instance;
+    private MainActivity mainActivity;
+    private View rootView;
+    private List<PhotoEntry> photoEntries = new List<PhotoEntry>();
+    private List<ChecklistFragment2.PhotoEntry> photos = new List<ChecklistFragment2.PhotoEntry>();
+    private List<string> knownFiles = new List<string>();
+    private System.Timers.Timer watchTimer;
+    private int currentIndex;
+    private Android.Net.Uri photoUri;
+    private Java.IO.File pictureDir;
+    private List<ItemInfo> items = new List<ItemInfo>();
+
+    /// <summary>
+    /// Copies the caller's entries into a separate list. Removing photos here does not change the
+    /// caller's list until Save hands this list back.
+    /// </summary>
+    public PhotoGalleryFragment(List<ChecklistFragment2.PhotoEntry> photos)
+    {
+        foreach (ChecklistFragment2.PhotoEntry photo in photos)
+        {
+            this.photos.Add(photo);
+        }
+    }
+
+    [Obsolete]
+    public override void OnCreate(Android.OS.Bundle savedInstanceState)
+    {
+        // Replaces the VM policy with an empty one, which clears any VM-level StrictMode checks
+        // for the process.
+        Android.OS.StrictMode.SetVmPolicy(new Android.OS.StrictMode.VmPolicy.Builder().Build());
+
+        base.OnCreate(savedInstanceState);
+
+        mainActivity = (MainActivity)Activity;
+    }
+
+    [Obsolete]
+    public override void OnActivityCreated(Bundle savedInstanceState)
+    {
+        base.OnActivityCreated(savedInstanceState);
+    }
+
+    [Obsolete]
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        rootView = inflater.Inflate(2131492989, container, false);
+
+        Button btnBack = rootView.FindViewById<Button>(2131296390);
+        Button btnTakePhoto = rootView.FindViewById<Button>(2131296425);
+        Button btnSave = rootView.FindViewById<Button>(2131296438);
+        Button btnExternalCamera = rootView.FindViewById<Button>(2131296427);
+        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(2131296377);
+        ImageButton btnNext = rootView.FindViewById<ImageButton>(2131296378);
+        Button btnStopWatch = rootView.FindViewById<Button>(2131296443);
+        ListView listView = rootView.FindViewById<ListView>(2131296749);
+
+        btnBack.Click += OnBackClick;
+        btnExternalCamera.Click += OnExternalCameraClick;
+        btnSave.Click += OnSaveClick;
+        btnPrevious.Click += OnPreviousClick;
+        btnNext.Click += OnNextClick;
+        btnTakePhoto.Click += OnTakePhotoClick;
+        btnStopWatch.Click += OnStopWatchClick;
+        listView.ItemClick += OnPhotoItemClick;
+
+        btnStopWatch.Enabled = false;
+
+        if (!FeatureFlags.IsTransferring)
+            btnExternalCamera.Enabled = false;
+
+        ApplyTexts();
+
+        items.Clear();
+
+        // With IsPinned, every record item gets one ItemInfo with only header fields set. With
+        // IsReversed, each detail adds another ItemInfo. Both flags can add entries for the same
+        // item.
+        foreach (AppState2.Item item in AppState2.GetFirstRecord().Items)
+        {
+            if (FeatureFlags.IsPinned)
+            {
+                ItemInfo itemInfo = new ItemInfo();
+
+                itemInfo.Key = item.Key;
+                itemInfo.Title = item.Title;
+                itemInfo.Subtitle = item.Subtitle;
+                itemInfo.Kind = item.Kind;
+
+                items.Add(itemInfo);
+            }
+
+            if (FeatureFlags.IsReversed)
+            {
+                // Items of this type take their details from the item looked up by key. Lookups
+                // with Kind 0 add nothing.
+                if (item.Type == StringResources.Lookup(18427))
+                {
+                    AppState2.Item found = AppState2.FindItemByKey(item.Key);
+
+                    if (found.Kind == 0)
+                        continue;
+
+                    foreach (AppState2.Detail detail in found.Details)
+                    {
+                        // ItemInfo is a struct and every field is assigned before Add, so the
+                        // definite-assignment rule is satisfied without new.
+                        ItemInfo detailInfo;
+
+                        detailInfo.Key = item.Key;
+                        detailInfo.Title = item.Title;
+                        detailInfo.Subtitle = item.Subtitle;
+                        detailInfo.Kind = item.Kind;
+                        detailInfo.Label = detail.Label;
+                        detailInfo.Caption = detail.Caption;
+                        detailInfo.Note = detail.Note;
+                        detailInfo.Taken = detail.Taken;
+
+                        items.Add(detailInfo);
+                    }
+                }
+                else
+                {
+                    foreach (AppState2.Detail detail in item.Details)
+                    {
+                        ItemInfo detailInfo;
+
+                        detailInfo.Key = item.Key;
+                        detailInfo.Title = item.Title;
+                        detailInfo.Subtitle = item.Subtitle;
+                        detailInfo.Kind = item.Kind;
+                        detailInfo.Label = detail.Label;
+                        detailInfo.Caption = detail.Caption;
+                        detailInfo.Note = detail.Note;
+                        detailInfo.Taken = detail.Taken;
+
+                        items.Add(detailInfo);
+                    }
+                }
+            }
+        }
+
+        ShowItem();
+
+        return rootView;
+    }
+
+    [Obsolete]
+    public override void OnActivityResult(int requestCode, Android.App.Result resultCode, Android.Content.Intent data)
+    {
+        base.OnActivityResult(requestCode, resultCode, data);
+
+        if (resultCode == Android.App.Result.Canceled)
+            return;
+
+        // A result that cannot be decoded as a bitmap is dropped, so no entry points at a missing
+        // or empty file.
+        if (SelneRex.Classi.BitmapHelpers.GetBitmap(photoUri) == null)
+            return;
+
+        ChecklistFragment2.PhotoEntry entry = new ChecklistFragment2.PhotoEntry();
+
+        entry.Type = StringResources.Lookup(16900);
+        // The new photo takes the current item's match fields so RefreshPhotos lists it under this
+        // item.
+        entry.Taken = items[currentIndex].Taken;
+        entry.FileUri = photoUri;
+
+        Guid id = Guid.NewGuid();
+
+        entry.Id = id.ToString();
+
+        entry.Note = items[currentIndex].Note;
+
+        entry.Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(photoUri, 96, 96);
+
+        entry.Kind = items[currentIndex].Kind;
+
+        entry.Caption = items[currentIndex].Caption;
+
+        photos.Add(entry);
+
+        RefreshPhotos();
+    }
+
+    private void OnBackClick(object sender, EventArgs e)
+    {
+        FragmentNavigator.Pop();
+    }
+
+    private void OnTakePhotoClick(object sender, EventArgs e)
+    {
+        if (!Dialogs.CheckCameraPermission(mainActivity))
+            return;
+
+        pictureDir = new Java.IO.File(Android.App.Application.Context.GetExternalFilesDir(null), Android.OS.Environment.DirectoryPictures);
+
+        if (!pictureDir.Exists())
+            pictureDir.Mkdirs();
+
+        // A fresh Guid per shot keeps file names from colliding within the pictures folder.
+        Java.IO.File photoFile = new Java.IO.File(pictureDir, string.Format(StringResources.Lookup(16941), Guid.NewGuid()));
+
+        try
+        {
+            // The URI passed to the camera comes from the FileProvider, because a raw file URI
+            // shared with another app is refused on newer Android versions.
+            photoUri = FileProvider.GetUriForFile(Android.App.Application.Context, StringResources.Lookup(16957), photoFile);
+        }
+        catch (Java.Lang.IllegalArgumentException)
+        {
+        }
+
+        if (!Dialogs.CheckStoragePermission(mainActivity))
+            return;
+
+        try
+        {
+            // On SDK versions at or below Dialogs.CameraMinSdk the camera is not started, and a
+            // toast is shown instead.
+            if (Dialogs.GetSdkVersion() > Dialogs.CameraMinSdk)
+            {
+                LaunchCamera();
+                return;
+            }
+            else
+            {
+                mainActivity.RunOnUiThread(new Action(ShowCameraUnavailable));
+
+                System.GC.Collect();
+
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+        catch (Exception)
+        {
+
+        }
+    }
+
+    public void LaunchCamera()
+    {
+        Intent intent = new Intent(StringResources.Lookup(17103));
+
+        intent.PutExtra(StringResources.Lookup(17138), photoUri);
+
+        // 22 is the request code. OnActivityResult does not check it, so any result that is not
+        // cancelled is treated as a photo.
+        StartActivityForResult(intent, 22);
+    }
+
+    public void HandleCameraPermission(int requestCode, string[] permissions, int[] grantResults)
+    {
+        if (requestCode == 110)
+        {
+            // Both grantResults[0] and grantResults[1] must be granted (0), so two permissions are
+            // expected for request code 110.
+            if (grantResults.Length != 0)
+                if (grantResults[0] == 0)
+                    if (grantResults[1] == 0)
+                        LaunchCamera();
+        }
+    }
+
+    private void OnSaveClick(object sender, EventArgs e)
+    {
+        // Throws if no callback was assigned before Save is pressed.
+        SaveCallback_Instance.Invoke(photos);
+
+        FragmentNavigator.Pop();
+    }
+
+    private void OnExternalCameraClick(object sender, EventArgs e)
+    {
+        Java.IO.File watchDir = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures), StringResources.Lookup(17182));
+
+        if (!watchDir.Exists())
+            try
+            {
+                Directory.CreateDirectory(watchDir.Path);
+            }
+            catch
+            {
+                Dialogs.ShowMessage(mainActivity, ViewHelper.Translate(StringResources.Lookup(17194)));
+                return;
+            }
+
+        // Becomes false only when the SDK check fails. In that case no timer is created and the
+        // buttons keep their state.
+        bool watching = true;
+
+        try
+        {
+            if (Dialogs.GetSdkVersion() > Dialogs.ExternalCameraMinSdk)
+                StartActivity(Android.App.Application.Context.PackageManager.GetLaunchIntentForPackage(StringResources.Lookup(17236)));
+            else
+            {
+                watching = false;
+
+                mainActivity.RunOnUiThread(new Action(ShowExternalCameraUnavailable));
+
+                System.GC.Collect();
+
+                System.Threading.Thread.Sleep(1000);
+            }
+        }
+        catch
+        {
+            // Any exception while launching the external app, for example a null launch intent
+            // when the package is absent, aborts before the watch starts.
+            return;
+        }
+
+        Button btnBack = rootView.FindViewById<Button>(2131296390);
+        Button btnTakePhoto = rootView.FindViewById<Button>(2131296425);
+        Button btnSave = rootView.FindViewById<Button>(2131296438);
+        Button btnExternalCamera = rootView.FindViewById<Button>(2131296427);
+        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(2131296377);
+        ImageButton btnNext = rootView.FindViewById<ImageButton>(2131296378);
+        Button btnStopWatch = rootView.FindViewById<Button>(2131296443);
+
+        if (watching)
+        {
+            // While watching, navigation and saving are disabled so currentIndex cannot move and
+            // the fragment cannot be left with the timer still running. Only the stop button stays
+            // usable.
+            btnBack.Enabled = false;
+            btnTakePhoto.Enabled = false;
+            btnSave.Enabled = false;
+            btnExternalCamera.Enabled = false;
+            btnPrevious.Enabled = false;
+            btnNext.Enabled = false;
+            btnStopWatch.Enabled = true;
+        }
+
+        if (watching == true)
+        {
+            knownFiles.Clear();
+
+            // Snapshot of the files already present, taken before the timer starts, so existing
+            // pictures are not imported as new photos.
+            Java.IO.File[] files = watchDir.ListFiles();
+
+            for (int i = 0; i < files.Length; i++)
+            {
+                Java.IO.File file = files[i];
+
+                if (file.IsFile)
+                    knownFiles.Add(file.Path);
+            }
+        }
+
+        if (watching == true)
+            watchTimer = new System.Timers.Timer();
+
+        if (watching == true)
+        {
+            watchTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnWatchTimerElapsed);
+            watchTimer.Interval = 2000; //2000ms = 2s
+            watchTimer.Enabled = true;
+        }
+
+        if (watching == true)
+            watchTimer.Start();
+    }
+
+    private void OnWatchTimerElapsed(object sender, ElapsedEventArgs e)
+    {
+        // Builds the watched folder again on every tick from a string lookup. It must name the
+        // same folder OnExternalCameraClick snapshots, or the first tick counts every existing
+        // file as new.
+        Java.IO.File watchDir = new Java.IO.File(Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures), StringResources.Lookup(23786));
+
+        if (!watchDir.Exists())
+            return;
+
+        List<string> currentFiles = new List<string>();
+
+        try
+        {
+            Java.IO.File[] files = watchDir.ListFiles();
+
+            for (int i = 0; i < files.Length; i++)
+            {
+                Java.IO.File file = files[i];
+
+                if (file.IsFile)
+                    currentFiles.Add(file.Path);
+            }
+        }
+        catch
+        {
+            return;
+        }
+
+        // Only runs when the file count differs from the last snapshot. If one file is deleted and
+        // one is added in the same 2 s tick, the count stays the same and the new file is not
+        // picked up.
+        if (currentFiles.Count > 0 && currentFiles.Count != knownFiles.Count)
+        {
+            foreach (string s in currentFiles)
+            {
+                if (!knownFiles.Contains(s))
+                {
+                    try
+                    {
+                        // Each new file is tagged with the current item's Kind, Caption, Note and
+                        // Taken. Those four fields are what RefreshPhotos and OnPhotoItemClick
+                        // match on, so a file becomes tied to whichever item is showing when it is
+                        // first seen.
+                        photos.Add(new ChecklistFragment2.PhotoEntry() { Kind = items[currentIndex].Kind, Caption = items[currentIndex].Caption, Note = items[currentIndex].Note, Taken = items[currentIndex].Taken, Id = Guid.NewGuid().ToString(), Type = StringResources.Lookup(23798), FilePath = s, Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(s, 96, 96) });
+
+                        // The Elapsed handler runs on a thread-pool thread, so list rebuilding
+                        // must go through RunOnUiThread.
+                        mainActivity.RunOnUiThread(new Action(OnPhotosChanged));
+                    }
+                    catch
+                    {
+                        // On the first failing file the tick ends before the snapshot is replaced.
+                        // Every file that was not in knownFiles, including the ones just added, is
+                        // seen again as new on the next tick.
+                        return;
+                    }
+                }
+            }
+        }
+
+        // The snapshot is replaced with the full current listing, so each file is only reported
+        // once.
+        knownFiles.Clear();
+
+        foreach (string s in currentFiles)
+            knownFiles.Add(s);
+    }
+
+    private void OnStopWatchClick(object sender, System.EventArgs e)
+    {
+        Android.Widget.Button btnBack = rootView.FindViewById<Android.Widget.Button>(2131296390);
+        Android.Widget.Button btnSave = rootView.FindViewById<Android.Widget.Button>(2131296438);
+        Android.Widget.Button btnExternalCamera = rootView.FindViewById<Android.Widget.Button>(2131296427);
+        Android.Widget.Button btnTakePhoto = rootView.FindViewById<Android.Widget.Button>(2131296425);
+        Android.Widget.ImageButton btnPrevious = rootView.FindViewById<Android.Widget.ImageButton>(2131296377);
+        Android.Widget.ImageButton btnNext = rootView.FindViewById<Android.Widget.ImageButton>(2131296378);
+        Android.Widget.Button btnStopWatch = rootView.FindViewById<Android.Widget.Button>(2131296443);
+
+        if (watchTimer != null)
+        {
+            // The timer is dropped after Stop, so a new watch always builds a fresh timer and the
+            // old Elapsed handler is not reused.
+            watchTimer.Stop();
+            watchTimer = null;
+        }
+
+        btnBack.Enabled = true;
+        btnSave.Enabled = true;
+        btnExternalCamera.Enabled = true;
+        btnTakePhoto.Enabled = true;
+        btnPrevious.Enabled = true;
+        btnNext.Enabled = true;
+        btnStopWatch.Enabled = false;
+    }
+
+    private void OnPreviousClick(object sender, System.EventArgs e)
+    {
+        // Wraps around. From the first item it goes to the last, e.g. with 5 items index 0 becomes
+        // 4.
+        if (this.currentIndex == 0)
+            this.currentIndex = this.items.Count - 1;
+        else
+            this.currentIndex--;
+
+        ShowItem();
+    }
+
+    private void OnNextClick(object sender, System.EventArgs e)
+    {
+        // Wraps around. From the last item it goes back to 0.
+        if (this.currentIndex == this.items.Count - 1)
+            this.currentIndex = 0;
+        else
+            this.currentIndex++;
+
+        ShowItem();
+    }
+
+    private void OnPhotoItemClick(object sender, Android.Widget.AdapterView.ItemClickEventArgs e)
+    {
+        // A tap with nothing listed is ignored, so photoEntries[e.Position] is never read on an
+        // empty list.
+        if (photoEntries.Count == 0)
+            return;
+
+        foreach (ChecklistFragment2.PhotoEntry entry in photos)
+        {
+            if (entry.Kind == items[currentIndex].Kind)
+                if (entry.Caption == items[currentIndex].Caption)
+                    if (entry.Note == items[currentIndex].Note)
+                        if (entry.Taken == items[currentIndex].Taken)
+                            if (entry.Id == photoEntries[e.Position].Caption)
+                            {
+                                photos.Remove(entry);
+
+                                // Leaving the loop right after Remove is required, because
+                                // continuing to enumerate a modified List throws.
+                                break;
+                            }
+        }
+
+        RefreshPhotos();
+    }
+
+    private void ShowItem()
+    {
+        // Throws if items is empty, which happens when neither flag adds an item in OnCreateView.
+        ItemInfo item = items[currentIndex];
+
+        Android.Widget.TextView textView = rootView.FindViewById<Android.Widget.TextView>(2131296543);
+
+        textView.Text = "";
+
+        textView.Text = textView.Text + ViewHelper.Translate(StringResources.Lookup(24466)) + StringResources.Lookup(24416) + item.Key + StringResources.Lookup(24423);
+        textView.Text = textView.Text + ViewHelper.Translate(StringResources.Lookup(24478)) + StringResources.Lookup(24416) + item.Title + StringResources.Lookup(24423);
+        textView.Text = textView.Text + ViewHelper.Translate(StringResources.Lookup(24401)) + StringResources.Lookup(24416) + item.Subtitle + StringResources.Lookup(24423);
+
+        // When the item has a caption, its label and note are shown. Otherwise a translated
+        // placeholder is shown in upper case.
+        if (TextParser.HasText(item.Caption))
+        {
+            textView.Text = textView.Text + ViewHelper.Translate(StringResources.Lookup(24495)) + StringResources.Lookup(24416) + item.Label + StringResources.Lookup(21765) + item.Note;
+        }
+        else
+        {
+            textView.Text = textView.Text + ViewHelper.Translate(StringResources.Lookup(24495)) + StringResources.Lookup(24416) + ViewHelper.Translate(StringResources.Lookup(21791)).ToUpper();
+        }
+
+        RefreshPhotos();
+    }
+
+    private void RefreshPhotos()
+    {
+        photoEntries.Clear();
+
+        // A photo belongs to the current item when Kind, Caption, Note and Taken all equal that
+        // item's values. Items sharing all four show the same photos.
+        foreach (ChecklistFragment2.PhotoEntry entry in photos)
+        {
+            if (entry.Kind == items[currentIndex].Kind)
+                if (entry.Caption == items[currentIndex].Caption)
+                    if (entry.Note == items[currentIndex].Note)
+                        if (entry.Taken == items[currentIndex].Taken)
+                        {
+                            // Caption carries the photo Id, not a caption text. OnPhotoItemClick
+                            // depends on this to find the entry to remove.
+                            photoEntries.Add(new PhotoEntry() { Caption = entry.Id, Thumbnail = entry.Thumbnail });
+                        }
+        }
+
+        rootView.FindViewById<Android.Widget.ListView>(2131296749).Adapter = new RemovableItemAdapter(mainActivity, photoEntries);
+    }
+
+    private void ApplyTexts()
+    {
+        ViewHelper.SetText(rootView, 2131296687, StringResources.Lookup(21961));
+
+        ViewHelper.SetButtonText(rootView, 2131296438, StringResources.Lookup(22066));
+        ViewHelper.SetButtonText(rootView, 2131296425, StringResources.Lookup(22078));
+    }
+
+    private void ShowCameraUnavailable()
+    {
+        Toast.MakeText(mainActivity, ViewHelper.Translate(StringResources.Lookup(22084)), ToastLength.Long).Show();
+    }
+
+    private void ShowExternalCameraUnavailable()
+    {
+        Toast.MakeText(mainActivity, ViewHelper.Translate(StringResources.Lookup(22114)), ToastLength.Long).Show();
+    }
+
+    private void OnPhotosChanged()
+    {
+        RefreshPhotos();
+    }
+
+    public delegate void SaveCallback(List<ChecklistFragment2.PhotoEntry> photos);
+
+    private struct ItemInfo
+    {
+        public string Key;
+        public string Title;
+        public string Subtitle;
+        public short Kind;
+        public string Label;
+        public string Caption;
+        public string Note;
+        public DateTime Taken;
+    }
+}

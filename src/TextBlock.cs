@@ -1,0 +1,37 @@
+/// <summary>
+/// Text record; IsEnabled defaults to false and all strings to null.
+/// </summary>
+class TextBlock
+{
+    private string _ConfStock;
+    private string _Subtitle;
+    private string _Summary;
+    private bool _IsEnabled;
+    private string _Footer;
+
+    public string ConfStock
+    {
+        get { return _ConfStock; }
+        set { _ConfStock = value; }
+    }
+    public string Subtitle
+    {
+        get { return _Subtitle; }
+        set { _Subtitle = value; }
+    }
+    public string Summary
+    {
+        get { return _Summary; }
+        set { _Summary = value; }
+    }
+    public bool IsEnabled
+    {
+        get { return _IsEnabled; }
+        set { _IsEnabled = value; }
+    }
+    public string Footer
+    {
+        get { return _Footer; }
+        set { _Footer = value; }
+    }
+}

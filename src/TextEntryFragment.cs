@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Java.Util;
+
+/// <summary>
+/// Free-text entry screen where dictated speech can be added to the typed text; it reports the text
+/// with a next/done flag through OnResult.
+/// </summary>
+internal class TextEntryFragment : Android.App.Fragment
+{
+	public delegate void TextResultCallback(bool next, string text);
+
+	public TextResultCallback OnResult;
+
+	private MainActivity activity;
+
+	private View rootView;
+
+	private string title = "";
+
+	private string description = "";
+
+	private string text = "";
+
+	private int mode;
+
+	private int imageIndex;
+
+	/// <summary>
+	/// Tags the speech request so OnActivityResult can recognise its own reply.
+	/// </summary>
+	private readonly int SpeechRequestCode = 10;
+
+	public TextEntryFragment(string title, string description, int mode, int imageIndex, string text)
+	{
+		this.text = text;
+		this.mode = mode;
+		this.imageIndex = imageIndex;
+		this.description = description;
+		this.title = title + StringResources.Lookup(11744) + ViewHelper.a(StringResources.Lookup(11748));
+	}
+
+	public override void OnCreate(Bundle savedInstanceState)
+	{
+		base.OnCreate(savedInstanceState);
+		activity = (MainActivity)base.Activity;
+	}
+
+	public override void OnActivityCreated(Bundle savedInstanceState)
+	{
+		base.OnActivityCreated(savedInstanceState);
+	}
+
+	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+	{
+		rootView = inflater.Inflate(2131493005, container, false);
+		Button cancelButton = rootView.FindViewById<Button>(2131296390);
+		Button okButton = rootView.FindViewById<Button>(2131296366);
+		Button nextButton = rootView.FindViewById<Button>(2131296399);
+		Button speakButton = rootView.FindViewById<Button>(2131296457);
+		EditText editText = rootView.FindViewById<EditText>(2131296881);
+		cancelButton.Click += OnCancelClick;
+		okButton.Click += OnOkClick;
+		nextButton.Click += OnNextClick;
+		speakButton.Click += OnSpeakClick;
+		editText.Text = text;
+		// Mode 1 removes Next, leaving only OK and Cancel.
+		if (mode == 1)
+		{
+			nextButton.Visibility = ViewStates.Gone;
+		}
+		rootView.FindViewById<TextView>(2131296699).Text = title;
+		rootView.FindViewById<TextView>(2131296562).Text = description;
+		ButtonLayoutHelper.ShowNthImage(rootView, mode, imageIndex);
+		SetButtonLabels();
+		return rootView;
+	}
+
+	private void OnCancelClick(object sender, EventArgs e)
+	{
+		FragmentNavigator.Pop();
+	}
+
+	private void OnOkClick(object sender, EventArgs e)
+	{
+		text = rootView.FindViewById<EditText>(2131296881).Text;
+		// Popping first lets the callback move to the next screen straight away.
+		FragmentNavigator.Pop();
+		OnResult(false, text);
+	}
+
+	private void OnNextClick(object sender, EventArgs e)
+	{
+		text = rootView.FindViewById<EditText>(2131296881).Text;
+		FragmentNavigator.Pop();
+		OnResult(true, text);
+	}
+
+	/// <summary>
+	/// Builds a speech-recognition intent with 1500 ms and 15000 ms timing extras and a request for
+	/// one result in the default locale.
+	/// </summary>
+	private void OnSpeakClick(object sender, EventArgs e)
+	{
+		Intent intent = new Intent(StringResources.Lookup(11928));
+		intent.PutExtra(StringResources.Lookup(12024), StringResources.Lookup(12060));
+		intent.PutExtra(StringResources.Lookup(12169), ViewHelper.a(StringResources.Lookup(12201)));
+		intent.PutExtra(StringResources.Lookup(12074), 1500);
+		intent.PutExtra(StringResources.Lookup(12223), 1500);
+		intent.PutExtra(StringResources.Lookup(11971), 15000);
+		intent.PutExtra(StringResources.Lookup(12136), 1);
+		intent.PutExtra(StringResources.Lookup(10248), Locale.Default);
+		// If no activity can handle the intent, the exception is swallowed and the tap does
+		// nothing.
+		try
+		{
+			StartActivityForResult(intent, SpeechRequestCode);
+		}
+		catch
+		{
+		}
+	}
+
+	public override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+	{
+		base.OnActivityResult(requestCode, resultCode, data);
+		EditText editText = rootView.FindViewById<EditText>(2131296881);
+		// Cancelled or unrelated results are ignored, so data is only read after a successful
+		// speech reply.
+		if (requestCode != SpeechRequestCode || resultCode != Result.Ok)
+		{
+			return;
+		}
+		IList<string> list = data.GetStringArrayListExtra(StringResources.Lookup(10326));
+		if (list.Count != 0)
+		{
+			// The first recognised phrase is appended rather than replacing the field, so repeated
+			// dictation adds to the existing text.
+			editText.Text += list[0];
+		}
+	}
+
+	private void SetButtonLabels()
+	{
+		ViewHelper.b(rootView, 2131296366, StringResources.Lookup(10412));
+		ViewHelper.b(rootView, 2131296399, StringResources.Lookup(10500));
+		ViewHelper.b(rootView, 2131296457, StringResources.Lookup(10495));
+	}
+}
