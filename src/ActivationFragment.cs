@@ -447,11 +447,11 @@ class ActivationFragment : Android.App.Fragment
 
         if (SelneRex.Classi.FileRW.ReadAllText(StringResources.Lookup(61260), ref content))
         {
-            if (TextParser.HasValue(content) && content.Split(';').Length == 3)
+            if (TextParser.HasValue(content) && content.Split(StringResources.Lookup(61146)).Length == 3)
             {
-                key = content.Split(';')[0];
-                userName = content.Split(';')[1];
-                password = content.Split(';')[2];
+                key = content.Split(StringResources.Lookup(61146))[0];
+                userName = content.Split(StringResources.Lookup(61146))[1];
+                password = content.Split(StringResources.Lookup(61146))[2];
             }
         }
     }

@@ -1,6 +1,11 @@
 internal class AuthClient {
     /// <summary>
-    /// Returns true whenever the request succeeds; the response body is not inspected.
+    /// The server's answer to the last login request.
+    /// </summary>
+    public byte[] Reply = new byte[0];
+
+    /// <summary>
+    /// Returns true whenever the request succeeds; the answer is left in Reply.
     /// </summary>
     public bool SendLoginRequest(string userName, string password, string deviceName)
     {
@@ -8,11 +13,9 @@ internal class AuthClient {
         builder.AddString(StringResources.Lookup(50993), StringResources.Lookup(51018));
         builder.AddString(StringResources.Lookup(51033), AppState.DeviceId);
         builder.AddString(StringResources.Lookup(51041), userName);
-        // The password is added under the same key as the request-type entry above.
-        builder.AddString(StringResources.Lookup(50993), password);
+        builder.AddString(StringResources.Lookup(51047), password);
         builder.AddString(StringResources.Lookup(51053), deviceName);
-        byte[] data = new byte[0];
-        if (!Dialogs.SendRequest(builder.Serialize(), ref data))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref this.Reply))
         {
             return false;
         }

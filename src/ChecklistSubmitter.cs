@@ -13,17 +13,17 @@ class ChecklistSubmitter
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(58654), StringResources.Lookup(58669));
 
-        _rRWIn.AddInt32(StringResources.Lookup(58702), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58710), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58718), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58702), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58710), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58718), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(58721), FeatureFlags.HasPermission);
 
         // Both local time and its UTC form are sent, so the server gets the device's offset as
         // well as the absolute instant.
         _rRWIn.AddDateTime(StringResources.Lookup(58732), DateTime.Now);
         _rRWIn.AddDateTime(StringResources.Lookup(58741), DateTime.Now.ToUniversalTime());
-        _rRWIn.AddString(StringResources.Lookup(58758), FeatureFlags.SelectedMode);
-        _rRWIn.AddString(StringResources.Lookup(58765), FeatureFlags.HighlightMode);
+        _rRWIn.AddString(StringResources.Lookup(58758), FeatureFlags.SelectedMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(58765), FeatureFlags.HighlightMode.ToString());
         _rRWIn.AddString(StringResources.Lookup(58777), deviceToken);
 
         _rRWIn.AddBytes(StringResources.Lookup(58793), ChecklistSerializer.BuildChecklistBytes(checklistItems));

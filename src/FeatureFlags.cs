@@ -229,7 +229,8 @@ internal class FeatureFlags
     {
         Light,
         Dark,
-        Auto
+        Auto,
+        HighContrast
     }
 
     public enum OrientationKind

@@ -15,9 +15,9 @@ class RowListLoader
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(6378), StringResources.Lookup(6587));
-        _rRWIn.AddInt32(StringResources.Lookup(6793), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6801), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6809), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6793), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6801), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6809), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddInt32(StringResources.Lookup(6816), parentId);
 
         byte[] _out = new byte[0];

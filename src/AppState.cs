@@ -1,0 +1,105 @@
+using System;
+using System.Reflection;
+
+/// <summary>
+/// The app's global state: who is logged in on which device, the current record and settings,
+/// the device's screen and last position.
+/// </summary>
+internal static class AppState
+{
+    public enum UserRole
+    {
+        Operator,
+        Supervisor
+    }
+
+    /// <summary>
+    /// An identity code as the server sends it. Older callers send it as text, newer ones as a
+    /// number, so it converts both ways.
+    /// </summary>
+    public struct IdCode
+    {
+        private readonly string text;
+
+        private IdCode(string text)
+        {
+            this.text = text ?? "";
+        }
+
+        public static implicit operator IdCode(int value) { return new IdCode(value.ToString()); }
+        public static implicit operator IdCode(string value) { return new IdCode(value); }
+        public static implicit operator string(IdCode code) { return code.text ?? ""; }
+        public static implicit operator int(IdCode code) { return TextParser.ToInt(code.text); }
+        public override string ToString() { return text ?? ""; }
+    }
+
+    // Device, set at start by MainActivity; Reset leaves these.
+    public static Android.Content.Context AppContext;
+    public static string DeviceId = "";
+    public static string AppVersion = "";
+    public static string DeviceManufacturer = "";
+    public static int AndroidSDKNumber;
+    public static int screenWidth;
+    public static int screenHeight;
+    public static string currentKey = "";
+
+    // Position, kept up to date by MainActivity's location updates; Reset leaves these.
+    public static decimal latitude, longitude, accuracy, speed, altitude;
+    public static decimal CurrentLatitude, CurrentLongitude;
+    public static DateTime lastFixUtc, lastUpdate;
+    public static bool gpsEnabled;
+
+    // Session.
+    public static IdCode UserId, CompanyId, SessionUserId, SessionCompanyId;
+    public static IdCode cy, cz, du, cs, cu, cv, cw;
+
+    /// <summary>
+    /// The device, user and company as the older requests name them: the first three fields of
+    /// every request envelope.
+    /// </summary>
+    public static IdCode cq { get { return DeviceId; } }
+    public static IdCode cr { get { return UserId; } }
+    public static IdCode cp { get { return CompanyId; } }
+    public static string UserName = "", SessionUserName = "", Password = "";
+    public static UserRole Role;
+    public static bool OfflineMode, LoginRequired = true;
+    public static int OperatorId;
+
+    // Current record.
+    public static int RecordId, SessionRecordId, LastRecordId;
+    public static string RecordAddress = "", RecordRank = "", RecordProvince = "", RecordZip = "", RecordMobile = "",
+        RecordFax = "", RecordWeb = "", RecordTag = "", RecordKind = "", RecordGroup = "", RecordSubject = "",
+        RecordDetail = "", RecordMemo = "", SessionAddress = "", ShippingAddress = "", DeliveryAddress = "";
+
+    // Operator settings, kept by AppState2.
+    public static string Setting1 = "", Setting2 = "", Setting3 = "", Setting4 = "", Setting5 = "", Setting6 = "",
+        Setting7 = "", Setting8 = "", Setting9 = "", Setting10 = "", Setting11 = "", Setting12 = "", Setting13 = "",
+        Setting14 = "";
+    public static int SettingNumber;
+    public static bool SettingFlag1, SettingFlag2;
+
+    private static readonly string[] DeviceFields =
+    {
+        nameof(AppContext), nameof(DeviceId), nameof(AppVersion), nameof(DeviceManufacturer), nameof(AndroidSDKNumber),
+        nameof(screenWidth), nameof(screenHeight), nameof(currentKey), nameof(latitude), nameof(longitude), nameof(accuracy),
+        nameof(speed), nameof(altitude), nameof(CurrentLatitude), nameof(CurrentLongitude), nameof(lastFixUtc),
+        nameof(lastUpdate), nameof(gpsEnabled)
+    };
+
+    /// <summary>
+    /// Clears the session, record and settings fields back to their start values; the device and
+    /// position fields stay.
+    /// </summary>
+    public static void Reset()
+    {
+        foreach (FieldInfo field in typeof(AppState).GetFields(BindingFlags.Public | BindingFlags.Static))
+        {
+            if (field.IsLiteral || field.IsInitOnly || Array.IndexOf(DeviceFields, field.Name) >= 0)
+            {
+                continue;
+            }
+            field.SetValue(null, field.FieldType == typeof(string) ? "" : Activator.CreateInstance(field.FieldType));
+        }
+        LoginRequired = true;
+    }
+}

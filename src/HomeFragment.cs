@@ -1,0 +1,32 @@
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+/// <summary>
+/// The operator's page after login. It is the fixed home that FragmentNavigator pushes screens
+/// over and pops back to.
+/// </summary>
+class HomeFragment : Android.App.Fragment
+{
+    protected MainActivity activity;
+    protected View view;
+
+    protected virtual int LayoutId
+    {
+        get { return Resource.Layout.fragment_home; }
+    }
+
+    public override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        this.activity = (MainActivity)this.Activity;
+        FragmentNavigator.Initialize(this.FragmentManager, this);
+    }
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        this.view = inflater.Inflate(this.LayoutId, container, false);
+        this.view.FindViewById<TextView>(Resource.Id.homeTitle).Text = AppState.UserName;
+        return this.view;
+    }
+}

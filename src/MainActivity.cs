@@ -1,0 +1,25 @@
+using Android.App;
+using Android.OS;
+
+/// <summary>
+/// The app's one activity after the disclosure. Its layout holds the container that every page
+/// is shown in; it starts on the login page.
+/// </summary>
+[Activity(Label = "SelneRex", Theme = "@android:style/Theme.NoTitleBar")]
+public class MainActivity : Activity
+{
+    protected override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        AppState.AppContext = this.ApplicationContext;
+        AppState.DeviceId = Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
+        AppState.AppVersion = this.PackageManager.GetPackageInfo(this.PackageName, 0).VersionName;
+        AppState.DeviceManufacturer = Build.Manufacturer;
+        AppState.AndroidSDKNumber = (int)Build.VERSION.SdkInt;
+        AppState.screenWidth = this.Resources.DisplayMetrics.WidthPixels;
+        AppState.screenHeight = this.Resources.DisplayMetrics.HeightPixels;
+
+        this.SetContentView(Resource.Layout.activity_main);
+        this.FragmentManager.BeginTransaction().Add(2131296485, new ActivationFragment()).Commit();
+    }
+}

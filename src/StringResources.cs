@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The app's hidden strings. A text is given as an opaque token made from its id alone: "s" and
+/// the id. Where the code writes a value under one id and reads it back under another, both ids
+/// hold one text, so each id of such a set gives the token of the lowest id of the set.
+/// </summary>
+internal static class StringResources
+{
+    private static readonly int[][] SameText =
+    {
+        // records file; settings file (and its existence check); the five overlay files
+        new[] { 60327, 48413 }, new[] { 48180, 44027, 42197 },
+        new[] { 35680, 48450 }, new[] { 35753, 48519 }, new[] { 33808, 48570 }, new[] { 33888, 48637 }, new[] { 33967, 48688 },
+        // settings keys, written by SaveAll and read by LoadFromDisk
+        new[] { 42795, 42256 }, new[] { 42796, 42347 }, new[] { 48211, 42476 }, new[] { 42817, 42424 }, new[] { 42844, 42322 },
+        new[] { 42880, 42702 }, new[] { 41851, 42414 }, new[] { 41861, 42364 }, new[] { 41884, 42744 }, new[] { 41903, 42444 },
+        new[] { 41923, 42492 }, new[] { 41944, 42391 }, new[] { 41971, 42691 }, new[] { 41978, 42314 }, new[] { 48130, 42251 },
+        new[] { 48129, 42296 }, new[] { 48147, 42723 }, new[] { 48168, 42464 },
+        // overlay keys: record id, closed flag, level or kind, item id, detail codes, check state, category
+        new[] { 48490, 35670, 35743, 35797, 33878, 33949 }, new[] { 48500, 35655 }, new[] { 48509, 35660, 35733, 35795 },
+        new[] { 48553, 35720, 35815, 33861, 33936 }, new[] { 48605, 35824 }, new[] { 48620, 33795 }, new[] { 48678, 33851 },
+        new[] { 48726, 33925 },
+        // overlay values: levels, item kinds, check states, categories
+        new[] { 34639, 34603 }, new[] { 34637, 34601 }, new[] { 34643, 34607 }, new[] { 34641, 34605 },
+        new[] { 34647, 34611 }, new[] { 34645, 34609 }, new[] { 34651, 34615 }, new[] { 34649, 34613 },
+        new[] { 34655, 34623 }, new[] { 34653, 34621 }, new[] { 34659, 34619 }, new[] { 34657, 34617 },
+        // caches written at login and checked for by another id
+        new[] { 34123, 5045 }, new[] { 34192, 5085 }, new[] { 34299, 60423 },
+        // remembered credentials
+        new[] { 61082, 61260 },
+        // ScanEntryFragment's saved state
+        new[] { 29064, 29099 }, new[] { 29032, 29148 }, new[] { 29056, 20068 }, new[] { 28849, 20089 }, new[] { 29076, 20049 },
+        new[] { 29046, 20109 },
+    };
+
+    private static readonly Dictionary<int, int> Lowest = BuildLowest();
+
+    private static Dictionary<int, int> BuildLowest()
+    {
+        Dictionary<int, int> lowest = new Dictionary<int, int>();
+        foreach (int[] set in SameText)
+        {
+            int min = int.MaxValue;
+            foreach (int id in set)
+            {
+                min = System.Math.Min(min, id);
+            }
+            foreach (int id in set)
+            {
+                lowest[id] = min;
+            }
+        }
+        return lowest;
+    }
+
+    public static string Lookup(int id)
+    {
+        int lowest;
+        return "s" + (Lowest.TryGetValue(id, out lowest) ? lowest : id);
+    }
+}

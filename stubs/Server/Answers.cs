@@ -1,0 +1,174 @@
+// The server's answers, built with RecordBuilder from the data folder: the login from users.json, every other command from tables/<token>.json.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+
+namespace SelneRexServer
+{
+    internal static class Answers
+    {
+        /// <summary>
+        /// The login: user and password arrive scrambled (TextParser.Scramble undoes itself). A match
+        /// of user, password and (when the entry names one) warehouse answers the user's row;
+        /// anything else one row with USERID 0.
+        /// </summary>
+        public static byte[] Login(RecordReader request, string dataFolder)
+        {
+            string user = TextParser.Scramble(request.GetString2(StringResources.Lookup(51041)));
+            string password = TextParser.Scramble(request.GetString2(StringResources.Lookup(51047)));
+            string warehouse = request.GetString2(StringResources.Lookup(51053));
+            RecordBuilder answer = new RecordBuilder();
+            string path = Path.Combine(dataFolder, "users.json");
+            if (File.Exists(path))
+            {
+                using (JsonDocument users = JsonDocument.Parse(File.ReadAllText(path)))
+                {
+                    foreach (JsonElement entry in users.RootElement.EnumerateArray())
+                    {
+                        string entryWarehouse = Property(entry, "warehouse");
+                        if (Property(entry, "user") == user && Property(entry, "password") == password
+                            && (entryWarehouse == "" || entryWarehouse == warehouse))
+                        {
+                            answer.AddString("USERID", Property(entry, "id"));
+                            answer.AddString("COMPANYID", Property(entry, "company"));
+                            answer.AddString("USERNAME", Property(entry, "name"));
+                            answer.AddString("ROLE", Property(entry, "role"));
+                            answer.AddString("MINVERSION", Property(entry, "minversion"));
+                            return answer.Serialize();
+                        }
+                    }
+                }
+            }
+            answer.AddString("USERID", "0");
+            return answer.Serialize();
+        }
+
+        /// <summary>
+        /// The rows of tables/&lt;command&gt;.json; no such file (or a command that is no plain file
+        /// name) gives an empty answer.
+        /// </summary>
+        public static byte[] Table(string command, string dataFolder)
+        {
+            foreach (char c in command)
+            {
+                if (!char.IsLetterOrDigit(c) && c != '_' && c != '-')
+                {
+                    return new byte[0];
+                }
+            }
+            string path = Path.Combine(dataFolder, "tables", command + ".json");
+            if (command.Length == 0 || !File.Exists(path))
+            {
+                return new byte[0];
+            }
+            using (JsonDocument table = JsonDocument.Parse(File.ReadAllText(path)))
+            {
+                return Build(table.RootElement);
+            }
+        }
+
+        /// <summary>
+        /// A JSON list of row objects as one record. The fields are all names met in any row (names
+        /// upper-cased, as the reader compares them); a row without a field gets it empty. A field that
+        /// holds a list in any row is a bytes field holding that list as a nested record.
+        /// </summary>
+        public static byte[] Build(JsonElement rows)
+        {
+            if (rows.ValueKind != JsonValueKind.Array)
+            {
+                throw new InvalidDataException("a table must be a list of rows");
+            }
+            List<string> names = new List<string>();
+            HashSet<string> nestedNames = new HashSet<string>();
+            List<Dictionary<string, JsonElement>> values = new List<Dictionary<string, JsonElement>>();
+            foreach (JsonElement row in rows.EnumerateArray())
+            {
+                if (row.ValueKind != JsonValueKind.Object)
+                {
+                    throw new InvalidDataException("a row must be an object of field to text");
+                }
+                Dictionary<string, JsonElement> fields = new Dictionary<string, JsonElement>();
+                foreach (JsonProperty property in row.EnumerateObject())
+                {
+                    string name = property.Name.ToUpperInvariant();
+                    if (!names.Contains(name))
+                    {
+                        names.Add(name);
+                    }
+                    if (property.Value.ValueKind == JsonValueKind.Array)
+                    {
+                        nestedNames.Add(name);
+                    }
+                    fields[name] = property.Value;
+                }
+                values.Add(fields);
+            }
+            // The first row registers the fields through Add*; each later one flushes the row before it
+            // and sets its own values; Serialize appends the last pending row.
+            RecordBuilder builder = new RecordBuilder();
+            for (int r = 0; r < values.Count; r++)
+            {
+                if (r > 0)
+                {
+                    builder.FlushPayload();
+                    builder.ClearValues();
+                }
+                foreach (string name in names)
+                {
+                    JsonElement value;
+                    bool has = values[r].TryGetValue(name, out value);
+                    if (nestedNames.Contains(name))
+                    {
+                        byte[] bytes = !has ? new byte[0] : value.ValueKind == JsonValueKind.Array ? Build(value) : Encoding.UTF8.GetBytes(Text(value));
+                        if (r == 0)
+                        {
+                            builder.AddBytes(name, bytes);
+                        }
+                        else
+                        {
+                            builder.SetBytes(name, bytes);
+                        }
+                    }
+                    else if (r == 0)
+                    {
+                        builder.AddString(name, has ? Text(value) : "");
+                    }
+                    else
+                    {
+                        builder.SetString(name, has ? Text(value) : "");
+                    }
+                }
+            }
+            return builder.Serialize();
+        }
+
+        /// <summary>
+        /// A JSON value as record text: strings as they are, numbers as written, true/false as S/N.
+        /// </summary>
+        private static string Text(JsonElement value)
+        {
+            switch (value.ValueKind)
+            {
+                case JsonValueKind.String:
+                    return value.GetString();
+                case JsonValueKind.True:
+                    return "S";
+                case JsonValueKind.False:
+                    return "N";
+                case JsonValueKind.Null:
+                case JsonValueKind.Undefined:
+                    return "";
+                default:
+                    return value.GetRawText();
+            }
+        }
+
+        private static string Property(JsonElement entry, string name)
+        {
+            JsonElement value;
+            return entry.ValueKind == JsonValueKind.Object && entry.TryGetProperty(name, out value) ? Text(value) : "";
+        }
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using StandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the replacement server on a copy of the README's example data, and the app through the
+/// stand-in on a fresh device folder, as the host does.
+/// </summary>
+public sealed class AppHarness : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public readonly string DataDir = NewFolder();
+    private Process server;
+
+    public AppHarness()
+    {
+        CopyFolder(Path.Combine(Root, "stubs", "Server", "example"), this.DataDir);
+        Device.DataDir = NewFolder();
+    }
+
+    public string Address { get; private set; }
+
+    /// <summary>
+    /// Starts the server; the app is pointed at it. Without this call the app points at a port
+    /// where nothing listens.
+    /// </summary>
+    public void StartServer()
+    {
+        string configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent.Name;
+        string dll = Path.Combine(Root, "stubs", "Server", "bin", configuration, "net10.0", "Server.dll");
+        int port = FreePort();
+        this.server = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --port {port} --data \"{this.DataDir}\"")
+        {
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        });
+        // The server's first line says it listens.
+        this.server.StandardOutput.ReadLine();
+        // A thread of its own drains the log, so the pool stays free for the app's background work.
+        new System.Threading.Thread(() => this.server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
+        this.Address = $"http://127.0.0.1:{port}/";
+        Environment.SetEnvironmentVariable("SELNEREX_SERVICE_ADDRESS", this.Address);
+    }
+
+    public string StartApp()
+    {
+        if (this.server == null)
+        {
+            Environment.SetEnvironmentVariable("SELNEREX_SERVICE_ADDRESS", $"http://127.0.0.1:{FreePort()}/");
+        }
+        // A new start of the app is a new process on a device, so nothing of the last run's state stays.
+        AppState.Reset();
+        return Device.Start(typeof(MainActivity).Assembly);
+    }
+
+    public string Login(string user, string password, string warehouse)
+    {
+        Device.Do("type userField " + user);
+        Device.Do("type passwordField " + password);
+        Device.Do("type warehouseField " + warehouse);
+        Device.Do("tap loginButton");
+        return Device.Wait();
+    }
+
+    public string[] Received(string command)
+    {
+        return Directory.GetFiles(Path.Combine(this.DataDir, "received"), "*-" + command + ".json");
+    }
+
+    public void Dispose()
+    {
+        if (this.server != null && !this.server.HasExited)
+        {
+            this.server.Kill();
+        }
+    }
+
+    private static int FreePort()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    private static string NewFolder()
+    {
+        return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "selnerex-" + Guid.NewGuid().ToString("N"))).FullName;
+    }
+
+    private static void CopyFolder(string from, string to)
+    {
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string target = Path.Combine(to, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+    }
+
+    private static string FindRoot()
+    {
+        DirectoryInfo folder = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(folder.FullName, "stubs", "Server")))
+        {
+            folder = folder.Parent;
+        }
+        return folder.FullName;
+    }
+}

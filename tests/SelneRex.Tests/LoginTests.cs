@@ -1,0 +1,106 @@
+using System.IO;
+using System.Linq;
+using StandIn;
+using Xunit;
+
+public class LoginTests
+{
+    [Fact]
+    public void LauncherOpensTheLoginPage()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            string screen = app.StartApp();
+
+            Assert.Contains("activity MainActivity", screen);
+            Assert.Contains("userField(2131296864) EditText", screen);
+            Assert.Contains("passwordField(2131296882) EditText", screen);
+            Assert.Contains("warehouseField(2131296874) EditText", screen);
+        }
+    }
+
+    [Fact]
+    public void EmptyFieldsWarnAndExitAsksFirst()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartApp();
+
+            Assert.Contains("toast: s4854", Device.Do("tap 2131296362"));
+            string screen = Device.Do("tap 2131296390");
+            Assert.Contains("dialog TwoChoiceDialog", screen);
+            Assert.Contains("textviewInformazioni(2131296905) TextView \"s6076\"", screen);
+            Assert.False(Device.Ended);
+            Device.Do("tap btnConferma");
+            Assert.True(Device.Ended);
+        }
+    }
+
+    [Fact]
+    public void OperatorReachesHomeAndIsRememberedAtTheNextStart()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+
+            string screen = app.Login("mario", "secret", "W1");
+
+            Assert.Contains("homeTitle(2131296900) TextView \"Mario Rossi\"", screen);
+            Assert.Single(app.Received("s60127"));
+            Assert.True(File.Exists(Path.Combine(Device.DataDir, StringResources.Lookup(48180))));
+            Assert.True(File.Exists(Path.Combine(Device.DataDir, StringResources.Lookup(60327))));
+            Assert.Equal("J-1", AppState2.GetFirstRecord().Code);
+
+            screen = app.StartApp();
+            Assert.Contains("userField(2131296864) EditText \"mario\"", screen);
+            Assert.Contains("passwordField(2131296882) EditText \"secret\"", screen);
+        }
+    }
+
+    [Fact]
+    public void SupervisorReachesTheDashboard()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+
+            string screen = app.Login("anna", "boss", "W1");
+
+            Assert.Contains("homeTitle(2131296900) TextView \"Anna Bianchi\"", screen);
+            Assert.IsType<DashboardFragment>(Device.TopActivity.FragmentManager.Fragments.Last());
+        }
+    }
+
+    [Fact]
+    public void WrongPasswordIsRefusedOnTheLoginPage()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+
+            string screen = app.Login("mario", "wrong", "W1");
+
+            Assert.Contains("toast: " + StringResources.Lookup(59629), screen);
+            Assert.Contains("loginButton(2131296362)", screen);
+            Assert.Empty(app.Received("s50406"));
+        }
+    }
+
+    [Fact]
+    public void StoppedServerShowsTheConnectionError()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartApp();
+
+            string screen = app.Login("mario", "secret", "W1");
+
+            Assert.Contains("dialog NoticeDialog", screen);
+            Assert.Contains("\"errore_connessione\"", screen);
+            Assert.Contains("loginButton(2131296362)", screen);
+        }
+    }
+}
