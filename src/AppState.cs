@@ -5,7 +5,7 @@ using System.Reflection;
 /// The app's global state: who is logged in on which device, the current record and settings,
 /// the device's screen and last position.
 /// </summary>
-internal static class AppState
+internal static partial class AppState
 {
     public enum UserRole
     {

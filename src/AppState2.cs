@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SelneRex.Classi;
 using SelneRex.Structs;
 
-internal class AppState2
+internal partial class AppState2
 {
 	public static void ClearRecords()
 	{
@@ -1939,7 +1939,7 @@ internal class AppState2
 		Administrator
 	}
 
-	public struct Detail
+	public partial struct Detail
 	{
 		public string Code;
 
@@ -1968,7 +1968,7 @@ internal class AppState2
 		public AppState2.ItemKind Kind;
 	}
 
-	public struct Line
+	public partial struct Line
 	{
 		public short Id;
 
@@ -2019,7 +2019,7 @@ internal class AppState2
 		public short Number4;
 	}
 
-	public struct Item
+	public partial struct Item
 	{
 		public short Id;
 
@@ -2138,7 +2138,7 @@ internal class AppState2
 		public List<AppState2.Line> Lines;
 	}
 
-	public struct Note
+	public partial struct Note
 	{
 		public string Reference;
 
@@ -2157,7 +2157,7 @@ internal class AppState2
 		public decimal Coordinate2;
 	}
 
-	public struct Component
+	public partial struct Component
 	{
 		public string Code;
 
@@ -2170,7 +2170,7 @@ internal class AppState2
 		public string Comment;
 	}
 
-	public struct Record
+	public partial struct Record
 	{
 		public short Id;
 
@@ -2235,7 +2235,7 @@ internal class AppState2
 		public List<AppState2.Note> Notes;
 	}
 
-	public struct RolePair
+	public partial struct RolePair
 	{
 		public AppState2.Record Record;
 

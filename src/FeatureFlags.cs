@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Process-wide mutable state held in statics with no locking; every screen reads and writes the
 /// same values, so a change made on one screen stays visible on all others until the process ends.
 /// </summary>
-internal class FeatureFlags
+internal partial class FeatureFlags
 {
     public static bool IsStarted { get; set; } = false;
     public static bool IsPaused { get; set; } = false;
@@ -230,7 +230,10 @@ internal class FeatureFlags
         Light,
         Dark,
         Auto,
-        HighContrast
+        HighContrast,
+        Classic,
+        Custom,
+        c
     }
 
     public enum OrientationKind

@@ -4,9 +4,9 @@ using Android.Widget;
 
 /// <summary>
 /// The operator's page after login. It is the fixed home that FragmentNavigator pushes screens
-/// over and pops back to.
+/// over and pops back to, and it holds the entries to the app's parts.
 /// </summary>
-class HomeFragment : Android.App.Fragment
+partial class HomeFragment : Android.App.Fragment
 {
     protected MainActivity activity;
     protected View view;
@@ -27,6 +27,17 @@ class HomeFragment : Android.App.Fragment
     {
         this.view = inflater.Inflate(this.LayoutId, container, false);
         this.view.FindViewById<TextView>(Resource.Id.homeTitle).Text = AppState.UserName;
+        this.AddJobEntries();
+        this.AddScreenEntries();
+        this.AddWizardEntries();
+        this.AddListEntries();
+        this.AddServiceEntries();
         return this.view;
     }
+
+    partial void AddJobEntries();
+    partial void AddScreenEntries();
+    partial void AddWizardEntries();
+    partial void AddListEntries();
+    partial void AddServiceEntries();
 }

@@ -6,7 +6,7 @@ using System.Text;
 /// Lenient text tests and parsers: a text that does not parse gives 0, false or DataOra.Blank.
 /// The short names are the ones older callers use for the same functions.
 /// </summary>
-internal static class TextParser
+internal static partial class TextParser
 {
     public static bool HasText(string text)
     {

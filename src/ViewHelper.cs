@@ -4,7 +4,7 @@ using Android.Widget;
 /// <summary>
 /// Texts of the screens. A key with no translation held shows as itself.
 /// </summary>
-internal static class ViewHelper
+internal static partial class ViewHelper
 {
     public static string Translate(string key)
     {

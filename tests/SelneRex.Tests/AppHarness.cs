@@ -68,6 +68,14 @@ public sealed class AppHarness : IDisposable
         return Device.Wait();
     }
 
+    /// <summary>
+    /// Sets what the server answers to a command: a JSON list of rows, field token to value.
+    /// </summary>
+    public void WriteTable(string command, string json)
+    {
+        File.WriteAllText(Path.Combine(this.DataDir, "tables", command + ".json"), json);
+    }
+
     public string[] Received(string command)
     {
         return Directory.GetFiles(Path.Combine(this.DataDir, "received"), "*-" + command + ".json");
