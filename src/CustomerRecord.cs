@@ -5,7 +5,7 @@ using System;
 /// stored and returned exactly as set. Strings start as null, bools as false, numbers as zero and
 /// both DateTime fields as DateTime.MinValue until something assigns them.
 /// </summary>
-class CustomerRecord
+class CustomerRecord : DetailRow2
 {
     int _ID;
     string _REFNO;
@@ -275,4 +275,8 @@ class CustomerRecord
         set { _SEQUENCE = value; }
     }
 
+    public string TotalsText { get; set; }
+    public string DescriptionText { get; set; }
+    public bool Flag1 { get; set; }
+    public bool Flag2 { get; set; }
 }

@@ -2,7 +2,7 @@ using System;
 
 using Android.App;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Sends a text note with identity and position. It sends directly when connected and otherwise, or

@@ -44,7 +44,7 @@ class DetailAdapter : BaseAdapter<DetailRow>
     /// </summary>
     public override int GetItemViewType(int position)
     {
-        TipoRigaDettaglio tipo = items[position].Tipo;
+        TipoRigaDettaglio tipo = items[position].RowType;
         switch (tipo)
         {
             case TipoRigaDettaglio.Normale:
@@ -100,7 +100,7 @@ class DetailAdapter : BaseAdapter<DetailRow>
 
         // Styling is applied again on every call because a recycled row still carries whatever the
         // previous item set on it.
-        switch (item.Tipo)
+        switch (item.RowType)
         {
             case TipoRigaDettaglio.Vuota:
             case TipoRigaDettaglio.Normale:
@@ -121,7 +121,7 @@ class DetailAdapter : BaseAdapter<DetailRow>
 
         // Separator and empty rows get no text, so whatever they show comes from their layout
         // alone.
-        switch (item.Tipo)
+        switch (item.RowType)
         {
             case TipoRigaDettaglio.Normale:
             case TipoRigaDettaglio.Evidenziata:
@@ -237,7 +237,7 @@ class IconTextAdapter : BaseAdapter<ItemInfo>
             view.FindViewById<ImageView>(Resource.Id.imageView3).SetImageResource(Resource.Drawable.img_ko);
         else
             view.FindViewById<ImageView>(Resource.Id.imageView3).SetImageResource(Resource.Drawable.img_ok);
-        view.FindViewById<TextView>(Resource.Id.textViewValore1).Text = item.Number;
+        view.FindViewById<TextView>(Resource.Id.textViewValore1).Text = item.Number.ToString();
         view.FindViewById<TextView>(Resource.Id.textViewNote).Text = item.Notes;
         return view;
     }
@@ -277,7 +277,7 @@ class RecordAdapter : BaseAdapter<ScheduleRecord>
         view.FindViewById<TextView>(Resource.Id.textViewField2).Text = item.Label;
         view.FindViewById<TextView>(Resource.Id.textViewField3).Text = item.Region;
         view.FindViewById<TextView>(Resource.Id.textViewField4).Text = item.Owner;
-        view.FindViewById<TextView>(Resource.Id.textViewField5).Text = item.Date.ToShortDateTimeString();
+        view.FindViewById<TextView>(Resource.Id.textViewField5).Text = item.UltimaVendita.ToShortDateTimeString();
 
         // The Owner row can only appear while FeatureFlags.IsFirstRun is set. Otherwise it is
         // always hidden, even when Owner has a value.
@@ -287,13 +287,13 @@ class RecordAdapter : BaseAdapter<ScheduleRecord>
             view.SetViewVisibility(Resource.Id.linField4, false);
         // Visibility is set for every item in both directions, so a reused row never keeps the
         // hidden or shown state of the item it held before.
-        view.SetViewVisibility(Resource.Id.linDataora, item.Date.IsValorizzata());
+        view.SetViewVisibility(Resource.Id.linDataora, item.UltimaVendita.IsValorizzata());
         view.SetViewVisibility(Resource.Id.linField3, item.Region.IsValorizzata());
         view.SetViewVisibility(Resource.Id.linField2, item.Label.IsValorizzata());
 
         // Disabled records show the grey QR icon and the others show the mini QR icon. The black
         // background is set in both cases.
-        if (item.Disabled)
+        if (!item.Attivo)
             view.FindViewById<ImageView>(Resource.Id.imageView1).SetImageResource(Resource.Drawable.qrcodegrey);
         else
             view.FindViewById<ImageView>(Resource.Id.imageView1).SetImageResource(Resource.Drawable.qrmini);
@@ -400,7 +400,7 @@ class MixedRowAdapter : BaseAdapter<ContactRecord>
     /// </summary>
     public override int GetItemViewType(int position)
     {
-        if (items[position].Mode == ServiceMode.Premium)
+        if (items[position].Mode == ContactRecord.ServiceMode.Premium)
             return ViewTypeNormal;
         if (items[position].Street == StringResources.Lookup(28109))
             return ViewTypeSeparator;
@@ -484,7 +484,7 @@ class SectionAdapter : BaseAdapter<ProductRecord2>
     /// </summary>
     public override int GetItemViewType(int position)
     {
-        if (items[position].Availability == AvailabilityMode.Enabled)
+        if (items[position].Availability == ProductRecord2.AvailabilityMode.Enabled)
             return ViewTypeNormal;
         if (items[position].Height == StringResources.Lookup(26848))
             return ViewTypeSeparator;

@@ -38,4 +38,5 @@ class FlagRecord
         get { return _defaultZone; }
         set { _defaultZone = value; }
     }
+    public bool IsSelected { get; set; }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Asks the server for visit history and keeps the rows as AddressBlock entries.

@@ -170,7 +170,7 @@ class ItemListLoader
 		rec.TypeCode = aXml.GetString2(StringResources.Lookup(50812));
 		rec.SecondName = aXml.GetString2(StringResources.Lookup(53158));
 		rec.FirstName = aXml.GetString2(StringResources.Lookup(53135));
-		rec.Reference = aXml.GetString2(StringResources.Lookup(50840));
+		rec.REFNO = aXml.GetString2(StringResources.Lookup(50840));
 		rec.ContactNumber = aXml.GetString2(StringResources.Lookup(53193));
 		rec.ContactName = aXml.GetString2(StringResources.Lookup(53168));
 		rec.ContactNote = aXml.GetString2(StringResources.Lookup(53209));
@@ -178,13 +178,13 @@ class ItemListLoader
 		rec.Info2 = aXml.GetString2(StringResources.Lookup(51190));
 		rec.Info3 = aXml.GetString2(StringResources.Lookup(49172));
 		rec.Info4 = aXml.GetString2(StringResources.Lookup(49192));
-		rec.Info5 = aXml.GetString2(StringResources.Lookup(49217));
+		rec.EXTRA5 = aXml.GetString2(StringResources.Lookup(49217));
 		rec.Flag1 = aXml.IsTrue(StringResources.Lookup(49237));
 		rec.Flag2 = aXml.IsTrue(StringResources.Lookup(49262));
 		rec.Status = aXml.GetString2(StringResources.Lookup(52528));
-		rec.Count1 = aXml.GetInt32(StringResources.Lookup(49273));
-		rec.Count2 = aXml.GetInt32(StringResources.Lookup(49282));
-		rec.Count3 = aXml.GetInt32(StringResources.Lookup(49290));
+		rec.Count1 = aXml.GetInt32(StringResources.Lookup(49273)).ToString();
+		rec.Count2 = aXml.GetInt32(StringResources.Lookup(49282)).ToString();
+		rec.Count3 = aXml.GetInt32(StringResources.Lookup(49290)).ToString();
 		rec.Amount = aXml.GetDecimal(StringResources.Lookup(49299));
 		rec.Quantity = aXml.GetInt32(StringResources.Lookup(49302));
 		rec.DocumentText = numDoc;
@@ -196,7 +196,7 @@ class ItemListLoader
 		rec.NameText = nome;
 		rec.ContactText = riferimento;
 		rec.PhoneText = aTel;
-		rec.Note = nota;
+		rec.REMARKS = nota;
 		rec.TotalsText = totali;
 		rec.DescriptionText = descrizione;
 

@@ -30,4 +30,5 @@ class ItemRecord
     public string Category { get => category; set => category = value; }
     public ItemState State { get => state; set => state = value; }
     public int Quantity { get => quantity; set => quantity = value; }
+    public int ImageResource { get; set; }
 }

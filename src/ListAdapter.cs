@@ -84,31 +84,31 @@ class OrderDetailAdapter : BaseAdapter<CustomerRecord>
         ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28091));
         ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28115));
 
-        view.FindViewById<TextView>(2131296603).Text = risorsa.Code;
-        view.FindViewById<TextView>(2131296626).Text = risorsa.Name;
-        view.FindViewById<TextView>(2131296624).Text = risorsa.StartNote;
-        view.FindViewById<TextView>(2131296625).Text = risorsa.StartDate.ToShortDateTimeString();
-        view.FindViewById<TextView>(2131296649).Text = risorsa.EndNote;
-        view.FindViewById<TextView>(2131296650).Text = risorsa.EndDate.ToShortDateTimeString();
-        view.FindViewById<TextView>(2131296640).Text = risorsa.Pieces.ToString();
-        view.FindViewById<TextView>(2131296598).Text = risorsa.Packages.ToString();
-        view.FindViewById<TextView>(2131296639).Text = risorsa.Pallets.ToString();
-        view.FindViewById<TextView>(2131296620).Text = risorsa.Address;
-        view.FindViewById<TextView>(2131296636).Text = risorsa.City;
-        view.FindViewById<TextView>(2131296632).Text = risorsa.Province;
-        view.FindViewById<TextView>(2131296619).Text = risorsa.Phone;
-        view.FindViewById<TextView>(2131296652).Text = risorsa.Email;
-        view.FindViewById<TextView>(2131296604).Text = risorsa.Reference;
+        view.FindViewById<TextView>(2131296603).Text = risorsa.DocumentText;
+        view.FindViewById<TextView>(2131296626).Text = risorsa.DateText;
+        view.FindViewById<TextView>(2131296624).Text = risorsa.AddressText;
+        view.FindViewById<TextView>(2131296625).Text = risorsa.OpenedAt.ToShortDateTimeString();
+        view.FindViewById<TextView>(2131296649).Text = risorsa.SecondAddressText;
+        view.FindViewById<TextView>(2131296650).Text = risorsa.ClosedAt.ToShortDateTimeString();
+        view.FindViewById<TextView>(2131296640).Text = risorsa.Count1;
+        view.FindViewById<TextView>(2131296598).Text = risorsa.Count2;
+        view.FindViewById<TextView>(2131296639).Text = risorsa.Count3;
+        view.FindViewById<TextView>(2131296620).Text = risorsa.NameText;
+        view.FindViewById<TextView>(2131296636).Text = risorsa.ContactText;
+        view.FindViewById<TextView>(2131296632).Text = risorsa.PhoneText;
+        view.FindViewById<TextView>(2131296619).Text = risorsa.REMARKS;
+        view.FindViewById<TextView>(2131296652).Text = risorsa.TotalsText;
+        view.FindViewById<TextView>(2131296604).Text = risorsa.DescriptionText;
         // The amount is formatted with a pattern read from the string resources, so a change to
         // that resource changes how every amount is displayed.
         view.FindViewById<TextView>(2131296617).Text = risorsa.Amount.ToString(StringResources.Lookup(28440));
-        view.FindViewById<TextView>(2131296644).Text = risorsa.Minutes.ToOreMinuti();
+        view.FindViewById<TextView>(2131296644).Text = risorsa.Quantity.ToOreMinuti();
 
         // The name block is shown only when this flag is set and the name has a value. Otherwise
         // it is always hidden.
         if (FeatureFlags.IsFirstRun)
         {
-            Dialogs.SetVisible(view, 2131296527, TextParser.HasValue(risorsa.Name));
+            Dialogs.SetVisible(view, 2131296527, TextParser.HasValue(risorsa.DateText));
         }
         else
         {
@@ -117,19 +117,19 @@ class OrderDetailAdapter : BaseAdapter<CustomerRecord>
 
         // Each contact block is hidden when its text has no value, so empty rows do not show a
         // label without content.
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasValue(risorsa.Address));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasValue(risorsa.City));
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasValue(risorsa.Province));
-        Dialogs.SetVisible(view, 2131296520, TextParser.HasValue(risorsa.Phone));
-        Dialogs.SetVisible(view, 2131296538, TextParser.HasValue(risorsa.Email));
-        Dialogs.SetVisible(view, 2131296508, TextParser.HasValue(risorsa.Reference));
+        Dialogs.SetVisible(view, 2131296521, TextParser.HasValue(risorsa.NameText));
+        Dialogs.SetVisible(view, 2131296534, TextParser.HasValue(risorsa.ContactText));
+        Dialogs.SetVisible(view, 2131296530, TextParser.HasValue(risorsa.PhoneText));
+        Dialogs.SetVisible(view, 2131296520, TextParser.HasValue(risorsa.REMARKS));
+        Dialogs.SetVisible(view, 2131296538, TextParser.HasValue(risorsa.TotalsText));
+        Dialogs.SetVisible(view, 2131296508, TextParser.HasValue(risorsa.DescriptionText));
 
         // The amount and time blocks are shown only when this flag is set, and then only when the
         // value is set. Otherwise both are hidden, even if values are present.
         if (FeatureFlags.IsArchived)
         {
             Dialogs.SetVisible(view, 2131296517, risorsa.Amount.IsValorizzato());
-            Dialogs.SetVisible(view, 2131296535, risorsa.Minutes.IsValorizzato());
+            Dialogs.SetVisible(view, 2131296535, risorsa.Quantity.IsValorizzato());
         }
         else
         {
@@ -365,7 +365,7 @@ class CategoryRowAdapter : BaseAdapter<FieldSpec>
         }
 
         view.FindViewById<TextView>(2131296544).Text = risorsa.Hint;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Label;
+        view.FindViewById<TextView>(2131296560).Text = risorsa.Name;
 
         if (risorsa.IsRequired)
         {
@@ -467,7 +467,7 @@ class InvoiceLineAdapter : BaseAdapter<AuditEntry>
 
         // Status must equal the localized string exactly. Any other value, including null, takes
         // the second branch.
-        if (risorsa.Status == StringResources.Lookup(28259))
+        if (risorsa.MovCode == StringResources.Lookup(28259))
         {
             view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28290)));
         }
@@ -476,7 +476,7 @@ class InvoiceLineAdapter : BaseAdapter<AuditEntry>
             view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28298)));
         }
 
-        if (risorsa.Status == StringResources.Lookup(28259))
+        if (risorsa.MovCode == StringResources.Lookup(28259))
         {
             view.FindViewById<ImageView>(2131296261).SetImageResource(2131230907);
             // The heading is built from the translated text in upper case, then a separator
@@ -491,7 +491,7 @@ class InvoiceLineAdapter : BaseAdapter<AuditEntry>
 
         // The kind line is filled only for this status. For other statuses it is cleared, so a
         // recycled row does not keep old text.
-        if (risorsa.Status == StringResources.Lookup(28580))
+        if (risorsa.MovCode == StringResources.Lookup(28580))
         {
             view.FindViewById<TextView>(2131296587).Text = ViewHelper.Translate(StringResources.Lookup(27132)) + StringResources.Lookup(28477) + risorsa.Kind;
         }
@@ -504,9 +504,9 @@ class InvoiceLineAdapter : BaseAdapter<AuditEntry>
 
         // Open entries use translated text in red. Closed entries show the close time in a colour
         // read from the resources.
-        if (risorsa.IsClosed)
+        if (risorsa.IsKeyRow)
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(27357)) + StringResources.Lookup(28477) + Dialogs.Format(risorsa.ClosedAt);
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(27357)) + StringResources.Lookup(28477) + Dialogs.Format(risorsa.DateTo);
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(27371)));
         }
         else
@@ -636,7 +636,7 @@ class RemovableItemAdapter : BaseAdapter<PhotoEntry>
         Button btnElimina = view.FindViewById<Button>(2131296382);
 
         ImageView immagine = view.FindViewById<ImageView>(2131296274);
-        immagine.SetImageBitmap(risorsa.Image);
+        immagine.SetImageBitmap(risorsa.Photo);
         // Child views in a list row are made non-focusable. A focusable child would take focus
         // away from the row and stop row clicks.
         immagine.Focusable = false;
@@ -719,7 +719,7 @@ class TotalRowAdapter : BaseAdapter<OrderHeader>
 
         // An OrderCode of 0 means no order number. It shows a fixed text instead of a prefix and
         // the number.
-        if (risorsa.OrderCode == 0)
+        if (TextParser.ToInt(risorsa.OrderCode) == 0)
         {
             view.FindViewById<TextView>(2131296565).Text = StringResources.Lookup(28306);
         }
@@ -773,7 +773,7 @@ class QuantityRowAdapter : BaseAdapter<ProductRecord>
         view.FindViewById<TextView>(2131296584).Text = risorsa.Brand;
         view.FindViewById<TextView>(2131296704).Text = risorsa.Color;
         // The quantity is formatted with a pattern stored in the string resources.
-        view.FindViewById<TextView>(2131296657).Text = risorsa.Quantity.ToString(StringResources.Lookup(28325));
+        view.FindViewById<TextView>(2131296657).Text = risorsa.AmountMeasured.ToString(StringResources.Lookup(28325));
 
         return view;
     }

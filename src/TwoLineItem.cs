@@ -1,0 +1,5 @@
+class TwoLineItem
+{
+    public string Text { get; set; }
+    public string Detail { get; set; }
+}
