@@ -271,4 +271,20 @@ class CustomerSnapshot
         get { return _SEQUENCE; }
         set { _SEQUENCE = value; }
     }
+
+    // The list's composed texts and counts, which the declared fields have no place for.
+    public string LocationDetail { get; set; }
+    public string AreaDetail { get; set; }
+    public string AreaExtra { get; set; }
+    public string DisplayName { get; set; }
+    public string SecondAddress { get; set; }
+    public string Location { get; set; }
+    public string Area { get; set; }
+    public string Notes { get; set; }
+    public string Label { get; set; }
+    public string Measurements { get; set; }
+    public string Summary { get; set; }
+    public int ItemCount { get; set; }
+    public int LineCount { get; set; }
+    public int PackageCount { get; set; }
 }

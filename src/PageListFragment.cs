@@ -61,29 +61,29 @@ internal class PageListFragment : global::Android.App.Fragment
         // earlier selection survives.
         AppState.a();
         AppState2.a.Clear();
-        AppState.em = snapshot.a;
-        AppState.en = snapshot.a;
-        AppState.eo = snapshot.b;
-        AppState.ep = snapshot.c;
-        AppState.eq = snapshot.d;
-        AppState.er = snapshot.e;
-        AppState.es = snapshot.f;
-        AppState.et = snapshot.g;
-        AppState.eu = snapshot.h;
-        AppState.ev = snapshot.i;
-        AppState.ew = snapshot.j;
-        AppState.ex = snapshot.k;
-        AppState.ey = snapshot.l;
-        AppState.ez = snapshot.m;
-        AppState.fa = snapshot.n;
-        AppState.fb = snapshot.b;
-        AppState.fc = snapshot.a;
-        AppState.fd = snapshot.b;
+        AppState.em = snapshot.ID;
+        AppState.en = snapshot.ID;
+        AppState.eo = snapshot.CUSTNAME;
+        AppState.ep = snapshot.REFNO;
+        AppState.eq = snapshot.REMARKS;
+        AppState.er = snapshot.AREAADDRESS;
+        AppState.es = snapshot.SecondAddress;
+        AppState.et = snapshot.Location;
+        AppState.eu = snapshot.Area;
+        AppState.ev = snapshot.Notes;
+        AppState.ew = snapshot.Label;
+        AppState.ex = snapshot.Measurements;
+        AppState.ey = snapshot.Summary;
+        AppState.ez = snapshot.DisplayName;
+        AppState.fa = snapshot.REFDOCREMARKS;
+        AppState.fb = snapshot.CUSTNAME;
+        AppState.fc = snapshot.ID;
+        AppState.fd = snapshot.CUSTNAME;
 
         ReportSubmitter submitter = new ReportSubmitter();
         // Submit runs on the thread that raised the click, so the error dialog is posted through
         // RunOnUiThread; on failure no later step runs and the page stays.
-        if (!submitter.Submit(this.mainActivity, snapshot.a))
+        if (!submitter.Submit(this.mainActivity, snapshot.ID))
         {
             this.mainActivity.RunOnUiThread(new Action(this.ShowSubmitError));
             return;

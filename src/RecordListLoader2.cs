@@ -20,13 +20,13 @@ class RecordListLoader2
 
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(58917), StringResources.Lookup(58925));
-        _rRWIn.AddInt32(StringResources.Lookup(58961), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58969), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58977), FeatureFlags.DefaultMode);
-        _rRWIn.AddString(StringResources.Lookup(58984), FeatureFlags.PendingMode);
-        _rRWIn.AddString(StringResources.Lookup(58992), FeatureFlags.NextMode);
-        _rRWIn.AddString(StringResources.Lookup(59005), FeatureFlags.StartMode);
-        _rRWIn.AddString(StringResources.Lookup(59020), FeatureFlags.EndMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58961), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58969), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58977), (int)FeatureFlags.DefaultMode);
+        _rRWIn.AddString(StringResources.Lookup(58984), FeatureFlags.PendingMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(58992), FeatureFlags.NextMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(59005), FeatureFlags.StartMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(59020), FeatureFlags.EndMode.ToString());
 
         byte[] bytes = new byte[0];
 
@@ -162,7 +162,7 @@ class RecordListLoader2
             }
             // The first decimal takes firstUnit as its suffix. The second uses a fixed suffix, and
             // the two extras use server-sent labels with no unit.
-            measurements = measurements + ViewHelper.Translate(StringResources.Lookup(63878)) + StringResources.Lookup(59171) + firstValue.ToString(StringResources.Lookup(63926)) + StringResources.Lookup(63988) + firstUnit;
+            measurements = measurements + ViewHelper.Translate(StringResources.Lookup(63878)) + StringResources.Lookup(59171) + ViewHelper.FormatNumber(firstValue, StringResources.Lookup(63926)) + StringResources.Lookup(63988) + firstUnit;
         }
         if (secondValue != decimal.Zero)
         {
@@ -170,7 +170,7 @@ class RecordListLoader2
             {
                 measurements = measurements + StringResources.Lookup(59242);
             }
-            measurements = measurements + ViewHelper.Translate(StringResources.Lookup(64334)) + StringResources.Lookup(59171) + secondValue.ToString(StringResources.Lookup(64471)) + StringResources.Lookup(64494);
+            measurements = measurements + ViewHelper.Translate(StringResources.Lookup(64334)) + StringResources.Lookup(59171) + ViewHelper.FormatNumber(secondValue, StringResources.Lookup(64471)) + StringResources.Lookup(64494);
         }
         if (firstExtraValue != decimal.Zero)
         {
@@ -178,7 +178,7 @@ class RecordListLoader2
             {
                 measurements = measurements + StringResources.Lookup(59242);
             }
-            measurements = measurements + firstExtraLabel + StringResources.Lookup(59171) + firstExtraValue.ToString(StringResources.Lookup(64471));
+            measurements = measurements + firstExtraLabel + StringResources.Lookup(59171) + ViewHelper.FormatNumber(firstExtraValue, StringResources.Lookup(64471));
         }
         if (secondExtraValue != decimal.Zero)
         {
@@ -186,7 +186,7 @@ class RecordListLoader2
             {
                 measurements = measurements + StringResources.Lookup(59242);
             }
-            measurements = measurements + secondExtraLabel + StringResources.Lookup(59171) + secondExtraValue.ToString(StringResources.Lookup(64471));
+            measurements = measurements + secondExtraLabel + StringResources.Lookup(59171) + ViewHelper.FormatNumber(secondExtraValue, StringResources.Lookup(64471));
         }
 
         string summary = reader.GetString2(StringResources.Lookup(64498));
@@ -198,36 +198,36 @@ class RecordListLoader2
         }
 
         CustomerSnapshot snapshot = new CustomerSnapshot();
-        snapshot.Id = reader.GetInt32(StringResources.Lookup(62545));
+        snapshot.ID = reader.GetInt32(StringResources.Lookup(62545));
         // The raw fields are stored beside the composed ones, so both forms are available to
         // callers.
-        snapshot.Title = reader.GetString2(StringResources.Lookup(59068));
-        snapshot.Subtitle = reader.GetString2(StringResources.Lookup(59079));
-        snapshot.Reference = reader.GetString2(StringResources.Lookup(62564));
+        snapshot.CUSTNAME = reader.GetString2(StringResources.Lookup(59068));
+        snapshot.EXTRA5 = reader.GetString2(StringResources.Lookup(59079));
+        snapshot.REFNO = reader.GetString2(StringResources.Lookup(62564));
         snapshot.LocationDetail = reader.GetString2(StringResources.Lookup(57497));
-        snapshot.LocationName = reader.GetString2(StringResources.Lookup(57478));
-        snapshot.Description = reader.GetString2(StringResources.Lookup(62595));
+        snapshot.LOCCD = reader.GetString2(StringResources.Lookup(57478));
+        snapshot.REMARKS = reader.GetString2(StringResources.Lookup(62595));
         snapshot.AreaDetail = reader.GetString2(StringResources.Lookup(57536));
-        snapshot.AreaName = reader.GetString2(StringResources.Lookup(57515));
+        snapshot.AREACD = reader.GetString2(StringResources.Lookup(57515));
         snapshot.AreaExtra = reader.GetString2(StringResources.Lookup(57583));
-        snapshot.Line1 = reader.GetString2(StringResources.Lookup(62655));
-        snapshot.Line2 = reader.GetString2(StringResources.Lookup(62676));
-        snapshot.Line3 = reader.GetString2(StringResources.Lookup(62707));
-        snapshot.Line4 = reader.GetString2(StringResources.Lookup(62725));
-        snapshot.Comment = reader.GetString2(StringResources.Lookup(63389));
-        snapshot.IsActive = reader.IsTrue(StringResources.Lookup(63409));
-        snapshot.IsLocked = reader.IsTrue(StringResources.Lookup(63434));
-        snapshot.TypeId = reader.GetInt32(StringResources.Lookup(63445));
-        snapshot.StatusId = reader.GetInt32(StringResources.Lookup(63454));
-        snapshot.GroupId = reader.GetInt32(StringResources.Lookup(63462));
-        snapshot.Amount = reader.GetDecimal(StringResources.Lookup(63471));
-        snapshot.OrderId = reader.GetInt32(StringResources.Lookup(63474));
+        snapshot.EXTRA1 = reader.GetString2(StringResources.Lookup(62655));
+        snapshot.EXTRA2 = reader.GetString2(StringResources.Lookup(62676));
+        snapshot.EXTRA3 = reader.GetString2(StringResources.Lookup(62707));
+        snapshot.EXTRA4 = reader.GetString2(StringResources.Lookup(62725));
+        snapshot.REFDOCREMARKS = reader.GetString2(StringResources.Lookup(63389));
+        snapshot.POSTED = reader.IsTrue(StringResources.Lookup(63409));
+        snapshot.CALLLOGS = reader.IsTrue(StringResources.Lookup(63434));
+        snapshot.JobType = reader.GetInt32(StringResources.Lookup(63445));
+        snapshot.StatusSelesai = reader.GetInt32(StringResources.Lookup(63454));
+        snapshot.LineType = reader.GetInt32(StringResources.Lookup(63462));
+        snapshot.AMOUNT = reader.GetDecimal(StringResources.Lookup(63471));
+        snapshot.SEQUENCE = reader.GetInt32(StringResources.Lookup(63474));
         snapshot.DisplayName = displayName;
-        snapshot.SecondaryInfo = secondaryInfo;
-        snapshot.Address = address;
-        snapshot.StartTime = reader.GetDateTime(StringResources.Lookup(63485));
+        snapshot.EXTRA6 = secondaryInfo;
+        snapshot.AREAADDRESS = address;
+        snapshot.CREATEDATETIME = reader.GetDateTime(StringResources.Lookup(63485));
         snapshot.SecondAddress = secondAddress;
-        snapshot.EndTime = reader.GetDateTime(StringResources.Lookup(61539));
+        snapshot.MODIFYDATETIME = reader.GetDateTime(StringResources.Lookup(61539));
         snapshot.Location = location;
         snapshot.Area = area;
         snapshot.Notes = notes;

@@ -93,39 +93,39 @@ class SummaryListAdapter : BaseAdapter<CustomerSnapshot>
         ViewHelper.SetText(view, 2131296582, StringResources.Lookup(25873));
         ViewHelper.SetText(view, 2131296685, StringResources.Lookup(25880));
 
-        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.Code;
-        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.Description;
+        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.REFNO;
+        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.REMARKS;
 
-        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.Status;
-        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.StartDate);
+        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.Summary;
+        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.CREATEDATETIME);
 
-        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.Operator;
-        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.EndDate);
+        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.CREATEUSER;
+        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.MODIFYDATETIME);
 
         // Counts are shown as plain integers, including zero.
         view.FindViewById<TextView>(2131296640).Text = genericoDettaglioAttivita.ItemCount.ToString();
         view.FindViewById<TextView>(2131296598).Text = genericoDettaglioAttivita.LineCount.ToString();
 
         view.FindViewById<TextView>(2131296639).Text = genericoDettaglioAttivita.PackageCount.ToString();
-        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.Source;
+        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.AREAADDRESS;
 
-        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.Destination;
-        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.Division;
+        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.SecondAddress;
+        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.Location;
 
-        view.FindViewById<TextView>(2131296619).Text = genericoDettaglioAttivita.Category;
+        view.FindViewById<TextView>(2131296619).Text = genericoDettaglioAttivita.Label;
         view.FindViewById<TextView>(2131296652).Text = genericoDettaglioAttivita.Area;
 
         view.FindViewById<TextView>(2131296604).Text = genericoDettaglioAttivita.Notes;
         // The format for planned hours comes from the string lookup rather than a literal.
-        view.FindViewById<TextView>(2131296617).Text = genericoDettaglioAttivita.PlannedHours.ToString(StringResources.Lookup(25961));
+        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(genericoDettaglioAttivita.AMOUNT, StringResources.Lookup(25961));
 
-        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.SpentMinutes);
+        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.Progress);
 
         // Description shows only when the setting allows it and there is text; the else resets a
         // recycled row.
         if (FeatureFlags.IsFirstRun)
         {
-            Dialogs.SetVisible(view, 2131296527, TextParser.HasText(genericoDettaglioAttivita.Description));
+            Dialogs.SetVisible(view, 2131296527, TextParser.HasText(genericoDettaglioAttivita.REMARKS));
         }
         else
         {
@@ -133,10 +133,10 @@ class SummaryListAdapter : BaseAdapter<CustomerSnapshot>
         }
 
         // Each text section shows only when its value has text.
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.Source));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.Destination));
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.Division));
-        Dialogs.SetVisible(view, 2131296520, TextParser.HasText(genericoDettaglioAttivita.Category));
+        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.AREAADDRESS));
+        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.SecondAddress));
+        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.Location));
+        Dialogs.SetVisible(view, 2131296520, TextParser.HasText(genericoDettaglioAttivita.Label));
         Dialogs.SetVisible(view, 2131296538, TextParser.HasText(genericoDettaglioAttivita.Area));
         Dialogs.SetVisible(view, 2131296508, TextParser.HasText(genericoDettaglioAttivita.Notes));
 
@@ -144,8 +144,8 @@ class SummaryListAdapter : BaseAdapter<CustomerSnapshot>
         // set; otherwise both are hidden so recycled rows are reset.
         if (FeatureFlags.IsArchived)
         {
-            Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(genericoDettaglioAttivita.PlannedHours));
-            Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(genericoDettaglioAttivita.SpentMinutes));
+            Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(genericoDettaglioAttivita.AMOUNT));
+            Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(genericoDettaglioAttivita.Progress));
         }
         else
         {

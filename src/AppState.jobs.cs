@@ -1,0 +1,16 @@
+internal static partial class AppState
+{
+    // The row picked in the job list (PageListFragment).
+    public static int em, en, fc;
+    public static string eo = "", ep = "", eq = "", er = "", es = "", et = "", eu = "", ev = "", ew = "", ex = "", ey = "",
+        ez = "", fa = "", fb = "", fd = "";
+
+    /// <summary>
+    /// Clears the picked row.
+    /// </summary>
+    public static void a()
+    {
+        em = en = fc = 0;
+        eo = ep = eq = er = es = et = eu = ev = ew = ex = ey = ez = fa = fb = fd = "";
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using SelneRex.Classi;
+
+/// <summary>
+/// The page after a job is picked or left: the jobs with their closed state, and the entry into
+/// the hub for the current record, chosen by its type as the hub screens choose among each other.
+/// </summary>
+[Obsolete]
+internal class ExtrasFragment : Android.App.Fragment
+{
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        View view = inflater.Inflate(Resource.Layout.fragment_extras, container, false);
+        string records = "";
+        foreach (AppState2.Record record in AppState2.Records)
+        {
+            records += record.Code + " " + record.Title + " " + record.IsClosed.ToStringSiNo() + "\n";
+        }
+        view.FindViewById<TextView>(Resource.Id.extrasRecords).Text = records.TrimEnd();
+        view.FindViewById<Button>(Resource.Id.extrasHubButton).Click += (sender, e) => OpenHub();
+        view.FindViewById<Button>(Resource.Id.extrasBackButton).Click += (sender, e) => FragmentNavigator.Pop();
+        return view;
+    }
+
+    private static void OpenHub()
+    {
+        // Filled in as the hub screens come into the build.
+    }
+}

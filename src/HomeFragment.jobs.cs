@@ -1,0 +1,16 @@
+using System;
+using Android.Views;
+
+partial class HomeFragment
+{
+    [Obsolete]
+    partial void AddJobEntries()
+    {
+        View jobList = this.view.FindViewById(Resource.Id.jobListButton);
+        if (jobList != null)
+        {
+            jobList.Click += (sender, e) => FragmentNavigator.Push(new PageListFragment());
+            this.view.FindViewById(Resource.Id.jobHubButton).Click += (sender, e) => FragmentNavigator.Push(new ExtrasFragment());
+        }
+    }
+}
