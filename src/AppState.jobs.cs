@@ -1,5 +1,8 @@
 internal static partial class AppState
 {
+    // The device's form: ButtonLayoutHelper sizes buttons on the short or the long screen side.
+    public static string co = "";
+
     // The row picked in the job list (PageListFragment).
     public static int em, en, fc;
     public static string eo = "", ep = "", eq = "", er = "", es = "", et = "", eu = "", ev = "", ew = "", ex = "", ey = "",

@@ -69,7 +69,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 TextBlock item = new TextBlock
                 {
-                    Title = StringResources.Lookup(19531),
+                    ConfStock = StringResources.Lookup(19531),
                     Subtitle = record.FullName,
                     Summary = record.PhoneNumber,
                     IsEnabled = record.IsPrimary,
@@ -85,7 +85,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 TextBlock item = new TextBlock
                 {
-                    Title = StringResources.Lookup(18521),
+                    ConfStock = StringResources.Lookup(18521),
                     Subtitle = record.FullName,
                     Summary = record.PhoneNumber,
                     IsEnabled = record.IsPrimary,
@@ -150,7 +150,7 @@ internal class ChecklistFragment : Android.App.Fragment
             // Mandatory rows are found by matching Title, then finding the record with the same
             // FullName for the code and checking IsPrimary. A row whose name no longer resolves is
             // never treated as mandatory.
-            if (item.Title == StringResources.Lookup(18721))
+            if (item.ConfStock == StringResources.Lookup(18721))
             {
                 foreach (var record in GetRecordsForCode(firstCode))
                 {
@@ -174,7 +174,7 @@ internal class ChecklistFragment : Android.App.Fragment
                 }
             }
 
-            if (item.Title == StringResources.Lookup(19023))
+            if (item.ConfStock == StringResources.Lookup(19023))
             {
                 foreach (var record in GetRecordsForCode(secondCode))
                 {
@@ -210,7 +210,7 @@ internal class ChecklistFragment : Android.App.Fragment
 
                     // Rows with the first title are labelled with one suffix, and every other row
                     // is labelled with the second suffix.
-                    if (item.Title == StringResources.Lookup(18721))
+                    if (item.ConfStock == StringResources.Lookup(18721))
                     {
                         photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
                     }
@@ -265,7 +265,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 results.Add(new ElementoCheckListValorizzato
                 {
-                    MotriceRimorchio = item.Title,
+                    MotriceRimorchio = item.ConfStock,
                     Codice = item.Subtitle,
                     Stato = item.Footer,
                 });
@@ -356,7 +356,7 @@ internal class ChecklistFragment : Android.App.Fragment
             if (index >= items.Count)
                 break;
 
-            if (items[index].Title == clicked.Title)
+            if (items[index].ConfStock == clicked.ConfStock)
             {
                 if (items[index].Subtitle == clicked.Subtitle)
                 {

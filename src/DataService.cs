@@ -4,6 +4,7 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using SelneRex.Classi;
 
 /// <summary>
 /// Passes route points to the navigation app: over its bound Messenger when connected, otherwise
@@ -23,11 +24,13 @@ internal class DataService
 
     private static int MessageInit = 305;
 
-    private Messenger messenger;
+    // The navigation service's link, one piece of code with PtvServiceConnection; it is bound
+    // only while connected.
+    private PtvServiceConnection connection = default;
 
-    private bool isBound = default;
+    private Messenger messenger { get { return connection.Messenger; } }
 
-    private BoundConnection connection = default;
+    private bool isBound { get { return connection != null && connection.IsConnected; } }
 
     private string packageName = "";
 
@@ -38,27 +41,6 @@ internal class DataService
         public double Longitude;
 
         public string Label;
-    }
-
-    private class BoundConnection : Java.Lang.Object, IServiceConnection
-    {
-        private DataService owner;
-
-        public BoundConnection(DataService owner) => this.owner = owner;
-
-        public void OnServiceConnected(ComponentName name, IBinder service)
-        {
-            owner.messenger = new Messenger(service);
-            owner.isBound = true;
-        }
-
-        public void OnServiceDisconnected(ComponentName name)
-        {
-            // Dispose is called without a null check, so this assumes a connect happened first.
-            owner.messenger.Dispose();
-            owner.messenger = null;
-            owner.isBound = false;
-        }
     }
 
     public void SendPoints(Activity activity, List<GeoPoint> points)
@@ -213,7 +195,7 @@ internal class DataService
             {
                 Intent intent = new Intent();
                 intent.SetClassName(packageName, StringResources.Lookup(53717));
-                connection = new BoundConnection(this);
+                connection = new PtvServiceConnection(this);
                 activity.BindService(intent, connection, Bind.AutoCreate);
             }
             catch
@@ -234,9 +216,8 @@ internal class DataService
             {
             }
 
-            // Cleared here because unbinding does not trigger OnServiceDisconnected; the messenger
-            // reference is left as it was.
-            isBound = false;
+            // Cleared here because unbinding does not trigger OnServiceDisconnected.
+            connection = null;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SelneRex.Structs;
 using Android.App;
 using Android.Views;
 
@@ -42,5 +43,18 @@ internal static partial class Dialogs
             }
         }
         return string.Join(" ", lines);
+    }
+
+    public static bool ab(Activity activity) { return IsConnected(activity); }
+
+    /// <summary>
+    /// The checklist's pictures under the section (tractor or trailer) they belong to.
+    /// </summary>
+    public static byte[] bc(List<Immagine> images, string section)
+    {
+        RecordBuilder builder = new RecordBuilder();
+        builder.AddString("SEZIONE", section);
+        builder.AddBytes("IMMAGINI", SerializeImages(images));
+        return builder.Serialize();
     }
 }

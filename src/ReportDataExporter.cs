@@ -10,15 +10,15 @@ class ReportDataExporter
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(50500), StringResources.Lookup(50508));
-        _rRWIn.AddInt32(StringResources.Lookup(49506), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(49466), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(49499), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(49506), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(49466), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(49499), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(49428), FeatureFlags.HasPermission);
         _rRWIn.AddInt16(StringResources.Lookup(49448), recordType);
         _rRWIn.AddDateTime(StringResources.Lookup(50302), DateTime.Now);
         _rRWIn.AddDateTime(StringResources.Lookup(49486), DateTime.Now.ToUniversalTime());
-        _rRWIn.AddString(StringResources.Lookup(50395), FeatureFlags.SelectedMode);
-        _rRWIn.AddString(StringResources.Lookup(49474), FeatureFlags.HighlightMode);
+        _rRWIn.AddString(StringResources.Lookup(50395), FeatureFlags.SelectedMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(49474), FeatureFlags.HighlightMode.ToString());
         _rRWIn.AddString(StringResources.Lookup(49443), text);
         // The decimals are added in the order second, third, first, matched to their keys.
         _rRWIn.AddDecimal(StringResources.Lookup(49400), secondValue);

@@ -11,15 +11,15 @@ class ReportFileWriter
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(59537), StringResources.Lookup(59545));
-        _rRWIn.AddInt32(StringResources.Lookup(59460), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(59595), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(61315), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(59460), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(59595), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(61315), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(59517), FeatureFlags.HasPermission);
         _rRWIn.AddInt16(StringResources.Lookup(59450), recordType);
         _rRWIn.AddDateTime(StringResources.Lookup(59528), DateTime.Now);
         _rRWIn.AddDateTime(StringResources.Lookup(59468), DateTime.Now.ToUniversalTime());
-        _rRWIn.AddString(StringResources.Lookup(59510), FeatureFlags.SelectedMode);
-        _rRWIn.AddString(StringResources.Lookup(61356), FeatureFlags.HighlightMode);
+        _rRWIn.AddString(StringResources.Lookup(59510), FeatureFlags.SelectedMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(61356), FeatureFlags.HighlightMode.ToString());
 
         // Only a successful send returns early. Every other path tries the file save.
         if (Dialogs.IsConnected(activity))

@@ -31,7 +31,12 @@ namespace Android.Content
         public Permission CheckSelfPermission(string permission) => Permission.Granted;
 
         public virtual void StartActivity(Intent intent) => Device.StartActivity(intent, -1, this as Activity, null);
-        public virtual bool BindService(Intent service, IServiceConnection connection, Bind flags) => false;
+        /// <summary>No service app is installed here: the bind is recorded as sent, and nothing connects.</summary>
+        public virtual bool BindService(Intent service, IServiceConnection connection, Bind flags)
+        {
+            Device.Sent(service);
+            return false;
+        }
         public virtual void UnbindService(IServiceConnection connection) { }
 
         static Java.IO.File Made(Java.IO.File dir)

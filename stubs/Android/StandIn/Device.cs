@@ -300,7 +300,12 @@ namespace StandIn
             if (intent == null) throw new ArgumentNullException(nameof(intent));
             if (intent.TargetType != null && typeof(Activity).IsAssignableFrom(intent.TargetType)) Post(() => Launch(intent, requestCode, from, fragment));
             else if (requestCode >= 0) lock (pending) pending.Add(new Pending { Intent = intent, Code = requestCode, Activity = from, Fragment = fragment });
-            else lock (intents) intents.Add(intent);
+            else Sent(intent);
+        }
+
+        internal static void Sent(Intent intent)
+        {
+            lock (intents) intents.Add(intent);
         }
 
         static void Launch(Intent intent, int requestCode, Activity from, Fragment fragment)

@@ -52,12 +52,36 @@ namespace com.companyname.SELNEREX {
 			public const int minutesRow = 2131296535;
 			public const int jobListButton = 2131296910;
 			public const int jobHubButton = 2131296911;
+			public const int array = 2131296999;
+			public const int child = 2131296998;
+			public const int cover = 2131296997;
+			public const int doc_button = 2131296996;
+			public const int photo_button = 2131296995;
+			public const int video_button = 2131296994;
+			public const int step1 = 2131296993;
+			public const int step2 = 2131296992;
+			public const int step3 = 2131296991;
+			public const int step4 = 2131296990;
+			public const int step5 = 2131296989;
+			public const int step6 = 2131296988;
+			public const int step7 = 2131296987;
+			public const int step8 = 2131296986;
+			public const int step9 = 2131296985;
+			public const int step10 = 2131296984;
 		}
 
 		public partial class Layout {
 			public const int fragment_extras = 2131493040;
 			public const int app_bar_ws_itip = 2131493041;
 			public const int row_summary_list = 2131492963;
+		}
+
+		public partial class Drawable {
+			public const int checked_dot = 2131231010;
+		}
+
+		public partial class Style {
+			public const int caption_upload_button_sydalor = 2131689472;
 		}
 	}
 }
