@@ -11,15 +11,15 @@ class ActivityDataExporter
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(52757), StringResources.Lookup(52765));
-        _rRWIn.AddInt32(StringResources.Lookup(52749), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(52219), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(50196), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(52749), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(52219), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(50196), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(52178), FeatureFlags.HasPermission);
         _rRWIn.AddInt16(StringResources.Lookup(52874), recordType);
         _rRWIn.AddDateTime(StringResources.Lookup(50179), DateTime.Now);
         _rRWIn.AddDateTime(StringResources.Lookup(52850), DateTime.Now.ToUniversalTime());
-        _rRWIn.AddString(StringResources.Lookup(52863), FeatureFlags.SelectedMode);
-        _rRWIn.AddString(StringResources.Lookup(50184), FeatureFlags.HighlightMode);
+        _rRWIn.AddString(StringResources.Lookup(52863), FeatureFlags.SelectedMode.ToString());
+        _rRWIn.AddString(StringResources.Lookup(50184), FeatureFlags.HighlightMode.ToString());
         _rRWIn.AddString(StringResources.Lookup(52830), text);
         // The decimals are added in the order second, third, first. The key for each value
         // matters, not the parameter order.

@@ -45,7 +45,6 @@ internal static partial class AppState
 
     // Position, kept up to date by MainActivity's location updates; Reset leaves these.
     public static decimal latitude, longitude, accuracy, speed, altitude;
-    public static decimal CurrentLatitude, CurrentLongitude;
     public static DateTime lastFixUtc, lastUpdate;
     public static bool gpsEnabled;
 

@@ -1,6 +1,6 @@
 using System;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Sends a diagnostics record of position, timestamps, counters and GPS state.

@@ -21,5 +21,6 @@ public class MainActivity : Activity
 
         this.SetContentView(Resource.Layout.activity_main);
         this.FragmentManager.BeginTransaction().Add(2131296485, new ActivationFragment()).Commit();
+        BackgroundServices.Start(this);
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 using Android.App;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Writes a snapshot of identity and the last known position to a local file; nothing is sent from

@@ -9,9 +9,9 @@ class RecordImporter
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(6179), StringResources.Lookup(6211));
-        _rRWIn.AddInt32(StringResources.Lookup(6251), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6259), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6267), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6251), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6259), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6267), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddInt32(StringResources.Lookup(6274), recordId);
         byte[] _out = new byte[0];
         if (!Dialogs.SendRequest(_rRWIn.Serialize(), ref _out))

@@ -7,9 +7,9 @@ class ServerMessageFetcher
     {
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(58833), StringResources.Lookup(58849));
-        _rRWIn.AddInt32(StringResources.Lookup(58877), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58885), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(58893), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58877), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58885), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(58893), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(58900), FeatureFlags.HasPermission);
 
         byte[] bytes = new byte[0];

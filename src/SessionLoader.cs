@@ -10,13 +10,13 @@ class SessionLoader
     {
         RecordBuilder rRWIn = new RecordBuilder();
         rRWIn.AddString(StringResources.Lookup(60182), StringResources.Lookup(60188));
-        rRWIn.AddInt32(StringResources.Lookup(60245), FeatureFlags.FallbackMode);
-        rRWIn.AddInt32(StringResources.Lookup(60253), FeatureFlags.ActiveMode);
-        rRWIn.AddInt32(StringResources.Lookup(60261), FeatureFlags.DefaultMode);
-        rRWIn.AddString(StringResources.Lookup(60268), FeatureFlags.PendingMode);
-        rRWIn.AddString(StringResources.Lookup(60276), FeatureFlags.NextMode);
-        rRWIn.AddString(StringResources.Lookup(58614), FeatureFlags.StartMode);
-        rRWIn.AddString(StringResources.Lookup(58625), FeatureFlags.EndMode);
+        rRWIn.AddInt32(StringResources.Lookup(60245), (int)FeatureFlags.FallbackMode);
+        rRWIn.AddInt32(StringResources.Lookup(60253), (int)FeatureFlags.ActiveMode);
+        rRWIn.AddInt32(StringResources.Lookup(60261), (int)FeatureFlags.DefaultMode);
+        rRWIn.AddString(StringResources.Lookup(60268), FeatureFlags.PendingMode.ToString());
+        rRWIn.AddString(StringResources.Lookup(60276), FeatureFlags.NextMode.ToString());
+        rRWIn.AddString(StringResources.Lookup(58614), FeatureFlags.StartMode.ToString());
+        rRWIn.AddString(StringResources.Lookup(58625), FeatureFlags.EndMode.ToString());
         byte[] bytes = new byte[0];
         if (!Dialogs.SendRequest(rRWIn.Serialize(), ref bytes))
         {

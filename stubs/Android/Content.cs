@@ -29,6 +29,7 @@ namespace Android.Content
         public string GetString(int resId) => Resources.GetString(resId);
         public virtual Java.Lang.Object GetSystemService(string name) => name == LocationService ? Device.Location : null;
         public Permission CheckSelfPermission(string permission) => Permission.Granted;
+        public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
 
         public virtual void StartActivity(Intent intent) => Device.StartActivity(intent, -1, this as Activity, null);
         public virtual bool BindService(Intent service, IServiceConnection connection, Bind flags) => false;
@@ -38,6 +39,46 @@ namespace Android.Content
         {
             System.IO.Directory.CreateDirectory(dir.Path);
             return dir;
+        }
+    }
+
+    public enum FileCreationMode { Private = 0 }
+
+    public interface ISharedPreferences
+    {
+        string GetString(string key, string defValue);
+        ISharedPreferencesEditor Edit();
+    }
+
+    public interface ISharedPreferencesEditor
+    {
+        ISharedPreferencesEditor PutString(string key, string value);
+        void Apply();
+        bool Commit();
+    }
+
+    /// <summary>A preferences file: shared_prefs/NAME.json in the device's data folder, written at Apply or Commit.</summary>
+    sealed class SharedPreferences : ISharedPreferences, ISharedPreferencesEditor
+    {
+        readonly string path;
+        readonly Dictionary<string, string> values;
+
+        internal SharedPreferences(string name)
+        {
+            path = System.IO.Path.Combine(Device.DataDir, "shared_prefs", name + ".json");
+            values = System.IO.File.Exists(path) ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(path)) : new Dictionary<string, string>();
+        }
+
+        public string GetString(string key, string defValue) => values.TryGetValue(key, out var v) ? v : defValue;
+        public ISharedPreferencesEditor Edit() => this;
+        public ISharedPreferencesEditor PutString(string key, string value) { values[key] = value; return this; }
+        public void Apply() => Commit();
+
+        public bool Commit()
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+            System.IO.File.WriteAllText(path, System.Text.Json.JsonSerializer.Serialize(values));
+            return true;
         }
     }
 
