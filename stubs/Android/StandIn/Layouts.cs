@@ -89,12 +89,11 @@ namespace StandIn
             : v == "wrap_content" ? ViewGroup.LayoutParams.WrapContent
             : int.TryParse(new string(v.TakeWhile(char.IsDigit).ToArray()), out int n) ? n : ViewGroup.LayoutParams.WrapContent;
 
-        /// <summary>A plain name is an Android.Widget or Android.Views class; a dotted one is a .NET full type name in any loaded assembly.</summary>
+        /// <summary>A plain name is an Android.Widget or Android.Views class, else the app's own class of no namespace; a dotted one is a .NET full type name in any loaded assembly.</summary>
         static Type ViewType(string element, string layout)
         {
-            var t = element.Contains('.')
-                ? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(element, false)).FirstOrDefault(x => x != null)
-                : typeof(View).Assembly.GetType("Android.Widget." + element) ?? typeof(View).Assembly.GetType("Android.Views." + element);
+            var t = (element.Contains('.') ? null : typeof(View).Assembly.GetType("Android.Widget." + element) ?? typeof(View).Assembly.GetType("Android.Views." + element))
+                ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(element, false)).FirstOrDefault(x => x != null);
             return t != null && typeof(View).IsAssignableFrom(t) ? t : throw new InflateException("Layout " + layout + ".xml: unknown view class <" + element + ">");
         }
 

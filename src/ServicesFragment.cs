@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using SelneRex.Classi;
+
+/// <summary>
+/// The values the server holds for this device, user and current record, one row each, with the
+/// server's checks and the sends no job screen makes. The circle fills as the rows load.
+/// </summary>
+class ServicesFragment : Fragment
+{
+    private const int LoadedRows = 14;
+    private const int PickPhoto = 1;
+    private Activity activity;
+    private View view;
+    private int loaded;
+
+    public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+    {
+        this.activity = this.Activity;
+        this.view = inflater.Inflate(Resource.Layout.fragment_services, container, false);
+        this.view.FindViewById<Button>(Resource.Id.authCheckButton).Click += (sender, e) =>
+        {
+            int code = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.serviceCode).Text);
+            AuthCheck check = new AuthCheck();
+            this.Run(() => this.Show(Resource.Id.authCheckRow, check.Validate(code), check.IsValid.ToStringSiNo()));
+        };
+        this.view.FindViewById<Button>(Resource.Id.activityButton).Click += (sender, e) =>
+        {
+            string note = this.view.FindViewById<EditText>(Resource.Id.serviceNote).Text;
+            this.Run(() => this.Report(new ActivityDataExporter().ExportActivityData(this.activity, AppState2.GetFirstRecord().Id, AppState.accuracy, AppState.latitude, AppState.longitude, note)));
+        };
+        this.view.FindViewById<Button>(Resource.Id.photoButton).Click += (sender, e) => this.StartActivityForResult(new Intent(Intent.ActionPick), PickPhoto);
+        this.Run(this.Load);
+        return this.view;
+    }
+
+    public override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+    {
+        base.OnActivityResult(requestCode, resultCode, data);
+        if (requestCode == PickPhoto && resultCode == Result.Ok)
+        {
+            string path = data.Data.Path;
+            this.Run(() => this.Report(new ImageUploader().Upload(this.activity, BitmapFactory.DecodeFile(path), Path.GetFileName(path))));
+        }
+    }
+
+    private void Load()
+    {
+        int record = AppState.RecordId;
+        ProfileReader profile = new ProfileReader();
+        this.Show(Resource.Id.profileRow, profile.Read(), profile.Number, profile.Date.ToShortDateTimeString(), profile.Title, profile.Text);
+        StatusFetcher status = new StatusFetcher();
+        this.Show(Resource.Id.statusRow, status.Fetch(0, AppState.RecordKind, record), status.Status, status.Message, status.Retries);
+        RecordHeader header = new RecordHeader();
+        this.Show(Resource.Id.headerRow, header.ReadHeader(), header.Timestamp.ToShortDateTimeString(), header.Sequence, header.Rank, header.Quantity, header.Total,
+            header.Offset, header.Limit, header.Width, header.Height, header.Depth, header.Scale, header.Ratio, header.Margin, header.Version);
+        DimensionsFetcher dimensions = new DimensionsFetcher();
+        this.Show(Resource.Id.dimensionsRow, dimensions.Fetch(), dimensions.Width, dimensions.Height);
+        ConfigFetcher config = new ConfigFetcher();
+        this.Show(Resource.Id.configRow, config.Fetch(record), config.Data.Length);
+        CountFetcher count = new CountFetcher();
+        this.Show(Resource.Id.countRow, count.Fetch(), count.Count);
+        CountFetcher2 count2 = new CountFetcher2();
+        this.Show(Resource.Id.count2Row, count2.Load(), count2.Count);
+        SessionLoader session = new SessionLoader();
+        this.Show(Resource.Id.sessionRow, session.LoadSession(), session.ResultCode);
+        DetailReader detail = new DetailReader();
+        this.Show(Resource.Id.detailRow, detail.Label(record), detail.Title, detail.Kind, detail.Description, detail.Number, detail.Count);
+        DetailRecordReader details = new DetailRecordReader();
+        this.Show(Resource.Id.detailRecordRow, details.Code(record), details.Name, details.Title, details.Region, details.City, details.PostalCode, details.Country,
+            details.Phone, details.Email, details.Website, details.Notes, details.Reference, details.Owner, details.Category, details.Origin, details.Number,
+            details.Description, details.Level, details.Comment, details.IsEnabled.ToStringSiNo(), details.IsVerified.ToStringSiNo());
+        bool imported = new RecordImporter().ImportRecords(record);
+        AppState2.Record first = AppState2.GetFirstRecord();
+        this.Show(Resource.Id.importRow, imported, first.Amount, first.Quantity, first.StartDate.ToShortDateTimeString(), first.EndDate.ToShortDateTimeString());
+        this.Show(Resource.Id.updateRow, new UpdateApplier().ApplyUpdates(), true.ToStringSiNo());
+        StatusChecker state = new StatusChecker();
+        this.Show(Resource.Id.statusCheckRow, state.Check(), state.IsActive.ToStringSiNo(), state.IsPending.ToStringSiNo());
+        AuthorizationChecker authorization = new AuthorizationChecker();
+        this.Show(Resource.Id.authorizationRow, authorization.Authorize(record), authorization.IsAuthorized.ToStringSiNo());
+    }
+
+    private void Run(Action work)
+    {
+        ThreadPool.QueueUserWorkItem(o => work());
+    }
+
+    /// <summary>
+    /// Shows the values in the row when the call went through; a failed call leaves it empty.
+    /// </summary>
+    private void Show(int row, bool ok, params object[] values)
+    {
+        string text = ok ? string.Join(" | ", values) : "";
+        this.activity.RunOnUiThread(() =>
+        {
+            this.view.FindViewById<TextView>(row).Text = text;
+            this.view.FindViewById<CircleProgressView>(Resource.Id.serviceProgress).CircleRadius(Math.Min(100, 100 * ++this.loaded / LoadedRows));
+        });
+    }
+
+    private void Report(bool sent)
+    {
+        if (!sent)
+        {
+            this.activity.RunOnUiThread(() => Dialogs.ShowConnectionError(this.activity));
+        }
+    }
+}
