@@ -36,4 +36,100 @@ public class ServicesTests
             Assert.Contains(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(592)), f => File.ReadAllText(f).Contains("7.68"));
         }
     }
+
+    [Fact]
+    public void HomeShowsTheServerMessageAndTheServicePageShowsEachFetchedValueAndCheck()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.WriteTable("s58849", "[{\"s58915\": \"s100\"}]");
+            app.WriteTable("s163", "[{\"s220\": 3, \"s239\": \"s101\", \"s260\": \"s102\"}]");
+            app.WriteTable("s7992", "[{\"s8155\": 2, \"s8158\": \"s103\", \"s8160\": 1}]");
+            app.WriteTable("s56617", "[{\"s55226\": 4, \"s55287\": 9}]");
+            app.WriteTable("s610", "[{\"s723\": 640, \"s728\": 480}]");
+            app.WriteTable("s5450", "[{\"s4239\": [{\"s1\": 1}]}]");
+            app.WriteTable("s782", "[{\"s899\": 12}]");
+            app.WriteTable("s64366", "[{\"s63363\": 5}]");
+            app.WriteTable("s60188", "[{\"s58633\": 7}]");
+            app.WriteTable("s56464", "[{\"s54906\": \"s104\", \"s54723\": 2}]");
+            app.WriteTable("s7849", "[{\"s8093\": \"s105\", \"s5673\": \"S\"}]");
+            app.WriteTable("s6211", "[{\"s6297\": 1, \"s6324\": 2.5, \"s6300\": 6}]");
+            app.WriteTable("s52114", "[{\"s52162\": \"W1\", \"s52159\": \"s106\"}]");
+            app.WriteTable("s65050", "[{\"s65213\": \"\"}]");
+            app.WriteTable("s58475", "[{\"s58166\": \"S\"}]");
+            app.WriteTable("s61738", "[{\"s52185\": \"S\"}]");
+            app.StartApp();
+            Assert.Contains("serverMessage(2131297401) TextView \"s100\"", app.Login("mario", "secret", "W1"));
+
+            Device.Do("tap servicesButton");
+            string screen = Device.Wait();
+
+            Assert.Contains("profileRow(2131297403) TextView \"3 |  | s101 | s102\"", screen);
+            Assert.Contains("statusRow(2131297404) TextView \"2 | s103 | 1\"", screen);
+            Assert.Contains("headerRow(2131297405) TextView \" | 4 | 0 | 0 | 0 | 0 | 0 | 0 | 0 | 0 | 0 | 0 | 0 | 9\"", screen);
+            Assert.Contains("dimensionsRow(2131297406) TextView \"640 | 480\"", screen);
+            Assert.Matches("configRow\\(2131297407\\) TextView \"[1-9][0-9]*\"", screen);
+            Assert.Contains("countRow(2131297408) TextView \"12\"", screen);
+            Assert.Contains("count2Row(2131297409) TextView \"5\"", screen);
+            Assert.Contains("sessionRow(2131297410) TextView \"7\"", screen);
+            Assert.Contains("detailRow(2131297411) TextView \"s104 | 2 |  | 0 | 0\"", screen);
+            Assert.Contains("detailRecordRow(2131297412) TextView \"s105 |", screen);
+            Assert.Contains("| S | N\"", screen);
+            Assert.Contains("importRow(2131297413) TextView \"2.5 | 6 |", screen);
+            Assert.Contains("updateRow(2131297414) TextView \"S\"", screen);
+            Assert.Equal("s106", Device.App.GetSharedPreferences("W1", Android.Content.FileCreationMode.Private).GetString(StringResources.Lookup(52159), null));
+            Assert.Contains("statusCheckRow(2131297415) TextView \"N | S\"", screen);
+            Assert.Contains("authorizationRow(2131297416) TextView \"S\"", screen);
+
+            Device.Do("type serviceCode 42");
+            Device.Do("tap authCheckButton");
+            Assert.Contains("authCheckRow(2131297419) TextView \"S\"", Device.Wait());
+            Assert.Contains("\"S61844\": \"42\"", File.ReadAllText(app.Received("s61738").Single()));
+        }
+    }
+
+    [Fact]
+    public void ServicePageSendsActivityDataAndQueuesAPickedPhoto()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+            app.Login("mario", "secret", "W1");
+            Device.Do("tap servicesButton");
+            Device.Do("type serviceNote s107");
+            Device.Do("tap activityButton");
+            Device.Do("tap photoButton");
+            string photo = Path.Combine(Device.DataDir, "picked.png");
+            using (FileStream file = File.Create(photo))
+            {
+                Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+            }
+            Device.Do("photo " + photo);
+            Device.Wait();
+
+            Assert.Contains("\"S52830\": \"s107\"", File.ReadAllText(app.Received("s52765").Single()));
+            Assert.Single(Directory.GetFiles(Device.DataDir, StringResources.Lookup(134) + "*" + StringResources.Lookup(145)));
+        }
+    }
+
+    [Fact]
+    public void WhenTheServerStopsRowsStayEmptyAndActivityDataIsQueued()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+            app.Login("mario", "secret", "W1");
+            app.Dispose();
+            Device.Do("tap servicesButton");
+            Device.Do("tap activityButton");
+            string screen = Device.Wait();
+
+            Assert.Contains("sessionRow(2131297410) TextView \"\"", screen);
+            Assert.Contains("updateRow(2131297414) TextView \"\"", screen);
+            Assert.Single(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(50207)));
+        }
+    }
 }
