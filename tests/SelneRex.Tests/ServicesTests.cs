@@ -42,7 +42,6 @@ public class ServicesTests
     {
         using (AppHarness app = new AppHarness())
         {
-            app.StartServer();
             app.WriteTable("s58849", "[{\"s58915\": \"s100\"}]");
             app.WriteTable("s163", "[{\"s220\": 3, \"s239\": \"s101\", \"s260\": \"s102\"}]");
             app.WriteTable("s7992", "[{\"s8155\": 2, \"s8158\": \"s103\", \"s8160\": 1}]");
@@ -59,8 +58,7 @@ public class ServicesTests
             app.WriteTable("s65050", "[{\"s65213\": \"\"}]");
             app.WriteTable("s58475", "[{\"s58166\": \"S\"}]");
             app.WriteTable("s61738", "[{\"s52185\": \"S\"}]");
-            app.StartApp();
-            Assert.Contains("serverMessage(2131297401) TextView \"s100\"", app.Login("mario", "secret", "W1"));
+            Assert.Contains("serverMessage(2131297401) TextView \"s100\"", LogIn(app));
 
             Device.Do("tap servicesButton");
             string screen = Device.Wait();
@@ -94,9 +92,7 @@ public class ServicesTests
     {
         using (AppHarness app = new AppHarness())
         {
-            app.StartServer();
-            app.StartApp();
-            app.Login("mario", "secret", "W1");
+            LogIn(app);
             Device.Do("tap servicesButton");
             Device.Do("type serviceNote s107");
             Device.Do("tap activityButton");
@@ -119,9 +115,7 @@ public class ServicesTests
     {
         using (AppHarness app = new AppHarness())
         {
-            app.StartServer();
-            app.StartApp();
-            app.Login("mario", "secret", "W1");
+            LogIn(app);
             app.Dispose();
             Device.Do("tap servicesButton");
             Device.Do("tap activityButton");
@@ -131,5 +125,12 @@ public class ServicesTests
             Assert.Contains("updateRow(2131297414) TextView \"\"", screen);
             Assert.Single(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(50207)));
         }
+    }
+
+    private static string LogIn(AppHarness app)
+    {
+        app.StartServer();
+        app.StartApp();
+        return app.Login("mario", "secret", "W1");
     }
 }
