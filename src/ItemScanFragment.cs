@@ -187,7 +187,7 @@ class ItemScanFragment : Fragment
     /// Carica la lettura del barrecode sulla riga selezionata
     /// <param name="result">risultato della lettura del barrecode</param>
     /// </summary>
-    private void CaricaLetturaBarrecode(Result result) {
+    private void CaricaLetturaBarrecode(ZXing.Result result) {
         // A closed or cancelled scanner yields null or empty text; the reading is then ignored
         // without any message.
         if (result == null)

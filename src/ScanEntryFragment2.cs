@@ -121,7 +121,7 @@ class ScanEntryFragment2 : Fragment
     /// Riporta nella maschera il valore letto dal barrecode
     /// </summary>
     /// <param name="result">risultato della lettura del barrecode</param>
-    private void CaricaLetturaBarrecode(Result result) {
+    private void CaricaLetturaBarrecode(ZXing.Result result) {
         if (result == null)
             return;
         if (!TextParser.HasText(result.Text))

@@ -32,6 +32,8 @@ internal static class StringResources
         // ScanEntryFragment's saved state
         new[] { 29064, 29099 }, new[] { 29032, 29148 }, new[] { 29056, 20068 }, new[] { 28849, 20089 }, new[] { 29076, 20049 },
         new[] { 29046, 20109 },
+        // TextChoiceFragment's mode, reported and then preselected
+        new[] { 26280, 26284 }, new[] { 26286, 26290 },
     };
 
     private static readonly Dictionary<int, int> Lowest = BuildLowest();

@@ -72,8 +72,8 @@ class TextChoiceFragment : Fragment
 
 	private void FirstButton_Click(object sender, EventArgs e)
 	{
-		// Reports a lookup value that is not the one checked above for preselection. The caller
-		// must assign SelectionChanged before the screen is shown.
+		// Reports the value that preselects this button. The caller must assign SelectionChanged
+		// before the screen is shown.
 		SelectionChanged(StringResources.Lookup(26284));
 		// The caller is notified before the screen is popped, so its handler runs while this
 		// fragment is still on the stack.
