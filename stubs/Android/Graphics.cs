@@ -57,6 +57,9 @@ namespace Android.Graphics
 
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap(dstWidth, dstHeight, src.SourcePath);
+        /// <summary>The part of source turned by m's rotation; a quarter turn swaps the sides.</summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) =>
+            m != null && m.Degrees % 180 != 0 ? new Bitmap(height, width, source.SourcePath) : new Bitmap(width, height, source.SourcePath);
         public void Recycle() => IsRecycled = true;
 
         /// <summary>Writes the source file's bytes; a bitmap with no file (a drawn one) is written as a blank PNG of its size.</summary>
@@ -117,6 +120,13 @@ namespace Android.Graphics
             if (opts != null) { opts.OutWidth = w; opts.OutHeight = h; }
             return size == null || opts?.InJustDecodeBounds == true ? null : new Bitmap(w, h, path);
         }
+    }
+
+    /// <summary>Keeps only the rotation.</summary>
+    public class Matrix : Java.Lang.Object
+    {
+        internal float Degrees { get; private set; }
+        public bool PostRotate(float degrees) { Degrees = (Degrees + degrees) % 360; return true; }
     }
 
     public class Rect : Java.Lang.Object
