@@ -2,7 +2,7 @@ using System;
 
 using Android.App;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Sends a log text with identity and position. When offline, or if the send fails, it queues the
