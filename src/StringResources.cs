@@ -34,6 +34,8 @@ internal static class StringResources
         new[] { 29046, 20109 },
         // TextChoiceFragment's mode, reported and then preselected
         new[] { 26280, 26284 }, new[] { 26286, 26290 },
+        // the hub's materials kind, told apart by ImageGalleryFragment
+        new[] { 299, 18267 }, new[] { 281, 18265 },
     };
 
     private static readonly Dictionary<int, int> Lowest = BuildLowest();

@@ -42,6 +42,54 @@ namespace com.companyname.SELNEREX {
 			public const int scanEntryEntry = 2131297016;
 			public const int scanListEntry = 2131297017;
 			public const int screenResult = 2131297018;
+			public const int txtlbSezione = 2131297019;
+			public const int txtOre = 2131297020;
+			public const int txtTitoloDato = 2131297021;
+			public const int txtlbValore = 2131297022;
+			public const int txtlbUnita = 2131297023;
+			public const int navigationLayout = 2131296283;
+			public const int btnPrevious = 2131296377;
+			public const int btnNext = 2131296378;
+			public const int infoText = 2131296543;
+			public const int listView = 2131296749;
+			public const int catalogListView = 2131296748;
+			public const int btnSend = 2131296439;
+			public const int btnScan = 2131296440;
+			public const int hintText = 2131296577;
+			public const int btnTakePhoto = 2131296425;
+			public const int btnExternalCamera = 2131296427;
+			public const int btnStopWatch = 2131296443;
+			public const int previousDayButton = 2131296374;
+			public const int nextDayButton = 2131296375;
+			public const int imagesButton = 2131296396;
+			public const int chooseCodeButton = 2131296445;
+			public const int codeText = 2131296648;
+			public const int imagesLabel = 2131296574;
+			public const int imageCountText = 2131296615;
+			public const int numberLabel = 2131296566;
+			public const int textLabel = 2131296697;
+			public const int dateLabel = 2131296594;
+			public const int codeLabel = 2131296556;
+			public const int dayField = 2131296865;
+			public const int monthField = 2131296871;
+			public const int yearField = 2131296857;
+			public const int numberField = 2131296866;
+			public const int textField = 2131296873;
+			public const int txtRiepilogo = 2131297024;
+			public const int lnrBarraNavegazione = 2131297025;
+			public const int btPrec = 2131297026;
+			public const int btSucc = 2131297027;
+			public const int lswElenco = 2131297028;
+			public const int analisi_intestazione = 2131297029;
+			public const int analisi_layout = 2131297030;
+			public const int analisi_aggiungi = 2131297031;
+			public const int analisi_immagini = 2131297032;
+			public const int analisi_impianto = 2131297033;
+			public const int analisi_lista = 2131297034;
+			public const int analisi_avanti = 2131297035;
+			public const int analisi_indietro = 2131297036;
+			public const int listviewFile = 2131297037;
+			public const int btnDismiss = 2131297038;
 		}
 		
 		public partial class Layout {
@@ -50,6 +98,16 @@ namespace com.companyname.SELNEREX {
 			public const int fragment_number_choice = 2131492925;
 			public const int PesanTishu = 2131493060;
 			public const int dgLetturaBarrecode = 2131493061;
+			public const int dgInputOreStraordinario = 2131493062;
+			public const int fragment_scan_list = 2131492947;
+			public const int fragment_scan_selection = 2131492997;
+			public const int fragment_catalog = 2131492994;
+			public const int fragment_photo_gallery = 2131492989;
+			public const int fragment_invoice_form = 2131492993;
+			public const int fragment_item_detail = 2131492972;
+			public const int frmVerificaAltreMerci = 2131493063;
+			public const int dr_fragment_analisi = 2131493064;
+			public const int dialog_list_code = 2131493065;
 		}
 	}
 }
