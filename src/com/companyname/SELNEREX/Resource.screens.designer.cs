@@ -55,7 +55,7 @@ namespace com.companyname.SELNEREX {
 			public const int catalogListView = 2131296748;
 			public const int btnSend = 2131296439;
 			public const int btnScan = 2131296440;
-			public const int hintText = 2131296577;
+			public const int hintTextId = 2131296577;
 			public const int btnTakePhoto = 2131296425;
 			public const int btnExternalCamera = 2131296427;
 			public const int btnStopWatch = 2131296443;
@@ -63,7 +63,7 @@ namespace com.companyname.SELNEREX {
 			public const int nextDayButton = 2131296375;
 			public const int imagesButton = 2131296396;
 			public const int chooseCodeButton = 2131296445;
-			public const int codeText = 2131296648;
+			public const int noteCodeText = 2131296648;
 			public const int imagesLabel = 2131296574;
 			public const int imageCountText = 2131296615;
 			public const int numberLabel = 2131296566;
