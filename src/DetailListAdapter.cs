@@ -89,40 +89,40 @@ class DetailListAdapter : BaseAdapter<DetailRow2>
         ViewHelper.SetText(view, 2131296582, StringResources.Lookup(27026));
 
         ViewHelper.SetText(view, 2131296685, StringResources.Lookup(27266));
-        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.Code;
+        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.DocumentText;
 
-        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.Description;
-        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.Status;
+        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.DateText;
+        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.AddressText;
 
-        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.StartDate);
-        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.Operator;
+        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.OpenedAt);
+        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.SecondAddressText;
 
-        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.EndDate);
-        view.FindViewById<TextView>(2131296640).Text = genericoDettaglioAttivita.Location;
+        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.ClosedAt);
+        view.FindViewById<TextView>(2131296640).Text = genericoDettaglioAttivita.Count1;
 
-        view.FindViewById<TextView>(2131296598).Text = genericoDettaglioAttivita.Reference;
-        view.FindViewById<TextView>(2131296639).Text = genericoDettaglioAttivita.Notes;
+        view.FindViewById<TextView>(2131296598).Text = genericoDettaglioAttivita.Count2;
+        view.FindViewById<TextView>(2131296639).Text = genericoDettaglioAttivita.Count3;
 
-        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.Source;
-        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.Destination;
+        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.NameText;
+        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.ContactText;
 
-        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.Division;
+        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.PhoneText;
         // The format string also comes from the string lookup, so the shape of the hours text
         // depends on that entry.
-        view.FindViewById<TextView>(2131296617).Text = genericoDettaglioAttivita.PlannedHours.ToString(StringResources.Lookup(26976));
+        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(genericoDettaglioAttivita.Amount, StringResources.Lookup(26976));
 
-        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.SpentMinutes);
+        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.Quantity);
         // This section follows only the setting, not whether Description holds text.
         Dialogs.SetVisible(view, 2131296527, FeatureFlags.IsFirstRun);
 
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.Source));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.Destination));
+        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.NameText));
+        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.ContactText));
 
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.Division));
+        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.PhoneText));
 
         // Planned hours show only when they are non-zero and the setting allows it; both branches
         // set visibility so a recycled row is reset.
-        if (genericoDettaglioAttivita.PlannedHours != 0 && FeatureFlags.IsArchived)
+        if (genericoDettaglioAttivita.Amount != 0 && FeatureFlags.IsArchived)
         {
             view.FindViewById<LinearLayout>(2131296517).Visibility = ViewStates.Visible;
         }
@@ -133,7 +133,7 @@ class DetailListAdapter : BaseAdapter<DetailRow2>
 
 
         // Spent minutes follow the same rule: non-zero and allowed by the setting.
-        if (genericoDettaglioAttivita.SpentMinutes != 0 && FeatureFlags.IsArchived)
+        if (genericoDettaglioAttivita.Quantity != 0 && FeatureFlags.IsArchived)
         {
             view.FindViewById<LinearLayout>(2131296535).Visibility = ViewStates.Visible;
         }

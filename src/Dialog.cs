@@ -10,7 +10,7 @@ using SelneRex.TableItems;
 using Orientation = Android.Widget.Orientation;
 
 /// <summary>
-/// Shows detail rows with one of four layouts chosen by each row's Tipo. The text column width
+/// Shows detail rows with one of four layouts chosen by each row's RowType. The text column width
 /// comes from the dp values passed to the constructor.
 /// </summary>
 class DetailAdapter : BaseAdapter<DetailRow>
@@ -39,7 +39,7 @@ class DetailAdapter : BaseAdapter<DetailRow>
 
     /// <summary>
     /// Maps each row kind to a view-type index between 0 and ViewTypeCount - 1, so that recycled
-    /// views are only handed to rows of the same kind. Any unlisted Tipo falls back to the normal
+    /// views are only handed to rows of the same kind. Any unlisted RowType falls back to the normal
     /// layout.
     /// </summary>
     public override int GetItemViewType(int position)
@@ -237,7 +237,7 @@ class IconTextAdapter : BaseAdapter<ItemInfo>
             view.FindViewById<ImageView>(Resource.Id.imageView3).SetImageResource(Resource.Drawable.img_ko);
         else
             view.FindViewById<ImageView>(Resource.Id.imageView3).SetImageResource(Resource.Drawable.img_ok);
-        view.FindViewById<TextView>(Resource.Id.textViewValore1).Text = item.Number.ToString();
+        view.FindViewById<TextView>(Resource.Id.textViewValore1).Text = item.ArticoloValido;
         view.FindViewById<TextView>(Resource.Id.textViewNote).Text = item.Notes;
         return view;
     }
@@ -523,7 +523,7 @@ class SectionAdapter : BaseAdapter<ProductRecord2>
         view.SetViewText(Resource.Id.textViewCaption6, StringResources.Lookup(28178));
         view.SetViewText(Resource.Id.textViewCaption7, StringResources.Lookup(28070));
         view.SetViewText(Resource.Id.textViewCaption8, StringResources.Lookup(28098));
-        view.FindViewById<TextView>(Resource.Id.textViewValue1).Text = item.Lot;
+        view.FindViewById<TextView>(Resource.Id.textViewValue1).Text = item.Code;
         view.FindViewById<TextView>(Resource.Id.textViewValue2).Text = item.Shelf;
         view.FindViewById<TextView>(Resource.Id.textViewValue3).Text = item.Aisle;
         view.FindViewById<TextView>(Resource.Id.textViewValue4).Text = item.Zone;

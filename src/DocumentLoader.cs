@@ -28,7 +28,7 @@ class DocumentLoader
             {
                 ItemInfo file = new ItemInfo();
                 file.Number = rispXml.GetInt32(StringResources.Lookup(7825));
-                file.Number = rispXml.GetString2(StringResources.Lookup(7813));
+                file.ArticoloValido = rispXml.GetString2(StringResources.Lookup(7813));
                 file.Notes = rispXml.GetString2(StringResources.Lookup(7807));
                 // The extension comparison ignores case, and anything that does not match falls
                 // into the else branch.

@@ -29,8 +29,7 @@ class FileListLoader
             {
                 ItemInfo file = new ItemInfo();
                 file.Number = rispXml.GetInt32(StringResources.Lookup(61066));
-                // Number is assigned twice, and the string value wins.
-                file.Number = rispXml.GetString2(StringResources.Lookup(61100));
+                file.ArticoloValido = rispXml.GetString2(StringResources.Lookup(61100));
                 file.Notes = rispXml.GetString2(StringResources.Lookup(61123));
                 // The extension is upper-cased before comparing, so the match ignores case; a name
                 // without an extension takes the else branch.

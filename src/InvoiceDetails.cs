@@ -145,4 +145,10 @@ class InvoiceDetails
         get { return _IsPaid; }
         set { _IsPaid = value; }
     }
+
+    public string Kind { get; set; }
+    public string Description { get; set; }
+    public int Minutes { get; set; }
+    public decimal TotalQuantity { get; set; }
+    public int TotalMinutes { get; set; }
 }

@@ -105,7 +105,7 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
                 System.Environment.NewLine,
                 ViewHelper.a(StringResources.Lookup(27292)));
 
-            view.FindViewById<TextView>(2131296617).Text = item.Quantity.ToString(StringResources.Lookup(27321));
+            view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
             Dialogs.am(view, 2131296511, TextParser.e(item.Article));
@@ -144,7 +144,7 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
         view.FindViewById<TextView>(2131296618).Text = item.Operator;
         view.FindViewById<TextView>(2131296626).Text = item.Remark;
         view.FindViewById<TextView>(2131296606).Text = DataOra.ToShortDateTimeString(item.Date);
-        view.FindViewById<TextView>(2131296617).Text = item.TotalQuantity.ToString(StringResources.Lookup(27321));
+        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.TotalQuantity, StringResources.Lookup(27321));
         view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.TotalMinutes);
 
         // Remark shows only under this flag. It is set false otherwise, because the row may be

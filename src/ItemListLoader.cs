@@ -135,25 +135,25 @@ class ItemListLoader
 			}
 			// The first two amounts use a label, a format and a trailing suffix. The last two take
 			// their label from the reply and have no suffix.
-			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50439)), StringResources.Lookup(52679), imp1.ToString(StringResources.Lookup(50475)), StringResources.Lookup(50574) });
+			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50439)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp1, StringResources.Lookup(50475)), StringResources.Lookup(50574) });
 		}
 		if (imp2 != decimal.Zero) {
 			if (TextParser.e(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50578)), StringResources.Lookup(52679), imp2.ToString(StringResources.Lookup(50593)), StringResources.Lookup(50609) });
+			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50578)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp2, StringResources.Lookup(50593)), StringResources.Lookup(50609) });
 		}
 		if (imp3 != decimal.Zero) {
 			if (TextParser.e(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(totali, descrImp3, StringResources.Lookup(52679), imp3.ToString(StringResources.Lookup(50593)));
+			totali = string.Concat(totali, descrImp3, StringResources.Lookup(52679), ViewHelper.FormatNumber(imp3, StringResources.Lookup(50593)));
 		}
 		if (imp4 != decimal.Zero) {
 			if (TextParser.e(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(totali, descrImp4, StringResources.Lookup(52679), imp4.ToString(StringResources.Lookup(50593)));
+			totali = string.Concat(totali, descrImp4, StringResources.Lookup(52679), ViewHelper.FormatNumber(imp4, StringResources.Lookup(50593)));
 		}
 
 		string descrizione = aXml.GetString2(StringResources.Lookup(50626));

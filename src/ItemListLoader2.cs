@@ -18,9 +18,9 @@ class ItemListLoader2
 
         RecordBuilder _rRWIn = new RecordBuilder();
         _rRWIn.AddString(StringResources.Lookup(6855), StringResources.Lookup(6865));
-        _rRWIn.AddInt32(StringResources.Lookup(6936), FeatureFlags.FallbackMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6944), FeatureFlags.ActiveMode);
-        _rRWIn.AddInt32(StringResources.Lookup(6952), FeatureFlags.DefaultMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6936), (int)FeatureFlags.FallbackMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6944), (int)FeatureFlags.ActiveMode);
+        _rRWIn.AddInt32(StringResources.Lookup(6952), (int)FeatureFlags.DefaultMode);
         _rRWIn.AddBoolean(StringResources.Lookup(6963), FeatureFlags.HasPermission);
         _rRWIn.AddInt16(StringResources.Lookup(6974), recordId);
 
@@ -63,7 +63,7 @@ class ItemListLoader2
             }
             // The first two values use translated labels and fixed suffixes. The last two use
             // server-sent labels and no suffix.
-            summary = summary + ViewHelper.Translate(StringResources.Lookup(5739)) + StringResources.Lookup(5771) + firstValue.ToString(StringResources.Lookup(5774)) + StringResources.Lookup(5777);
+            summary = summary + ViewHelper.Translate(StringResources.Lookup(5739)) + StringResources.Lookup(5771) + ViewHelper.FormatNumber(firstValue, StringResources.Lookup(5774)) + StringResources.Lookup(5777);
         }
         if (secondValue != decimal.Zero)
         {
@@ -71,7 +71,7 @@ class ItemListLoader2
             {
                 summary = summary + StringResources.Lookup(5735);
             }
-            summary = summary + ViewHelper.Translate(StringResources.Lookup(5781)) + StringResources.Lookup(5771) + secondValue.ToString(StringResources.Lookup(5792)) + StringResources.Lookup(5806);
+            summary = summary + ViewHelper.Translate(StringResources.Lookup(5781)) + StringResources.Lookup(5771) + ViewHelper.FormatNumber(secondValue, StringResources.Lookup(5792)) + StringResources.Lookup(5806);
         }
         if (thirdValue != decimal.Zero)
         {
@@ -79,7 +79,7 @@ class ItemListLoader2
             {
                 summary = summary + StringResources.Lookup(5735);
             }
-            summary = summary + firstLabel + StringResources.Lookup(5771) + thirdValue.ToString(StringResources.Lookup(5792));
+            summary = summary + firstLabel + StringResources.Lookup(5771) + ViewHelper.FormatNumber(thirdValue, StringResources.Lookup(5792));
         }
         if (fourthValue != decimal.Zero)
         {
@@ -87,12 +87,12 @@ class ItemListLoader2
             {
                 summary = summary + StringResources.Lookup(5735);
             }
-            summary = summary + secondLabel + StringResources.Lookup(5771) + fourthValue.ToString(StringResources.Lookup(5792));
+            summary = summary + secondLabel + StringResources.Lookup(5771) + ViewHelper.FormatNumber(fourthValue, StringResources.Lookup(5792));
         }
 
         ProductRecord2 item = new ProductRecord2();
         item.ItemId = reader.GetInt16(StringResources.Lookup(5810));
-        item.Description = reader.GetString2(StringResources.Lookup(5823));
+        item.Code = reader.GetString2(StringResources.Lookup(5823));
         item.Color = reader.GetString2(StringResources.Lookup(5830));
         item.Barcode = reader.GetString2(StringResources.Lookup(5845));
         item.Availability = ParseAvailability(reader.GetString2(StringResources.Lookup(4367)));

@@ -37,16 +37,15 @@ class ItemLoader
                     testoCorto = testo;
 
                 TransactionHeader voce = new TransactionHeader();
-                voce.Code = rispXml.GetInt32(StringResources.Lookup(2009));
+                voce.NMcs_TaskId = rispXml.GetInt32(StringResources.Lookup(2009));
                 // The date and time are formatted as a short date, a separator, then a short time.
                 DateTime dataOra = rispXml.GetDateTime(StringResources.Lookup(2002));
                 string data = dataOra.ToShortDateString();
                 string separatore = StringResources.Lookup(2011);
                 dataOra = rispXml.GetDateTime(StringResources.Lookup(2002));
                 voce.Code = data + separatore + dataOra.ToShortTimeString();
-                // Code is overwritten several times, and only the last assignment remains.
-                voce.Code = rispXml.IsTrue(StringResources.Lookup(2024));
-                voce.Code = rispXml.GetDateTime(StringResources.Lookup(1987));
+                voce.IsClosed = rispXml.IsTrue(StringResources.Lookup(2024));
+                voce.CloseTime = rispXml.GetDateTime(StringResources.Lookup(1987));
                 voce.Note = testo;
                 voce.Reference = testoCorto;
                 voce.Description = "";

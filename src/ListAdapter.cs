@@ -101,7 +101,7 @@ class OrderDetailAdapter : BaseAdapter<CustomerRecord>
         view.FindViewById<TextView>(2131296604).Text = risorsa.DescriptionText;
         // The amount is formatted with a pattern read from the string resources, so a change to
         // that resource changes how every amount is displayed.
-        view.FindViewById<TextView>(2131296617).Text = risorsa.Amount.ToString(StringResources.Lookup(28440));
+        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(risorsa.Amount, StringResources.Lookup(28440));
         view.FindViewById<TextView>(2131296644).Text = risorsa.Quantity.ToOreMinuti();
 
         // The name block is shown only when this flag is set and the name has a value. Otherwise
@@ -773,7 +773,7 @@ class QuantityRowAdapter : BaseAdapter<ProductRecord>
         view.FindViewById<TextView>(2131296584).Text = risorsa.Brand;
         view.FindViewById<TextView>(2131296704).Text = risorsa.Color;
         // The quantity is formatted with a pattern stored in the string resources.
-        view.FindViewById<TextView>(2131296657).Text = risorsa.AmountMeasured.ToString(StringResources.Lookup(28325));
+        view.FindViewById<TextView>(2131296657).Text = ViewHelper.FormatNumber(risorsa.AmountMeasured, StringResources.Lookup(28325));
 
         return view;
     }

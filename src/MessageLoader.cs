@@ -43,13 +43,11 @@ class MessageLoader
                     operatore = rispXml.GetString2(StringResources.Lookup(3067));
 
                 AuditEntry messaggio = new AuditEntry();
-                messaggio.CreatedAt = rispXml.GetString2(StringResources.Lookup(1112));
-                // CreatedAt and Kind are assigned several times, and the last assignment to each
-                // wins.
-                messaggio.CreatedAt = rispXml.GetInt32(StringResources.Lookup(1105));
+                messaggio.MovCode = rispXml.GetString2(StringResources.Lookup(1112));
+                messaggio.Id = rispXml.GetInt32(StringResources.Lookup(1105));
                 messaggio.CreatedAt = rispXml.GetDateTime(StringResources.Lookup(1043));
-                messaggio.CreatedAt = rispXml.IsTrue(StringResources.Lookup(1103));
-                messaggio.Kind = rispXml.GetDateTime(StringResources.Lookup(1024));
+                messaggio.IsKeyRow = rispXml.IsTrue(StringResources.Lookup(1103));
+                messaggio.DateTo = rispXml.GetDateTime(StringResources.Lookup(1024));
                 messaggio.Comment = rispXml.GetString2(StringResources.Lookup(1090));
                 messaggio.Kind = operatore;
                 messaggio.Detail = testo;

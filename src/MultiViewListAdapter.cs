@@ -117,7 +117,7 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296636).Text = item.Customer;
             view.FindViewById<TextView>(2131296600).Text = item.Province;
             view.FindViewById<TextView>(2131296601).Text = item.PostalCode;
-            view.FindViewById<TextView>(2131296617).Text = item.Quantity.ToString(StringResources.Lookup(27477));
+            view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Qta, StringResources.Lookup(27477));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
             Dialogs.am(view, 2131296511, TextParser.e(item.Street));
@@ -132,7 +132,7 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             // Quantity and minutes show only under this flag and only when filled.
             if (FeatureFlags.IsArchived)
             {
-                Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Quantity));
+                Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Qta));
                 Dialogs.am(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
             }
             else
@@ -158,8 +158,8 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296618).Text = item.FiscalCode;
             view.FindViewById<TextView>(2131296627).Text = item.PaymentTerms;
             view.FindViewById<TextView>(2131296626).Text = item.Memo;
-            view.FindViewById<TextView>(2131296606).Text = DataOra.ToShortDateTimeString(item.Date);
-            view.FindViewById<TextView>(2131296617).Text = item.TotalQuantity.ToString(StringResources.Lookup(27477));
+            view.FindViewById<TextView>(2131296606).Text = DataOra.ToShortDateTimeString(item.Data);
+            view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.TotalQuantity, StringResources.Lookup(27477));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.TotalMinutes);
             view.FindViewById<TextView>(2131296605).Text = DataOra.ToShortDateTimeString(item.DueDate);
 
@@ -168,7 +168,7 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             else
                 Dialogs.am(view, 2131296527, false);
 
-            Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Date));
+            Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Data));
             Dialogs.am(view, 2131296529, TextParser.e(item.PaymentTerms));
             Dialogs.am(view, 2131296518, TextParser.e(item.FiscalCode));
 

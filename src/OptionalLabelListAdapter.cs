@@ -46,9 +46,9 @@ class OptionalLabelListAdapter : BaseAdapter<TransactionHeader>
 
         // Active headers show a label, a separator and the short date-time of Date. Inactive ones
         // show a fixed red label with no date.
-        if (item.IsActive)
+        if (item.IsClosed)
         {
-            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.a(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.Date));
+            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.a(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.CloseTime));
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28550)));
         }
         else

@@ -91,4 +91,13 @@ class ProductRecord2
     public string Tag { get => tag; set => tag = value; }
     public int Minimum { get => minimum; set => minimum = value; }
     public int Maximum { get => maximum; set => maximum = value; }
+
+    public short ItemId { get; set; }
+    public short Stock { get; set; }
+    public int CategoryId { get; set; }
+    public int GroupId { get; set; }
+    public int ColorId { get; set; }
+    public int LevelId { get; set; }
+    public int QuantityCount { get; set; }
+    public int StockCount { get; set; }
 }

@@ -12,4 +12,5 @@ internal static partial class ViewHelper
     public static void SetText(View root, int id, string key, int lines) { SetText(root, id, key); }
 
     public static void Localize(View root, int id, string key) { SetText(root, id, key); }
+
 }

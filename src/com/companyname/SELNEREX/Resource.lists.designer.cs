@@ -13,8 +13,8 @@ namespace com.companyname.SELNEREX {
 			public const int statusIcon1 = 2131230817;
 			public const int statusIcon2 = 2131230818;
 			public const int statusIcon3 = 2131230819;
-			public const int openEntryIcon = 2131230906;
-			public const int closedEntryIcon = 2131230907;
+			public const int entryIconOther = 2131230906;
+			public const int entryIconMatch = 2131230907;
 		}
 
 		public partial class Id {
@@ -179,6 +179,27 @@ namespace com.companyname.SELNEREX {
 			public const int linImporti = 2131297247;
 			public const int textViewChiave = 2131297248;
 			public const int textViewValore = 2131297249;
+			public const int txtInformazione = 2131297250;
+			public const int SWRapportino_TitText = 2131297253;
+			public const int SWRapportino_TxtMessaggio = 2131297254;
+			public const int SWRapportino_Etx = 2131297255;
+			public const int SWRapportino_Btn_Speak = 2131297256;
+			public const int SWRapportino_Btn_List = 2131297257;
+			public const int SWRapportino_Btn_L = 2131297258;
+			public const int SWRapportino_Btn_R = 2131297259;
+			public const int itemListEntry = 2131297260;
+			public const int recordListEntry = 2131297261;
+			public const int waybillListEntry = 2131297262;
+			public const int recordItemsEntry = 2131297263;
+			public const int codeItemsEntry = 2131297264;
+			public const int taskListEntry = 2131297265;
+			public const int messageListEntry = 2131297266;
+			public const int documentListEntry = 2131297267;
+			public const int fileListEntry = 2131297268;
+			public const int projectListEntry = 2131297269;
+			public const int reportEntry = 2131297270;
+			public const int listPageTitle = 2131297271;
+			public const int listPage = 2131297272;
 		}
 
 		public partial class Layout {
@@ -223,6 +244,12 @@ namespace com.companyname.SELNEREX {
 			public const int row_multi_view_list3 = 2131492981;
 			public const int row_optional_label_list = 2131492943;
 			public const int row_two_line_list = 2131492914;
+			public const int dialog_info5 = 2131493138;
+			public const int dialog_info = 2131493139;
+			public const int dialog_code = 2131493140;
+			public const int SWRapportino = 2131493141;
+			public const int SWMessaggio = 2131493142;
+			public const int fragment_list_page = 2131493143;
 		}
 	}
 }
