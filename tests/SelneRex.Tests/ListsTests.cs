@@ -105,4 +105,19 @@ public class ListsTests
             Assert.Single(System.IO.Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(1410)));
         }
     }
+
+    [Fact]
+    public void TheReportTakesASiteNoteFromTheLinkList()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.StartApp();
+            app.Login("mario", "secret", "W1");
+            Device.Do("tap reportEntry");
+
+            Assert.Contains("+39 011 555 0199", Device.Do("tap SWRapportino_Btn_List"));
+            Assert.Contains("SWRapportino_Etx(2131297255) EditText \"Gate 3\"", Device.Do("pick listviewFile 0"));
+        }
+    }
 }
