@@ -49,7 +49,7 @@ class ButtonListAdapter : BaseAdapter<PhotoEntry>
         var button = view.FindViewById<Button>(2131296382);
 
         var image = view.FindViewById<ImageView>(2131296274);
-        image.SetImageBitmap(item.Image);
+        image.SetImageBitmap(item.Photo);
         // Image and button are made non-focusable so the list row itself can still take item
         // clicks.
         image.Focusable = false;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Android.App;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Like ImageReportSender, with an extra detail text and amount. It is queued to a local file.

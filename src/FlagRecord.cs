@@ -38,4 +38,7 @@ class FlagRecord
         get { return _defaultZone; }
         set { _defaultZone = value; }
     }
+
+    public string Key { get; set; }
+    public bool IsSelected { get; set; }
 }

@@ -490,7 +490,7 @@ class ImagePickerFragment2 : Fragment
             // The caption carries the Immagine key, and the adapter hands it back to RemovePhoto
             // through ItemAction.
             itemView.Caption = FotoItem.Key;
-            itemView.Thumbnail = FotoItem.BmpThumbNail;
+            itemView.Photo = FotoItem.BmpThumbNail;
 
             objList.Add(itemView);
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using Android.App;
 
-using static SelneRex.Classi;
+using SelneRex.Classi;
 
 /// <summary>
 /// Queues an image report to a local file; it is never sent directly from here.

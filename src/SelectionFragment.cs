@@ -72,7 +72,7 @@ class SelectionFragment : Fragment
             if (codiceDescrizione.Codice == noteF)
             {
                 LoginRequest item = new LoginRequest();
-                item._id = codiceDescrizione.Codice;
+                item.UserName = codiceDescrizione.Codice;
                 item.Password = codiceDescrizione.Descrizione;
                 item.RememberMe = true;
                 this.sc.Add(item);
@@ -80,7 +80,7 @@ class SelectionFragment : Fragment
             else
             {
                 LoginRequest item = new LoginRequest();
-                item._id = codiceDescrizione.Codice;
+                item.UserName = codiceDescrizione.Codice;
                 item.Password = codiceDescrizione.Descrizione;
                 item.RememberMe = false;
                 this.sc.Add(item);
@@ -99,7 +99,7 @@ class SelectionFragment : Fragment
             LoginRequest sigillo = sc[e.Position];
             while (!(i >= this.sc.Count))
             {
-                if (this.sc[i]._id != sigillo._id)
+                if (this.sc[i].UserName != sigillo.UserName)
                 {
                     // The element is read, changed and written back to the same index, so
                     // RememberMe only persists if it is stored again, as a value-type element
@@ -144,7 +144,7 @@ class SelectionFragment : Fragment
         {
             if (z.RememberMe)
             {
-                xx = z._id;
+                xx = z.UserName;
                 break;
             }
         }
@@ -180,7 +180,7 @@ class SelectionFragment : Fragment
         {
             if (z.RememberMe)
             {
-                xx = z._id;
+                xx = z.UserName;
                 break;
             }
         }

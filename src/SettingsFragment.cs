@@ -203,7 +203,7 @@ internal class SettingsFragment : Fragment
 
         // Entry 0 is a blank choice with an empty code. Any category code not found in the list
         // leaves its spinner on this entry, and saving reads it back as an empty code.
-        CodModalList.Add(new LoginRequest { Code = "", Password = ViewHelper.Translate(StringResources.Lookup(20323)), RememberMe = false });
+        CodModalList.Add(new LoginRequest { UserName = "", Password = ViewHelper.Translate(StringResources.Lookup(20323)), RememberMe = false });
         CodModalDescrList.Add(ViewHelper.Translate(StringResources.Lookup(20323)));
 
         foreach (CodiceDescrizione row in Dialogs.GetCodeList(FeatureFlags.ItemKind.Image))
@@ -215,7 +215,7 @@ internal class SettingsFragment : Fragment
 
             // CodModalList and CodModalDescrList must stay in the same order, because the adapter
             // shows the descriptions and the code is looked up from them on save.
-            CodModalList.Add(new LoginRequest { Code = row.Codice, Password = row.Descrizione, RememberMe = false });
+            CodModalList.Add(new LoginRequest { UserName = row.Codice, Password = row.Descrizione, RememberMe = false });
             CodModalDescrList.Add(row.Descrizione);
 
             if (CodTipo1 == row.Codice) Selected_Tipo1 = Indice;
@@ -302,7 +302,7 @@ internal class SettingsFragment : Fragment
         if (Val != null)
             foreach (LoginRequest row in CodModalList)
                 if (row.Password == Val.ToString())
-                    Codice = row.Code;
+                    Codice = row.UserName;
 
         return Codice;
     }

@@ -19,6 +19,15 @@ namespace Android
             public const int SimpleSpinnerDropDownItem = 17367049;
         }
     }
+
+    public static class Manifest
+    {
+        public static class Permission
+        {
+            public const string Camera = "android.permission.CAMERA";
+            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
+        }
+    }
 }
 
 namespace Android.Net

@@ -37,6 +37,12 @@ namespace SelneRex.Structs
     //Immagini documenti
     public struct Immagine
     {
+        public static class FileRef
+        {
+            public const string ByUri = "ByUri";
+            public const string ByPath = "ByPath";
+        }
+
         public string Key;
         /// <summary>
         /// Copying the struct copies the Bitmap and Uri references, so all copies share one Bitmap.

@@ -1,0 +1,67 @@
+// The names the document and wizard pages use for the fields ReadRecord fills.
+internal partial class AppState2
+{
+    public partial struct Item
+    {
+        public string Description { get { return Title; } }
+        public string h { get { return Title; } }
+        public string DocumentType { get { return TypeCode; } }
+        public string b { get { return TypeCode; } }
+        public string DocumentNumber { get { return Code; } }
+        public string DocumentCode { get { return Key; } }
+        public string ExtraInfo { get { return Extra; } }
+        public string DeliveredGoods { get { return Info1; } }
+        public string Reference { get { return Info2; } }
+        public string RejectedGoods { get { return Info3; } }
+        public string Contract { get { return Info4; } }
+        public string Address { get { return AddressLine1; } }
+        public string Notes { get { return Comment; } }
+        public string Remarks { get { return StatusNote; } }
+        public string ArticleCode { get { return Field1; } }
+        public short PiecesPerPack { get { return Count1; } }
+        public short Packages { get { return Count2; } }
+        public decimal Volume { get { return Value1; } }
+        public decimal Weight { get { return Value2; } }
+        public string PackUnit { get { return Label1; } }
+        public decimal PackQuantity { get { return Amount1; } }
+        public string AltPackUnit { get { return Label2; } }
+        public decimal AltPackQuantity { get { return Amount2; } }
+        // The amount page of a visit: serial, allowed range and its three flags.
+        public string az { get { return Field3; } }
+        public decimal ba { get { return Coordinate1; } }
+        public decimal bb { get { return Coordinate2; } }
+        public string aw { get { return Field4; } }
+        public string ax { get { return Field5; } }
+        public string ay { get { return Field6; } }
+        // The profile step of WizardFlow.
+        public string RawValue { get { return Field7; } }
+        public string Option1Code { get { return Field8; } }
+        public string Option1Label { get { return Info5; } }
+        public short Option1Id { get { return Count3; } }
+        public string Option2Code { get { return Field9; } }
+        public string Option2Label { get { return Info6; } }
+        public short Option2Id { get { return Count4; } }
+        public string Option3Code { get { return Field10; } }
+        public string Option3Label { get { return Info7; } }
+        public string Option4Code { get { return Field11; } }
+        public string Option4Label { get { return Field2; } }
+        public short Option4Id { get { return Count5; } }
+    }
+
+    public partial struct Detail
+    {
+        public string Place { get { return AddressLine1; } }
+        public string Notes { get { return Comment; } }
+        public string i { get { return Reference; } }
+        public decimal j { get { return Coordinate1; } }
+        public decimal k { get { return Coordinate2; } }
+        public decimal Amount { get { return Coordinate1; } }
+        public decimal Total { get { return Coordinate2; } }
+        public string f { get { return AddressLine2; } }
+        public string g { get { return AddressLine3; } }
+        public string h { get { return AddressLine4; } }
+        public string FirstFlag { get { return AddressLine2; } }
+        public string SecondFlag { get { return AddressLine3; } }
+        public string ThirdFlag { get { return AddressLine4; } }
+    }
+}
