@@ -9,10 +9,3 @@ internal static partial class AppState
     public static string TerminalCode { get { return cz; } }
 }
 
-internal static partial class AppState
-{
-    // The identity under the names the older requests use.
-    public static string deviceCode { get { return DeviceId; } }
-    public static string userCode { get { return UserId; } }
-    public static string companyCode { get { return CompanyId; } }
-}

@@ -9,19 +9,11 @@ using SelneRex.Structs;
 
 internal static partial class Dialogs
 {
-    public static void i(Activity activity, string text) { ShowMessage(activity, text); }
     public static void ShowNativeAlert(Activity activity, string text) { ShowMessage(activity, text); }
 
     public static void ShowMiddleToast(Activity activity, string text)
     {
         Toast.MakeText(activity, text, ToastLength.Short).Show();
-    }
-
-    /// <summary>
-    /// Closes the soft keyboard; the stand-in shows none, so there is nothing to close.
-    /// </summary>
-    public static void HideKeyboard(Context context)
-    {
     }
 
     public static void y(Context context) { HideKeyboard(context); }
@@ -150,35 +142,7 @@ internal static partial class Dialogs
         third = TextParser.a(parts[5]);
     }
 
-    /// <summary>
-    /// A packed payload. Newer requests carry it as bytes; older ones, made for the web service,
-    /// as Base64 text.
-    /// </summary>
-    public struct Packed
-    {
-        private readonly byte[] bytes;
-
-        public Packed(byte[] bytes)
-        {
-            this.bytes = bytes;
-        }
-
-        public static implicit operator byte[](Packed packed) { return packed.bytes ?? new byte[0]; }
-        public static implicit operator string(Packed packed) { return Convert.ToBase64String(packed); }
-    }
-
-    public static Packed ay(List<Immagine> images) { return new Packed(SerializeImages(images)); }
     public static byte[] PackImages(List<Immagine> images) { return SerializeImages(images); }
-
-    /// <summary>
-    /// The picture as JPEG bytes.
-    /// </summary>
-    public static byte[] ah(Bitmap image)
-    {
-        MemoryStream stream = new MemoryStream();
-        image.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
-        return stream.ToArray();
-    }
 
     /// <summary>
     /// One row of named parts: a picture list as the SerializeImages table, a bitmap as JPEG bytes
