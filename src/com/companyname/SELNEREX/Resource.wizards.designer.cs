@@ -70,6 +70,17 @@ namespace com.companyname.SELNEREX {
 			public const int pageField3 = 2131297123;
 			public const int pageAddButton = 2131297124;
 			public const int pageList = 2131297125;
+			public const int wizardFlowEntry = 2131297126;
+			public const int selectionPanelEntry = 2131297127;
+			public const int selectionPanelDefaultsEntry = 2131297128;
+			public const int attachmentPickerEntry = 2131297129;
+			public const int itemPickerEntry = 2131297130;
+			public const int textPickerEntry = 2131297131;
+			public const int fieldCreateEntry = 2131297132;
+			public const int fieldUpdateEntry = 2131297133;
+			public const int fieldDeleteEntry = 2131297134;
+			public const int choiceEditorEntry = 2131297135;
+			public const int signatureEntry = 2131297136;
 		}
 
 		public partial class Layout {
