@@ -12,7 +12,10 @@ public class WizardsTests
         this.output = output;
     }
 
-    private const string Categories = "[{\"s50463\": \"Image\", \"s49391\": \"T1\", \"s49380\": \"Type one\"}]";
+    private const string Categories = "[{\"s50463\": \"Image\", \"s49391\": \"T1\", \"s49380\": \"Type one\"},"
+        + " {\"s50463\": \"Text\", \"s49391\": \"X1\", \"s49380\": \"Text one\"}, {\"s50463\": \"Tag\", \"s49391\": \"G1\", \"s49380\": \"Tag one\"},"
+        + " {\"s50463\": \"Note\", \"s49391\": \"N1\", \"s49380\": \"Note one\"}, {\"s50463\": \"Video\", \"s49391\": \"V1\", \"s49380\": \"Video one\"},"
+        + " {\"s50463\": \"Document\", \"s49391\": \"D1\", \"s49380\": \"Document one\"}]";
 
     private static string Photo()
     {
@@ -74,6 +77,98 @@ public class WizardsTests
             app.StartApp();
             Device.Wait();
             Assert.Contains("\"D-1\"", File.ReadAllText(Assert.Single(app.Received("s64186"))));
+        }
+    }
+
+    [Fact]
+    public void TextPickerSendsTheImageReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap textPickerEntry");
+            Assert.Contains("dialog NoticeDialog", this.Do("tap button_salva_sigilli"));
+            this.Do("tap btnAvanti");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("tap btnSalva");
+            this.Do("type editText all fine");
+            this.Do("tap continueButton");
+            Assert.Contains("all fine", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"X1\"", File.ReadAllText(Assert.Single(app.Received("s7425"))));
+        }
+    }
+
+    [Fact]
+    public void ItemPickerSendsTheAttachment()
+    {
+        using (AppHarness app = this.Start())
+        {
+            this.Do("tap itemPickerEntry");
+            Assert.Contains("dialog NoticeDialog", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 OBJ-7");
+            this.Do("tap continueButton");
+            this.Do("pick pageListView 0");
+            Assert.Contains("OBJ-7", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"OBJ-7\"", File.ReadAllText(Assert.Single(app.Received("s5319"))));
+        }
+    }
+
+    [Fact]
+    public void AttachmentPickerArchivesTheReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap attachmentPickerEntry");
+            this.Do("type pageField1 CODE-3");
+            this.Do("type pageField2 V");
+            this.Do("tap continueButton");
+            this.Do("tap continueButton");
+            this.Do("pick pageList 0");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"CODE-3\"", File.ReadAllText(Assert.Single(app.Received("s51460"))));
+        }
+    }
+
+    [Fact]
+    public void ChoiceEditorSendsTheExtendedReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap choiceEditorEntry");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type pageField2 12.5");
+            this.Do("tap continueButton");
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 Detail");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"12.5\"", File.ReadAllText(Assert.Single(app.Received("s2404"))));
         }
     }
 }
