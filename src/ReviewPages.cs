@@ -78,7 +78,7 @@ class DetailsFragment : ReviewPage
                 saved = new ImageReportExporter().Export(this.activity, item.IdOperazione, item.IdDettaglio, item.DocumentoTipo, item.DocumentoNumero, item.DocumentoData,
                     this.first, this.second, this.third, this.footer, this.signature != null, this.signature, this.frontImages, this.backImages, this.values, this.signer);
             }
-            else if (this.mode == WizardController.LoadMode.Second)
+            else if (this.mode == WizardController.LoadMode.Third)
             {
                 saved = new BitmapReportExporter().Export(this.activity, item.IdOperazione, item.IdDettaglio, item.DocumentoTipo, item.DocumentoNumero, item.DocumentoData, this.overview,
                     this.first, this.second, this.third, this.footer, this.signature != null, this.signature, this.frontImages, this.backImages, this.values, this.signer);

@@ -27,6 +27,13 @@ public class WizardsTests
         return photo;
     }
 
+    private void TakePhoto()
+    {
+        this.Do("tap btnAdd");
+        this.Do("photo " + Photo());
+        this.Do("tap btnSalva");
+    }
+
     private string Do(string action)
     {
         string screen = Device.Do(action);
@@ -169,6 +176,119 @@ public class WizardsTests
             app.StartApp();
             Device.Wait();
             Assert.Contains("\"12.5\"", File.ReadAllText(Assert.Single(app.Received("s2404"))));
+        }
+    }
+
+    private const string Job = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": [{\"s35920\": 1, \"s35933\": \"C\", \"s35948\": \"Delivery 1\","
+        + " \"s34866\": [{\"s34872\": \"DDT\", \"s34891\": \"N-1\", \"s34904\": \"2026;1;15;0;0;0\", \"s34824\": 10, \"s34836\": 20, \"s45969\": \"SER-9\"}]}]}]";
+
+    /// <summary>
+    /// The settings the document page reads: the wizard or single screen, and which wizard pages show.
+    /// </summary>
+    private static string Settings(string orientation, string pages)
+    {
+        return "[{\"CurrentOrientation\": \"" + orientation + "\", \"CurrentTheme\": \"Dark\", \"EndMode\": \"" + pages + "\", \"ActiveMode\": \"" + pages
+            + "\", \"PreviousMode\": \"" + pages + "\", \"PendingMode\": \"List\", \"DefaultMode\": \"List\", \"FallbackMode\": \"List\", \"NextMode\": \"" + pages
+            + "\", \"CurrentMode\": \"" + pages + "\"}]";
+    }
+
+    /// <summary>
+    /// Opens the job's document as the hub does.
+    /// </summary>
+    private string OpenDocument()
+    {
+        FragmentNavigator.Push(new DocumentFragment(1, 1, "DDT", "N-1", new System.DateTime(2026, 1, 15), true));
+        return this.Do("screen");
+    }
+
+    [Fact]
+    public void DocumentWizardFirstModeQueuesTheReport()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "Detail")))
+        {
+            Assert.Contains("Delivery 1", this.OpenDocument());
+            this.Do("tap addToPendingButton");
+            this.Do("type pageField1 25");
+            Assert.Contains("valore_fuori_intervallo", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 15");
+            this.Do("tap continueButton");
+            this.TakePhoto();
+            this.TakePhoto();
+            this.Do("type pageField1 7.5");
+            this.Do("tap pageAddButton");
+            this.Do("tap continueButton");
+            this.Do("type pageField1 Anna");
+            this.Do("type signaturePad 1,1 5,5");
+            this.Do("tap continueButton");
+            this.Do("type editText ok");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            string sent = File.ReadAllText(Assert.Single(app.Received("s63527")));
+            Assert.Contains("\"ok\"", sent);
+            Assert.Contains("\"Anna\"", sent);
+        }
+    }
+
+    [Fact]
+    public void DocumentWizardOtherModesQueueTheirReports()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
+        {
+            this.OpenDocument();
+            this.Do("tap insertAnotherButton");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type editText second");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap addButton");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type editText third");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"D1\"", File.ReadAllText(Assert.Single(app.Received("s64823"))));
+            Assert.Contains("\"V1\"", File.ReadAllText(Assert.Single(app.Received("s63703"))));
+        }
+    }
+
+    [Fact]
+    public void DocumentSingleScreensQueueTheirOutcomes()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Portrait", "List")))
+        {
+            this.OpenDocument();
+            this.Do("tap addToPendingButton");
+            this.Do("type pageField1 5");
+            Assert.Contains("valore_fuori_intervallo", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 12");
+            this.Do("type pageField2 Anna");
+            this.Do("type signaturePad 1,1 5,5");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap insertAnotherButton");
+            this.Do("type pageField1 18");
+            this.Do("type pageField3 left at gate");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap addButton");
+            this.Do("type pageField2 H-2");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"Anna\"", File.ReadAllText(Assert.Single(app.Received("s63241"))));
+            Assert.Contains("\"left at gate\"", File.ReadAllText(Assert.Single(app.Received("s57996"))));
+            Assert.Contains("\"H-2\"", File.ReadAllText(Assert.Single(app.Received("s63097"))));
         }
     }
 }
