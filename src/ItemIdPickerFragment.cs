@@ -187,7 +187,7 @@ internal class ItemIdPickerFragment : Fragment
         FieldSpec item = new FieldSpec();
         item.Id = id;
         item.Hint = hint;
-        item.Label = label;
+        item.Name = label;
         if (id == selectedId)
         {
             item.IsRequired = true;

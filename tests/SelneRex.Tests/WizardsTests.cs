@@ -1,0 +1,294 @@
+using System.IO;
+using StandIn;
+using Xunit;
+using Xunit.Abstractions;
+
+public class WizardsTests
+{
+    private readonly ITestOutputHelper output;
+
+    public WizardsTests(ITestOutputHelper output)
+    {
+        this.output = output;
+    }
+
+    private const string Categories = "[{\"s50463\": \"Image\", \"s49391\": \"T1\", \"s49380\": \"Type one\"},"
+        + " {\"s50463\": \"Text\", \"s49391\": \"X1\", \"s49380\": \"Text one\"}, {\"s50463\": \"Tag\", \"s49391\": \"G1\", \"s49380\": \"Tag one\"},"
+        + " {\"s50463\": \"Note\", \"s49391\": \"N1\", \"s49380\": \"Note one\"}, {\"s50463\": \"Video\", \"s49391\": \"V1\", \"s49380\": \"Video one\"},"
+        + " {\"s50463\": \"Document\", \"s49391\": \"D1\", \"s49380\": \"Document one\"}]";
+
+    private static string Photo()
+    {
+        string photo = Path.Combine(Device.DataDir, "picked.png");
+        using (FileStream file = File.Create(photo))
+        {
+            Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+        }
+        return photo;
+    }
+
+    private void TakePhoto()
+    {
+        this.Do("tap btnAdd");
+        this.Do("photo " + Photo());
+        this.Do("tap btnSalva");
+    }
+
+    private string Do(string action)
+    {
+        string screen = Device.Do(action);
+        this.output.WriteLine("> " + action + "\n" + screen);
+        return screen;
+    }
+
+    private AppHarness Start(params string[] tables)
+    {
+        AppHarness app = new AppHarness();
+        app.StartServer();
+        for (int i = 0; i < tables.Length; i += 2)
+        {
+            app.WriteTable(tables[i], tables[i + 1]);
+        }
+        app.StartApp();
+        app.Login("mario", "secret", "W1");
+        return app;
+    }
+
+    [Fact]
+    public void WizardFlowWritesTheStatusReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap wizardFlowEntry");
+            Assert.Contains("s18756", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("pick SpinnerTipo1 1");
+            this.Do("type TextBoxQuantita1 3");
+            this.Do("check CheckboxPdcPavimento");
+            this.Do("check CheckboxPdcProgetto");
+            this.Do("tap continueButton");
+            this.Do("tap btnAdd");
+            this.Do("photo " + Photo());
+            this.Do("tap btnSalva");
+            Assert.Contains("s1207", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type textField D-1");
+            this.Do("tap continueButton");
+            Assert.Contains("D-1", this.Do("tap btnsalvaaltro"));
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("type editText done");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"D-1\"", File.ReadAllText(Assert.Single(app.Received("s64186"))));
+        }
+    }
+
+    [Fact]
+    public void TextPickerSendsTheImageReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap textPickerEntry");
+            Assert.Contains("dialog NoticeDialog", this.Do("tap button_salva_sigilli"));
+            this.Do("tap btnAvanti");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("tap btnSalva");
+            this.Do("type editText all fine");
+            this.Do("tap continueButton");
+            Assert.Contains("all fine", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"X1\"", File.ReadAllText(Assert.Single(app.Received("s7425"))));
+        }
+    }
+
+    [Fact]
+    public void ItemPickerSendsTheAttachment()
+    {
+        using (AppHarness app = this.Start())
+        {
+            this.Do("tap itemPickerEntry");
+            Assert.Contains("dialog NoticeDialog", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 OBJ-7");
+            this.Do("tap continueButton");
+            this.Do("pick pageListView 0");
+            Assert.Contains("OBJ-7", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"OBJ-7\"", File.ReadAllText(Assert.Single(app.Received("s5319"))));
+        }
+    }
+
+    [Fact]
+    public void AttachmentPickerArchivesTheReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap attachmentPickerEntry");
+            this.Do("type pageField1 CODE-3");
+            this.Do("type pageField2 V");
+            this.Do("tap continueButton");
+            this.Do("tap continueButton");
+            this.Do("pick pageList 0");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"CODE-3\"", File.ReadAllText(Assert.Single(app.Received("s51460"))));
+        }
+    }
+
+    [Fact]
+    public void ChoiceEditorSendsTheExtendedReport()
+    {
+        using (AppHarness app = this.Start("s50406", Categories))
+        {
+            this.Do("tap choiceEditorEntry");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type pageField2 12.5");
+            this.Do("tap continueButton");
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 Detail");
+            this.Do("tap continueButton");
+            this.Do("tap btnSalva");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"12.5\"", File.ReadAllText(Assert.Single(app.Received("s2404"))));
+        }
+    }
+
+    private const string Job = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": [{\"s35920\": 1, \"s35933\": \"C\", \"s35948\": \"Delivery 1\","
+        + " \"s34866\": [{\"s34872\": \"DDT\", \"s34891\": \"N-1\", \"s34904\": \"2026;1;15;0;0;0\", \"s34824\": 10, \"s34836\": 20, \"s45969\": \"SER-9\"}]}]}]";
+
+    /// <summary>
+    /// The settings the document page reads: the wizard or single screen, and which wizard pages show.
+    /// </summary>
+    private static string Settings(string orientation, string pages)
+    {
+        return "[{\"CurrentOrientation\": \"" + orientation + "\", \"CurrentTheme\": \"Dark\", \"EndMode\": \"" + pages + "\", \"ActiveMode\": \"" + pages
+            + "\", \"PreviousMode\": \"" + pages + "\", \"PendingMode\": \"List\", \"DefaultMode\": \"List\", \"FallbackMode\": \"List\", \"NextMode\": \"" + pages
+            + "\", \"CurrentMode\": \"" + pages + "\"}]";
+    }
+
+    /// <summary>
+    /// Opens the job's document as the hub does.
+    /// </summary>
+    private string OpenDocument()
+    {
+        FragmentNavigator.Push(new DocumentFragment(1, 1, "DDT", "N-1", new System.DateTime(2026, 1, 15), true));
+        return this.Do("screen");
+    }
+
+    [Fact]
+    public void DocumentWizardFirstModeQueuesTheReport()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "Detail")))
+        {
+            Assert.Contains("Delivery 1", this.OpenDocument());
+            this.Do("tap addToPendingButton");
+            this.Do("type pageField1 25");
+            Assert.Contains("valore_fuori_intervallo", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 15");
+            this.Do("tap continueButton");
+            this.TakePhoto();
+            this.TakePhoto();
+            this.Do("type pageField1 7.5");
+            this.Do("tap pageAddButton");
+            this.Do("tap continueButton");
+            this.Do("type pageField1 Anna");
+            this.Do("type signaturePad 1,1 5,5");
+            this.Do("tap continueButton");
+            this.Do("type editText ok");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            string sent = File.ReadAllText(Assert.Single(app.Received("s63527")));
+            Assert.Contains("\"ok\"", sent);
+            Assert.Contains("\"Anna\"", sent);
+        }
+    }
+
+    [Fact]
+    public void DocumentWizardOtherModesQueueTheirReports()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
+        {
+            this.OpenDocument();
+            this.Do("tap insertAnotherButton");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type editText second");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap addButton");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            this.Do("type editText third");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"D1\"", File.ReadAllText(Assert.Single(app.Received("s64823"))));
+            Assert.Contains("\"V1\"", File.ReadAllText(Assert.Single(app.Received("s63703"))));
+        }
+    }
+
+    [Fact]
+    public void DocumentSingleScreensQueueTheirOutcomes()
+    {
+        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Portrait", "List")))
+        {
+            this.OpenDocument();
+            this.Do("tap addToPendingButton");
+            this.Do("type pageField1 5");
+            Assert.Contains("valore_fuori_intervallo", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type pageField1 12");
+            this.Do("type pageField2 Anna");
+            this.Do("type signaturePad 1,1 5,5");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap insertAnotherButton");
+            this.Do("type pageField1 18");
+            this.Do("type pageField3 left at gate");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.OpenDocument();
+            this.Do("tap addButton");
+            this.Do("type pageField2 H-2");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"Anna\"", File.ReadAllText(Assert.Single(app.Received("s63241"))));
+            Assert.Contains("\"left at gate\"", File.ReadAllText(Assert.Single(app.Received("s57996"))));
+            Assert.Contains("\"H-2\"", File.ReadAllText(Assert.Single(app.Received("s63097"))));
+        }
+    }
+}
