@@ -15,6 +15,7 @@ partial class HomeFragment
         {
             return;
         }
+        this.AddScreenEntry(Resource.Id.scanListEntry, StringResources.Lookup(16739), () => new ScanListFragment());
         this.AddScreenEntry(Resource.Id.scanEntryEntry, StringResources.Lookup(17982),
             () => new ScanEntryFragment2(AppState.UserId, AppState.UserName, AppState.UserName, DateTime.Now) { Callback = (id, text, time, count) => this.ShowScreenResult(count.ToString()) });
         this.AddScreenEntry(Resource.Id.amountSelectionEntry, "Newsalesman1",

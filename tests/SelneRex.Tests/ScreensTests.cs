@@ -59,4 +59,31 @@ public class ScreensTests
             Assert.Contains("screenResult(2131297018) TextView \"7\"", Device.Do("tap btnConferma"));
         }
     }
+
+    [Fact]
+    public void ScannedCodesAreListedOnceAndEachIsSent()
+    {
+        using (AppHarness app = LoggedIn())
+        {
+            Assert.Contains("btnSend(2131296439) Button \"s16760\" disabled", Device.Do("tap scanListEntry"));
+            Device.Do("tap btnScan");
+            Assert.Contains("toast: s16824", Device.Do("scan A-1"));
+            Device.Do("tap btnScan");
+            Assert.DoesNotContain("toast:", Device.Do("scan A-1"));
+            Device.Do("tap btnScan");
+            Device.Do("scan B-2");
+            Device.Do("tap btnScan");
+            string screen = Device.Do("scan C-3");
+            Assert.Contains("row 2: 3 | C-3", screen);
+            Assert.DoesNotContain("scanHintText", screen);
+
+            Assert.DoesNotContain("| A-1", Device.Do("pick listView 0"));
+            Assert.Contains("homeTitle", Device.Do("tap btnSend"));
+            Device.Wait();
+            string[] sent = app.Received("s2507");
+            Assert.Equal(2, sent.Length);
+            Assert.Contains("B-2", File.ReadAllText(sent[0]) + File.ReadAllText(sent[1]));
+            Assert.Contains("C-3", File.ReadAllText(sent[0]) + File.ReadAllText(sent[1]));
+        }
+    }
 }

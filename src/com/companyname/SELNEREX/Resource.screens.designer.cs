@@ -55,7 +55,7 @@ namespace com.companyname.SELNEREX {
 			public const int catalogListView = 2131296748;
 			public const int btnSend = 2131296439;
 			public const int btnScan = 2131296440;
-			public const int hintText = 2131296577;
+			public const int scanHintText = 2131296577;
 			public const int btnTakePhoto = 2131296425;
 			public const int btnExternalCamera = 2131296427;
 			public const int btnStopWatch = 2131296443;
@@ -63,13 +63,10 @@ namespace com.companyname.SELNEREX {
 			public const int nextDayButton = 2131296375;
 			public const int imagesButton = 2131296396;
 			public const int chooseCodeButton = 2131296445;
-			public const int codeText = 2131296648;
+			public const int chosenCodeText = 2131296648;
 			public const int imagesLabel = 2131296574;
 			public const int imageCountText = 2131296615;
 			public const int numberLabel = 2131296566;
-			public const int textLabel = 2131296697;
-			public const int dateLabel = 2131296594;
-			public const int codeLabel = 2131296556;
 			public const int dayField = 2131296865;
 			public const int monthField = 2131296871;
 			public const int yearField = 2131296857;
