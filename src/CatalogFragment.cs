@@ -58,7 +58,7 @@ class CatalogFragment : Fragment
 
         // With a single visit the stepping controls have nothing to do, so their container is
         // hidden.
-        if (AppState2.GetFirstRecord().ad.Count == 1)
+        if (AppState2.GetFirstRecord().Items.Count == 1)
             ((LinearLayout)view.FindViewById(2131296283)).Visibility = ViewStates.Gone;
 
         SetDate();
@@ -83,7 +83,7 @@ class CatalogFragment : Fragment
         // goes 0 → 3.
         if (pos == 0)
         {
-            pos = AppState2.GetFirstRecord().ad.Count - 1;
+            pos = AppState2.GetFirstRecord().Items.Count - 1;
         }
         else
         {
@@ -95,7 +95,7 @@ class CatalogFragment : Fragment
     private void btnnlamd_Click(object sender, EventArgs e)
     {
         // Wraps forward: stepping past the last visit returns to 0.
-        if (pos == AppState2.GetFirstRecord().ad.Count - 1)
+        if (pos == AppState2.GetFirstRecord().Items.Count - 1)
         {
             pos = 0;
         }
@@ -110,7 +110,7 @@ class CatalogFragment : Fragment
         // Guards against a click arriving while the row list is empty.
         if (l.Count == 0)
             return;
-        FragmentNavigator.Push(new AmountEntryFragment(l[e.Position].id_buyer, l[e.Position].Brand, l[e.Position].Model, l[e.Position].Color, l[e.Position].alert) { Callback = Update });
+        FragmentNavigator.Push(new AmountEntryFragment(l[e.Position].Active, l[e.Position].Brand, l[e.Position].Model, l[e.Position].Color, l[e.Position].AmountMeasured) { Callback = Update });
     }
 
 
@@ -121,17 +121,17 @@ class CatalogFragment : Fragment
         {
             // An entry is matched on three keys: the current visit's a, the buyer id and the
             // product id. Entries for other visits stay untouched.
-            if (pe_list[i].id_komes != AppState2.GetFirstRecord().ad[pos].a)
+            if (pe_list[i].Id != AppState2.GetFirstRecord().Items[pos].Id)
                 continue;
 
-            if (pe_list[i].id_buyer != id_buyer)
+            if (pe_list[i].Number != id_buyer)
                 continue;
 
-            if (pe_list[i].product_id != product_id)
+            if (pe_list[i].Name != product_id)
                 continue;
 
             ChecklistFragment2.QuantityEntry tempdec = pe_list[i];
-            tempdec.alert = alert;
+            tempdec.Amount = alert;
             // QuantityEntry is written back into the list after editing, so a struct copy is not
             // lost; if it were a class this is a harmless reassignment.
             pe_list[i] = tempdec;
@@ -143,53 +143,53 @@ class CatalogFragment : Fragment
         if (say == false)
         {
             ChecklistFragment2.QuantityEntry tempdec = new ChecklistFragment2.QuantityEntry();
-            tempdec.id_komes = AppState2.GetFirstRecord().ad[pos].a;
-            tempdec.id_buyer = id_buyer;
-            tempdec.product_id = product_id;
-            tempdec.alert = alert;
+            tempdec.Id = AppState2.GetFirstRecord().Items[pos].Id;
+            tempdec.Number = id_buyer;
+            tempdec.Name = product_id;
+            tempdec.Amount = alert;
             pe_list.Add(tempdec);
         }
         // Rebuilds the list so the row shows the quantity just entered.
-        AppState2.Item answer = AppState2.GetFirstRecord().ad[pos];
+        AppState2.Item answer = AppState2.GetFirstRecord().Items[pos];
         ListLoader(answer);
     }
     private void SetDate()
     {
         TextView tvProductId = null, tvEAN13Carton = null;
-        AppState2.Item answer = AppState2.GetFirstRecord().ad[pos];
+        AppState2.Item answer = AppState2.GetFirstRecord().Items[pos];
         tvEAN13Carton = view.FindViewById<TextView>(2131296543);
         // Cleared first because the three header parts are appended onto the current text.
         tvEAN13Carton.Text = "";
 
         tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + answer.h + StringResources.Lookup(18425);
+        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + answer.Key + StringResources.Lookup(18425);
         tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + answer.t + StringResources.Lookup(18425);
-        tvEAN13Carton.Text = tvEAN13Carton.Text + ViewHelper.a(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + answer.u;
+        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + answer.Info2 + StringResources.Lookup(18425);
+        tvEAN13Carton.Text = tvEAN13Carton.Text + ViewHelper.a(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + answer.Info3;
         ListLoader(answer);
     }
 
     private void ListLoader(AppState2.Item answer)
     {
         l.Clear();
-        // Each line can yield up to five rows, one per filled slot (h, k, n, q, t), each with its
-        // own pair of following fields. The line's a, b and c are shared by all of them.
-        foreach (AppState2.Line al in answer.bf)
+        // Each line can yield up to five rows, one per filled label (Label1 to Label5), each with its
+        // own description and amount. The line's Id, Code and Reference are shared by all of them.
+        foreach (AppState2.Line al in answer.Lines)
         {
-            if (TextParser.f(al.h))
-                SetItemToList(al.a, al.b, al.c, al.h, al.i, al.j);
+            if (TextParser.f(al.Label1))
+                SetItemToList(al.Id, al.Code, al.Reference, al.Label1, al.Description1, al.Amount1);
 
-            if (TextParser.f(al.k))
-                SetItemToList(al.a, al.b, al.c, al.k, al.l, al.m);
+            if (TextParser.f(al.Label2))
+                SetItemToList(al.Id, al.Code, al.Reference, al.Label2, al.Description2, al.Amount2);
 
-            if (TextParser.f(al.n))
-                SetItemToList(al.a, al.b, al.c, al.n, al.o, al.p);
+            if (TextParser.f(al.Label3))
+                SetItemToList(al.Id, al.Code, al.Reference, al.Label3, al.Description3, al.Amount3);
 
-            if (TextParser.f(al.q))
-                SetItemToList(al.a, al.b, al.c, al.q, al.r, al.s);
+            if (TextParser.f(al.Label4))
+                SetItemToList(al.Id, al.Code, al.Reference, al.Label4, al.Description4, al.Amount4);
 
-            if (TextParser.f(al.t))
-                SetItemToList(al.a, al.b, al.c, al.t, al.u, al.v);
+            if (TextParser.f(al.Label5))
+                SetItemToList(al.Id, al.Code, al.Reference, al.Label5, al.Description5, al.Amount5);
         }
         ListView listView = view.FindViewById<ListView>(2131296748);
         listView.Adapter = new QuantityRowAdapter(mainActivity, l);
@@ -198,19 +198,19 @@ class CatalogFragment : Fragment
     private void SetItemToList(short id_buyer, string product_id, string brand, string bar, string ean13, decimal alert)
     {
         ProductRecord newquestion = new ProductRecord();
-        newquestion.id_buyer = id_buyer;
+        newquestion.Active = id_buyer;
         newquestion.Category = product_id;
         newquestion.Brand = brand.ToUpper();
         newquestion.Model = bar;
         newquestion.Color = ean13.ToUpper();
-        newquestion.alert = alert;
+        newquestion.AmountMeasured = alert;
         foreach (ChecklistFragment2.QuantityEntry al in pe_list)
         {
             // A stored entry overrides the line's own alert value, so quantities entered earlier
             // reappear when returning to a visit.
-            if (al.product_id == bar && al.id_buyer == id_buyer && al.id_komes == AppState2.GetFirstRecord().ad[pos].a)
+            if (al.Name == bar && al.Number == id_buyer && al.Id == AppState2.GetFirstRecord().Items[pos].Id)
             {
-                newquestion.alert = al.alert;
+                newquestion.AmountMeasured = al.Amount;
                 break;
             }
         }

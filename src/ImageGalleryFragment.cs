@@ -151,16 +151,16 @@ class ImageGalleryFragment : Fragment
 		{
 			// Only entries of the record on screen count, so notes[e.Position] is matched against
 			// entries filtered exactly as RefreshList built them.
-			if (entry.RecordId != currentRecordId)
+			if (entry.Id != currentRecordId)
 				continue;
 
 			// A row is matched on code, description (shown as TrackingCode) and date; quantity and
 			// images are ignored, so of two entries equal in these three the first one in the list
 			// is removed.
-			if (entry.Code != notes[e.Position].Code)
+			if (entry.Name != notes[e.Position].CodMaster)
 				continue;
 
-			if (entry.Description != notes[e.Position].TrackingCode)
+			if (entry.Label != notes[e.Position].TrackingCode)
 				continue;
 
 			if (entry.Date != notes[e.Position].DispatchDate)
@@ -180,13 +180,13 @@ class ImageGalleryFragment : Fragment
 	{
 		foreach (var entry in entries)
 		{
-			if (entry.RecordId != currentRecordId)
+			if (entry.Id != currentRecordId)
 				continue;
 
-			if (entry.Code != code)
+			if (entry.Name != code)
 				continue;
 
-			if (entry.Description != description)
+			if (entry.Label != description)
 				continue;
 
 			if (entry.Date != date)
@@ -197,7 +197,7 @@ class ImageGalleryFragment : Fragment
 			return;
 		}
 
-		var newEntry = new ChecklistFragment2.MaterialEntry { RecordId = currentRecordId, Code = code, Description = description, Date = date, Quantity = quantity, Images = new List<Immagine>() };
+		var newEntry = new ChecklistFragment2.MaterialEntry { Id = currentRecordId, Name = code, Label = description, Date = date, Count = quantity, Images = new List<Immagine>() };
 
 		// Images are copied into a new list, so later changes to the caller's list do not reach
 		// the stored entry.
@@ -217,9 +217,9 @@ class ImageGalleryFragment : Fragment
 
 		var label = rootView.FindViewById<TextView>(Resource.Id.analisi_impianto);
 		label.Text = "";
-		label.Text += ViewHelper.Localize(StringResources.Lookup(18376)) + StringResources.Lookup(18357) + record.Phone + StringResources.Lookup(18360);
-		label.Text += ViewHelper.Localize(StringResources.Lookup(18340)) + StringResources.Lookup(18357) + record.PlantName + StringResources.Lookup(18360);
-		label.Text += ViewHelper.Localize(StringResources.Lookup(18367)) + StringResources.Lookup(18357) + record.PlantPlate;
+		label.Text += ViewHelper.Localize(StringResources.Lookup(18376)) + StringResources.Lookup(18357) + record.Info1 + StringResources.Lookup(18360);
+		label.Text += ViewHelper.Localize(StringResources.Lookup(18340)) + StringResources.Lookup(18357) + record.Title + StringResources.Lookup(18360);
+		label.Text += ViewHelper.Localize(StringResources.Lookup(18367)) + StringResources.Lookup(18357) + record.Code;
 
 		// currentRecordId must be set before RefreshList, which filters entries by it.
 		currentRecordId = AppState2.GetFirstRecord().Items[currentIndex].Id;
@@ -233,15 +233,15 @@ class ImageGalleryFragment : Fragment
 
 		foreach (var entry in entries)
 		{
-			if (entry.RecordId != currentRecordId)
+			if (entry.Id != currentRecordId)
 				continue;
 
 			var note = new DeliveryNote();
 
-			note.Code = entry.Code;
-			note.Carrier = Dialogs.LookupDescription(FeatureFlags.ItemKind.Note, entry.Code);
+			note.CodMaster = entry.Name;
+			note.Carrier = Dialogs.LookupDescription(FeatureFlags.ItemKind.Note, entry.Name);
 			note.DispatchDate = entry.Date;
-			note.TrackingCode = entry.Description;
+			note.TrackingCode = entry.Label;
 			notes.Add(note);
 		}
 

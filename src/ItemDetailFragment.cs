@@ -110,8 +110,8 @@ internal class ItemDetailFragment : Fragment
         // Cleared first because the header is built by appending to Text.
         textInfoMiele.Text = "";
         textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9217)) + StringResources.Lookup(9258) + dettaglioMiele.Title + StringResources.Lookup(9257);
-        textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9260)) + StringResources.Lookup(9258) + dettaglioMiele.Origin + StringResources.Lookup(9257);
-        textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9307)) + StringResources.Lookup(9258) + dettaglioMiele.Destination;
+        textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9260)) + StringResources.Lookup(9258) + dettaglioMiele.AddressLine1 + StringResources.Lookup(9257);
+        textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9307)) + StringResources.Lookup(9258) + dettaglioMiele.AddressLine2;
 
         DetailsBuilder dettaglioTable = new DetailsBuilder();
 
@@ -119,7 +119,7 @@ internal class ItemDetailFragment : Fragment
         // when the item has a key.
         if (TextParser.HasValue(dettaglioMiele.Key))
         {
-            if (dettaglioMiele.Kind == StringResources.Lookup(9330))
+            if (dettaglioMiele.TypeCode == StringResources.Lookup(9330))
             {
                 dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9368)), ViewHelper.Translate(StringResources.Lookup(9387)).ToUpper() + StringResources.Lookup(9322) + AppState2.MapKeyName(dettaglioMiele.Key), true);
             }
@@ -130,7 +130,7 @@ internal class ItemDetailFragment : Fragment
         }
         else
         {
-            if (dettaglioMiele.Kind == StringResources.Lookup(9330))
+            if (dettaglioMiele.TypeCode == StringResources.Lookup(9330))
             {
                 dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9368)), ViewHelper.Translate(StringResources.Lookup(9387)).ToUpper(), true);
             }
@@ -148,7 +148,7 @@ internal class ItemDetailFragment : Fragment
         {
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9434)), row2.Code, false);
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9523)), row2.Name, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9539)), row2.Location, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9539)), row2.Reference, false);
         }
 
         dettaglioTable.AddSeparator();
@@ -166,35 +166,35 @@ internal class ItemDetailFragment : Fragment
         }
 
         dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9749)), dettaglioMiele.Category, false);
-        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9775)), dettaglioMiele.Variety, false);
-        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9868)), dettaglioMiele.Grade, false);
+        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9775)), dettaglioMiele.Info1, false);
+        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9868)), dettaglioMiele.Info2, false);
 
-        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15506)), dettaglioMiele.Season, false);
+        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15506)), dettaglioMiele.Info3, false);
 
         // The same Origin and Destination values get different labels depending on the item's
         // kind.
-        if (dettaglioMiele.Kind == StringResources.Lookup(9330))
+        if (dettaglioMiele.TypeCode == StringResources.Lookup(9330))
         {
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15541)), dettaglioMiele.Origin, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15604)), dettaglioMiele.Destination, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15541)), dettaglioMiele.AddressLine1, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15604)), dettaglioMiele.AddressLine2, false);
         }
         else
         {
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15697)), dettaglioMiele.Origin, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15718)), dettaglioMiele.Destination, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15697)), dettaglioMiele.AddressLine1, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15718)), dettaglioMiele.AddressLine2, false);
         }
 
         dettaglioTable.AddSeparator();
-        if (TextParser.HasText(dettaglioMiele.Reference))
+        if (TextParser.HasText(dettaglioMiele.Extra))
         {
             // A reference number of zero is treated as absent and left off the reference row.
-            if (dettaglioMiele.ReferenceNumber == 0)
+            if (dettaglioMiele.Number1 == 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15739)), dettaglioMiele.Reference, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15739)), dettaglioMiele.Extra, false);
             }
             else
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15739)), dettaglioMiele.Reference + StringResources.Lookup(9322) + ViewHelper.Translate(StringResources.Lookup(15755)) + StringResources.Lookup(9258) + dettaglioMiele.ReferenceNumber.ToString(), false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15739)), dettaglioMiele.Extra + StringResources.Lookup(9322) + ViewHelper.Translate(StringResources.Lookup(15755)) + StringResources.Lookup(9258) + dettaglioMiele.Number1.ToString(), false);
             }
         }
 
@@ -204,42 +204,42 @@ internal class ItemDetailFragment : Fragment
 
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15764)), lotto.Code, false);
             // Count and Units are shown as integers, so any fractional part is dropped.
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15869)), (int)lotto.Count, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15308)), (int)lotto.Units, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15320)), lotto.Weight, 2, false);
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13323)), lotto.NetWeight, 2, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15869)), (int)lotto.Number1, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15308)), (int)lotto.Number2, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15320)), lotto.Value1, 2, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13323)), lotto.Value2, 2, false);
 
             // Each of the four quantity slots gets a row only when nonzero, and each is formatted
             // with its own unit.
-            if (lotto.Quantity1 != 0)
+            if (lotto.Amount1 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Quantity1.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Unit1, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount1.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label1, false);
             }
 
-            if (lotto.Quantity2 != 0)
+            if (lotto.Amount2 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Quantity2.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Unit2, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount2.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label2, false);
             }
 
-            if (lotto.Quantity3 != 0)
+            if (lotto.Amount3 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Quantity3.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Unit3, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount3.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label3, false);
             }
 
-            if (lotto.Quantity4 != 0)
+            if (lotto.Amount4 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Quantity4.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Unit4, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount4.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label4, false);
             }
 
             // Only positive counts are written into the combined row, so a negative value alone
             // yields a row with an empty value.
-            if (lotto.PrimaryCount != 0 || lotto.SecondaryCount != 0)
+            if (lotto.Number3 != 0 || lotto.Number4 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12412)), ((lotto.PrimaryCount > 0) ? ViewHelper.Translate(StringResources.Lookup(12428)) + StringResources.Lookup(12414) + lotto.PrimaryCount.ToString() + StringResources.Lookup(12455) : "") + ((lotto.SecondaryCount > 0) ? ViewHelper.Translate(StringResources.Lookup(12456)) + StringResources.Lookup(12414) + lotto.SecondaryCount.ToString() + StringResources.Lookup(12455) : ""), false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12412)), ((lotto.Number3 > 0) ? ViewHelper.Translate(StringResources.Lookup(12428)) + StringResources.Lookup(12414) + lotto.Number3.ToString() + StringResources.Lookup(12455) : "") + ((lotto.Number4 > 0) ? ViewHelper.Translate(StringResources.Lookup(12456)) + StringResources.Lookup(12414) + lotto.Number4.ToString() + StringResources.Lookup(12455) : ""), false);
             }
         }
 
-        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12480)), dettaglioMiele.Notes, false);
+        dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12480)), dettaglioMiele.Comment, false);
 
         if (dettaglioMiele.Details.Count > 0)
         {
@@ -249,23 +249,23 @@ internal class ItemDetailFragment : Fragment
             {
                 dettaglioTable.AddEmptyRow();
                 dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12506)), trasf.Code, false);
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12520)), trasf.Sender, false);
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12540)), trasf.Receiver, false);
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12562)), trasf.Notes, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12520)), trasf.AddressLine1, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12540)), trasf.AddressLine2, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12562)), trasf.Comment, false);
 
                 // The description and amount rows appear only for details whose amount is nonzero.
-                if (trasf.Amount != 0)
+                if (trasf.Coordinate1 != 0)
                 {
                     dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12658)), trasf.Description, true);
-                    dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12668)), trasf.Amount, 2, true);
+                    dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(12668)), trasf.Coordinate1, 2, true);
                 }
             }
         }
 
-        if (TextParser.HasValue(dettaglioMiele.Remarks))
+        if (TextParser.HasValue(dettaglioMiele.StatusNote))
         {
             dettaglioTable.AddSeparator();
-            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9539)), dettaglioMiele.Remarks, false);
+            dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9539)), dettaglioMiele.StatusNote, false);
         }
 
         this.rootView.FindViewById<ListView>(2131296742).Adapter = new DetailAdapter(this.m_Contesto, dettaglioTable.Rows, 150, 140);
@@ -287,7 +287,7 @@ internal class ItemDetailFragment : Fragment
         {
             table.AddRow(ViewHelper.Translate(StringResources.Lookup(3791)), row.Code, false);
             table.AddRow(ViewHelper.Translate(StringResources.Lookup(4050)), row.Name, false);
-            table.AddRow(ViewHelper.Translate(StringResources.Lookup(1077)), row.Location, false);
+            table.AddRow(ViewHelper.Translate(StringResources.Lookup(1077)), row.Reference, false);
             table.AddSeparator();
         }
 

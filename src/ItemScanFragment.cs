@@ -173,7 +173,7 @@ class ItemScanFragment : Fragment
         txtRiepilogo.Text = "";
         txtRiepilogo.Text = txtRiepilogo.Text + ViewHelper.Riferito(StringResources.Lookup(18744)) + StringResources.Lookup(18786) + articolo.Description + StringResources.Lookup(18785);
         txtRiepilogo.Text = txtRiepilogo.Text + ViewHelper.Riferito(StringResources.Lookup(18788)) + StringResources.Lookup(18786) + articolo.Location + StringResources.Lookup(18785);
-        txtRiepilogo.Text = txtRiepilogo.Text + ViewHelper.Riferito(StringResources.Lookup(18832)) + StringResources.Lookup(18786) + articolo.Notes;
+        txtRiepilogo.Text = txtRiepilogo.Text + ViewHelper.Riferito(StringResources.Lookup(18832)) + StringResources.Lookup(18786) + articolo.Comment;
 
         // Readings are keyed by this item id, so it must be refreshed whenever posAltreMerci
         // changes or scans would be filed under the previous item.
@@ -220,7 +220,7 @@ class ItemScanFragment : Fragment
         // Assumes righe still matches the list shown when the row was tapped; changing item during
         // the scan rebuilds righe.
         OrderHeader riga = righe[posRiga];
-        AggiornaLettura(riga.OrderCode, riga.Address, riga.Date, segnacolli);
+        AggiornaLettura(riga.OrderCode, riga.Address, riga.DocDate, segnacolli);
     }
 
     /// <summary>
@@ -231,11 +231,11 @@ class ItemScanFragment : Fragment
         // of the same row overwrites the value instead of adding a second entry.
         var trovato = false;
         for (var i = 0; i < Presenze.Count; i++) {
-            if (Presenze[i].ItemId == idPuntatoreID && Presenze[i].OrderCode == ordine && Presenze[i].Address == indirizzo && Presenze[i].Date == data) {
+            if (Presenze[i].Id == idPuntatoreID && Presenze[i].Title == ordine && Presenze[i].Kind == indirizzo && Presenze[i].Created == data) {
                 // The entry is read out, changed and written back, which also works if
                 // ReadingEntry is a struct held in the list by value.
                 var lettura = Presenze[i];
-                lettura.Value = valore;
+                lettura.Priority = valore;
                 Presenze[i] = lettura;
                 trovato = true;
                 break;
@@ -244,11 +244,11 @@ class ItemScanFragment : Fragment
 
         if (!trovato) {
             var lettura = new ChecklistFragment2.ReadingEntry();
-            lettura.ItemId = idPuntatoreID;
-            lettura.OrderCode = ordine;
-            lettura.Address = indirizzo;
-            lettura.Date = data;
-            lettura.Value = valore;
+            lettura.Id = idPuntatoreID;
+            lettura.Title = ordine;
+            lettura.Kind = indirizzo;
+            lettura.Created = data;
+            lettura.Priority = valore;
             Presenze.Add(lettura);
         }
 
@@ -266,16 +266,16 @@ class ItemScanFragment : Fragment
 
         foreach (var dettaglio in articolo.Details) {
             var riga = new OrderHeader();
-            riga.OrderCode = dettaglio.OrderCode;
-            riga.Customer = dettaglio.Customer;
-            riga.Address = dettaglio.Address;
-            riga.Date = dettaglio.Date;
+            riga.OrderCode = dettaglio.Code;
+            riga.Customer = dettaglio.Reference;
+            riga.Address = dettaglio.AddressLine1;
+            riga.DocDate = dettaglio.Date;
 
             // Only the first matching reading is used, which is enough as long as AggiornaLettura
             // keeps one entry per key.
             foreach (var p in Presenze) {
-                if (p.ItemId == articolo.Id && p.OrderCode == dettaglio.OrderCode && p.Address == dettaglio.Address && p.Date == dettaglio.Date) {
-                    riga.Quantity = p.Value;
+                if (p.Id == articolo.Id && p.Title == dettaglio.Code && p.Kind == dettaglio.AddressLine1 && p.Created == dettaglio.Date) {
+                    riga.ID = p.Priority;
                     break;
                 }
             }

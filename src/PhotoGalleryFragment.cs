@@ -106,8 +106,8 @@ class PhotoGalleryFragment : Android.App.Fragment
 
                 itemInfo.Key = item.Key;
                 itemInfo.Title = item.Title;
-                itemInfo.Subtitle = item.Subtitle;
-                itemInfo.Kind = item.Kind;
+                itemInfo.Subtitle = item.Info2;
+                itemInfo.Kind = item.Id;
 
                 items.Add(itemInfo);
             }
@@ -116,7 +116,7 @@ class PhotoGalleryFragment : Android.App.Fragment
             {
                 // Items of this type take their details from the item looked up by key. Lookups
                 // with Kind 0 add nothing.
-                if (item.Type == StringResources.Lookup(18427))
+                if (item.TypeCode == StringResources.Lookup(18427))
                 {
                     AppState2.Item found = AppState2.FindItemByKey(item.Key);
 
@@ -131,12 +131,12 @@ class PhotoGalleryFragment : Android.App.Fragment
 
                         detailInfo.Key = item.Key;
                         detailInfo.Title = item.Title;
-                        detailInfo.Subtitle = item.Subtitle;
-                        detailInfo.Kind = item.Kind;
-                        detailInfo.Label = detail.Label;
-                        detailInfo.Caption = detail.Caption;
-                        detailInfo.Note = detail.Note;
-                        detailInfo.Taken = detail.Taken;
+                        detailInfo.Subtitle = item.Info2;
+                        detailInfo.Kind = item.Id;
+                        detailInfo.Label = detail.Code;
+                        detailInfo.Caption = detail.SubCode;
+                        detailInfo.Note = detail.Comment;
+                        detailInfo.Taken = detail.Date;
 
                         items.Add(detailInfo);
                     }
@@ -149,12 +149,12 @@ class PhotoGalleryFragment : Android.App.Fragment
 
                         detailInfo.Key = item.Key;
                         detailInfo.Title = item.Title;
-                        detailInfo.Subtitle = item.Subtitle;
-                        detailInfo.Kind = item.Kind;
-                        detailInfo.Label = detail.Label;
-                        detailInfo.Caption = detail.Caption;
-                        detailInfo.Note = detail.Note;
-                        detailInfo.Taken = detail.Taken;
+                        detailInfo.Subtitle = item.Info2;
+                        detailInfo.Kind = item.Id;
+                        detailInfo.Label = detail.Code;
+                        detailInfo.Caption = detail.SubCode;
+                        detailInfo.Note = detail.Comment;
+                        detailInfo.Taken = detail.Date;
 
                         items.Add(detailInfo);
                     }
@@ -182,23 +182,23 @@ class PhotoGalleryFragment : Android.App.Fragment
 
         ChecklistFragment2.PhotoEntry entry = new ChecklistFragment2.PhotoEntry();
 
-        entry.Type = StringResources.Lookup(16900);
+        entry.Label = StringResources.Lookup(16900);
         // The new photo takes the current item's match fields so RefreshPhotos lists it under this
         // item.
         entry.Taken = items[currentIndex].Taken;
-        entry.FileUri = photoUri;
+        entry.Location = photoUri;
 
         Guid id = Guid.NewGuid();
 
-        entry.Id = id.ToString();
+        entry.Description = id.ToString();
 
-        entry.Note = items[currentIndex].Note;
+        entry.Kind = items[currentIndex].Note;
 
         entry.Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(photoUri, 96, 96);
 
-        entry.Kind = items[currentIndex].Kind;
+        entry.Id = items[currentIndex].Kind;
 
-        entry.Caption = items[currentIndex].Caption;
+        entry.Title = items[currentIndex].Caption;
 
         photos.Add(entry);
 
@@ -430,7 +430,7 @@ class PhotoGalleryFragment : Android.App.Fragment
                         // Taken. Those four fields are what RefreshPhotos and OnPhotoItemClick
                         // match on, so a file becomes tied to whichever item is showing when it is
                         // first seen.
-                        photos.Add(new ChecklistFragment2.PhotoEntry() { Kind = items[currentIndex].Kind, Caption = items[currentIndex].Caption, Note = items[currentIndex].Note, Taken = items[currentIndex].Taken, Id = Guid.NewGuid().ToString(), Type = StringResources.Lookup(23798), FilePath = s, Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(s, 96, 96) });
+                        photos.Add(new ChecklistFragment2.PhotoEntry() { Id = items[currentIndex].Kind, Title = items[currentIndex].Caption, Kind = items[currentIndex].Note, Taken = items[currentIndex].Taken, Description = Guid.NewGuid().ToString(), Label = StringResources.Lookup(23798), FilePath = s, Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(s, 96, 96) });
 
                         // The Elapsed handler runs on a thread-pool thread, so list rebuilding
                         // must go through RunOnUiThread.
@@ -514,11 +514,11 @@ class PhotoGalleryFragment : Android.App.Fragment
 
         foreach (ChecklistFragment2.PhotoEntry entry in photos)
         {
-            if (entry.Kind == items[currentIndex].Kind)
-                if (entry.Caption == items[currentIndex].Caption)
-                    if (entry.Note == items[currentIndex].Note)
+            if (entry.Id == items[currentIndex].Kind)
+                if (entry.Title == items[currentIndex].Caption)
+                    if (entry.Kind == items[currentIndex].Note)
                         if (entry.Taken == items[currentIndex].Taken)
-                            if (entry.Id == photoEntries[e.Position].Caption)
+                            if (entry.Description == photoEntries[e.Position].Caption)
                             {
                                 photos.Remove(entry);
 
@@ -566,14 +566,14 @@ class PhotoGalleryFragment : Android.App.Fragment
         // item's values. Items sharing all four show the same photos.
         foreach (ChecklistFragment2.PhotoEntry entry in photos)
         {
-            if (entry.Kind == items[currentIndex].Kind)
-                if (entry.Caption == items[currentIndex].Caption)
-                    if (entry.Note == items[currentIndex].Note)
+            if (entry.Id == items[currentIndex].Kind)
+                if (entry.Title == items[currentIndex].Caption)
+                    if (entry.Kind == items[currentIndex].Note)
                         if (entry.Taken == items[currentIndex].Taken)
                         {
                             // Caption carries the photo Id, not a caption text. OnPhotoItemClick
                             // depends on this to find the entry to remove.
-                            photoEntries.Add(new PhotoEntry() { Caption = entry.Id, Thumbnail = entry.Thumbnail });
+                            photoEntries.Add(new PhotoEntry() { Caption = entry.Description, Photo = entry.Thumbnail });
                         }
         }
 

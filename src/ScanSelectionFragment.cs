@@ -90,7 +90,7 @@ class ScanSelectionFragment : Fragment
 
         btnScan.Click += BtnScan_Click;
 
-        if (AppState2.GetFirstRecord().Lines.Count == 1)
+        if (AppState2.GetFirstRecord().Items.Count == 1)
         {
             hideLineNavigation();
         }
@@ -110,7 +110,7 @@ class ScanSelectionFragment : Fragment
         // after Remove, because going on with a foreach over a list that just changed would throw.
         foreach (ChecklistFragment2.ItemRef scan in scans)
         {
-            if (scan.LineNo == itemNo && scan.Code == serialNos[e.Position].Second)
+            if (scan.Id == itemNo && scan.Code == serialNos[e.Position].Second)
             {
                 scans.Remove(scan);
                 break;
@@ -154,7 +154,7 @@ class ScanSelectionFragment : Fragment
         // forward from the last goes to the first. For 3 lines the order is 0→2→1→0.
         if (lotIndex == 0)
         {
-            lotIndex = AppState2.GetFirstRecord().Lines.Count - 1;
+            lotIndex = AppState2.GetFirstRecord().Items.Count - 1;
         }
         else
         {
@@ -166,7 +166,7 @@ class ScanSelectionFragment : Fragment
 
     private void BtnNext_Click(object sender, EventArgs e)
     {
-        if (lotIndex == AppState2.GetFirstRecord().Lines.Count - 1)
+        if (lotIndex == AppState2.GetFirstRecord().Items.Count - 1)
         {
             lotIndex = 0;
         }
@@ -207,7 +207,7 @@ class ScanSelectionFragment : Fragment
         ChecklistFragment2.ItemRef newSerialNo = new ChecklistFragment2.ItemRef();
         // The entry is tagged with the current line's LineNo, not with lotIndex, so it stays with
         // that line when the user navigates away and back.
-        newSerialNo.LineNo = itemNo;
+        newSerialNo.Id = itemNo;
         newSerialNo.Code = result.Text;
 
         scans.Add(newSerialNo);
@@ -227,17 +227,17 @@ class ScanSelectionFragment : Fragment
     /// </summary>
     private void setPreviousNext()
     {
-        AppState2.Item lineNo = AppState2.GetFirstRecord().Lines[lotIndex];
+        AppState2.Item lineNo = AppState2.GetFirstRecord().Items[lotIndex];
         TextView lineNoText = view.FindViewById<TextView>(LineTextId);
 
         // The text is cleared first because the three appends below build on whatever is already
         // in the view.
         lineNoText.Text = "";
-        lineNoText.Text = lineNoText.Text + ViewHelper.Translate(StringResources.Lookup(16421)) + StringResources.Lookup(16422) + lineNo.ItemNo + StringResources.Lookup(16433);
-        lineNoText.Text = lineNoText.Text + ViewHelper.Translate(StringResources.Lookup(16436)) + StringResources.Lookup(16422) + lineNo.LotNo + StringResources.Lookup(16433);
+        lineNoText.Text = lineNoText.Text + ViewHelper.Translate(StringResources.Lookup(16421)) + StringResources.Lookup(16422) + lineNo.Code + StringResources.Lookup(16433);
+        lineNoText.Text = lineNoText.Text + ViewHelper.Translate(StringResources.Lookup(16436)) + StringResources.Lookup(16422) + lineNo.Extra + StringResources.Lookup(16433);
         lineNoText.Text = lineNoText.Text + ViewHelper.Translate(StringResources.Lookup(16393)) + StringResources.Lookup(16422) + lineNo.Description;
 
-        itemNo = AppState2.GetFirstRecord().Lines[lotIndex].LineNo;
+        itemNo = AppState2.GetFirstRecord().Items[lotIndex].Id;
 
         populateGrid();
     }
@@ -259,7 +259,7 @@ class ScanSelectionFragment : Fragment
 
         foreach (ChecklistFragment2.ItemRef scan in scans)
         {
-            if (scan.LineNo != itemNo) continue;
+            if (scan.Id != itemNo) continue;
 
             LabelPair li = new LabelPair();
 

@@ -34,8 +34,10 @@ internal static class StringResources
         new[] { 29046, 20109 },
         // TextChoiceFragment's mode, reported and then preselected
         new[] { 26280, 26284 }, new[] { 26286, 26290 },
-        // the hub's materials kind, told apart by ImageGalleryFragment
-        new[] { 299, 18267 }, new[] { 281, 18265 },
+        // the hub's item kinds, as ImageGalleryFragment and PhotoGalleryFragment tell them apart
+        new[] { 299, 18267, 18427 }, new[] { 281, 18265 },
+        // a photo's source, set by PhotoGalleryFragment and read by ReportSender
+        new[] { 16900, 59887 }, new[] { 23798, 59905 },
     };
 
     private static readonly Dictionary<int, int> Lowest = BuildLowest();
