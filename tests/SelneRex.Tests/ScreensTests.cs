@@ -75,7 +75,7 @@ public class ScreensTests
             Device.Do("tap btnScan");
             string screen = Device.Do("scan C-3");
             Assert.Contains("row 2: 3 | C-3", screen);
-            Assert.DoesNotContain("scanHintText", screen);
+            Assert.DoesNotContain("hintTextId", screen);
 
             Assert.DoesNotContain("| A-1", Device.Do("pick listView 0"));
             Assert.Contains("homeTitle", Device.Do("tap btnSend"));
