@@ -32,8 +32,9 @@ public class ServicesTests
             }
             Assert.Contains(app.Received("s912"), f => File.ReadAllText(f).Contains("\"S972\": \"45.07\""));
             Assert.Equal(45.07m, AppState.CurrentLatitude);
-            Assert.NotEmpty(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(6839)));
-            Assert.Contains(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(592)), f => File.ReadAllText(f).Contains("7.68"));
+            // The snapshots are queued; the queue uploader may have sent them already.
+            Assert.NotEmpty(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(6839)).Concat(app.Received("s6708")));
+            Assert.Contains(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(592)).Concat(app.Received("s442")), f => File.ReadAllText(f).Contains("7.68"));
         }
     }
 
@@ -106,7 +107,7 @@ public class ServicesTests
             Device.Wait();
 
             Assert.Contains("\"S52830\": \"s107\"", File.ReadAllText(app.Received("s52765").Single()));
-            Assert.Single(Directory.GetFiles(Device.DataDir, StringResources.Lookup(134) + "*" + StringResources.Lookup(145)));
+            Assert.Single(Directory.GetFiles(Device.DataDir, StringResources.Lookup(134) + "*" + StringResources.Lookup(145)).Concat(app.Received("s2034")));
         }
     }
 
