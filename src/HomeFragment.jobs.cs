@@ -11,6 +11,7 @@ partial class HomeFragment
         {
             jobList.Click += (sender, e) => FragmentNavigator.Push(new PageListFragment());
             this.view.FindViewById(Resource.Id.jobHubButton).Click += (sender, e) => FragmentNavigator.Push(new ExtrasFragment());
+            this.view.FindViewById(Resource.Id.scanEntryButton).Click += (sender, e) => FragmentNavigator.Push(new ScanFragment());
         }
     }
 }

@@ -50,6 +50,28 @@ namespace com.companyname.SELNEREX {
 			public const int referenceRow = 2131296508;
 			public const int amountRow = 2131296517;
 			public const int minutesRow = 2131296535;
+			public const int scanLabel1 = 2131296682;
+			public const int firstButton = 2131296421;
+			public const int secondButton = 2131296437;
+			public const int formRefField = 2131296880;
+			public const int scanLabel3 = 2131296675;
+			public const int btnScan = 2131296440;
+			public const int savedFormRefLayout = 2131296282;
+			public const int scanLabel2 = 2131296674;
+			public const int applicationIdText = 2131296637;
+			public const int taxOfficeText = 2131296638;
+			public const int selectedButton = 2131296386;
+			public const int listLayout = 2131296281;
+			public const int lstView = 2131296734;
+			public const int groupText = 2131296697;
+			public const int secondLineText = 2131296560;
+			public const int editText = 2131296881;
+			public const int speakButton = 2131296457;
+			public const int confirmButton = 2131296438;
+			public const int detailText1 = 2131296918;
+			public const int detailText2 = 2131296919;
+			public const int detailText3 = 2131296920;
+			public const int detailBackButton = 2131296921;
 			public const int jobListButton = 2131296910;
 			public const int jobHubButton = 2131296911;
 			public const int array = 2131296999;
@@ -68,12 +90,17 @@ namespace com.companyname.SELNEREX {
 			public const int step8 = 2131296986;
 			public const int step9 = 2131296985;
 			public const int step10 = 2131296984;
+			public const int scanEntryButton = 2131296983;
 		}
 
 		public partial class Layout {
 			public const int fragment_extras = 2131493040;
 			public const int app_bar_ws_itip = 2131493041;
 			public const int row_summary_list = 2131492963;
+			public const int fragment_scan = 2131492915;
+			public const int row_simple_list = 2131492916;
+			public const int fragment_input = 2131492944;
+			public const int fragment_detail = 2131493042;
 		}
 
 		public partial class Drawable {
