@@ -24,11 +24,6 @@ internal static partial class Dialogs
 
     public static void k(Activity activity) { ShowError(activity); }
 
-    public static void SetVisible(View root, int id, bool visible)
-    {
-        root.FindViewById(id).Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
-    }
-
     /// <summary>
     /// The address lines that hold text, in order, one space apart.
     /// </summary>
