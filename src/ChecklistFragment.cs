@@ -39,6 +39,14 @@ internal class ChecklistFragment : Android.App.Fragment
         this.confirmText = confirmText;
     }
 
+    /// <summary>
+    /// Whether the checklist with this code has rows for the mode (Dialogs.ChecklistApplies).
+    /// </summary>
+    internal static bool HasRows(Dialogs.FilterMode filterMode, string code)
+    {
+        return new ChecklistFragment(filterMode, "", code, "", "", "", "").GetRecordsForCode(code.ToUpper()).Count != 0;
+    }
+
     public override void OnCreate(Bundle savedInstanceState)
     {
         base.OnCreate(savedInstanceState);

@@ -173,7 +173,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 				{
 					foreach (AppState2.Item item in myUser.Items)
 					{
-						if (item.Kind == StringResources.Lookup(281) && item.IsActive)
+						if (item.TypeCode == StringResources.Lookup(281) && item.IsActive)
 						{
 							foreach (AppState2.Detail detail in item.Details)
 							{
@@ -197,7 +197,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 				{
 					foreach (AppState2.Item item in myUser.Items)
 					{
-						if (item.Kind == StringResources.Lookup(281) && item.IsActive)
+						if (item.TypeCode == StringResources.Lookup(281) && item.IsActive)
 						{
 							if ((int)item.State == 0)
 								myOpenDocuments++;
@@ -257,7 +257,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 				}
 				if (FeatureFlags.IsReversed)
 				{
-					if (item.Kind == StringResources.Lookup(299))
+					if (item.TypeCode == StringResources.Lookup(299))
 					{
 						AppState2.Item linkedItem = AppState2.FindItemByKey(item.LinkedKey);
 						if (linkedItem.Id == 0 || linkedItem.Details.Count == 0)
@@ -395,7 +395,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 			{
 				foreach (AppState2.Item item in myUser.Items)
 				{
-					if (item.Kind != StringResources.Lookup(58588) || !item.IsActive)
+					if (item.TypeCode != StringResources.Lookup(58588) || !item.IsActive)
 						continue;
 					foreach (AppState2.Detail detail in item.Details)
 					{
@@ -416,7 +416,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 			{
 				foreach (AppState2.Item item in myUser.Items)
 				{
-					if (item.Kind == StringResources.Lookup(58588) && item.IsActive && (int)item.State == 0)
+					if (item.TypeCode == StringResources.Lookup(58588) && item.IsActive && (int)item.State == 0)
 					{
 						documentCount++;
 						itemId = item.Id;

@@ -42,6 +42,8 @@ internal static partial class Dialogs
 
     public static bool ab(Activity activity) { return IsConnected(activity); }
 
+    public static byte[] ay(List<Immagine> images) { return SerializeImages(images); }
+
     /// <summary>
     /// The checklist's pictures under the section (tractor or trailer) they belong to.
     /// </summary>
@@ -51,5 +53,33 @@ internal static partial class Dialogs
         builder.AddString("SEZIONE", section);
         builder.AddBytes("IMMAGINI", SerializeImages(images));
         return builder.Serialize();
+    }
+
+    public static void ShowSaveError(Activity activity) { ShowError(activity); }
+
+    public static string FormatTitle(string title) { return title.ToUpper(); }
+
+    public static string GetInfoText(string infoType) { return ViewHelper.Translate(infoType); }
+
+    public static string FormatNote(AppState2.Note note)
+    {
+        return FormatAddress(note.Reference, note.AddressLine1, note.AddressLine2, note.AddressLine3);
+    }
+
+    /// <summary>
+    /// The great-circle distance in metres between two positions in degrees.
+    /// </summary>
+    public static double Distance(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
+    {
+        double toRadians = System.Math.PI / 180;
+        double dLat = (double)(latitude2 - latitude1) * toRadians;
+        double dLon = (double)(longitude2 - longitude1) * toRadians;
+        double h = System.Math.Pow(System.Math.Sin(dLat / 2), 2) + System.Math.Cos((double)latitude1 * toRadians) * System.Math.Cos((double)latitude2 * toRadians) * System.Math.Pow(System.Math.Sin(dLon / 2), 2);
+        return 2 * 6371000 * System.Math.Asin(System.Math.Sqrt(h));
+    }
+
+    public static double DistanceInMeters(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
+    {
+        return Distance(latitude1, longitude1, latitude2, longitude2);
     }
 }
