@@ -42,8 +42,6 @@ internal static partial class Dialogs
 
     public static bool ab(Activity activity) { return IsConnected(activity); }
 
-    public static byte[] ay(List<Immagine> images) { return SerializeImages(images); }
-
     /// <summary>
     /// The checklist's pictures under the section (tractor or trailer) they belong to.
     /// </summary>

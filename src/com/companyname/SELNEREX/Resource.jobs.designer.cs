@@ -8,11 +8,10 @@ namespace com.companyname.SELNEREX {
 			public const int ws_itip_listView = 2131296916;
 			public const int ws_iti_selRoute_cancel_btn = 2131296917;
 			public const int scanLabel1 = 2131296682;
-			public const int firstButton = 2131296421;
-			public const int secondButton = 2131296437;
+			public const int firstGroupButton = 2131296421;
+			public const int secondGroupButton = 2131296437;
 			public const int formRefField = 2131296880;
 			public const int scanLabel3 = 2131296675;
-			public const int btnScan = 2131296440;
 			public const int savedFormRefLayout = 2131296282;
 			public const int scanLabel2 = 2131296674;
 			public const int applicationIdText = 2131296637;
@@ -22,13 +21,11 @@ namespace com.companyname.SELNEREX {
 			public const int lstView = 2131296734;
 			public const int editText = 2131296881;
 			public const int speakButton = 2131296457;
-			public const int confirmButton = 2131296438;
 			public const int detailText1 = 2131296918;
 			public const int detailText2 = 2131296919;
 			public const int detailText3 = 2131296920;
 			public const int detailBackButton = 2131296921;
 			public const int textViewInfo = 2131296922;
-			public const int listView = 2131296923;
 			public const int textAssicurazione = 2131296924;
 			public const int MainBar = 2131296925;
 			public const int buttonConferma = 2131296926;
@@ -48,7 +45,6 @@ namespace com.companyname.SELNEREX {
 			public const int buttonMaterials = 2131296379;
 			public const int buttonHistory = 2131296380;
 			public const int buttonRow3 = 2131296278;
-			public const int imagesButton = 2131296396;
 			public const int buttonReadings = 2131296394;
 			public const int buttonDetails = 2131296381;
 			public const int detailListView = 2131296742;
@@ -64,7 +60,6 @@ namespace com.companyname.SELNEREX {
 			public const int checklistImagesButton = 2131296392;
 			public const int extraButton = 2131296428;
 			public const int notesButton = 2131296424;
-			public const int btnSend = 2131296439;
 			public const int statusKindText = 2131296589;
 			public const int txtTipoDocAllegato = 2131296930;
 			public const int gvAllegati = 2131296931;
