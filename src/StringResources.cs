@@ -29,6 +29,8 @@ internal static class StringResources
         new[] { 34123, 5045 }, new[] { 34192, 5085 }, new[] { 34299, 60423 },
         // remembered credentials
         new[] { 61082, 61260 },
+        // vehicle checklist rows: tractor and trailer titles, and the two states a row cycles through
+        new[] { 19531, 18721, 28392 }, new[] { 18521, 19023, 5397 }, new[] { 24345, 28478 }, new[] { 24402, 28480, 18337 },
         // ScanEntryFragment's saved state
         new[] { 29064, 29099 }, new[] { 29032, 29148 }, new[] { 29056, 20068 }, new[] { 28849, 20089 }, new[] { 29076, 20049 },
         new[] { 29046, 20109 },
