@@ -3,7 +3,6 @@ internal partial class AppState2
 {
     public partial struct Item
     {
-        public string Description { get { return Title; } }
         public string h { get { return Title; } }
         public string DocumentType { get { return TypeCode; } }
         public string b { get { return TypeCode; } }

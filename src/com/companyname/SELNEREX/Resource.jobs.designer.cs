@@ -19,8 +19,6 @@ namespace com.companyname.SELNEREX {
 			public const int selectedButton = 2131296386;
 			public const int listLayout = 2131296281;
 			public const int lstView = 2131296734;
-			public const int editText = 2131296881;
-			public const int speakButton = 2131296457;
 			public const int detailText1 = 2131296918;
 			public const int detailText2 = 2131296919;
 			public const int detailText3 = 2131296920;
@@ -32,7 +30,6 @@ namespace com.companyname.SELNEREX {
 			public const int buttonElimina = 2131296927;
 			public const int buttonFirma = 2131296928;
 			public const int footers = 2131296929;
-			public const int itemText = 2131296679;
 			public const int buttonRow1 = 2131296276;
 			public const int buttonConfirm = 2131296367;
 			public const int equipmentButton = 2131296376;
@@ -47,7 +44,6 @@ namespace com.companyname.SELNEREX {
 			public const int buttonRow3 = 2131296278;
 			public const int buttonReadings = 2131296394;
 			public const int buttonDetails = 2131296381;
-			public const int detailListView = 2131296742;
 			public const int firstCodeCaption = 2131296683;
 			public const int firstTitleText = 2131296642;
 			public const int firstLabelCaption = 2131296695;
@@ -66,8 +62,6 @@ namespace com.companyname.SELNEREX {
 			public const int btnCamera = 2131296932;
 			public const int btnGallera = 2131296933;
 			public const int btnCancella = 2131296934;
-			public const int btnIndietro = 2131296935;
-			public const int btnOK = 2131296936;
 			public const int jobListButton = 2131296910;
 			public const int jobHubButton = 2131296911;
 			public const int array = 2131296999;

@@ -6,7 +6,7 @@ namespace com.companyname.SELNEREX {
 			public const int addToPendingButton = 2131296385;
 			public const int linkButton = 2131296391;
 			public const int nextButton = 2131296399;
-			public const int extraButton = 2131296433;
+			public const int ExtraButtonId = 2131296433;
 			public const int speakButton = 2131296457;
 			public const int SpinnerTipo1 = 2131296459;
 			public const int SpinnerTipo2 = 2131296460;
