@@ -64,7 +64,7 @@ internal static partial class Dialogs
 
     public static void ShowInfo(Activity activity, string text)
     {
-        new DetailDialog(activity, text).Show(activity.FragmentManager, "info");
+        new ConfirmDialogFragment(activity, text).Show(activity.FragmentManager, "info");
     }
 
     /// <summary>

@@ -9,7 +9,10 @@ using SelneRex.Structs;
 
 internal static partial class Dialogs
 {
-    public static void ShowNativeAlert(Activity activity, string text) { ShowMessage(activity, text); }
+    public static void ShowNativeAlert(Activity activity, string text)
+    {
+        new DetailDialog(activity, text).Show(activity.FragmentManager, "alert");
+    }
 
     public static void ShowMiddleToast(Activity activity, string text)
     {

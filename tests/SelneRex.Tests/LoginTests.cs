@@ -103,4 +103,31 @@ public class LoginTests
             Assert.Contains("loginButton(2131296362)", screen);
         }
     }
+
+    [Fact]
+    public void TooOldAppIsSentToTheUpdateWhenTheSettingsSaySo()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            File.WriteAllText(Path.Combine(app.DataDir, "users.json"),
+                "[{\"user\": \"mario\", \"password\": \"secret\", \"id\": 17, \"company\": 0, \"name\": \"Mario\", \"role\": \"s4955\", \"minversion\": \"9.0\"}]");
+            app.WriteTable("IMPOSTAZIONI", "[{\"ACTIVEVIEW\": \"Detail\"}]");
+            app.StartServer();
+            app.StartApp();
+            try
+            {
+                string screen = app.Login("mario", "secret", "W1");
+
+                Assert.Contains("dialog ConfirmDialogFragment", screen);
+                Assert.Contains("\"s59664\"", screen);
+                Assert.Contains("intent: action=s5022 uri=s4959", screen);
+                Assert.Contains("loginButton(2131296362)", screen);
+                Assert.Empty(app.Received("s56353"));
+            }
+            finally
+            {
+                FeatureFlags.ActiveView = FeatureFlags.ViewMode.List;
+            }
+        }
+    }
 }
