@@ -93,7 +93,7 @@ public class WizardsTests
         using (AppHarness app = this.Start("s50406", Categories))
         {
             this.Do("tap textPickerEntry");
-            Assert.Contains("dialog NoticeDialog", this.Do("tap button_salva_sigilli"));
+            Assert.Contains("dialog DetailDialog", this.Do("tap button_salva_sigilli"));
             this.Do("tap btnAvanti");
             this.Do("pick listview1 0");
             this.Do("tap button_salva_sigilli");
