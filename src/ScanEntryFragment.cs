@@ -386,8 +386,12 @@ class ScanEntryFragment : Fragment
         }
     }
 
+    /// <summary>
+    /// An approved item needs no lookup: a scanned code is enough.
+    /// </summary>
     async Task Settle()
     {
+        authorized = TextParser.f(code);
     }
     #endregion
 

@@ -475,7 +475,7 @@ namespace SelneRex
 			if (back)
 			{
 				MovePrevious();
-				ShowReviewStep();
+				ShowApprovalStep();
 			}
 			else if (Changed != null)
 			{

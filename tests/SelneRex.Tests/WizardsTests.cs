@@ -291,4 +291,70 @@ public class WizardsTests
             Assert.Contains("\"H-2\"", File.ReadAllText(Assert.Single(app.Received("s63097"))));
         }
     }
+
+    [Fact]
+    public void FieldEditorQueuesTheDocumentReport()
+    {
+        using (AppHarness app = this.Start("IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
+        {
+            this.Do("tap fieldCreateEntry");
+            this.Do("pick listview1 0");
+            this.Do("tap button_salva_sigilli");
+            Assert.Contains("s1207", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("type textField DOC-4");
+            this.Do("tap continueButton");
+            Assert.Contains("DOC-4", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            this.Do("type editText checked");
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            string sent = File.ReadAllText(Assert.Single(app.Received("s63527")));
+            Assert.Contains("\"N1\"", sent);
+            Assert.Contains("\"DOC-4\"", sent);
+        }
+    }
+
+    [Fact]
+    public void SignaturePageQueuesTheSignature()
+    {
+        using (AppHarness app = this.Start())
+        {
+            this.Do("tap signatureEntry");
+            this.Do("type signaturePad 1,1 5,5");
+            Assert.Contains("nome_firmatario_obbligatorio", this.Do("tap btnOK"));
+            this.Do("tap btnAvanti");
+            this.Do("type txtFirmaImmagine_NomeFirmatario Anna");
+            Assert.Contains("homeTitle", this.Do("tap btnOK"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"Anna\"", File.ReadAllText(Assert.Single(app.Received("s2034"))));
+        }
+    }
+
+    [Fact]
+    public void SelectionPanelExportsTheApprovedEntry()
+    {
+        using (AppHarness app = this.Start())
+        {
+            this.Do("tap selectionPanelDefaultsEntry");
+            Assert.Contains("s17619", this.Do("tap continueButton"));
+            this.Do("tap btnAvanti");
+            this.Do("tap btnScan");
+            this.Do("scan LOT-42");
+            this.Do("wait");
+            this.Do("tap continueButton");
+            Assert.Contains("\"42\"", this.Do("tap nextButton"));
+            this.Do("tap continueButton");
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            app.StartApp();
+            Device.Wait();
+            Assert.Contains("\"LOT-42\"", File.ReadAllText(Assert.Single(app.Received("s52440"))));
+        }
+    }
 }
