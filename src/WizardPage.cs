@@ -49,6 +49,10 @@ abstract class WizardPage : Android.App.Fragment
             this.Report(true);
         };
         this.view.FindViewById(Resource.Id.nextButton).Visibility = this.step > 1 ? ViewStates.Visible : ViewStates.Gone;
+        ViewHelper.SetButtonText(this.view, Resource.Id.exitButton, "annulla");
+        ViewHelper.SetButtonText(this.view, Resource.Id.nextButton, "indietro");
+        ViewHelper.SetButtonText(this.view, Resource.Id.continueButton, "avanti");
+        ViewHelper.SetButtonText(this.view, Resource.Id.pageAddButton, "aggiungi");
         if (this.count > 0)
         {
             ButtonLayoutHelper.ShowNthImage(this.view, this.step, this.count);

@@ -27,6 +27,17 @@ public class WizardsTests
         return photo;
     }
 
+    private static void Restart(AppHarness app)
+    {
+        app.StartApp();
+        Device.Wait();
+    }
+
+    private static string Sent(AppHarness app, string command)
+    {
+        return File.ReadAllText(Assert.Single(app.Received(command)));
+    }
+
     private void TakePhoto()
     {
         this.Do("tap btnAdd");
@@ -81,9 +92,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"D-1\"", File.ReadAllText(Assert.Single(app.Received("s64186"))));
+            Restart(app);
+            Assert.Contains("\"D-1\"", Sent(app, "s64186"));
         }
     }
 
@@ -104,9 +114,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"X1\"", File.ReadAllText(Assert.Single(app.Received("s7425"))));
+            Restart(app);
+            Assert.Contains("\"X1\"", Sent(app, "s7425"));
         }
     }
 
@@ -128,9 +137,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"OBJ-7\"", File.ReadAllText(Assert.Single(app.Received("s5319"))));
+            Restart(app);
+            Assert.Contains("\"OBJ-7\"", Sent(app, "s5319"));
         }
     }
 
@@ -150,9 +158,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"CODE-3\"", File.ReadAllText(Assert.Single(app.Received("s51460"))));
+            Restart(app);
+            Assert.Contains("\"CODE-3\"", Sent(app, "s51460"));
         }
     }
 
@@ -173,9 +180,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"12.5\"", File.ReadAllText(Assert.Single(app.Received("s2404"))));
+            Restart(app);
+            Assert.Contains("\"12.5\"", Sent(app, "s2404"));
         }
     }
 
@@ -225,9 +231,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            string sent = File.ReadAllText(Assert.Single(app.Received("s63527")));
+            Restart(app);
+            string sent = Sent(app, "s63527");
             Assert.Contains("\"ok\"", sent);
             Assert.Contains("\"Anna\"", sent);
         }
@@ -253,10 +258,9 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"D1\"", File.ReadAllText(Assert.Single(app.Received("s64823"))));
-            Assert.Contains("\"V1\"", File.ReadAllText(Assert.Single(app.Received("s63703"))));
+            Restart(app);
+            Assert.Contains("\"D1\"", Sent(app, "s64823"));
+            Assert.Contains("\"V1\"", Sent(app, "s63703"));
         }
     }
 
@@ -279,16 +283,16 @@ public class WizardsTests
             this.Do("type pageField1 18");
             this.Do("type pageField3 left at gate");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
-            this.OpenDocument();
+            FragmentNavigator.Push(new DocumentListFragment());
+            this.Do("pick pageList 0");
             this.Do("tap addButton");
             this.Do("type pageField2 H-2");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"Anna\"", File.ReadAllText(Assert.Single(app.Received("s63241"))));
-            Assert.Contains("\"left at gate\"", File.ReadAllText(Assert.Single(app.Received("s57996"))));
-            Assert.Contains("\"H-2\"", File.ReadAllText(Assert.Single(app.Received("s63097"))));
+            Restart(app);
+            Assert.Contains("\"Anna\"", Sent(app, "s63241"));
+            Assert.Contains("\"left at gate\"", Sent(app, "s57996"));
+            Assert.Contains("\"H-2\"", Sent(app, "s63097"));
         }
     }
 
@@ -310,9 +314,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            string sent = File.ReadAllText(Assert.Single(app.Received("s63527")));
+            Restart(app);
+            string sent = Sent(app, "s63527");
             Assert.Contains("\"N1\"", sent);
             Assert.Contains("\"DOC-4\"", sent);
         }
@@ -330,9 +333,8 @@ public class WizardsTests
             this.Do("type txtFirmaImmagine_NomeFirmatario Anna");
             Assert.Contains("homeTitle", this.Do("tap btnOK"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"Anna\"", File.ReadAllText(Assert.Single(app.Received("s2034"))));
+            Restart(app);
+            Assert.Contains("\"Anna\"", Sent(app, "s2034"));
         }
     }
 
@@ -352,9 +354,8 @@ public class WizardsTests
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
-            app.StartApp();
-            Device.Wait();
-            Assert.Contains("\"LOT-42\"", File.ReadAllText(Assert.Single(app.Received("s52440"))));
+            Restart(app);
+            Assert.Contains("\"LOT-42\"", Sent(app, "s52440"));
         }
     }
 }
