@@ -42,6 +42,13 @@ internal static partial class Dialogs
 
     public static bool ab(Activity activity) { return IsConnected(activity); }
 
+    // ImagePickerFragment's names of the picture checks.
+    public const int bca = StorageThresholdWhereHideCamera;
+    public const int bcb = StorageThresholdWhereHideExternalIntent;
+    public static bool v(Activity activity) { return PermessiConcessi(activity); }
+    public static bool bu(Activity activity) { return RemainingStorageForCameraPicture(activity); }
+    public static int bo() { return StorageInUsePerc(); }
+
     /// <summary>
     /// The checklist's pictures under the section (tractor or trailer) they belong to.
     /// </summary>
@@ -54,6 +61,11 @@ internal static partial class Dialogs
     }
 
     public static void ShowSaveError(Activity activity) { ShowError(activity); }
+
+    public static bool ChecklistApplies(FilterMode mode, string code) { return ChecklistFragment.HasRows(mode, code); }
+
+    public static bool HasChecklist(FilterMode mode, string code) { return ChecklistApplies(mode, code); }
+
 
     public static string FormatTitle(string title) { return title.ToUpper(); }
 

@@ -398,7 +398,7 @@ class ImagePickerFragment : Fragment
             source.Add(new PhotoEntry
             {
                 Caption = x.Key,
-                Thumbnail = x.BmpThumbNail
+                Photo = x.BmpThumbNail
             });
 
         ListView gvAllegati = vista.FindViewById<ListView>(Resource.Id.gvAllegati);
