@@ -361,8 +361,9 @@ internal class ChecklistFragment2 : Android.App.Fragment
 
 		// Buttons are spread across the rows after the visibility changes above, so buttons set to
 		// Gone take up no slot.
-		ButtonLayoutHelper.DistributeAcrossRows(myContainer.FindViewById<LinearLayout>(2131296276), myContainer.FindViewById<LinearLayout>(2131296277), myContainer.FindViewById<LinearLayout>(2131296278));
+		// The hints go on before the spread, which detaches the hidden buttons.
 		SetButtonHints();
+		ButtonLayoutHelper.DistributeAcrossRows(myContainer.FindViewById<LinearLayout>(2131296276), myContainer.FindViewById<LinearLayout>(2131296277), myContainer.FindViewById<LinearLayout>(2131296278));
 
 		return myContainer;
 	}
@@ -1153,7 +1154,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 			if (myServizio == AppState2.Role.Author)
 			{
 				if (myUser.Amount != decimal.Zero)
-					builder.AddRow(ViewHelper.Translate(StringResources.Lookup(50897)), myUser.Amount.ToString(StringResources.Lookup(49704)), false);
+					builder.AddRow(ViewHelper.Translate(StringResources.Lookup(50897)), ViewHelper.FormatNumber(myUser.Amount, StringResources.Lookup(49704)), false);
 				if (myUser.DurationMinutes != 0)
 					builder.AddRow(ViewHelper.Translate(StringResources.Lookup(50120)), Extensions_Int.ToOreMinuti(myUser.DurationMinutes), false);
 				if (DataOra.IsValorizzata(myUser.StartedAt))

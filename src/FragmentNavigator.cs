@@ -27,6 +27,8 @@ internal class FragmentNavigator
     {
         fragmentManager = manager;
         homeFragment = home;
+        // A new home (after a new login) starts with nothing pushed over it.
+        stack.Clear();
     }
 
     [Obsolete]

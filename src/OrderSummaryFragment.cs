@@ -69,6 +69,8 @@ class OrderSummaryFragment : Fragment
         textView.Text = Dialogs.GetInfoText(AppState.InfoType);
 
         this.FillData();
+        // Before the buttons are spread over the rows, which detaches the hidden ones.
+        this.FillView();
 
         // The navigation button is removed unless the focused flag is set. This happens before the
         // buttons are spread across rows, so a hidden button takes up no slot.
@@ -81,8 +83,6 @@ class OrderSummaryFragment : Fragment
         LinearLayout ll = view.FindViewById<LinearLayout>(Resource.Id.footers);
 
         ButtonLayoutHelper.DistributeAcrossRows(bar, ll, null);
-
-        this.FillView();
 
         return view;
     }
@@ -320,7 +320,7 @@ class OrderSummaryFragment : Fragment
 
             if (ContrattoActual.Amount != 0M)
             {
-                items.AddRow(ViewHelper.Translate(StringResources.Lookup(13403)), ContrattoActual.Amount.ToString(StringResources.Lookup(13423)), false);
+                items.AddRow(ViewHelper.Translate(StringResources.Lookup(13403)), ViewHelper.FormatNumber(ContrattoActual.Amount, StringResources.Lookup(13423)), false);
             }
 
             if (ContrattoActual.DurationMinutes != 0)
