@@ -70,12 +70,12 @@ internal class AmountFragment2 : Fragment
 		EditText thirdEdit = view.FindViewById<EditText>(2131296869);
 
 		string text = ViewHelper.Translate(StringResources.Lookup(16774));
-		text = text + StringResources.Lookup(16807) + amount.ToString(StringResources.Lookup(16810)) + StringResources.Lookup(16816) + description;
+		text = text + StringResources.Lookup(16807) + ViewHelper.FormatNumber(amount, StringResources.Lookup(16810)) + StringResources.Lookup(16816) + description;
 		// The tolerance clause is only added when a nonzero tolerance applies, so an exact-match
 		// screen shows just the amount and description.
 		if (tolerance != decimal.Zero)
 		{
-			text = text + StringResources.Lookup(16822) + tolerance.ToString(StringResources.Lookup(16810)) + StringResources.Lookup(16856);
+			text = text + StringResources.Lookup(16822) + ViewHelper.FormatNumber(tolerance, StringResources.Lookup(16810)) + StringResources.Lookup(16856);
 		}
 		view.FindViewById<TextView>(2131296562).Text = text;
 

@@ -213,22 +213,22 @@ internal class ItemDetailFragment : Fragment
             // with its own unit.
             if (lotto.Amount1 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount1.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label1, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), ViewHelper.FormatNumber(lotto.Amount1, StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label1, false);
             }
 
             if (lotto.Amount2 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount2.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label2, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), ViewHelper.FormatNumber(lotto.Amount2, StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label2, false);
             }
 
             if (lotto.Amount3 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount3.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label3, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), ViewHelper.FormatNumber(lotto.Amount3, StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label3, false);
             }
 
             if (lotto.Amount4 != 0)
             {
-                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), lotto.Amount4.ToString(StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label4, false);
+                dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(13371)), ViewHelper.FormatNumber(lotto.Amount4, StringResources.Lookup(12395)) + StringResources.Lookup(12414) + lotto.Label4, false);
             }
 
             // Only positive counts are written into the combined row, so a negative value alone

@@ -90,6 +90,7 @@ namespace com.companyname.SELNEREX {
 			public const int analisi_indietro = 2131297036;
 			public const int listviewFile = 2131297037;
 			public const int btnDismiss = 2131297038;
+			public const int amountButton = 2131297039;
 		}
 		
 		public partial class Layout {
@@ -108,6 +109,7 @@ namespace com.companyname.SELNEREX {
 			public const int frmVerificaAltreMerci = 2131493063;
 			public const int dr_fragment_analisi = 2131493064;
 			public const int dialog_list_code = 2131493065;
+			public const int fragment_page = 2131493066;
 		}
 	}
 }
