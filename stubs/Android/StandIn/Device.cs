@@ -184,7 +184,7 @@ namespace StandIn
             var source = Path.GetFullPath(file);
             if (!File.Exists(source)) Fail("photo: no file " + source);
             var target = source;
-            if (p.Intent.ExtrasMap.TryGetValue(MediaStore.ExtraOutput, out var o) && o is Android.Net.Uri uri && uri.Path != null)
+            if (p.Intent.ExtrasMap.Values.OfType<Android.Net.Uri>().FirstOrDefault() is Android.Net.Uri uri && uri.Path != null)
             {
                 target = uri.Path;
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
@@ -404,7 +404,9 @@ namespace StandIn
             public Fragment Fragment;
             public MobileBarcodeScanner Scanner;
             public TaskCompletionSource<ZXing.Result> Scan;
-            public bool IsPhoto => Intent?.Action == MediaStore.ActionImageCapture || Intent?.Action == Intent.ActionPick || Intent?.Action == Intent.ActionGetContent;
+            /// <summary>A camera (its action, or any request that hands over an output file, as one under a hidden action does) or a gallery.</summary>
+            public bool IsPhoto => Intent?.Action == MediaStore.ActionImageCapture || Intent?.Action == Intent.ActionPick || Intent?.Action == Intent.ActionGetContent
+                || Intent?.ExtrasMap.Values.OfType<Android.Net.Uri>().Any() == true;
 
             public override string ToString() =>
                 Scan != null ? "scanner (scan TEXT | back)" + (Scanner.TopText != null ? " top=\"" + Scanner.TopText + "\"" : "") + (Scanner.BottomText != null ? " bottom=\"" + Scanner.BottomText + "\"" : "")
