@@ -4,38 +4,60 @@ using Xunit;
 
 public class ScreensTests
 {
-    private static AppHarness LoggedIn(string user = "mario")
+    private static string Do(params string[] actions)
+    {
+        string screen = "";
+        foreach (string action in actions)
+        {
+            screen = Device.Do(action);
+        }
+        return screen;
+    }
+
+    private const string Codes = "[{\"s50463\": \"Note\", \"s49391\": \"DDT\", \"s49380\": \"Transport\"}, {\"s50463\": \"Note\", \"s49391\": \"INV\", \"s49380\": \"Invoice\"}]";
+
+    /// <summary>
+    /// Logs in as a user whose id is the company code that scanned labels carry (after the prefix,
+    /// as its token reads); with a job, opens the job's hub as the job page does.
+    /// </summary>
+    private static AppHarness Start(int userId = 17, string job = null, string settings = null)
     {
         AppHarness app = new AppHarness();
-        if (user != "mario")
-        {
-            // Scanned counts carry the company code after the prefix, as the prefix token reads it.
-            File.WriteAllText(Path.Combine(app.DataDir, "users.json"),
-                "[{\"user\": \"" + user + "\", \"password\": \"secret\", \"id\": 7919, \"company\": 0, \"name\": \"Luca\", \"role\": \"s4955\", \"minversion\": \"\"}]");
-        }
+        File.WriteAllText(Path.Combine(app.DataDir, "users.json"),
+            "[{\"user\": \"mario\", \"password\": \"secret\", \"id\": " + userId + ", \"company\": 0, \"name\": \"Mario Rossi\", \"role\": \"s4955\", \"minversion\": \"\"}]");
         app.StartServer();
+        app.WriteTable("s50406", Codes);
+        if (settings != null)
+        {
+            app.WriteTable("IMPOSTAZIONI", settings);
+        }
+        if (job != null)
+        {
+            app.WriteTable("s60127", job);
+        }
         app.StartApp();
-        app.Login(user, "secret", "W1");
+        app.Login("mario", "secret", "W1");
+        if (job != null)
+        {
+            FragmentNavigator.Push(new ChecklistFragment2());
+        }
         return app;
     }
 
     [Fact]
     public void ChoosersHandTheirPickBackAndPreselectItNextTime()
     {
-        using (AppHarness app = LoggedIn())
+        using (AppHarness app = Start())
         {
-            Device.Do("tap amountSelectionEntry");
-            Assert.Contains("screenResult(2131297018) TextView \"2700\"", Device.Do("tap radioDemo11"));
+            Assert.Contains("screenResult(2131297018) TextView \"2700\"", Do("tap amountSelectionEntry", "tap radioDemo11"));
             Assert.Contains("radioDemo11(2131297007) RadioButton \"setting100\" checked", Device.Do("tap amountSelectionEntry"));
             Assert.Contains("screenResult(2131297018) TextView \"2700\"", Device.Do("tap BtnBatal"));
 
-            Device.Do("tap numberChoiceEntry");
-            Assert.Contains("screenResult(2131297018) TextView \"2\"", Device.Do("tap rbMalButton"));
+            Assert.Contains("screenResult(2131297018) TextView \"2\"", Do("tap numberChoiceEntry", "tap rbMalButton"));
             Assert.Contains("rbMalButton(2131296773) RadioButton \"s26370\" checked", Device.Do("tap numberChoiceEntry"));
             Device.Do("tap exitButton");
 
-            Device.Do("tap textChoiceEntry");
-            Assert.Contains("screenResult(2131297018) TextView \"s26286\"", Device.Do("tap secondButton"));
+            Assert.Contains("screenResult(2131297018) TextView \"s26286\"", Do("tap textChoiceEntry", "tap secondButton"));
             Assert.Contains("secondButton(2131296772) RadioButton \"s26539\" checked", Device.Do("tap textChoiceEntry"));
         }
     }
@@ -43,37 +65,27 @@ public class ScreensTests
     [Fact]
     public void CountIsTypedOrScannedAndAForeignLabelIsIgnored()
     {
-        using (AppHarness app = LoggedIn("luca"))
+        using (AppHarness app = Start(7919))
         {
-            Device.Do("tap scanEntryEntry");
-            Device.Do("tap btnLettura");
-            Assert.DoesNotContain("toast:", Device.Do("scan s17919#99#4"));
-            Device.Do("tap btnLettura");
-            string screen = Device.Do("scan s17919#12");
+            Assert.DoesNotContain("toast:", Do("tap scanEntryEntry", "tap btnLettura", "scan s17919#99#4"));
+            string screen = Do("tap btnLettura", "scan s17919#12");
             Assert.Contains("txtMissioni(2131297011) EditText \"12\"", screen);
             Assert.Contains("toast: s18211", screen);
             Assert.Contains("screenResult(2131297018) TextView \"12\"", Device.Do("tap btnConferma"));
 
-            Device.Do("tap scanEntryEntry");
-            Device.Do("type txtMissioni 7");
-            Assert.Contains("screenResult(2131297018) TextView \"7\"", Device.Do("tap btnConferma"));
+            Assert.Contains("screenResult(2131297018) TextView \"7\"", Do("tap scanEntryEntry", "type txtMissioni 7", "tap btnConferma"));
         }
     }
 
     [Fact]
     public void ScannedCodesAreListedOnceAndEachIsSent()
     {
-        using (AppHarness app = LoggedIn())
+        using (AppHarness app = Start())
         {
             Assert.Contains("btnSend(2131296439) Button \"s16760\" disabled", Device.Do("tap scanListEntry"));
-            Device.Do("tap btnScan");
-            Assert.Contains("toast: s16824", Device.Do("scan A-1"));
-            Device.Do("tap btnScan");
-            Assert.DoesNotContain("toast:", Device.Do("scan A-1"));
-            Device.Do("tap btnScan");
-            Device.Do("scan B-2");
-            Device.Do("tap btnScan");
-            string screen = Device.Do("scan C-3");
+            Assert.Contains("toast: s16824", Do("tap btnScan", "scan A-1"));
+            Assert.DoesNotContain("toast:", Do("tap btnScan", "scan A-1"));
+            string screen = Do("tap btnScan", "scan B-2", "tap btnScan", "scan C-3");
             Assert.Contains("row 2: 3 | C-3", screen);
             Assert.DoesNotContain("hintTextId", screen);
 
@@ -92,14 +104,9 @@ public class ScreensTests
         + "\"s34943\": [{\"s34949\": 1, \"s34961\": \"LOT-1\", \"s36000\": 3, \"s36016\": 12.5, \"s34973\": \"kg\", \"s35000\": 4}], \"s34866\": [{\"s34872\": \"TR-1\", \"s36781\": \"ACME\", \"s34891\": \"Transfer\", \"s34824\": 9.5}]}, "
         + "{\"s35920\": 2, \"s35933\": \"C\", \"s35948\": \"Delivery 2\", \"s35973\": \"ITEM-2\", \"s34855\": \"s34617\", \"s36293\": \"s34595\", \"s34866\": [{\"s34872\": \"D-7\", \"s45981\": \"sealed\"}]}]}]";
 
-    private static AppHarness WithJob()
+    private static AppHarness WithJob(bool assignee = false)
     {
-        AppHarness app = new AppHarness();
-        app.StartServer();
-        app.WriteTable("s60127", Job);
-        app.StartApp();
-        app.Login("mario", "secret", "W1");
-        return app;
+        return Start(17, assignee ? Job.Replace("\"s34593\"", "\"s34599\"") : Job, "[{\"IsSynced\": \"S\", \"IsFiltered\": \"S\", \"IsHidden\": \"S\"}]");
     }
 
     [Fact]
@@ -107,8 +114,7 @@ public class ScreensTests
     {
         using (AppHarness app = WithJob())
         {
-            FragmentNavigator.Push(new ItemDetailFragment());
-            string screen = Device.Do("screen");
+            string screen = Device.Do("tap equipmentButton");
             Assert.Contains("s9258Delivery 1s9257s9260s9258Milano", screen);
             Assert.Contains("s15764 | LOT-1", screen);
             Assert.Contains("s12668 | 9.50", screen);
@@ -116,7 +122,7 @@ public class ScreensTests
             Assert.Contains("s9749 | Custom", screen);
             Assert.Contains("s12562 | sealed", screen);
             Assert.Contains("Delivery 1", Device.Do("tap btnNext"));
-            Assert.Contains("homeTitle", Device.Do("tap exitButton"));
+            Assert.Contains("buttonConfirm", Device.Do("tap exitButton"));
         }
     }
 
@@ -125,30 +131,24 @@ public class ScreensTests
     {
         using (AppHarness app = WithJob())
         {
-            FragmentNavigator.Push(new SummaryPageFragment());
-            string screen = Device.Do("screen");
+            string screen = Device.Do("tap buttonSummary");
             Assert.Contains("row 0: Delivery 1 | s34589", screen);
             Assert.Contains("s50897 | 120.50", screen);
-            Device.Do("tap amountButton");
-            Device.Do("type firstEdit 100");
-            Device.Do("type secondEdit 30");
-            Assert.Contains("textviewInformazioni(2131296905) TextView \"s23796\"", Device.Do("tap confirmButton"));
-            Device.Do("tap btnAvanti");
-            Device.Do("type secondEdit 20,5");
-            screen = Device.Do("tap confirmButton");
+            Assert.Contains("textviewInformazioni(2131296905) TextView \"s23796\"", Do("tap amountButton", "type firstEdit 100", "type secondEdit 30", "tap confirmButton"));
+            screen = Do("tap btnAvanti", "type secondEdit 20,5", "tap confirmButton");
             Assert.Contains("s23650 | 100.00", screen);
             Assert.Contains("s23565 | 20.50", screen);
 
-            Device.Do("tap amountButton");
-            Assert.Contains("s23716 | 120.50", Device.Do("tap allThirdButton"));
+            Assert.Contains("s23716 | 120.50", Do("tap amountButton", "tap allThirdButton"));
         }
     }
 
     [Fact]
     public void DetailsPageHoldsTheCustomItemsAndHistoryPageTheVisits()
     {
-        using (AppHarness app = WithJob())
+        using (AppHarness app = WithJob(true))
         {
+            // The hub shows the details button only under a debugger, so the page opens as the hub opens it.
             FragmentNavigator.Push(new DetailsPageFragment());
             string screen = Device.Do("screen");
             Assert.Contains("row 0: Delivery 2 | ITEM-2", screen);
@@ -156,11 +156,113 @@ public class ScreensTests
             Device.Do("tap exitButton");
 
             app.WriteTable("s1586", "[{\"s1778\": \"2026;1;10;8;30;0\", \"s1800\": \"Visit A\", \"s764\": \"s28487\"}, {\"s1778\": \"2026;1;12;9;0;0\", \"s1800\": \"Visit B\", \"s764\": \"X\", \"s1785\": \"2026;1;12;10;0;0\"}]");
-            FragmentNavigator.Push(new HistoryPageFragment());
+            Device.Do("tap buttonHistory");
             screen = Device.Wait();
             Assert.Contains("| Visit A | s28501", screen);
             Assert.Contains("| Visit B | s28527s28536", screen);
             Assert.Single(app.Received("s1586"));
+        }
+    }
+
+    private const string HubJob = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": ["
+        + "{\"s35920\": 1, \"s35933\": \"s35248\", \"s35948\": \"Pickup 1\", \"s35973\": \"ITEM-1\", \"s36159\": \"0612\", "
+        + "\"s34943\": [{\"s34949\": 1, \"s34961\": \"LOT-1\", \"s34973\": \"P-1\", \"s34984\": \"Pallet\", \"s35000\": 4, \"s35015\": \"P-2\", \"s35026\": \"Box\"}], "
+        + "\"s34866\": [{\"s34872\": \"ORD-1\", \"s45969\": \"ACME\", \"s36781\": \"Milano\", \"s34891\": \"Front\", \"s45981\": \"door\"}, {\"s34872\": \"ORD-2\", \"s45969\": \"Beta\", \"s36781\": \"Roma\"}]}, "
+        + "{\"s35920\": 2, \"s35933\": \"C\", \"s35948\": \"Delivery 2\", \"s35973\": \"ITEM-2\"}]}]";
+
+    private static string Settings(string phase)
+    {
+        return "[{\"IsConnecting\": \"S\", \"IsConnected\": \"S\", \"CurrentPhase\": \"" + phase + "\", \"IsPinned\": \"S\", \"IsDefault\": \"S\"}]";
+    }
+
+    [Fact]
+    public void QuantitiesAreEnteredPerRowAndHandedBackToTheHub()
+    {
+        using (AppHarness app = Start(17, HubJob, Settings("Middle")))
+        {
+            Assert.Contains("row 0: PALLET | 4", Device.Do("tap buttonQuantities"));
+            Assert.Contains("txtOre(2131297020) EditText \"4\"", Device.Do("pick catalogListView 0"));
+            Assert.Contains("row 0: PALLET | 7.5", Do("type txtOre 7,5", "tap btnConferma"));
+            Assert.Contains("row 1: BOX | 0", Do("pick catalogListView 1", "type txtOre 9", "tap btnAnnulla"));
+            Assert.Contains("s54889 | 1", Device.Do("tap confirmButton"));
+        }
+    }
+
+    [Fact]
+    public void SerialScansAreListedOncePerLineAndHandedBack()
+    {
+        using (AppHarness app = Start(17, HubJob, Settings("Middle")))
+        {
+            Device.Do("tap buttonSelection");
+            foreach (string code in new[] { "SN-1", "SN-1", "SN-2", "SN-3" })
+            {
+                Do("tap btnScan", "scan " + code);
+            }
+            string screen = Device.Do("pick listView 0");
+            Assert.Contains("row 0: 1 | SN-2", screen);
+            Assert.Contains("row 1: 2 | SN-3", screen);
+            Assert.Contains("s54943 | 2", Device.Do("tap confirmButton"));
+        }
+    }
+
+    [Fact]
+    public void ReadingsTakeAScannedCountPerOrderAndRefuseAZeroCount()
+    {
+        using (AppHarness app = Start(8535, HubJob, Settings("Middle")))
+        {
+            Assert.Contains("row 1: Beta | Roma", Device.Do("tap buttonReadings"));
+            Assert.Contains("toast: s19181", Do("pick lswElenco 0", "scan s18535#5"));
+            Assert.Contains("toast: s19151", Do("pick lswElenco 1", "scan s18535#0"));
+            Assert.Contains("s53345 | 1", Device.Do("tap btnConferma"));
+        }
+    }
+
+    [Fact]
+    public void DocumentFormChecksItsFieldsAndAddsTheDocument()
+    {
+        using (AppHarness app = Start(17, HubJob, Settings("Middle")))
+        {
+            Assert.Contains("\"s17268\"", Do("tap buttonMaterials", "tap analisi_avanti", "tap confirmButton"));
+            Assert.Contains("dialog ListChoiceDialog", Do("tap btnAvanti", "tap chooseCodeButton"));
+            Assert.Contains("noteCodeText(2131296648) TextView \"INVOICE\"", Device.Do("pick listviewFile 1"));
+            Assert.Contains("\"s17321\"", Do("type textField n-7", "type dayField 30", "type monthField 2", "tap confirmButton"));
+            string screen = Do("tap btnAvanti", "type dayField 3", "tap confirmButton");
+            Assert.Contains("row 0: INVOICE | N-7 |", screen);
+            Assert.Contains("s54848 | 1", Device.Do("tap analisi_indietro"));
+        }
+    }
+
+    [Fact]
+    public void PhotosAreTakenPerItemAndHandedBack()
+    {
+        using (AppHarness app = Start(17, HubJob, Settings("Middle")))
+        {
+            string photo = Path.Combine(Device.DataDir, "taken.png");
+            using (FileStream file = File.Create(photo))
+            {
+                Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+            }
+            Assert.Contains("row 0: image=bitmap 96x96", Do("tap imagesButton", "tap btnTakePhoto", "photo " + photo));
+            Assert.DoesNotContain("image=", Device.Do("tap btnNext"));
+            Assert.Contains("s53321 | 1", Device.Do("tap confirmButton"));
+        }
+    }
+
+    [Fact]
+    public void DocumentWizardAddsTheDocumentOnce()
+    {
+        using (AppHarness app = Start(17, HubJob, Settings("End")))
+        {
+            Device.Do("tap buttonMaterials");
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Contains("row 1: s9348 | X-9", Do("tap analisi_avanti", "pick listview1 1", "tap button_salva_sigilli", "type textField x-9", "type dayField 3", "tap continueButton"));
+                Device.Do("tap btnSend");
+            }
+            string screen = Device.Do("screen");
+            Assert.Contains("row 0: INVOICE | X-9 |", screen);
+            Assert.DoesNotContain("row 1:", screen);
+            Assert.DoesNotContain("row 0:", Device.Do("pick analisi_lista 0"));
         }
     }
 }
