@@ -27,6 +27,17 @@ internal class ExtrasFragment : Android.App.Fragment
 
     private static void OpenHub()
     {
-        // Filled in as the hub screens come into the build.
+        switch (AppState2.GetFirstRecord().Type)
+        {
+            case AppState2.RecordType.Open:
+                FragmentNavigator.Push(new OrderSummaryFragment());
+                break;
+            case AppState2.RecordType.Closed:
+                FragmentNavigator.Push(new ChecklistFragment2());
+                break;
+            case AppState2.RecordType.Pending:
+                FragmentNavigator.Push(new SummaryFragment());
+                break;
+        }
     }
 }
