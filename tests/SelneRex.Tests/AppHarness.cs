@@ -21,6 +21,11 @@ public sealed class AppHarness : IDisposable
     public AppHarness()
     {
         CopyFolder(Path.Combine(Root, "stubs", "Server", "example"), this.DataDir);
+        // A new device: the app's static state starts as in a new process.
+        foreach (Type state in new[] { typeof(AppState), typeof(AppState2), typeof(FeatureFlags) })
+        {
+            state.TypeInitializer.Invoke(null, null);
+        }
         Device.DataDir = NewFolder();
     }
 
