@@ -37,6 +37,12 @@ class ServicesFragment : Fragment
             this.Run(() => this.Report(new ActivityDataExporter().ExportActivityData(this.activity, AppState2.GetFirstRecord().Id, AppState.accuracy, AppState.latitude, AppState.longitude, note)));
         };
         this.view.FindViewById<Button>(Resource.Id.photoButton).Click += (sender, e) => this.StartActivityForResult(new Intent(Intent.ActionPick), PickPhoto);
+        this.view.FindViewById<Button>(Resource.Id.checklistButton).Click += (sender, e) => FragmentNavigator.Push(
+            new ChecklistFragment(Dialogs.FilterMode.Delivery, AppState.ChecklistId, AppState.ChecklistCode, AppState.ChecklistVersion, AppState.ChecklistRequired,
+                ViewHelper.Translate(StringResources.Lookup(14341)), ViewHelper.Translate(StringResources.Lookup(14404)))
+            {
+                OnSubmit = (items, images, notes) => this.Run(() => this.Report(new ReportExporter().Export(items, images, AppState.UserName)))
+            });
         this.Run(this.Load);
         return this.view;
     }

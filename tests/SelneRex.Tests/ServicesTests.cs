@@ -134,4 +134,28 @@ public class ServicesTests
         app.StartApp();
         return app.Login("mario", "secret", "W1");
     }
+
+    [Fact]
+    public void VehicleChecklistFromTheServicePageIsSentWithTheUser()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.WriteTable("s49557", "[{\"s49660\": \"Brakes\", \"s49829\": \"B-1\", \"s49708\": \"S\", \"s49920\": \"S\", \"s49841\": [{\"s49660\": \"TR1\"}]}]");
+            app.WriteTable("IMPOSTAZIONI", "[{\"ChecklistSettings\": \"Tractor\", \"StartChecklist\": \"TR1\"}]");
+            app.StartApp();
+            app.Login("mario", "secret", "W1");
+            Device.Do("tap servicesButton");
+
+            Assert.Contains("row 0: image=statusIcon3 | s28415 | B-1", Device.Do("tap checklistButton"));
+            Device.Do("pick checklistView 0");
+            Device.Do("tap btnSend");
+            Device.Do("tap btnConferma");
+            Device.Wait();
+
+            string sent = File.ReadAllText(Assert.Single(app.Received("s55118")));
+            Assert.Contains("Mario Rossi", sent);
+            Assert.Contains("BRAKES", sent);
+        }
+    }
 }

@@ -27,6 +27,7 @@ namespace com.companyname.SELNEREX {
 			public const int serviceNote = 2131297420;
 			public const int activityButton = 2131297421;
 			public const int photoButton = 2131297422;
+			public const int checklistButton = 2131297423;
 		}
 		
 		public partial class Layout {
