@@ -101,4 +101,71 @@ internal static partial class AppState
         }
         LoginRequired = true;
     }
+
+    // The device's form: ButtonLayoutHelper sizes buttons on the short or the long screen side.
+    public static string co = "";
+
+    // The scan page's two preset entries: reference, group and key each.
+    public static string dy = "", ea = "", eb = "", ec = "", ee = "";
+
+    // The row picked in the job list (PageListFragment).
+    public static int em, en, fc;
+    public static string eo = "", ep = "", eq = "", er = "", es = "", et = "", eu = "", ev = "", ew = "", ex = "", ey = "",
+        ez = "", fa = "", fb = "", fd = "";
+
+    /// <summary>
+    /// Clears the picked row.
+    /// </summary>
+    public static void a()
+    {
+        em = en = fc = 0;
+        eo = ep = eq = er = es = et = eu = ev = ew = ex = ey = ez = fa = fb = fd = "";
+    }
+
+    // The vehicle checklists, as the settings hold them (ChecklistFragment's titles and codes).
+    public static string ChecklistSettings { get { return FeatureFlags.ChecklistSettings; } }
+    public static string StartChecklist { get { return FeatureFlags.StartChecklist; } }
+    public static string MiddleChecklist { get { return FeatureFlags.MiddleChecklist; } }
+    public static string EndChecklist { get { return FeatureFlags.EndChecklist; } }
+    public static string ChecklistId { get { return ChecklistSettings; } }
+    public static string ChecklistCode { get { return StartChecklist; } }
+    public static string ChecklistVersion { get { return MiddleChecklist; } }
+    public static string ChecklistRequired { get { return EndChecklist; } }
+
+    // The hub: the service token that gates its details, the service level, and the header texts.
+    public static string ServiceToken = "";
+    public static int ServiceLevel;
+    public static string InfoType = "";
+
+    public static string ScreenTitle
+    {
+        get { return AppState2.GetFirstRecord().Code; }
+    }
+
+    /// <summary>
+    /// The codes that scanned labels carry, under the names the count screens use for cr and cq.
+    /// </summary>
+    public static short CompanyCode { get { return (short)(int)cr; } }
+    public static int SiteCode { get { return cq; } }
+
+    // The identity under the names the older requests use.
+    public static string deviceCode { get { return DeviceId; } }
+    public static string userCode { get { return UserId; } }
+    public static string companyCode { get { return CompanyId; } }
+
+    // The position under the names the job screens use.
+    public static decimal CurrentLatitude { get { return latitude; } }
+    public static decimal CurrentLongitude { get { return longitude; } }
+
+    // Diagnostics: nothing counts these yet, so they are sent as they start.
+    public static int pendingCount, errorCount;
+    public static string lastMessage = "";
+
+    // The session code scanned lots are sent with, and the record a wizard's title names.
+    public static string dl = "";
+    public static int dv;
+    public static int SelectedRecordId;
+    public static AppState2.Record SelectedRecord;
+    public static string OperatorCode { get { return OperatorId.ToString(); } }
+    public static string TerminalCode { get { return cz; } }
 }

@@ -3,6 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using Android.App;
 using SelneRex.Structs;
+using Android.Views;
+using SelneRex.Classi;
+using Android.Content;
+using Android.Graphics;
+using Android.Widget;
 
 /// <summary>
 /// The app's messages, its link to the server and its shared packing helpers.
@@ -94,5 +99,347 @@ internal static partial class Dialogs
             builder.FlushPayload();
         }
         return builder.Serialize();
+    }
+
+    /// <summary>
+    /// Which contacts a vehicle checklist lists (ChecklistFragment.GetRecordsForCode); a is none.
+    /// </summary>
+    public enum FilterMode
+    {
+        a, b, c, d, e, f, g, h, i, j, k,
+        None = a, Delivery = b, AuthorPickup = f, AuthorDelivery = g, AuthorBoth = h,
+        ObserverPickup = i, ObserverDelivery = j, ObserverBoth = k
+    }
+
+    public static void i(Activity activity, string text) { ShowMessage(activity, text); }
+
+    /// <summary>
+    /// A request that did not go through: the server could not be reached or refused it.
+    /// </summary>
+    public static void ShowError(Activity activity) { ShowConnectionError(activity); }
+
+    public static void k(Activity activity) { ShowError(activity); }
+
+    /// <summary>
+    /// The address lines that hold text, in order, one space apart.
+    /// </summary>
+    public static string FormatAddress(string line1, string line2, string line3, string line4)
+    {
+        List<string> lines = new List<string>();
+        foreach (string line in new[] { line1, line2, line3, line4 })
+        {
+            if (TextParser.HasText(line))
+            {
+                lines.Add(line.Trim());
+            }
+        }
+        return string.Join(" ", lines);
+    }
+
+    public static bool ab(Activity activity) { return IsConnected(activity); }
+
+    // ImagePickerFragment's names of the picture checks.
+    public const int bca = StorageThresholdWhereHideCamera;
+    public const int bcb = StorageThresholdWhereHideExternalIntent;
+    public static bool v(Activity activity) { return PermessiConcessi(activity); }
+    public static bool bu(Activity activity) { return RemainingStorageForCameraPicture(activity); }
+    public static int bo() { return StorageInUsePerc(); }
+
+    /// <summary>
+    /// The checklist's pictures under the section (tractor or trailer) they belong to.
+    /// </summary>
+    public static byte[] bc(List<Immagine> images, string section)
+    {
+        RecordBuilder builder = new RecordBuilder();
+        builder.AddString("SEZIONE", section);
+        builder.AddBytes("IMMAGINI", SerializeImages(images));
+        return builder.Serialize();
+    }
+
+    public static void ShowSaveError(Activity activity) { ShowError(activity); }
+
+    public static bool ChecklistApplies(FilterMode mode, string code) { return ChecklistFragment.HasRows(mode, code); }
+
+    public static bool HasChecklist(FilterMode mode, string code) { return ChecklistApplies(mode, code); }
+
+
+    public static string FormatTitle(string title) { return title.ToUpper(); }
+
+    public static string GetInfoText(string infoType) { return ViewHelper.Translate(infoType); }
+
+    public static string FormatNote(AppState2.Note note)
+    {
+        return FormatAddress(note.Reference, note.AddressLine1, note.AddressLine2, note.AddressLine3);
+    }
+
+    /// <summary>
+    /// The great-circle distance in metres between two positions in degrees.
+    /// </summary>
+    public static double Distance(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
+    {
+        double toRadians = System.Math.PI / 180;
+        double dLat = (double)(latitude2 - latitude1) * toRadians;
+        double dLon = (double)(longitude2 - longitude1) * toRadians;
+        double h = System.Math.Pow(System.Math.Sin(dLat / 2), 2) + System.Math.Cos((double)latitude1 * toRadians) * System.Math.Cos((double)latitude2 * toRadians) * System.Math.Pow(System.Math.Sin(dLon / 2), 2);
+        return 2 * 6371000 * System.Math.Asin(System.Math.Sqrt(h));
+    }
+
+    public static double DistanceInMeters(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
+    {
+        return Distance(latitude1, longitude1, latitude2, longitude2);
+    }
+
+    public static void SetVisible(View root, int id, bool visible)
+    {
+        root.FindViewById<View>(id).Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
+    }
+
+    public static void am(View root, int id, bool visible) { SetVisible(root, id, visible); }
+
+    public static string Format(System.DateTime date) { return date.ToShortDateTimeString(); }
+
+    public static string @as(string line1, string line2, string line3, string line4) { return FormatAddress(line1, line2, line3, line4); }
+
+    /// <summary>
+    /// After a failed exchange with the server.
+    /// </summary>
+    public static void ShowLastError(Activity activity) { ShowConnectionError(activity); }
+
+    /// <summary>
+    /// Closes the soft keyboard; the stand-in shows none, so there is nothing to close.
+    /// </summary>
+    public static void HideKeyboard(Context context)
+    {
+    }
+
+    public static void ChiudiTastiera(Context context) { HideKeyboard(context); }
+
+    public static List<CodiceDescrizione> ae(FeatureFlags.ItemKind kind) { return GetCodeList(kind); }
+    public static string af(FeatureFlags.ItemKind kind, string code) { return GetKindDescription(kind, code); }
+    public static string LookupDescription(FeatureFlags.ItemKind kind, string code) { return GetKindDescription(kind, code); }
+
+    public const int CameraMinSdk = StorageThresholdWhereHideCamera;
+    public const int ExternalCameraMinSdk = StorageThresholdWhereHideExternalIntent;
+    public static bool CheckCameraPermission(Activity activity) { return PermessiConcessi(activity); }
+    public static bool CheckStoragePermission(Activity activity) { return RemainingStorageForCameraPicture(activity); }
+    public static int GetSdkVersion() { return StorageInUsePerc(); }
+
+    /// <summary>
+    /// A packed payload. Newer requests carry it as bytes; older ones, made for the web service,
+    /// as Base64 text.
+    /// </summary>
+    public struct Packed
+    {
+        private readonly byte[] bytes;
+
+        public Packed(byte[] bytes)
+        {
+            this.bytes = bytes;
+        }
+
+        public static implicit operator byte[](Packed packed) { return packed.bytes ?? new byte[0]; }
+        public static implicit operator string(Packed packed) { return Convert.ToBase64String(packed); }
+    }
+
+    public static Packed ay(List<Immagine> images) { return new Packed(SerializeImages(images)); }
+
+    /// <summary>
+    /// The picture as JPEG bytes.
+    /// </summary>
+    public static byte[] ah(Bitmap image)
+    {
+        MemoryStream stream = new MemoryStream();
+        image.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
+        return stream.ToArray();
+    }
+
+    public static void ShowNativeAlert(Activity activity, string text)
+    {
+        new DetailDialog(activity, text).Show(activity.FragmentManager, "alert");
+    }
+
+    public static void ShowMiddleToast(Activity activity, string text)
+    {
+        Toast.MakeText(activity, text, ToastLength.Short).Show();
+    }
+
+    public static void y(Context context) { HideKeyboard(context); }
+
+    // Pictures: permissions are asked with request code 110, whose answer MainActivity hands on.
+    public const int StorageThresholdWhereHideCamera = 20;
+    public const int StorageThresholdWhereHideExternalIntent = 20;
+
+    public static int StorageInUsePerc() { return AppState.AndroidSDKNumber; }
+
+    public static bool PermessiConcessi(Activity activity)
+    {
+        string[] permissions = { Android.Manifest.Permission.Camera, Android.Manifest.Permission.WriteExternalStorage };
+        foreach (string permission in permissions)
+        {
+            if (activity.CheckSelfPermission(permission) != Android.Content.PM.Permission.Granted)
+            {
+                activity.RequestPermissions(permissions, 110);
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Room for one more picture: at least 10 MB free where the pictures go.
+    /// </summary>
+    public static bool RemainingStorageForCameraPicture(Activity activity)
+    {
+        return new DriveInfo(Path.GetFullPath(activity.FilesDir.AbsolutePath)).AvailableFreeSpace > 10L * 1024 * 1024;
+    }
+
+    /// <summary>
+    /// The codes of a kind, from the categories downloaded at login.
+    /// </summary>
+    public static List<CodiceDescrizione> GetCodeList(FeatureFlags.ItemKind kind)
+    {
+        List<CodiceDescrizione> list = new List<CodiceDescrizione>();
+        foreach (FeatureFlags.ItemRecord record in FeatureFlags.ItemRecords)
+        {
+            if (record.Kind == kind)
+            {
+                list.Add(new CodiceDescrizione { Codice = record.Title, Descrizione = record.Subtitle });
+            }
+        }
+        return list;
+    }
+
+    public static List<CodiceDescrizione> getSigilli(FeatureFlags.ItemKind kind) { return GetCodeList(kind); }
+
+    public static string GetKindDescription(FeatureFlags.ItemKind kind, string code)
+    {
+        foreach (CodiceDescrizione row in GetCodeList(kind))
+        {
+            if (row.Codice == code)
+            {
+                return row.Descrizione;
+            }
+        }
+        return "";
+    }
+
+    /// <summary>
+    /// The hint and label of a counted field: its label and detail.
+    /// </summary>
+    public static void ax(int id, ref string hint, ref string label)
+    {
+        foreach (FeatureFlags.CountedRecord record in FeatureFlags.CountedRecords)
+        {
+            if (record.Count == id)
+            {
+                hint = record.Label;
+                label = record.Detail;
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A wizard's title: the code of the record with that id.
+    /// </summary>
+    public static string h(int recordId)
+    {
+        foreach (AppState2.Record record in AppState2.Records)
+        {
+            if (record.Id == recordId)
+            {
+                return record.Code;
+            }
+        }
+        return "";
+    }
+
+    public static string DescribeRecord(AppState2.Record record) { return record.Code + " " + record.Title; }
+
+    /// <summary>
+    /// The three flags of a totals block as S/N, in order.
+    /// </summary>
+    public static string DescribeFlags(bool first, bool second, bool third)
+    {
+        return SelneRex.Classi.Extensions_Bool.ToStringSiNo(first) + SelneRex.Classi.Extensions_Bool.ToStringSiNo(second) + SelneRex.Classi.Extensions_Bool.ToStringSiNo(third);
+    }
+
+    /// <summary>
+    /// Reads a totals block kept in an item's extra text as kind;amount;total;flag;flag;flag.
+    /// found is false when the text holds none; empty when it holds the kind alone.
+    /// </summary>
+    public static void ParseFlags(string text, ref bool found, ref bool empty, ref string kind, ref decimal amount, ref decimal total, ref bool first, ref bool second, ref bool third)
+    {
+        string[] parts = (text ?? "").Split(';');
+        found = TextParser.HasText(text);
+        if (!found)
+        {
+            return;
+        }
+        kind = parts[0];
+        empty = parts.Length < 6;
+        if (empty)
+        {
+            return;
+        }
+        amount = TextParser.ParseDecimal(parts[1]);
+        total = TextParser.ParseDecimal(parts[2]);
+        first = TextParser.a(parts[3]);
+        second = TextParser.a(parts[4]);
+        third = TextParser.a(parts[5]);
+    }
+
+    public static byte[] PackImages(List<Immagine> images) { return SerializeImages(images); }
+
+    /// <summary>
+    /// One row of named parts: a picture list as the SerializeImages table, a bitmap as JPEG bytes
+    /// (empty when not taken).
+    /// </summary>
+    private static byte[] PackParts(params object[] parts)
+    {
+        RecordBuilder builder = new RecordBuilder();
+        for (int index = 0; index < parts.Length; index += 2)
+        {
+            object part = parts[index + 1];
+            byte[] bytes = part is List<Immagine> images ? SerializeImages(images) : part is Bitmap bitmap ? ah(bitmap) : new byte[0];
+            builder.AddBytes((string)parts[index], bytes);
+        }
+        return builder.Serialize();
+    }
+
+    /// <summary>
+    /// The signature (when taken) with the photos and the attachments.
+    /// </summary>
+    public static Packed az(bool withSignature, Bitmap signature, List<Immagine> photos, List<Immagine> attachments)
+    {
+        return new Packed(PackParts("FIRMA", withSignature ? signature : null, "FOTO", photos, "ALLEGATI", attachments));
+    }
+
+    public static Packed bb(List<Immagine> photos, List<Immagine> others)
+    {
+        return new Packed(PackParts("FOTO", photos, "ALTRE", others));
+    }
+
+    public static byte[] BuildImagePackage(bool hasFirst, Bitmap first, bool hasSecond, Bitmap second, bool hasThird, Bitmap third,
+        List<Immagine> photos, List<Immagine> documents, List<Immagine> attachments, List<Immagine> thumbnails)
+    {
+        return PackParts("FIRMA1", hasFirst ? first : null, "FIRMA2", hasSecond ? second : null, "FIRMA3", hasThird ? third : null,
+            "FOTO", photos, "DOCUMENTI", documents, "ALLEGATI", attachments, "MINIATURE", thumbnails);
+    }
+
+    /// <summary>
+    /// The tags (or instrument values) as a table with one row per value.
+    /// </summary>
+    public static Packed bd(List<string> tags)
+    {
+        RecordBuilder builder = new RecordBuilder();
+        builder.RegisterKey("VALORE", RecordBuilder.ValueKind.String);
+        foreach (string tag in tags)
+        {
+            builder.ClearValues();
+            builder.SetString("VALORE", tag);
+            builder.FlushPayload();
+        }
+        return new Packed(builder.Serialize());
     }
 }

@@ -1,12 +1,17 @@
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using System.Threading;
 
 /// <summary>
 /// The operator's page after login. It is the fixed home that FragmentNavigator pushes screens
 /// over and pops back to, and it holds the entries to the app's parts.
 /// </summary>
-partial class HomeFragment : Android.App.Fragment
+class HomeFragment : Android.App.Fragment
 {
     protected MainActivity activity;
     protected View view;
@@ -35,9 +40,174 @@ partial class HomeFragment : Android.App.Fragment
         return this.view;
     }
 
-    partial void AddJobEntries();
-    partial void AddScreenEntries();
-    partial void AddWizardEntries();
-    partial void AddListEntries();
-    partial void AddServiceEntries();
+    [Obsolete]
+    private void AddJobEntries()
+    {
+        View jobList = this.view.FindViewById(Resource.Id.jobListButton);
+        if (jobList != null)
+        {
+            jobList.Click += (sender, e) => FragmentNavigator.Push(new PageListFragment());
+            this.view.FindViewById(Resource.Id.jobHubButton).Click += (sender, e) => FragmentNavigator.Push(new ExtrasFragment());
+            this.view.FindViewById(Resource.Id.scanEntryButton).Click += (sender, e) => FragmentNavigator.Push(new ScanFragment());
+        }
+    }
+
+    // One entry per list loader that no screen opens; each is named by its request's command.
+    private void AddListEntries()
+    {
+        if (this.view.FindViewById<Button>(Resource.Id.itemListEntry) == null)
+        {
+            return;
+        }
+        this.AddListEntry(Resource.Id.itemListEntry, StringResources.Lookup(52301), act =>
+        {
+            List<CustomerRecord> rows = new List<CustomerRecord>();
+            return new ItemListLoader().LoadItems(ref rows) ? new OrderDetailAdapter(act, rows) : null;
+        });
+        this.AddListEntry(Resource.Id.recordListEntry, StringResources.Lookup(7663), act =>
+        {
+            List<DetailRow2> rows = new List<DetailRow2>();
+            return new RecordListLoader().LoadRecords(ref rows) ? new DetailListAdapter(act, rows) : null;
+        });
+        this.AddListEntry(Resource.Id.waybillListEntry, StringResources.Lookup(53879), act =>
+        {
+            List<DetailRow2> rows = new List<DetailRow2>();
+            return new ExtendedRecordListLoader().LoadRecords(ref rows) ? new DetailListAdapter(act, rows) : null;
+        });
+        this.AddListEntry(Resource.Id.recordItemsEntry, StringResources.Lookup(6865), act =>
+        {
+            ItemListLoader2 loader = new ItemListLoader2();
+            return loader.LoadItems((short)AppState.RecordId) ? new SectionAdapter(act, loader.Items) : null;
+        });
+        this.AddListEntry(Resource.Id.codeItemsEntry, StringResources.Lookup(62792), act =>
+        {
+            ItemListLoader3 loader = new ItemListLoader3();
+            return loader.Load(AppState.RecordId) ? new TwoLineAdapter(act, loader.Items.Select(i => new TwoLineItem { Text = i.Label, Detail = i.Position.ToString() }).ToList()) : null;
+        });
+        // A task row shows its text cut short; the whole text opens in a message.
+        ItemLoader tasks = new ItemLoader();
+        this.AddListEntry(Resource.Id.taskListEntry, StringResources.Lookup(1739), act => tasks.Load() ? new OptionalLabelListAdapter(act, tasks.Items) : null,
+            (act, position) => new MessageDialog(act, tasks.Items[position].Code, tasks.Items[position].Note).Show(act.FragmentManager, "task"));
+        MessageLoader messages = new MessageLoader();
+        this.AddListEntry(Resource.Id.messageListEntry, StringResources.Lookup(2980), act => messages.Load() ? new InvoiceLineAdapter(act, messages.Messages) : null,
+            (act, position) => new MessageDialogFragment(act, messages.Messages[position].Id, messages.Messages[position].Origin, messages.Messages[position].Detail, false).Show(act.FragmentManager, "message"));
+        this.AddListEntry(Resource.Id.documentListEntry, StringResources.Lookup(7542), act =>
+        {
+            DocumentLoader loader = new DocumentLoader();
+            return loader.Load() ? new IconTextAdapter(act, loader.Files) : null;
+        });
+        this.AddListEntry(Resource.Id.fileListEntry, StringResources.Lookup(4396), act =>
+        {
+            FileListLoader loader = new FileListLoader();
+            return loader.Load(AppState.RecordId) ? new IconTextAdapter(act, loader.Files) : null;
+        });
+        this.AddListEntry(Resource.Id.projectListEntry, StringResources.Lookup(5941), act =>
+        {
+            ProjectSync loader = new ProjectSync();
+            return loader.Load(AppState.RecordId) ? new ItemListAdapter(act, loader.Projects.Select(p => new ItemRow
+            {
+                Title = p.Title, Code = p.Code, Description = p.Description, Status = p.Status, Operator = p.Owner, Location = p.Location,
+                Reference = p.Reference, Category = p.Category, Notes = p.Notes, Quantity = p.ItemCount, IsCompleted = p.IsLocked
+            }).ToList()) : null;
+        });
+        ViewHelper.SetButtonText(this.view, Resource.Id.reportEntry, StringResources.Lookup(3319));
+        this.view.FindViewById<Button>(Resource.Id.reportEntry).Click += (sender, e) => new InputDialogFragment(this.activity).Show(this.FragmentManager, "report");
+    }
+
+    private void AddListEntry(int id, string title, ListPageFragment.LoadHandler load, ListPageFragment.RowHandler rowClicked = null)
+    {
+        ViewHelper.SetButtonText(this.view, id, title);
+        this.view.FindViewById<Button>(id).Click += (sender, e) => FragmentNavigator.Push(new ListPageFragment(title, load) { RowClicked = rowClicked });
+    }
+
+    // The last value each chooser handed back: shown under the entries, and preselected when it opens again.
+    private int amountChoice;
+    private int numberChoice;
+    private string textChoice = "";
+
+    private void AddScreenEntries()
+    {
+        if (this.view.FindViewById<Button>(Resource.Id.scanEntryEntry) == null)
+        {
+            return;
+        }
+        this.AddScreenEntry(Resource.Id.scanListEntry, StringResources.Lookup(16739), () => new ScanListFragment());
+        this.AddScreenEntry(Resource.Id.scanEntryEntry, StringResources.Lookup(17982),
+            () => new ScanEntryFragment2(AppState.UserId, AppState.UserName, AppState.UserName, DateTime.Now) { Callback = (id, text, time, count) => this.ShowScreenResult(count.ToString()) });
+        this.AddScreenEntry(Resource.Id.amountSelectionEntry, "Newsalesman1",
+            () => new AmountSelectionFragment(this.amountChoice) { OnAmountSelected = value => this.ShowScreenResult((this.amountChoice = value).ToString()) });
+        this.AddScreenEntry(Resource.Id.numberChoiceEntry, StringResources.Lookup(26288),
+            () => new NumberChoiceFragment(this.numberChoice) { SelectionChanged = value => this.ShowScreenResult((this.numberChoice = value).ToString()) });
+        this.AddScreenEntry(Resource.Id.textChoiceEntry, StringResources.Lookup(26337),
+            () => new TextChoiceFragment(this.textChoice) { SelectionChanged = value => this.ShowScreenResult(this.textChoice = value) });
+    }
+
+    private void AddScreenEntry(int id, string key, Func<Android.App.Fragment> screen)
+    {
+        ViewHelper.SetButtonText(this.view, id, key);
+        this.view.FindViewById<Button>(id).Click += (sender, e) => FragmentNavigator.Push(screen());
+    }
+
+    private void ShowScreenResult(string text)
+    {
+        this.view.FindViewById<TextView>(Resource.Id.screenResult).Text = text;
+    }
+
+    private void AddServiceEntries()
+    {
+        this.view.FindViewById<Button>(Resource.Id.servicesButton).Click += (sender, e) => FragmentNavigator.Push(new ServicesFragment());
+        TextView message = this.view.FindViewById<TextView>(Resource.Id.serverMessage);
+        ThreadPool.QueueUserWorkItem(o =>
+        {
+            ServerMessageFetcher fetcher = new ServerMessageFetcher();
+            if (fetcher.FetchMessage())
+            {
+                this.activity.RunOnUiThread(() => message.Text = fetcher.Message);
+            }
+        });
+    }
+
+    [Obsolete]
+    private void AddWizardEntries()
+    {
+        View first = this.view.FindViewById(Resource.Id.wizardFlowEntry);
+        if (first == null)
+        {
+            return;
+        }
+        first.Click += (sender, e) => new WizardFlow().Initialize(RecordId(), ItemId());
+        this.Entry(Resource.Id.selectionPanelEntry, () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelDefaultsEntry, () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
+        this.Entry(Resource.Id.attachmentPickerEntry, () => new AttachmentPicker().BuildSteps());
+        this.Entry(Resource.Id.itemPickerEntry, () => new ItemPicker().BuildSteps());
+        this.Entry(Resource.Id.textPickerEntry, () => new TextPicker().BuildSteps());
+        this.Entry(Resource.Id.fieldCreateEntry, () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldUpdateEntry, () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldDeleteEntry, () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
+        this.Entry(Resource.Id.choiceEditorEntry, () => new ChoiceEditor().QueueStates());
+        // The stand-alone signature is queued as an image named after the signer.
+        this.Entry(Resource.Id.signatureEntry, () => FragmentNavigator.Push(new SignatureFragment("", "", new System.Drawing.PointF[0])
+        {
+            SignatureConfirmed = (name, points, image) => new ImageUploader().Upload(this.activity, image, name)
+        }));
+    }
+
+    private void Entry(int id, Action start)
+    {
+        this.view.FindViewById(id).Click += (sender, e) => start();
+    }
+
+    /// <summary>
+    /// The wizards work on the first item of the operator's current job.
+    /// </summary>
+    private static short RecordId()
+    {
+        return AppState2.GetFirstRecord().Id;
+    }
+
+    private static short ItemId()
+    {
+        AppState2.Record record = AppState2.GetFirstRecord();
+        return record.Items != null && record.Items.Count > 0 ? record.Items[0].Id : (short)0;
+    }
 }
