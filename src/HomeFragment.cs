@@ -3,6 +3,8 @@ using Android.Views;
 using Android.Widget;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Reflection;
 using System.Linq;
 using Android.App;
 using System.Threading;
@@ -110,6 +112,24 @@ class HomeFragment : Android.App.Fragment
                 Reference = p.Reference, Category = p.Category, Notes = p.Notes, Quantity = p.ItemCount, IsCompleted = p.IsLocked
             }).ToList()) : null;
         });
+        // Lists of what the app already holds: the job's records, and what login loaded.
+        this.AddListEntry(Resource.Id.jobScheduleEntry, StringResources.Lookup(27757), act => new RecordAdapter(act, new ObservableCollection<ScheduleRecord>(AppState2.Records.Select(r => new ScheduleRecord
+        {
+            Code = r.Code, Label = r.CustomerName, Region = r.City, Owner = r.Contact, UltimaVendita = r.ScheduledAt, Attivo = !r.IsClosed
+        }))));
+        this.AddListEntry(Resource.Id.contactListEntry, StringResources.Lookup(27836), act => new MixedRowAdapter(act, FeatureFlags.ContactRecords.Select(c => new ContactRecord
+        {
+            Reference = c.FullName, Phone = c.PhoneNumber, Email = c.Email, Mode = c.IsPrimary ? ContactRecord.ServiceMode.Premium : ContactRecord.ServiceMode.Basic
+        }).ToList()));
+        this.AddListEntry(Resource.Id.contactStatusEntry, "", act => new StatusRowAdapter(act, new ObservableCollection<TextBlock>(
+            FeatureFlags.ContactRecords.Select(c => new TextBlock { Subtitle = c.FullName, Summary = c.PhoneNumber, IsEnabled = c.IsPrimary, Footer = "" }))));
+        this.AddListEntry(Resource.Id.codeListEntry, "", act => new SelectableAdapter(act, new ObservableCollection<LoginRequest>(
+            FeatureFlags.ItemRecords.Select(i => new LoginRequest { UserName = i.Title, Password = i.Subtitle }))));
+        this.AddListEntry(Resource.Id.linkListEntry, "", act => new TwoLineListAdapter(act, FeatureFlags.LinkRecords.Select(l => new LabelPair { First = l.Name, Second = l.Address }).ToList()));
+        this.AddListEntry(Resource.Id.countListEntry, "", act => new HeaderTextAdapter(act, FeatureFlags.CountedRecords.Select(c => new LabelPair { First = c.Label, Second = c.Detail }).ToList()));
+        // The settings are the flags the server's settings answer sets; the login lists are not among them.
+        this.AddListEntry(Resource.Id.settingListEntry, "", act => new PairAdapter(act, typeof(FeatureFlags).GetProperties(BindingFlags.Public | BindingFlags.Static)
+            .Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string)).Select(p => new SettingEntry { Key = p.Name, Value = Convert.ToString(p.GetValue(null)) }).ToList()));
         ViewHelper.SetButtonText(this.view, Resource.Id.reportEntry, StringResources.Lookup(3319));
         this.view.FindViewById<Button>(Resource.Id.reportEntry).Click += (sender, e) => new InputDialogFragment(this.activity).Show(this.FragmentManager, "report");
     }

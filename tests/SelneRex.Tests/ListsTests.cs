@@ -36,6 +36,27 @@ public class ListsTests
         }
     }
 
+    // The lists of what the app holds after login: the job's records, the login lists, the settings.
+    [Theory]
+    [InlineData("jobScheduleEntry", "row 0: J-1 | image=qrmini")]
+    [InlineData("contactListEntry", "+39 011 555 0101 | S12353 | MARIO ROSSI")]
+    [InlineData("contactStatusEntry", "row 0: MARIO ROSSI | +39 011 555 0101")]
+    [InlineData("codeListEntry", "row 0: DELIVERY NOTES | SCANNED COPIES")]
+    [InlineData("linkListEntry", "row 0: DEPOT | S12353")]
+    [InlineData("countListEntry", "row 0: PALLETS | EUR 80X120")]
+    [InlineData("settingListEntry", "IsMuted | True")]
+    public void EachListOfHeldDataShowsItsRows(string entry, string shown)
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.WriteTable("IMPOSTAZIONI", "[{\"ISMUTED\": \"S\"}]");
+            app.StartApp();
+
+            Assert.Contains(shown, OpenList(app, entry));
+        }
+    }
+
     [Fact]
     public void AListWithoutServerShowsTheConnectionError()
     {

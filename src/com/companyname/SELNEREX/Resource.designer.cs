@@ -117,13 +117,17 @@ namespace com.companyname.SELNEREX {
 			public const int closedText = 2131296680;
 			public const int codeItemsEntry = 2131297264;
 			public const int codeLabel = 2131296556;
+			public const int codeListEntry = 2131297483;
 			public const int codeNotice = 2131296539;
 			public const int codeText = 2131296603;
 			public const int configRow = 2131297407;
 			public const int confirmButton = 2131296438;
+			public const int contactListEntry = 2131297481;
+			public const int contactStatusEntry = 2131297482;
 			public const int container = 2131296485;
 			public const int continueButton = 2131296366;
 			public const int count2Row = 2131297409;
+			public const int countListEntry = 2131297485;
 			public const int countRow = 2131297408;
 			public const int cover = 2131296997;
 			public const int customerText = 2131296693;
@@ -196,6 +200,7 @@ namespace com.companyname.SELNEREX {
 			public const int itemText = 2131296679;
 			public const int jobHubButton = 2131296911;
 			public const int jobListButton = 2131296910;
+			public const int jobScheduleEntry = 2131297480;
 			public const int kindText = 2131296587;
 			public const int label1 = 2131296549;
 			public const int label10 = 2131296588;
@@ -265,6 +270,7 @@ namespace com.companyname.SELNEREX {
 			public const int linField4 = 2131297217;
 			public const int linImporti = 2131297247;
 			public const int linkButton = 2131296391;
+			public const int linkListEntry = 2131297484;
 			public const int linQta = 2131297246;
 			public const int linValue3 = 2131297235;
 			public const int linValue4 = 2131297236;
@@ -396,6 +402,7 @@ namespace com.companyname.SELNEREX {
 			public const int serviceProgress = 2131297402;
 			public const int servicesButton = 2131297400;
 			public const int sessionRow = 2131297410;
+			public const int settingListEntry = 2131297486;
 			public const int signatureEntry = 2131297136;
 			public const int signaturePad = 2131297118;
 			public const int speakButton = 2131296457;
