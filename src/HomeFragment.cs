@@ -117,6 +117,10 @@ class HomeFragment : Android.App.Fragment
         {
             Code = r.Code, Label = r.CustomerName, Region = r.City, Owner = r.Contact, UltimaVendita = r.ScheduledAt, Attivo = !r.IsClosed
         }))));
+        this.AddListEntry(Resource.Id.jobItemsEntry, "", act => new ItemDetailListAdapter(act, AppState2.Records.Where(r => r.Items != null).SelectMany(r => r.Items).Select(i => new ItemDetailRow
+        {
+            Kind = StringResources.Lookup(28586), Description = i.Title, Reference = i.Reference, Article = i.Code, Note = i.Comment ?? "", Quantity = i.Number1
+        }).ToList()));
         this.AddListEntry(Resource.Id.contactListEntry, StringResources.Lookup(27836), act => new MixedRowAdapter(act, FeatureFlags.ContactRecords.Select(c => new ContactRecord
         {
             Reference = c.FullName, Phone = c.PhoneNumber, Email = c.Email, Mode = c.IsPrimary ? ContactRecord.ServiceMode.Premium : ContactRecord.ServiceMode.Basic

@@ -39,6 +39,7 @@ public class ListsTests
     // The lists of what the app holds after login: the job's records, the login lists, the settings.
     [Theory]
     [InlineData("jobScheduleEntry", "row 0: J-1 | image=qrmini")]
+    [InlineData("jobItemsEntry", "ITEM-1 | Delivery 1")]
     [InlineData("contactListEntry", "+39 011 555 0101 | S12353 | MARIO ROSSI")]
     [InlineData("contactStatusEntry", "row 0: MARIO ROSSI | +39 011 555 0101")]
     [InlineData("codeListEntry", "row 0: DELIVERY NOTES | SCANNED COPIES")]
