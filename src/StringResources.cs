@@ -37,7 +37,7 @@ internal static class StringResources
         // TextChoiceFragment's mode, reported and then preselected
         new[] { 26280, 26284 }, new[] { 26286, 26290 },
         // the hub's item kinds, as ImageGalleryFragment and PhotoGalleryFragment tell them apart
-        new[] { 299, 18267, 18427 }, new[] { 281, 18265 },
+        new[] { 299, 18267, 18427 }, new[] { 281, 18265, 58588 },
         // a photo's source, set by PhotoGalleryFragment and read by ReportSender
         new[] { 16900, 59887 }, new[] { 23798, 59905 },
     };

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using StandIn;
 using Xunit;
 using Xunit.Abstractions;
@@ -185,8 +186,18 @@ public class WizardsTests
         }
     }
 
-    private const string Job = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": [{\"s35920\": 1, \"s35933\": \"C\", \"s35948\": \"Delivery 1\","
-        + " \"s34866\": [{\"s34872\": \"DDT\", \"s34891\": \"N-1\", \"s34904\": \"2026;1;15;0;0;0\", \"s34824\": 10, \"s34836\": 20, \"s45969\": \"SER-9\"}]}]}]";
+    private const string JobList = "[{\"s62545\": 5, \"s59068\": \"Rossi SpA\", \"s62564\": \"R-5\", \"s62595\": \"Pallets\"}]";
+
+    private const string Document = "{\"s34872\": \"DDT\", \"s34891\": \"N-1\", \"s34904\": \"2026;1;15;0;0;0\", \"s34824\": 10, \"s34836\": 20, \"s45802\": \"s34609\"}";
+
+    /// <summary>
+    /// A job the hub opens for its assignee, with one delivery holding the given open documents.
+    /// </summary>
+    private static string Job(params string[] documents)
+    {
+        return "[{\"s45791\": \"s34599\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": [{\"s35920\": 1, \"s35933\": \"s281\", \"s35962\": \"S\", \"s35948\": \"Delivery 1\","
+            + " \"s34866\": [" + string.Join(", ", documents) + "]}]}]";
+    }
 
     /// <summary>
     /// The settings the document page reads: the wizard or single screen, and which wizard pages show.
@@ -195,22 +206,40 @@ public class WizardsTests
     {
         return "[{\"CurrentOrientation\": \"" + orientation + "\", \"CurrentTheme\": \"Dark\", \"EndMode\": \"" + pages + "\", \"ActiveMode\": \"" + pages
             + "\", \"PreviousMode\": \"" + pages + "\", \"PendingMode\": \"List\", \"DefaultMode\": \"List\", \"FallbackMode\": \"List\", \"NextMode\": \"" + pages
-            + "\", \"CurrentMode\": \"" + pages + "\"}]";
+            + "\", \"CurrentMode\": \"" + pages + "\", \"IsFiltered\": \"S\"}]";
     }
 
     /// <summary>
-    /// Opens the job's document as the hub does.
+    /// Opens the job's hub from the job page and taps its documents button.
     /// </summary>
     private string OpenDocument()
     {
-        FragmentNavigator.Push(new DocumentFragment(1, 1, "DDT", "N-1", new System.DateTime(2026, 1, 15), true));
-        return this.Do("screen");
+        this.Do("tap extrasHubButton");
+        return this.Do("tap buttonDocuments");
+    }
+
+    /// <summary>
+    /// Ends a document path: the hub shows again, and its exit button goes back to the job page.
+    /// </summary>
+    private void BackToJob(string action)
+    {
+        Assert.Contains("buttonDocuments", this.Do(action));
+        this.Do("tap exitButton");
+    }
+
+    private AppHarness StartWithJob(string job, params string[] tables)
+    {
+        AppHarness app = this.Start(tables.Concat(new[] { "s58925", JobList, "s60127", job }).ToArray());
+        this.Do("tap jobListButton");
+        Device.Wait();
+        this.Do("pick ws_itip_listView 0");
+        return app;
     }
 
     [Fact]
     public void DocumentWizardFirstModeQueuesTheReport()
     {
-        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "Detail")))
+        using (AppHarness app = this.StartWithJob(Job(Document), "IMPOSTAZIONI", Settings("Landscape", "Detail")))
         {
             Assert.Contains("Delivery 1", this.OpenDocument());
             this.Do("tap addToPendingButton");
@@ -229,7 +258,7 @@ public class WizardsTests
             this.Do("tap continueButton");
             this.Do("type editText ok");
             this.Do("tap continueButton");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.BackToJob("tap continueButton");
 
             Restart(app);
             string sent = Sent(app, "s63527");
@@ -241,7 +270,7 @@ public class WizardsTests
     [Fact]
     public void DocumentWizardOtherModesQueueTheirReports()
     {
-        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
+        using (AppHarness app = this.StartWithJob(Job(Document), "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
         {
             this.OpenDocument();
             this.Do("tap insertAnotherButton");
@@ -249,14 +278,14 @@ public class WizardsTests
             this.Do("tap button_salva_sigilli");
             this.Do("type editText second");
             this.Do("tap continueButton");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.BackToJob("tap continueButton");
             this.OpenDocument();
             this.Do("tap addButton");
             this.Do("pick listview1 0");
             this.Do("tap button_salva_sigilli");
             this.Do("type editText third");
             this.Do("tap continueButton");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.BackToJob("tap continueButton");
 
             Restart(app);
             Assert.Contains("\"D1\"", Sent(app, "s64823"));
@@ -267,9 +296,10 @@ public class WizardsTests
     [Fact]
     public void DocumentSingleScreensQueueTheirOutcomes()
     {
-        using (AppHarness app = this.Start("s60127", Job, "IMPOSTAZIONI", Settings("Portrait", "List")))
+        using (AppHarness app = this.StartWithJob(Job(Document, Document.Replace("N-1", "N-2")), "IMPOSTAZIONI", Settings("Portrait", "List")))
         {
             this.OpenDocument();
+            this.Do("pick pageList 0");
             this.Do("tap addToPendingButton");
             this.Do("type pageField1 5");
             Assert.Contains("valore_fuori_intervallo", this.Do("tap continueButton"));
@@ -277,17 +307,18 @@ public class WizardsTests
             this.Do("type pageField1 12");
             this.Do("type pageField2 Anna");
             this.Do("type signaturePad 1,1 5,5");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.BackToJob("tap continueButton");
             this.OpenDocument();
+            this.Do("pick pageList 0");
             this.Do("tap insertAnotherButton");
             this.Do("type pageField1 18");
             this.Do("type pageField3 left at gate");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
-            FragmentNavigator.Push(new DocumentListFragment());
+            this.BackToJob("tap continueButton");
+            this.OpenDocument();
             this.Do("pick pageList 0");
             this.Do("tap addButton");
             this.Do("type pageField2 H-2");
-            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+            this.BackToJob("tap continueButton");
 
             Restart(app);
             Assert.Contains("\"Anna\"", Sent(app, "s63241"));
