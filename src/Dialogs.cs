@@ -19,11 +19,21 @@ internal static partial class Dialogs
     /// </summary>
     public static string ServiceAddress
     {
-        get
-        {
-            string address = Environment.GetEnvironmentVariable("SELNEREX_SERVICE_ADDRESS");
-            return TextParser.HasText(address) ? address : Application.Context.Resources.GetString(Resource.String.service_address);
-        }
+        get { return Address("SELNEREX_SERVICE_ADDRESS", Resource.String.service_address); }
+    }
+
+    /// <summary>
+    /// The lookup service's address, set the same way.
+    /// </summary>
+    public static string LookupAddress
+    {
+        get { return Address("SELNEREX_LOOKUP_ADDRESS", Resource.String.lookup_address); }
+    }
+
+    private static string Address(string variable, int setting)
+    {
+        string address = Environment.GetEnvironmentVariable(variable);
+        return TextParser.HasText(address) ? address : Application.Context.Resources.GetString(setting);
     }
 
     /// <summary>

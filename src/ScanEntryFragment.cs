@@ -366,7 +366,7 @@ class ScanEntryFragment : Fragment
         try
         {
             // The code is appended to the base address as it stands, with no encoding.
-            body = await httpClient.GetStringAsync(StringResources.Lookup(32755) + code);
+            body = await httpClient.GetStringAsync(Dialogs.LookupAddress + code);
         }
         catch (Exception)
         {

@@ -66,6 +66,11 @@ namespace SelneRexServer
             int number = 0;
             try
             {
+                if (context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.StartsWith("/lookup/"))
+                {
+                    Lookup(context);
+                    return;
+                }
                 if (context.Request.HttpMethod != "POST")
                 {
                     Reply(context, 405, new byte[0]);
@@ -106,6 +111,18 @@ namespace SelneRexServer
                 {
                 }
             }
+        }
+
+        /// <summary>
+        /// The stand-in for the lookup service: GET /lookup/CODE answers DIR/lookup/CODE.json as it stands, 404 without one.
+        /// </summary>
+        private static void Lookup(HttpListenerContext context)
+        {
+            string code = Uri.UnescapeDataString(context.Request.Url.AbsolutePath.Substring("/lookup/".Length));
+            string path = Path.Combine(dataFolder, "lookup", code + ".json");
+            bool found = code.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && File.Exists(path);
+            Reply(context, found ? 200 : 404, found ? File.ReadAllBytes(path) : new byte[0]);
+            Log(0, "lookup " + code, 0, found ? "answer lookup/" + code + ".json" : "none, 404");
         }
 
         private static void Reply(HttpListenerContext context, int status, byte[] body)

@@ -51,6 +51,7 @@ public sealed class AppHarness : IDisposable
         new System.Threading.Thread(() => this.server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
         this.Address = $"http://127.0.0.1:{port}/";
         Environment.SetEnvironmentVariable("SELNEREX_SERVICE_ADDRESS", this.Address);
+        Environment.SetEnvironmentVariable("SELNEREX_LOOKUP_ADDRESS", this.Address + "lookup/");
     }
 
     public string StartApp()

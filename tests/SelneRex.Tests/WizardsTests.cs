@@ -389,4 +389,27 @@ public class WizardsTests
             Assert.Contains("\"LOT-42\"", Sent(app, "s52440"));
         }
     }
+
+    [Fact]
+    public void SelectionPanelExportsTheReviewedEntryOnceTheLookupAuthorises()
+    {
+        using (AppHarness app = this.Start())
+        {
+            // Five fields (the fifth is the code), then the base64 of {"Identifier":"7","Details":{"DateText":"2030-05-01"}}.
+            this.Do("tap selectionPanelEntry");
+            this.Do("tap btnScan");
+            this.Do("scan AAs29758BBs29758CCs29758DDs29758C-9s30824eyJJZGVudGlmaWVyIjoiNyIsIkRldGFpbHMiOnsiRGF0ZVRleHQiOiIyMDMwLTA1LTAxIn19");
+            this.Do("tap continueButton");
+            Assert.Contains("s17619", this.Do("wait"));
+            this.Do("tap btnAvanti");
+            Directory.CreateDirectory(Path.Combine(app.DataDir, "lookup"));
+            File.WriteAllText(Path.Combine(app.DataDir, "lookup", "C-9.json"), "{\"Status\": \"OK\"}");
+            this.Do("tap continueButton");
+            Assert.Contains("C-9", this.Do("wait"));
+            Assert.Contains("homeTitle", this.Do("tap continueButton"));
+
+            Restart(app);
+            Assert.Contains("\"C-9\"", Sent(app, "s52440"));
+        }
+    }
 }

@@ -627,6 +627,7 @@ namespace com.companyname.SELNEREX {
 		
 		public partial class String {
 			public const int demo_mode = 2131755008;
+			public const int lookup_address = 2131755010;
 			public const int service_address = 2131755009;
 		}
 		
