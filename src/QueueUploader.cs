@@ -36,7 +36,7 @@ internal static class QueueUploader
         }
         try
         {
-            foreach (string path in Directory.GetFiles(Path.GetDirectoryName(FileRW.PathOf("x"))))
+            foreach (string path in Directory.GetFiles(Android.App.Application.Context.FilesDir.AbsolutePath))
             {
                 string name = Path.GetFileName(path);
                 byte[] request = new byte[0];
