@@ -66,9 +66,12 @@ namespace Android.App
         public void SetResult(Result resultCode, Intent data = null) { ResultCode = resultCode; ResultData = data; }
         public void Finish() => Device.Finish(this);
 
-        /// <summary>Every permission is granted: the answer comes through the UI queue.</summary>
-        public void RequestPermissions(string[] permissions, int requestCode) =>
-            Device.Post(() => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Permission.Granted).ToArray()));
+        /// <summary>Answered as a user who allows them, through the UI queue; they stay granted on this device.</summary>
+        public void RequestPermissions(string[] permissions, int requestCode) => Device.Post(() =>
+        {
+            Device.Grant(permissions);
+            OnRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Permission.Granted).ToArray());
+        });
 
         public virtual void OnBackPressed() => Finish();
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }

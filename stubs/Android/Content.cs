@@ -28,7 +28,7 @@ namespace Android.Content
             Made(new Java.IO.File(new Java.IO.File(Device.DataDir, "external-files"), type ?? ""));
         public string GetString(int resId) => Resources.GetString(resId);
         public virtual Java.Lang.Object GetSystemService(string name) => name == LocationService ? Device.Location : null;
-        public Permission CheckSelfPermission(string permission) => Permission.Granted;
+        public Permission CheckSelfPermission(string permission) => Device.Granted(permission) ? Permission.Granted : Permission.Denied;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
 
         public virtual void StartActivity(Intent intent) => Device.StartActivity(intent, -1, this as Activity, null);

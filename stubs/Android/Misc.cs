@@ -239,8 +239,8 @@ namespace AndroidX.Core.Content
 {
     public static class ContextCompat
     {
-        /// <summary>Every permission is granted on this device; the permission text is taken as it is.</summary>
-        public static Permission CheckSelfPermission(Context context, string permission) => Permission.Granted;
+        /// <summary>Granted once the user allowed it on this device; the permission text is taken as it is.</summary>
+        public static Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
     }
 
     public class FileProvider : Java.Lang.Object

@@ -54,7 +54,19 @@ public sealed class AppHarness : IDisposable
         Environment.SetEnvironmentVariable("SELNEREX_LOOKUP_ADDRESS", this.Address + "lookup/");
     }
 
+    /// <summary>
+    /// Starts the app; where the disclosure shows (a new device), its continue button is tapped, as a user does.
+    /// </summary>
     public string StartApp()
+    {
+        string screen = this.Launch();
+        return Device.TopActivity is SelneRex.Activities.Disclosure ? Device.Do("tap continueButton") : screen;
+    }
+
+    /// <summary>
+    /// Starts the app and returns its first screen.
+    /// </summary>
+    public string Launch()
     {
         if (this.server == null)
         {

@@ -20,6 +20,23 @@ public class LoginTests
     }
 
     [Fact]
+    public void NewDeviceShowsTheDisclosureOnce()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            string screen = app.Launch();
+
+            Assert.Contains("headingText(2131296698) TextView", screen);
+            Assert.Contains("messageText(2131296686) TextView", screen);
+            Assert.Contains("continueButton(2131296366) Button", screen);
+            Assert.Contains("userField(2131296864) EditText", Device.Do("tap continueButton"));
+            screen = app.Launch();
+            Assert.Contains("activity MainActivity", screen);
+            Assert.Contains("userField(2131296864) EditText", screen);
+        }
+    }
+
+    [Fact]
     public void EmptyFieldsWarnAndExitAsksFirst()
     {
         using (AppHarness app = new AppHarness())

@@ -242,7 +242,7 @@ public class ScreensTests
             {
                 Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
             }
-            Assert.Contains("row 0: image=bitmap 96x96", Do("tap imagesButton", "tap btnTakePhoto", "photo " + photo));
+            Assert.Contains("row 0: image=bitmap 96x96", Do("tap imagesButton", "tap btnTakePhoto", "tap btnTakePhoto", "photo " + photo));
             Assert.DoesNotContain("image=", Device.Do("tap btnNext"));
             Assert.Contains("s53321 | 1", Device.Do("tap confirmButton"));
         }

@@ -80,6 +80,7 @@ public class WizardsTests
             this.Do("check CheckboxPdcProgetto");
             this.Do("tap continueButton");
             this.Do("tap btnAdd");
+            this.Do("tap btnAdd");
             this.Do("photo " + Photo());
             this.Do("tap btnSalva");
             Assert.Contains("s1207", this.Do("tap continueButton"));
@@ -248,6 +249,7 @@ public class WizardsTests
             this.Do("tap btnAvanti");
             this.Do("type pageField1 15");
             this.Do("tap continueButton");
+            this.Do("tap btnAdd");
             this.TakePhoto();
             this.TakePhoto();
             this.Do("type pageField1 7.5");

@@ -395,6 +395,13 @@ namespace StandIn
 
         internal static void EndProcess() => Ended = true;
 
+        /// <summary>The runtime permissions granted on this device: a plain file of its folder, one name a line; none on a new device.</summary>
+        static string PermissionsFile => Path.Combine(DataDir, "permissions");
+
+        internal static bool Granted(string permission) => File.Exists(PermissionsFile) && File.ReadAllLines(PermissionsFile).Contains(permission);
+
+        internal static void Grant(string[] permissions) => File.AppendAllLines(PermissionsFile, permissions.Where(p => !Granted(p)).Distinct().ToArray());
+
         /// <summary>An outside activity that the app waits on for a result: the camera or gallery, speech or another app, or the scanner.</summary>
         sealed class Pending
         {
