@@ -157,7 +157,8 @@ internal static partial class AppState
     public static decimal CurrentLatitude { get { return latitude; } }
     public static decimal CurrentLongitude { get { return longitude; } }
 
-    // Diagnostics: nothing counts these yet, so they are sent as they start.
+    // Diagnostics: the requests waiting in the outgoing queue (QueueUploader), the failed sends and
+    // the last failure's reason (the transport).
     public static int pendingCount, errorCount;
     public static string lastMessage = "";
 

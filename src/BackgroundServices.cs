@@ -23,7 +23,8 @@ class BackgroundServices : Java.Lang.Object, ILocationListener
 
     /// <summary>
     /// Starts the updates and the timer, whose first round runs at once; a new start replaces the
-    /// last one's timer.
+    /// last one's timer. A round sends only while a user is logged in: every record carries the
+    /// user.
     /// </summary>
     public static void Start(Activity activity)
     {
@@ -37,6 +38,10 @@ class BackgroundServices : Java.Lang.Object, ILocationListener
 
     private void Tick(object state)
     {
+        if (AppState.LoginRequired)
+        {
+            return;
+        }
         new HeartbeatSender().Send(0);
         new PingSender().SendPing();
         new DiagnosticsChecker().Check();

@@ -383,12 +383,27 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	private void ButtonDocuments_Click(object sender, EventArgs e)
 	{
 		AppState2.Record myUser = AppState2.GetFirstRecord();
+		List<ElementoDaEsitare> documents = OpenDocuments();
+
+		// Zero opens nothing, one opens that document directly, and more than one opens the list.
+		if (documents.Count == 0)
+			return;
+		if (documents.Count == 1)
+			FragmentNavigator.Push(new DocumentFragment(myUser.Id, documents[0].IdDettaglio, documents[0].DocumentoTipo, documents[0].DocumentoNumero, documents[0].DocumentoData, myUser.OrderCode) { Completed = new DocumentFragment.CompletionCallback(OnDocumentCompleted) });
+		if (documents.Count > 1)
+			FragmentNavigator.Push(new DocumentListFragment() { Completed = new DocumentListFragment.CompletionCallback(OnDocumentsCompleted) });
+	}
+
+	/// <summary>
+	/// The current record's documents still waiting for an outcome, as the documents button and
+	/// the document list count them: for the assignee, in the dark theme each required detail not
+	/// yet done, in the classic theme each document item not yet checked.
+	/// </summary>
+	internal static List<ElementoDaEsitare> OpenDocuments()
+	{
+		AppState2.Record myUser = AppState2.GetFirstRecord();
 		AppState2.Role myServizio = AppState2.GetFirstRole();
-		int documentCount = 0;
-		short itemId = 0;
-		string documentCode = "";
-		string documentDescription = "";
-		DateTime documentDate = DataOra.Blank;
+		List<ElementoDaEsitare> documents = new List<ElementoDaEsitare>();
 
 		if (FeatureFlags.CurrentTheme != FeatureFlags.ThemeKind.Light && myServizio == AppState2.Role.Assignee)
 		{
@@ -400,15 +415,9 @@ internal class ChecklistFragment2 : Android.App.Fragment
 						continue;
 					foreach (AppState2.Detail detail in item.Details)
 					{
-						// With several open documents, the last one found supplies the fields.
-						// Those fields are used only when exactly one document is found.
 						if (detail.IsRequired && (int)detail.Status == 0)
 						{
-							documentCount++;
-							itemId = item.Id;
-							documentCode = detail.Code;
-							documentDescription = detail.Description;
-							documentDate = detail.Date;
+							documents.Add(new ElementoDaEsitare { IdOperazione = myUser.Id, IdDettaglio = item.Id, DocumentoTipo = detail.Code, DocumentoNumero = detail.Description, DocumentoData = detail.Date });
 						}
 					}
 				}
@@ -419,32 +428,21 @@ internal class ChecklistFragment2 : Android.App.Fragment
 				{
 					if (item.TypeCode == StringResources.Lookup(58588) && item.IsActive && (int)item.State == 0)
 					{
-						documentCount++;
-						itemId = item.Id;
-						documentCode = "";
-						documentDescription = "";
-						documentDate = DataOra.Blank;
+						documents.Add(new ElementoDaEsitare { IdOperazione = myUser.Id, IdDettaglio = item.Id, DocumentoTipo = "", DocumentoNumero = "", DocumentoData = DataOra.Blank });
 					}
 				}
 			}
 		}
-
-		// Zero opens nothing, one opens that document directly, and more than one opens the list.
-		if (documentCount == 0)
-			return;
-		if (documentCount == 1)
-			FragmentNavigator.Push(new DocumentFragment(myUser.Id, itemId, documentCode, documentDescription, documentDate, myUser.OrderCode) { Completed = new DocumentFragment.CompletionCallback(OnDocumentCompleted) });
-		if (documentCount > 1)
-			FragmentNavigator.Push(new DocumentListFragment() { Completed = new DocumentListFragment.CompletionCallback(OnDocumentsCompleted) });
+		return documents;
 	}
 
 	/// <summary>
 	/// Both completion callbacks can arrive off the UI thread. The documents button stays enabled
-	/// only while pending items remain.
+	/// only while open documents remain.
 	/// </summary>
 	private void OnDocumentCompleted()
 	{
-		if (AppState2.CountPendingItems() == 0)
+		if (OpenDocuments().Count == 0)
 		{
 			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = false);
 			return;
@@ -454,7 +452,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 
 	private void OnDocumentsCompleted()
 	{
-		if (AppState2.CountPendingItems() == 0)
+		if (OpenDocuments().Count == 0)
 		{
 			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = false);
 			return;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Threading;
 
 internal static partial class Dialogs
 {
@@ -32,7 +33,7 @@ internal static partial class Dialogs
                 {
                     if (answer.StatusCode != HttpStatusCode.OK)
                     {
-                        return false;
+                        return Failed(answer.ReasonPhrase);
                     }
                     MemoryStream body = new MemoryStream();
                     answer.Content.ReadAsStream().CopyTo(body);
@@ -47,10 +48,20 @@ internal static partial class Dialogs
                 }
             }
         }
-        catch (Exception)
+        catch (Exception e)
         {
-            return false;
+            return Failed(e.Message);
         }
+    }
+
+    /// <summary>
+    /// A failed send is counted, with its reason, for the diagnostics record.
+    /// </summary>
+    private static bool Failed(string message)
+    {
+        Interlocked.Increment(ref AppState.errorCount);
+        AppState.lastMessage = message;
+        return false;
     }
 
     public static bool a(byte[] request, ref byte[] response)

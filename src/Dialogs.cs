@@ -92,7 +92,8 @@ internal static partial class Dialogs
     }
 
     /// <summary>
-    /// The pictures as a table with one row per picture: its key, file name and file bytes.
+    /// The pictures as a table with one row per picture: its key, file name and file bytes. A
+    /// camera picture has no path, only its URI: it is read through the content resolver.
     /// </summary>
     public static byte[] SerializeImages(List<Immagine> images)
     {
@@ -104,11 +105,30 @@ internal static partial class Dialogs
         {
             builder.ClearValues();
             builder.SetString("KEY", image.Key);
-            builder.SetString("NOMEFILE", Path.GetFileName(image.FilePath ?? ""));
-            builder.SetBytes("IMG", File.Exists(image.FilePath ?? "") ? File.ReadAllBytes(image.FilePath) : new byte[0]);
+            builder.SetString("NOMEFILE", image.FilePath != null ? Path.GetFileName(image.FilePath) : image.FileUri?.LastPathSegment ?? "");
+            builder.SetBytes("IMG", image.FilePath != null ? (File.Exists(image.FilePath) ? File.ReadAllBytes(image.FilePath) : new byte[0]) : ReadUri(image.FileUri));
             builder.FlushPayload();
         }
         return builder.Serialize();
+    }
+
+    /// <summary>
+    /// The bytes behind a URI; none where it names nothing, as for a missing file.
+    /// </summary>
+    private static byte[] ReadUri(Android.Net.Uri uri)
+    {
+        MemoryStream bytes = new MemoryStream();
+        try
+        {
+            using (Stream stream = Application.Context.ContentResolver.OpenInputStream(uri))
+            {
+                stream.CopyTo(bytes);
+            }
+        }
+        catch (Java.IO.FileNotFoundException)
+        {
+        }
+        return bytes.ToArray();
     }
 
     /// <summary>

@@ -90,8 +90,9 @@ using Structs = SelneRex.Structs;
 		}
 
 		/// <summary>
-		/// Every outcome path below ends in DelegateKO, so Completed runs and this screen is popped
-		/// whether the user confirms, cancels or finishes the wizard.
+		/// Every outcome path below ends in DelegateKO once its outcome is saved, so the document
+		/// is done, Completed runs and this screen is popped whether the user confirms on a single
+		/// screen or finishes the wizard.
 		/// </summary>
 		[Obsolete]
 		private void CmdReturn (object sender, EventArgs e)
@@ -224,6 +225,10 @@ using Structs = SelneRex.Structs;
 		/// </summary>
 		private void DelegateKO()
 		{
+			// The document leaves the open ones: its detail is no longer required and its item is
+			// checked, in the state kept on the device.
+			AppState2.SaveDetails(_IdOp, _IdDettaglio, _TipoDocumento, _NumeroDocumento, AppState2.ItemKind.None);
+			AppState2.SaveCheckStates(_IdOp, _IdDettaglio, AppState2.CheckState.Checked);
 			if (Completed != null)
 				Completed();
 			FragmentNavigator.Pop();

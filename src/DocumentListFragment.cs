@@ -1,17 +1,17 @@
 using System.Collections.Generic;
 using Android.Widget;
+using SelneRex.Structs;
 
 /// <summary>
-/// The open documents of the current job; a tapped one opens in DocumentFragment, and its outcome
-/// closes the list too.
+/// The open documents of the current job, as the hub counts them; a tapped one opens in
+/// DocumentFragment, and its outcome closes the list too.
 /// </summary>
 class DocumentListFragment : WizardPage
 {
     public delegate void CompletionCallback();
 
     public CompletionCallback Completed;
-    private readonly List<AppState2.Detail> documents = new List<AppState2.Detail>();
-    private readonly List<short> itemIds = new List<short>();
+    private readonly List<ElementoDaEsitare> documents = ChecklistFragment2.OpenDocuments();
 
     public DocumentListFragment() : base(ViewHelper.Translate("documenti"), "", 0, 0)
     {
@@ -19,26 +19,17 @@ class DocumentListFragment : WizardPage
 
     protected override void Fill()
     {
-        AppState2.Record record = AppState2.GetFirstRecord();
         List<string> rows = new List<string>();
-        foreach (AppState2.Item item in record.Items)
+        foreach (ElementoDaEsitare document in this.documents)
         {
-            foreach (AppState2.Detail detail in item.Details)
-            {
-                if (!detail.IsChecked)
-                {
-                    this.documents.Add(detail);
-                    this.itemIds.Add(item.Id);
-                    rows.Add(detail.Code + " " + detail.SubCode + " " + detail.Date.ToShortDateString());
-                }
-            }
+            rows.Add(document.DocumentoTipo + " " + document.DocumentoNumero + " " + document.DocumentoData.ToShortDateString());
         }
         this.ShowList(rows);
         this.view.FindViewById(Resource.Id.continueButton).Visibility = Android.Views.ViewStates.Gone;
         this.view.FindViewById<ListView>(Resource.Id.pageList).ItemClick += (sender, e) =>
         {
-            AppState2.Detail detail = this.documents[e.Position];
-            FragmentNavigator.Push(new DocumentFragment(record.Id, this.itemIds[e.Position], detail.Code, detail.SubCode, detail.Date, true)
+            ElementoDaEsitare document = this.documents[e.Position];
+            FragmentNavigator.Push(new DocumentFragment(document.IdOperazione, document.IdDettaglio, document.DocumentoTipo, document.DocumentoNumero, document.DocumentoData, true)
             {
                 Completed = () =>
                 {

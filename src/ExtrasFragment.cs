@@ -5,8 +5,9 @@ using Android.Widget;
 using SelneRex.Classi;
 
 /// <summary>
-/// The page after a job is picked or left: the jobs with their closed state, and the entry into
-/// the hub for the current record, chosen by its type as the hub screens choose among each other.
+/// The page after a job is picked or left: the picked job, the jobs with their closed state, and
+/// the entry into the hub for the current record, chosen by its type as the hub screens choose
+/// among each other.
 /// </summary>
 [Obsolete]
 internal class ExtrasFragment : Android.App.Fragment
@@ -14,6 +15,9 @@ internal class ExtrasFragment : Android.App.Fragment
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
         View view = inflater.Inflate(Resource.Layout.fragment_extras, container, false);
+        // The job picked on the job list, as PageListFragment keeps it: each field that holds text.
+        string[] job = { AppState.ez, AppState.ep, AppState.eq, AppState.er, AppState.es, AppState.et, AppState.eu, AppState.ev, AppState.ew, AppState.ex, AppState.ey, AppState.fa };
+        view.FindViewById<TextView>(Resource.Id.extrasJob).Text = string.Join("\n", Array.FindAll(job, TextParser.HasText));
         string records = "";
         foreach (AppState2.Record record in AppState2.Records)
         {

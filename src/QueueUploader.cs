@@ -6,7 +6,7 @@ using SelneRex.Classi;
 /// <summary>
 /// The outgoing queue: the requests the savers wrote to GUID-named files when they could not (or
 /// were not meant to) send them. Each file is sent unchanged, and deleted once the send succeeds;
-/// a failed one stays for the next round.
+/// a failed one stays for the next round, and is counted as waiting.
 /// </summary>
 internal static class QueueUploader
 {
@@ -36,16 +36,26 @@ internal static class QueueUploader
         }
         try
         {
+            int waiting = 0;
             foreach (string path in Directory.GetFiles(Android.App.Application.Context.FilesDir.AbsolutePath))
             {
                 string name = Path.GetFileName(path);
                 byte[] request = new byte[0];
                 byte[] reply = new byte[0];
-                if (QueuedName.IsMatch(name) && FileRW.ReadAllBytes(name, ref request) && Dialogs.SendRequest(request, ref reply))
+                if (!QueuedName.IsMatch(name))
+                {
+                    continue;
+                }
+                if (FileRW.ReadAllBytes(name, ref request) && Dialogs.SendRequest(request, ref reply))
                 {
                     FileRW.Delete(name);
                 }
+                else
+                {
+                    waiting++;
+                }
             }
+            AppState.pendingCount = waiting;
         }
         finally
         {

@@ -234,6 +234,10 @@ class RecordListLoader2
         snapshot.Label = label;
         snapshot.Measurements = measurements;
         snapshot.Summary = summary;
+        // The counts folded into the texts above, also as the list shows them.
+        snapshot.ItemCount = firstCount;
+        snapshot.LineCount = secondCount;
+        snapshot.PackageCount = reader.GetInt16(StringResources.Lookup(62502));
         this.records.Add(snapshot);
     }
 }

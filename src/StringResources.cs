@@ -44,6 +44,16 @@ internal static class StringResources
 
     private static readonly Dictionary<int, int> Lowest = BuildLowest();
 
+    /// <summary>
+    /// A text that the code uses as a format keeps the placeholders its caller fills, or every
+    /// value formatted into it would give the same text: PhotoGalleryFragment names each photo's
+    /// file after a new Guid.
+    /// </summary>
+    private static readonly Dictionary<int, string> Placeholders = new Dictionary<int, string>
+    {
+        { 16941, "{0}" },
+    };
+
     private static Dictionary<int, int> BuildLowest()
     {
         Dictionary<int, int> lowest = new Dictionary<int, int>();
@@ -65,6 +75,7 @@ internal static class StringResources
     public static string Lookup(int id)
     {
         int lowest;
-        return "s" + (Lowest.TryGetValue(id, out lowest) ? lowest : id);
+        string placeholders;
+        return "s" + (Lowest.TryGetValue(id, out lowest) ? lowest : id) + (Placeholders.TryGetValue(id, out placeholders) ? placeholders : "");
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.Json;
 using System.Net;
 using System.Net.Sockets;
 using StandIn;
@@ -97,6 +100,33 @@ public sealed class AppHarness : IDisposable
     public string[] Received(string command)
     {
         return Directory.GetFiles(Path.Combine(this.DataDir, "received"), "*-" + command + ".json");
+    }
+
+    /// <summary>
+    /// Whether a received request holds the picture's bytes: in a bytes field (base64), or in a
+    /// field that carries a packed record as base64 text.
+    /// </summary>
+    public static bool HoldsBytes(string received, byte[] picture)
+    {
+        string hex = Convert.ToHexString(picture);
+        return Texts(JsonDocument.Parse(received).RootElement).Any(text =>
+        {
+            byte[] bytes = new byte[text.Length];
+            return Convert.TryFromBase64String(text, bytes, out int length) && Convert.ToHexString(bytes, 0, length).Contains(hex);
+        });
+    }
+
+    private static IEnumerable<string> Texts(JsonElement element)
+    {
+        if (element.ValueKind == JsonValueKind.String)
+        {
+            return new[] { element.GetString() };
+        }
+        if (element.ValueKind == JsonValueKind.Array)
+        {
+            return element.EnumerateArray().SelectMany(Texts);
+        }
+        return element.ValueKind == JsonValueKind.Object ? element.EnumerateObject().SelectMany(p => Texts(p.Value)) : Enumerable.Empty<string>();
     }
 
     public void Dispose()

@@ -8,7 +8,7 @@ using Xunit;
 public class ServicesTests
 {
     [Fact]
-    public void TimerSendsTheKeepAlivesAndQueuesThePositionFromTheGps()
+    public void TimerWaitsForTheLoginThenSendsTheUsersRecordsWithThePositionFromTheGps()
     {
         using (AppHarness app = new AppHarness())
         {
@@ -20,18 +20,23 @@ public class ServicesTests
                 Device.Do("gps 45.07 7.68 5");
                 Thread.Sleep(500);
                 Device.Wait();
+                Assert.Empty(Directory.GetFiles(Path.Combine(app.DataDir, "received")));
+                app.Login("mario", "secret", "W1");
+                Thread.Sleep(500);
+                Device.Wait();
             }
             finally
             {
                 BackgroundServices.Period = TimeSpan.FromMinutes(1);
             }
 
-            foreach (string command in new[] { "s2850", "s50217", "s1329" })
+            Assert.EndsWith("-s51018.json", Directory.GetFiles(Path.Combine(app.DataDir, "received")).Min());
+            // Each record carries the logged-in user under its own key.
+            foreach (string[] sent in new[] { new[] { "s2850", "S2886" }, new[] { "s50217", "S50243" }, new[] { "s1329", "S1380" } })
             {
-                Assert.NotEmpty(app.Received(command));
+                Assert.Contains(app.Received(sent[0]), f => File.ReadAllText(f).Contains("\"" + sent[1] + "\": \"17\""));
             }
-            Assert.Contains(app.Received("s912"), f => File.ReadAllText(f).Contains("\"S972\": \"45.07\""));
-            Assert.Equal(45.07m, AppState.CurrentLatitude);
+            Assert.Contains(app.Received("s912"), f => File.ReadAllText(f).Contains("\"S972\": \"45.07\"") && File.ReadAllText(f).Contains("\"S949\": \"17\""));
             // The snapshots are queued; the queue uploader may have sent them already.
             Assert.NotEmpty(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(6839)).Concat(app.Received("s6708")));
             Assert.Contains(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(592)).Concat(app.Received("s442")), f => File.ReadAllText(f).Contains("7.68"));

@@ -96,6 +96,7 @@ public class WizardsTests
 
             Restart(app);
             Assert.Contains("\"D-1\"", Sent(app, "s64186"));
+            Assert.True(AppHarness.HoldsBytes(Sent(app, "s64186"), File.ReadAllBytes(Photo())));
         }
     }
 
@@ -266,21 +267,25 @@ public class WizardsTests
             string sent = Sent(app, "s63527");
             Assert.Contains("\"ok\"", sent);
             Assert.Contains("\"Anna\"", sent);
+            // The camera pictures arrive with their bytes.
+            Assert.True(AppHarness.HoldsBytes(sent, File.ReadAllBytes(Photo())));
         }
     }
 
     [Fact]
     public void DocumentWizardOtherModesQueueTheirReports()
     {
-        using (AppHarness app = this.StartWithJob(Job(Document), "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
+        using (AppHarness app = this.StartWithJob(Job(Document, Document.Replace("N-1", "N-2")), "IMPOSTAZIONI", Settings("Landscape", "List"), "s50406", Categories))
         {
             this.OpenDocument();
+            this.Do("pick pageList 0");
             this.Do("tap insertAnotherButton");
             this.Do("pick listview1 0");
             this.Do("tap button_salva_sigilli");
             this.Do("type editText second");
             this.Do("tap continueButton");
             this.BackToJob("tap continueButton");
+            // The one document left opens at once.
             this.OpenDocument();
             this.Do("tap addButton");
             this.Do("pick listview1 0");
@@ -296,11 +301,11 @@ public class WizardsTests
     }
 
     [Fact]
-    public void DocumentSingleScreensQueueTheirOutcomes()
+    public void DocumentSingleScreensQueueTheirOutcomesAndEachDocumentIsDoneOnce()
     {
-        using (AppHarness app = this.StartWithJob(Job(Document, Document.Replace("N-1", "N-2")), "IMPOSTAZIONI", Settings("Portrait", "List")))
+        using (AppHarness app = this.StartWithJob(Job(Document, Document.Replace("N-1", "N-2"), Document.Replace("N-1", "N-3")), "IMPOSTAZIONI", Settings("Portrait", "List")))
         {
-            this.OpenDocument();
+            Assert.Contains("row 2: DDT N-3", this.OpenDocument());
             this.Do("pick pageList 0");
             this.Do("tap addToPendingButton");
             this.Do("type pageField1 5");
@@ -310,22 +315,28 @@ public class WizardsTests
             this.Do("type pageField2 Anna");
             this.Do("type signaturePad 1,1 5,5");
             this.BackToJob("tap continueButton");
-            this.OpenDocument();
+            string screen = this.OpenDocument();
+            Assert.Contains("row 0: DDT N-2", screen);
+            Assert.DoesNotContain("N-1", screen);
             this.Do("pick pageList 0");
             this.Do("tap insertAnotherButton");
             this.Do("type pageField1 18");
             this.Do("type pageField3 left at gate");
             this.BackToJob("tap continueButton");
             this.OpenDocument();
-            this.Do("pick pageList 0");
             this.Do("tap addButton");
             this.Do("type pageField2 H-2");
-            this.BackToJob("tap continueButton");
+            Assert.Contains("buttonDocuments(2131296388) Button \"\" disabled", this.Do("tap continueButton"));
+            this.Do("tap exitButton");
 
             Restart(app);
             Assert.Contains("\"Anna\"", Sent(app, "s63241"));
-            Assert.Contains("\"left at gate\"", Sent(app, "s57996"));
+            Assert.Contains("\"N-2\"", Sent(app, "s57996"));
             Assert.Contains("\"H-2\"", Sent(app, "s63097"));
+            // Back on the job, nothing is left open.
+            app.Login("mario", "secret", "W1");
+            this.Do("tap jobHubButton");
+            Assert.DoesNotContain("buttonDocuments", this.Do("tap extrasHubButton"));
         }
     }
 

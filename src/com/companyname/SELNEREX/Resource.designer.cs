@@ -161,6 +161,7 @@ namespace com.companyname.SELNEREX {
 			public const int ExtraButtonId = 2131296433;
 			public const int extrasBackButton = 2131296914;
 			public const int extrasHubButton = 2131296913;
+			public const int extrasJob = 2131297520;
 			public const int extrasRecords = 2131296912;
 			public const int fieldCreateEntry = 2131297132;
 			public const int fieldDeleteEntry = 2131297134;
