@@ -28,9 +28,11 @@ internal class DataService
     // only while connected.
     private PtvServiceConnection connection = default;
 
-    private Messenger messenger { get { return connection.Messenger; } }
+    // BoundConnection, the same link under its first name, writes these two; DataService binds
+    // PtvServiceConnection, so they read its state and a write changes nothing.
+    private Messenger messenger { get { return connection.Messenger; } set { } }
 
-    private bool isBound { get { return connection != null && connection.IsConnected; } }
+    private bool isBound { get { return connection != null && connection.IsConnected; } set { } }
 
     private string packageName = "";
 
@@ -41,6 +43,27 @@ internal class DataService
         public double Longitude;
 
         public string Label;
+    }
+
+    private class BoundConnection : Java.Lang.Object, IServiceConnection
+    {
+        private DataService owner;
+
+        public BoundConnection(DataService owner) => this.owner = owner;
+
+        public void OnServiceConnected(ComponentName name, IBinder service)
+        {
+            owner.messenger = new Messenger(service);
+            owner.isBound = true;
+        }
+
+        public void OnServiceDisconnected(ComponentName name)
+        {
+            // Dispose is called without a null check, so this assumes a connect happened first.
+            owner.messenger.Dispose();
+            owner.messenger = null;
+            owner.isBound = false;
+        }
     }
 
     public void SendPoints(Activity activity, List<GeoPoint> points)

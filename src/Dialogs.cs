@@ -216,10 +216,12 @@ internal static partial class Dialogs
     public static void ShowLastError(Activity activity) { ShowConnectionError(activity); }
 
     /// <summary>
-    /// Closes the soft keyboard; the stand-in shows none, so there is nothing to close.
+    /// Closes the soft keyboard of the activity's window through the input method service.
     /// </summary>
     public static void HideKeyboard(Context context)
     {
+        Android.Views.InputMethods.InputMethodManager manager = (Android.Views.InputMethods.InputMethodManager)context.GetSystemService(Context.InputMethodService);
+        manager.HideSoftInputFromWindow(((Activity)context).Window.DecorView.WindowToken, Android.Views.InputMethods.HideSoftInputFlags.None);
     }
 
     public static void ChiudiTastiera(Context context) { HideKeyboard(context); }

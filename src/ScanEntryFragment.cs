@@ -201,8 +201,8 @@ class ScanEntryFragment : Fragment
                 break;
         }
 
-        // authorized is set only by LoadDetails; in other states it keeps its previous value, so
-        // the outcome depends on earlier submissions.
+        // authorized is set by LoadDetails and Settle; in other states it keeps its previous value,
+        // so the outcome depends on earlier submissions.
         if (!authorized)
         {
             activity.RunOnUiThread(ShowNotAuthorized);

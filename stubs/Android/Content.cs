@@ -14,6 +14,7 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string LocationService = "location";
+        public const string InputMethodService = "input_method";
 
         public virtual Context ApplicationContext => Device.App;
         public virtual PackageManager PackageManager => PackageManager.Instance;
@@ -91,6 +92,8 @@ namespace Android.Content
     {
         public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
         public Context BaseContext { get; }
+        public override Java.Lang.Object GetSystemService(string name) =>
+            name == InputMethodService ? new Android.Views.InputMethods.InputMethodManager() : base.GetSystemService(name);
     }
 
     /// <summary>Content URIs made here (FileProvider) keep their file's path, so they open as that file.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Android host (Mono.Android API): Android.Views, plain views that keep their state and raise their events (no rendering).
+// Stand-in for the Android host (Mono.Android API): Android.Views (+ .InputMethods), plain views that keep their state and raise their events (no rendering).
 using System;
 using System.Collections.Generic;
 using Android.App;
@@ -45,6 +45,8 @@ namespace Android.Views
         public void SetBackgroundDrawable(Drawable d) { }
         public void Invalidate() { }
         public bool RequestFocus() => true;
+        /// <summary>No view is shown in a window of the screen here, so none has a window token.</summary>
+        public Android.OS.IBinder WindowToken => null;
 
         /// <summary>A tap: raises Click with this view as sender.</summary>
         public virtual bool PerformClick()
@@ -166,8 +168,21 @@ namespace Android.Views
         public void SetLayout(int width, int height) { }
         public void SetBackgroundDrawable(Drawable drawable) { }
         public void SetSoftInputMode(SoftInput mode) { }
+        /// <summary>The window's top view; nothing is drawn, so it is in no window of the screen.</summary>
+        public View DecorView { get; } = new View(null);
     }
 
     [Flags]
     public enum SoftInput { StateHidden = 2, StateVisible = 4, AdjustResize = 16, AdjustPan = 32 }
+}
+
+namespace Android.Views.InputMethods
+{
+    public enum HideSoftInputFlags { None = 0 }
+
+    /// <summary>The input method service. No soft keyboard is shown here, so there is none to hide.</summary>
+    public class InputMethodManager : Java.Lang.Object
+    {
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => false;
+    }
 }
