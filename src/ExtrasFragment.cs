@@ -21,6 +21,8 @@ internal class ExtrasFragment : Android.App.Fragment
         }
         view.FindViewById<TextView>(Resource.Id.extrasRecords).Text = records.TrimEnd();
         view.FindViewById<Button>(Resource.Id.extrasHubButton).Click += (sender, e) => OpenHub();
+        ViewHelper.SetButtonText(view, Resource.Id.extrasHubButton, StringResources.Lookup(60127));
+        ViewHelper.SetButtonText(view, Resource.Id.extrasBackButton, "pagina_precedente");
         view.FindViewById<Button>(Resource.Id.extrasBackButton).Click += (sender, e) => FragmentNavigator.Pop();
         return view;
     }

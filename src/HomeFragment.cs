@@ -48,9 +48,9 @@ class HomeFragment : Android.App.Fragment
         View jobList = this.view.FindViewById(Resource.Id.jobListButton);
         if (jobList != null)
         {
-            jobList.Click += (sender, e) => FragmentNavigator.Push(new PageListFragment());
-            this.view.FindViewById(Resource.Id.jobHubButton).Click += (sender, e) => FragmentNavigator.Push(new ExtrasFragment());
-            this.view.FindViewById(Resource.Id.scanEntryButton).Click += (sender, e) => FragmentNavigator.Push(new ScanFragment());
+            this.AddScreenEntry(Resource.Id.jobListButton, StringResources.Lookup(14192), () => new PageListFragment());
+            this.AddScreenEntry(Resource.Id.jobHubButton, StringResources.Lookup(60127), () => new ExtrasFragment());
+            this.AddScreenEntry(Resource.Id.scanEntryButton, StringResources.Lookup(21250), () => new ScanFragment());
         }
     }
 
@@ -112,27 +112,36 @@ class HomeFragment : Android.App.Fragment
                 Reference = p.Reference, Category = p.Category, Notes = p.Notes, Quantity = p.ItemCount, IsCompleted = p.IsLocked
             }).ToList()) : null;
         });
-        // Lists of what the app already holds: the job's records, and what login loaded.
+        // Lists of what the app already holds: the job's records, and what login loaded; each is named
+        // by the first label of its rows, or by the command that loaded it.
         this.AddListEntry(Resource.Id.jobScheduleEntry, StringResources.Lookup(27757), act => new RecordAdapter(act, new ObservableCollection<ScheduleRecord>(AppState2.Records.Select(r => new ScheduleRecord
         {
             Code = r.Code, Label = r.CustomerName, Region = r.City, Owner = r.Contact, UltimaVendita = r.ScheduledAt, Attivo = !r.IsClosed
         }))));
-        this.AddListEntry(Resource.Id.jobItemsEntry, "", act => new ItemDetailListAdapter(act, AppState2.Records.Where(r => r.Items != null).SelectMany(r => r.Items).Select(i => new ItemDetailRow
+        this.AddListEntry(Resource.Id.jobItemsEntry, StringResources.Lookup(28600), act => new ItemDetailListAdapter(act, AppState2.Records.Where(r => r.Items != null).SelectMany(r => r.Items).Select(i => new ItemDetailRow
         {
             Kind = StringResources.Lookup(28586), Description = i.Title, Reference = i.Reference, Article = i.Code, Note = i.Comment ?? "", Quantity = i.Number1
         }).ToList()));
+        // Each record as a header, with its items under it.
+        this.AddListEntry(Resource.Id.jobRecordsEntry, StringResources.Lookup(26894), act => new MultiViewListAdapter(act, AppState2.Records.SelectMany(r => new[] { new InvoiceDetails
+        {
+            Kind = StringResources.Lookup(26804), Description = r.Title, Street = r.Street, PostalCode = r.PostalCode, City = r.City, Province = r.Province, Customer = r.CustomerName
+        } }.Concat((r.Items ?? new List<AppState2.Item>()).Select(i => new InvoiceDetails
+        {
+            VatNumber = i.Title, FiscalCode = i.Code, PaymentTerms = i.Reference, Memo = i.Comment, Data = i.Date, TotalQuantity = i.Number1
+        }))).ToList()));
         this.AddListEntry(Resource.Id.contactListEntry, StringResources.Lookup(27836), act => new MixedRowAdapter(act, FeatureFlags.ContactRecords.Select(c => new ContactRecord
         {
             Reference = c.FullName, Phone = c.PhoneNumber, Email = c.Email, Mode = c.IsPrimary ? ContactRecord.ServiceMode.Premium : ContactRecord.ServiceMode.Basic
         }).ToList()));
-        this.AddListEntry(Resource.Id.contactStatusEntry, "", act => new StatusRowAdapter(act, new ObservableCollection<TextBlock>(
+        this.AddListEntry(Resource.Id.contactStatusEntry, StringResources.Lookup(49557), act => new StatusRowAdapter(act, new ObservableCollection<TextBlock>(
             FeatureFlags.ContactRecords.Select(c => new TextBlock { Subtitle = c.FullName, Summary = c.PhoneNumber, IsEnabled = c.IsPrimary, Footer = "" }))));
-        this.AddListEntry(Resource.Id.codeListEntry, "", act => new SelectableAdapter(act, new ObservableCollection<LoginRequest>(
+        this.AddListEntry(Resource.Id.codeListEntry, StringResources.Lookup(50406), act => new SelectableAdapter(act, new ObservableCollection<LoginRequest>(
             FeatureFlags.ItemRecords.Select(i => new LoginRequest { UserName = i.Title, Password = i.Subtitle }))));
-        this.AddListEntry(Resource.Id.linkListEntry, "", act => new TwoLineListAdapter(act, FeatureFlags.LinkRecords.Select(l => new LabelPair { First = l.Name, Second = l.Address }).ToList()));
-        this.AddListEntry(Resource.Id.countListEntry, "", act => new HeaderTextAdapter(act, FeatureFlags.CountedRecords.Select(c => new LabelPair { First = c.Label, Second = c.Detail }).ToList()));
+        this.AddListEntry(Resource.Id.linkListEntry, StringResources.Lookup(50266), act => new TwoLineListAdapter(act, FeatureFlags.LinkRecords.Select(l => new LabelPair { First = l.Name, Second = l.Address }).ToList()));
+        this.AddListEntry(Resource.Id.countListEntry, StringResources.Lookup(56353), act => new HeaderTextAdapter(act, FeatureFlags.CountedRecords.Select(c => new LabelPair { First = c.Label, Second = c.Detail }).ToList()));
         // The settings are the flags the server's settings answer sets; the login lists are not among them.
-        this.AddListEntry(Resource.Id.settingListEntry, "", act => new PairAdapter(act, typeof(FeatureFlags).GetProperties(BindingFlags.Public | BindingFlags.Static)
+        this.AddListEntry(Resource.Id.settingListEntry, "IMPOSTAZIONI", act => new PairAdapter(act, typeof(FeatureFlags).GetProperties(BindingFlags.Public | BindingFlags.Static)
             .Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string)).Select(p => new SettingEntry { Key = p.Name, Value = Convert.ToString(p.GetValue(null)) }).ToList()));
         ViewHelper.SetButtonText(this.view, Resource.Id.reportEntry, StringResources.Lookup(3319));
         this.view.FindViewById<Button>(Resource.Id.reportEntry).Click += (sender, e) => new InputDialogFragment(this.activity).Show(this.FragmentManager, "report");
@@ -179,7 +188,8 @@ class HomeFragment : Android.App.Fragment
 
     private void AddServiceEntries()
     {
-        this.view.FindViewById<Button>(Resource.Id.servicesButton).Click += (sender, e) => FragmentNavigator.Push(new ServicesFragment());
+        // Named by the command of the first values that the page fetches.
+        this.AddScreenEntry(Resource.Id.servicesButton, StringResources.Lookup(163), () => new ServicesFragment());
         TextView message = this.view.FindViewById<TextView>(Resource.Id.serverMessage);
         ThreadPool.QueueUserWorkItem(o =>
         {
@@ -199,25 +209,27 @@ class HomeFragment : Android.App.Fragment
         {
             return;
         }
-        first.Click += (sender, e) => new WizardFlow().Initialize(RecordId(), ItemId());
-        this.Entry(Resource.Id.selectionPanelEntry, () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
-        this.Entry(Resource.Id.selectionPanelDefaultsEntry, () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
-        this.Entry(Resource.Id.attachmentPickerEntry, () => new AttachmentPicker().BuildSteps());
-        this.Entry(Resource.Id.itemPickerEntry, () => new ItemPicker().BuildSteps());
-        this.Entry(Resource.Id.textPickerEntry, () => new TextPicker().BuildSteps());
-        this.Entry(Resource.Id.fieldCreateEntry, () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
-        this.Entry(Resource.Id.fieldUpdateEntry, () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
-        this.Entry(Resource.Id.fieldDeleteEntry, () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
-        this.Entry(Resource.Id.choiceEditorEntry, () => new ChoiceEditor().QueueStates());
+        this.Entry(Resource.Id.wizardFlowEntry, 41205, () => new WizardFlow().Initialize(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelEntry, 43812, () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelDefaultsEntry, 41065, () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
+        this.Entry(Resource.Id.attachmentPickerEntry, 53707, () => new AttachmentPicker().BuildSteps());
+        this.Entry(Resource.Id.itemPickerEntry, 54074, () => new ItemPicker().BuildSteps());
+        this.Entry(Resource.Id.textPickerEntry, 44098, () => new TextPicker().BuildSteps());
+        this.Entry(Resource.Id.fieldCreateEntry, 54784, () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldUpdateEntry, 54200, () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldDeleteEntry, 54126, () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
+        this.Entry(Resource.Id.choiceEditorEntry, 53391, () => new ChoiceEditor().QueueStates());
         // The stand-alone signature is queued as an image named after the signer.
-        this.Entry(Resource.Id.signatureEntry, () => FragmentNavigator.Push(new SignatureFragment("", "", new System.Drawing.PointF[0])
+        this.Entry(Resource.Id.signatureEntry, 2034, () => FragmentNavigator.Push(new SignatureFragment("", "", new System.Drawing.PointF[0])
         {
             SignatureConfirmed = (name, points, image) => new ImageUploader().Upload(this.activity, image, name)
         }));
     }
 
-    private void Entry(int id, Action start)
+    // Each wizard's entry shows the title of its first page; the signature's, the command it queues.
+    private void Entry(int id, int title, Action start)
     {
+        ViewHelper.SetButtonText(this.view, id, StringResources.Lookup(title));
         this.view.FindViewById(id).Click += (sender, e) => start();
     }
 

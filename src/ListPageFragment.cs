@@ -29,6 +29,8 @@ class ListPageFragment : Fragment
         view.FindViewById<TextView>(Resource.Id.listPageTitle).Text = this.title;
         ListView list = view.FindViewById<ListView>(Resource.Id.listPage);
         list.ItemClick += (sender, e) => this.RowClicked?.Invoke(this.Activity, e.Position);
+        view.FindViewById<Button>(Resource.Id.exitButton).Click += (sender, e) => FragmentNavigator.Pop();
+        ViewHelper.SetButtonText(view, Resource.Id.exitButton, "pagina_precedente");
         Activity activity = this.Activity;
         ThreadPool.QueueUserWorkItem(state =>
         {

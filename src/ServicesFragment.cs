@@ -8,6 +8,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using SelneRex.Classi;
+using SelneRex.Static;
 
 /// <summary>
 /// The values the server holds for this device, user and current record, one row each, with the
@@ -36,13 +37,20 @@ class ServicesFragment : Fragment
             string note = this.view.FindViewById<EditText>(Resource.Id.serviceNote).Text;
             this.Run(() => this.Report(new ActivityDataExporter().ExportActivityData(this.activity, AppState2.GetFirstRecord().Id, AppState.accuracy, AppState.latitude, AppState.longitude, note)));
         };
-        this.view.FindViewById<Button>(Resource.Id.photoButton).Click += (sender, e) => this.StartActivityForResult(new Intent(Intent.ActionPick), PickPhoto);
+        // The gallery picks a picture and hands back its URI, read as the app's pickers read theirs.
+        this.view.FindViewById<Button>(Resource.Id.photoButton).Click += (sender, e) => this.StartActivityForResult(new Intent(Intent.ActionGetContent).SetType("image/*"), PickPhoto);
         this.view.FindViewById<Button>(Resource.Id.checklistButton).Click += (sender, e) => FragmentNavigator.Push(
             new ChecklistFragment(Dialogs.FilterMode.Delivery, AppState.ChecklistId, AppState.ChecklistCode, AppState.ChecklistVersion, AppState.ChecklistRequired,
                 ViewHelper.Translate(StringResources.Lookup(14341)), ViewHelper.Translate(StringResources.Lookup(14404)))
             {
                 OnSubmit = (items, images, notes) => this.Run(() => this.Report(new ReportExporter().Export(items, images, AppState.UserName)))
             });
+        this.view.FindViewById<Button>(Resource.Id.exitButton).Click += (sender, e) => FragmentNavigator.Pop();
+        ViewHelper.SetButtonText(this.view, Resource.Id.exitButton, "pagina_precedente");
+        ViewHelper.SetButtonText(this.view, Resource.Id.authCheckButton, StringResources.Lookup(61738));
+        ViewHelper.SetButtonText(this.view, Resource.Id.activityButton, StringResources.Lookup(52765));
+        ViewHelper.SetButtonText(this.view, Resource.Id.photoButton, StringResources.Lookup(2034));
+        ViewHelper.SetButtonText(this.view, Resource.Id.checklistButton, StringResources.Lookup(55118));
         this.Run(this.Load);
         return this.view;
     }
@@ -52,8 +60,14 @@ class ServicesFragment : Fragment
         base.OnActivityResult(requestCode, resultCode, data);
         if (requestCode == PickPhoto && resultCode == Result.Ok)
         {
-            string path = data.Data.Path;
-            this.Run(() => this.Report(new ImageUploader().Upload(this.activity, BitmapFactory.DecodeFile(path), Path.GetFileName(path))));
+            // A file that is no picture gives no bitmap: the user is warned and nothing is sent.
+            Bitmap picture = BitmapHelpers.GetBitmap(data.Data);
+            if (picture == null)
+            {
+                Dialogs.ShowMiddleToast(this.activity, ViewHelper.GetTestoByKey(MessagesKeys.adialog_downloaded_images_folder_problem));
+                return;
+            }
+            this.Run(() => this.Report(new ImageUploader().Upload(this.activity, picture, Path.GetFileName(data.Data.Path))));
         }
     }
 
@@ -86,7 +100,7 @@ class ServicesFragment : Fragment
         bool imported = new RecordImporter().ImportRecords(record);
         AppState2.Record first = AppState2.GetFirstRecord();
         this.Show(Resource.Id.importRow, imported, first.Amount, first.Quantity, first.StartDate.ToShortDateTimeString(), first.EndDate.ToShortDateTimeString());
-        this.Show(Resource.Id.updateRow, new UpdateApplier().ApplyUpdates(), true.ToStringSiNo());
+        this.Show(Resource.Id.updateRow, new UpdateApplier().ApplyUpdates());
         StatusChecker state = new StatusChecker();
         this.Show(Resource.Id.statusCheckRow, state.Check(), state.IsActive.ToStringSiNo(), state.IsPending.ToStringSiNo());
         AuthorizationChecker authorization = new AuthorizationChecker();

@@ -59,6 +59,21 @@ public class ListsTests
     }
 
     [Fact]
+    public void JobRecordsListEachRecordWithItsItemsUnderIt()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            app.StartServer();
+            app.WriteTable("s60127", "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45838\": \"Via Roma 1\", \"s35915\": [{\"s35920\": 1, \"s35948\": \"Box A\"}, {\"s35920\": 2, \"s35948\": \"Box B\"}]}, "
+                + "{\"s45791\": \"s34593\", \"s45804\": 2, \"s45838\": \"Via Po 2\", \"s35915\": [{\"s35920\": 1, \"s35948\": \"Crate C\"}]}]");
+            app.StartApp();
+
+            Assert.Matches(@"row 0: [^\n]*Via Roma 1[^\n]*\n *row 1: [^\n]*Box A[^\n]*\n *row 2: [^\n]*Box B[^\n]*\n *row 3: [^\n]*Via Po 2[^\n]*\n *row 4: [^\n]*Crate C", OpenList(app, "jobRecordsEntry"));
+            Assert.Contains("homeTitle", Device.Do("tap exitButton"));
+        }
+    }
+
+    [Fact]
     public void AListWithoutServerShowsTheConnectionError()
     {
         using (AppHarness app = new AppHarness())

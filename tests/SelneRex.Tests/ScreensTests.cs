@@ -18,7 +18,8 @@ public class ScreensTests
 
     /// <summary>
     /// Logs in as a user whose id is the company code that scanned labels carry (after the prefix,
-    /// as its token reads); with a job, opens the job's hub as the job page does.
+    /// as its token reads); with a job, picks it from the job list and opens its hub from the job
+    /// page, as a user does (a job of type s34599 opens ChecklistFragment2).
     /// </summary>
     private static AppHarness Start(int userId = 17, string job = null, string settings = null)
     {
@@ -39,7 +40,9 @@ public class ScreensTests
         app.Login("mario", "secret", "W1");
         if (job != null)
         {
-            FragmentNavigator.Push(new ChecklistFragment2());
+            Device.Do("tap jobListButton");
+            Device.Wait();
+            Do("pick ws_itip_listView 0", "tap extrasHubButton");
         }
         return app;
     }
@@ -99,14 +102,18 @@ public class ScreensTests
         }
     }
 
-    private const string Job = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s45990\": 120.5, \"s35862\": [{\"s35871\": \"CMP-1\", \"s35887\": \"Pump\", \"s45969\": \"Roof\"}], \"s35915\": ["
+    private const string Job = "[{\"s45791\": \"s34599\", \"s45804\": 1, \"s45822\": \"J-1\", \"s45990\": 120.5, \"s35862\": [{\"s35871\": \"CMP-1\", \"s35887\": \"Pump\", \"s45969\": \"Roof\"}], \"s35915\": ["
         + "{\"s35920\": 1, \"s35933\": \"C\", \"s35948\": \"Delivery 1\", \"s35973\": \"ITEM-1\", \"s36293\": \"s34589\", \"s36781\": \"Milano\", \"s36806\": \"Torino\", "
         + "\"s34943\": [{\"s34949\": 1, \"s34961\": \"LOT-1\", \"s36000\": 3, \"s36016\": 12.5, \"s34973\": \"kg\", \"s35000\": 4}], \"s34866\": [{\"s34872\": \"TR-1\", \"s36781\": \"ACME\", \"s34891\": \"Transfer\", \"s34824\": 9.5}]}, "
         + "{\"s35920\": 2, \"s35933\": \"C\", \"s35948\": \"Delivery 2\", \"s35973\": \"ITEM-2\", \"s34855\": \"s34617\", \"s36293\": \"s34595\", \"s34866\": [{\"s34872\": \"D-7\", \"s45981\": \"sealed\"}]}]}]";
 
+    // The user's role in a job of this type follows the settings, which the app keeps from one
+    // start to the next: an observer, or with IsFiltered an assignee.
+    private const string Observer = "\"IsTagged\": \"N\", \"IsSearching\": \"N\", \"IsFiltered\": \"N\", \"IsSorted\": \"S\", ";
+
     private static AppHarness WithJob(bool assignee = false)
     {
-        return Start(17, assignee ? Job.Replace("\"s34593\"", "\"s34599\"") : Job, "[{\"IsSynced\": \"S\", \"IsFiltered\": \"S\", \"IsHidden\": \"S\"}]");
+        return Start(17, Job, "[{" + (assignee ? Observer.Replace("\"IsFiltered\": \"N\"", "\"IsFiltered\": \"S\"") : Observer) + "\"IsSynced\": \"S\", \"IsHidden\": \"S\"}]");
     }
 
     [Fact]
@@ -164,7 +171,7 @@ public class ScreensTests
         }
     }
 
-    private const string HubJob = "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": ["
+    private const string HubJob = "[{\"s45791\": \"s34599\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": ["
         + "{\"s35920\": 1, \"s35933\": \"s35248\", \"s35948\": \"Pickup 1\", \"s35973\": \"ITEM-1\", \"s36159\": \"0612\", "
         + "\"s34943\": [{\"s34949\": 1, \"s34961\": \"LOT-1\", \"s34973\": \"P-1\", \"s34984\": \"Pallet\", \"s35000\": 4, \"s35015\": \"P-2\", \"s35026\": \"Box\"}], "
         + "\"s34866\": [{\"s34872\": \"ORD-1\", \"s45969\": \"ACME\", \"s36781\": \"Milano\", \"s34891\": \"Front\", \"s45981\": \"door\"}, {\"s34872\": \"ORD-2\", \"s45969\": \"Beta\", \"s36781\": \"Roma\"}]}, "
@@ -172,7 +179,7 @@ public class ScreensTests
 
     private static string Settings(string phase)
     {
-        return "[{\"IsConnecting\": \"S\", \"IsConnected\": \"S\", \"CurrentPhase\": \"" + phase + "\", \"IsPinned\": \"S\", \"IsDefault\": \"S\"}]";
+        return "[{" + Observer + "\"IsConnecting\": \"S\", \"IsConnected\": \"S\", \"CurrentPhase\": \"" + phase + "\", \"IsPinned\": \"S\", \"IsDefault\": \"S\"}]";
     }
 
     [Fact]

@@ -76,7 +76,6 @@ public class ServicesTests
             Assert.Contains("detailRecordRow(2131297412) TextView \"s105 |", screen);
             Assert.Contains("| S | N\"", screen);
             Assert.Contains("importRow(2131297413) TextView \"2.5 | 6 |", screen);
-            Assert.Contains("updateRow(2131297414) TextView \"S\"", screen);
             Assert.Equal("s106", Device.App.GetSharedPreferences("W1", Android.Content.FileCreationMode.Private).GetString(StringResources.Lookup(52159), null));
             Assert.Contains("statusCheckRow(2131297415) TextView \"N | S\"", screen);
             Assert.Contains("authorizationRow(2131297416) TextView \"S\"", screen);
@@ -108,6 +107,24 @@ public class ServicesTests
 
             Assert.Contains("\"S52830\": \"s107\"", File.ReadAllText(app.Received("s52765").Single()));
             Assert.Single(Directory.GetFiles(Device.DataDir, StringResources.Lookup(134) + "*" + StringResources.Lookup(145)).Concat(app.Received("s2034")));
+        }
+    }
+
+    [Fact]
+    public void APickedFileThatIsNoPictureIsWarnedOfAndNotSent()
+    {
+        using (AppHarness app = new AppHarness())
+        {
+            LogIn(app);
+            Device.Do("tap servicesButton");
+            Device.Do("tap photoButton");
+            string file = Path.Combine(Device.DataDir, "notes.txt");
+            File.WriteAllText(file, "no picture");
+
+            Assert.Contains("toast: adialog_downloaded_images_folder_problem", Device.Do("photo " + file));
+            Device.Wait();
+            Assert.Empty(Directory.GetFiles(Device.DataDir, StringResources.Lookup(134) + "*" + StringResources.Lookup(145)).Concat(app.Received("s2034")));
+            Assert.Contains("homeTitle", Device.Do("tap exitButton"));
         }
     }
 

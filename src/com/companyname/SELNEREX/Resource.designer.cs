@@ -201,6 +201,7 @@ namespace com.companyname.SELNEREX {
 			public const int jobHubButton = 2131296911;
 			public const int jobListButton = 2131296910;
 			public const int jobItemsEntry = 2131297487;
+			public const int jobRecordsEntry = 2131297488;
 			public const int jobScheduleEntry = 2131297480;
 			public const int kindText = 2131296587;
 			public const int label1 = 2131296549;
