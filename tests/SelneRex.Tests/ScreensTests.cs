@@ -240,18 +240,29 @@ public class ScreensTests
     }
 
     [Fact]
-    public void PhotosAreTakenPerItemAndHandedBack()
+    public void PhotosAreTakenPerItemAndEachIsSentWithTheJobsReport()
     {
         using (AppHarness app = Start(17, HubJob, Settings("Middle")))
         {
-            string photo = Path.Combine(Device.DataDir, "taken.png");
-            using (FileStream file = File.Create(photo))
+            string[] photos = { Path.Combine(Device.DataDir, "taken0.png"), Path.Combine(Device.DataDir, "taken1.png") };
+            for (int i = 0; i < photos.Length; i++)
             {
-                Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+                using (FileStream file = File.Create(photos[i]))
+                {
+                    Android.Graphics.Bitmap.CreateBitmap(4 + i, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+                }
             }
-            Assert.Contains("row 0: image=bitmap 96x96", Do("tap imagesButton", "tap btnTakePhoto", "tap btnTakePhoto", "photo " + photo));
+            Do("tap imagesButton", "tap btnTakePhoto", "tap btnTakePhoto", "photo " + photos[0]);
+            Assert.Contains("row 1: image=bitmap 96x96", Do("tap btnTakePhoto", "photo " + photos[1]));
             Assert.DoesNotContain("image=", Device.Do("tap btnNext"));
-            Assert.Contains("s53321 | 1", Device.Do("tap confirmButton"));
+            Assert.Contains("s53321 | 2", Device.Do("tap confirmButton"));
+            Do("tap buttonConfirm", "tap btnConferma", "wait");
+            // The report is queued; the next start sends it, with each picture's own bytes.
+            app.StartApp();
+            Device.Wait();
+
+            string report = File.ReadAllText(Assert.Single(app.Received("s58401")));
+            Assert.All(photos, photo => Assert.True(AppHarness.HoldsBytes(report, File.ReadAllBytes(photo))));
         }
     }
 
