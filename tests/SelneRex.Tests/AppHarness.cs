@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using System.Net;
 using System.Net.Sockets;
@@ -24,9 +25,14 @@ public sealed class AppHarness : IDisposable
     public AppHarness()
     {
         CopyFolder(Path.Combine(Root, "stubs", "Server", "example"), this.DataDir);
-        // A new device: the app's static state starts as in a new process.
+        // A new device: the app's static state starts as in a new process. The initializer sets
+        // no value that is a default (false, 0), so those are cleared first.
         foreach (Type state in new[] { typeof(AppState), typeof(AppState2), typeof(FeatureFlags) })
         {
+            foreach (FieldInfo field in state.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType.IsValueType && !f.IsLiteral && !f.IsInitOnly))
+            {
+                field.SetValue(null, Activator.CreateInstance(field.FieldType));
+            }
             state.TypeInitializer.Invoke(null, null);
         }
         Device.DataDir = NewFolder();
