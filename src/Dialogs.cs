@@ -106,21 +106,25 @@ internal static partial class Dialogs
             builder.ClearValues();
             builder.SetString("KEY", image.Key);
             builder.SetString("NOMEFILE", image.FilePath != null ? Path.GetFileName(image.FilePath) : image.FileUri?.LastPathSegment ?? "");
-            builder.SetBytes("IMG", image.FilePath != null ? (File.Exists(image.FilePath) ? File.ReadAllBytes(image.FilePath) : new byte[0]) : ReadUri(image.FileUri));
+            builder.SetBytes("IMG", ImageBytes(image));
             builder.FlushPayload();
         }
         return builder.Serialize();
     }
 
     /// <summary>
-    /// The bytes behind a URI; none where it names nothing, as for a missing file.
+    /// The picture's file, or what its URI names; none where the file is missing.
     /// </summary>
-    private static byte[] ReadUri(Android.Net.Uri uri)
+    private static byte[] ImageBytes(Immagine image)
     {
+        if (image.FilePath != null)
+        {
+            return File.Exists(image.FilePath) ? File.ReadAllBytes(image.FilePath) : new byte[0];
+        }
         MemoryStream bytes = new MemoryStream();
         try
         {
-            using (Stream stream = Application.Context.ContentResolver.OpenInputStream(uri))
+            using (Stream stream = Application.Context.ContentResolver.OpenInputStream(image.FileUri))
             {
                 stream.CopyTo(bytes);
             }
