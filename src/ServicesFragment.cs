@@ -100,7 +100,7 @@ class ServicesFragment : Fragment
         bool imported = new RecordImporter().ImportRecords(record);
         AppState2.Record first = AppState2.GetFirstRecord();
         this.Show(Resource.Id.importRow, imported, first.Amount, first.Quantity, first.StartDate.ToShortDateTimeString(), first.EndDate.ToShortDateTimeString());
-        this.Show(Resource.Id.updateRow, new UpdateApplier().ApplyUpdates());
+        this.Show(Resource.Id.updateRow, new UpdateApplier().ApplyUpdates(), true.ToStringSiNo());
         StatusChecker state = new StatusChecker();
         this.Show(Resource.Id.statusCheckRow, state.Check(), state.IsActive.ToStringSiNo(), state.IsPending.ToStringSiNo());
         AuthorizationChecker authorization = new AuthorizationChecker();

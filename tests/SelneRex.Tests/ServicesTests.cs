@@ -81,6 +81,7 @@ public class ServicesTests
             Assert.Contains("detailRecordRow(2131297412) TextView \"s105 |", screen);
             Assert.Contains("| S | N\"", screen);
             Assert.Contains("importRow(2131297413) TextView \"2.5 | 6 |", screen);
+            Assert.Contains("updateRow(2131297414) TextView \"S\"", screen);
             Assert.Equal("s106", Device.App.GetSharedPreferences("W1", Android.Content.FileCreationMode.Private).GetString(StringResources.Lookup(52159), null));
             Assert.Contains("statusCheckRow(2131297415) TextView \"N | S\"", screen);
             Assert.Contains("authorizationRow(2131297416) TextView \"S\"", screen);
