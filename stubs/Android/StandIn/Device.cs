@@ -79,7 +79,10 @@ namespace StandIn
             Busy = null;
             Ended = false;
             app = application;
+            // A last run's background work (a send, a sleep) ends first, at most 5 s, so it is not taken for the runner's own.
+            for (var clock = Stopwatch.StartNew(); BusyWorkers() > quietWorkers && clock.Elapsed.TotalSeconds < 5; ) Thread.Sleep(25);
             idleWorkers = BusyWorkers();
+            quietWorkers = Math.Min(quietWorkers, idleWorkers);
             Res.Load(app);
             Directory.CreateDirectory(DataDir);
             App = new Application();
@@ -240,6 +243,8 @@ namespace StandIn
 
         /// <summary>Pool workers busy before the app started (a test runner's own, and the caller's thread); the app's work is what comes on top.</summary>
         static int idleWorkers;
+        /// <summary>The fewest pool workers busy at any start: the runner's own, with no run's work left.</summary>
+        static int quietWorkers = int.MaxValue;
 
         static int BusyWorkers()
         {
