@@ -67,6 +67,8 @@ namespace StandIn
         /// <summary>Resets the device, then creates and starts the activity marked [Activity(MainLauncher = true)]. Returns the first screen.</summary>
         public static string Start(Assembly application)
         {
+            // A last run's background work (a send, a sleep) ends first, at most 5 s, so that what it posts is reset with the rest and it is not taken for the runner's own.
+            for (var clock = Stopwatch.StartNew(); BusyWorkers() > quietWorkers && clock.Elapsed.TotalSeconds < 5; ) Thread.Sleep(25);
             activities.Clear();
             dialogs.Clear();
             lock (toasts) toasts.Clear();
@@ -79,8 +81,6 @@ namespace StandIn
             Busy = null;
             Ended = false;
             app = application;
-            // A last run's background work (a send, a sleep) ends first, at most 5 s, so it is not taken for the runner's own.
-            for (var clock = Stopwatch.StartNew(); BusyWorkers() > quietWorkers && clock.Elapsed.TotalSeconds < 5; ) Thread.Sleep(25);
             idleWorkers = BusyWorkers();
             quietWorkers = Math.Min(quietWorkers, idleWorkers);
             Res.Load(app);
