@@ -39,6 +39,13 @@ class FlagRecord
         set { _defaultZone = value; }
     }
 
-    public string Key { get; set; }
+    /// <summary>
+    /// The tag code the pickers match rows by, held as WhsCode.
+    /// </summary>
+    public string Key
+    {
+        get { return _WhsCode; }
+        set { _WhsCode = value; }
+    }
     public bool IsSelected { get; set; }
 }

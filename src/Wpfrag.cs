@@ -90,7 +90,7 @@ class ScanFragment
                 Dialogs.i(context, ViewHelper.a(StringResources.Lookup(23948)));
                 return;
             }
-            FragmentNavigator.ReplaceTop(new DetailFragment(EditText.Text, SubmissionList[e1.Position].WhsCode, SubmissionList[e1.Position].Code));
+            FragmentNavigator.ReplaceTop(new DetailFragment(EditText.Text, SubmissionList[e1.Position].Key, SubmissionList[e1.Position].Code));
         };
 
         // Collects distinct tag codes from verified contacts only, keeping first-seen order. Each
@@ -215,7 +215,7 @@ class ScanFragment
                 if (tag.Code == code)
                 {
                     FlagRecord record = new FlagRecord();
-                    record.WhsCode = tag.Code;
+                    record.Key = tag.Code;
                     record.Code = tag.Label.ToUpper();
                     record.Group = GetGroupLabel(tag.Value);
                     record.IsVisible = contact.IsPrimary;
@@ -238,7 +238,7 @@ class ScanFragment
                 if (tag.Code == code)
                 {
                     FlagRecord record = new FlagRecord();
-                    record.WhsCode = tag.Code;
+                    record.Key = tag.Code;
                     record.Code = tag.Label.ToUpper();
                     record.Group = GetGroupLabel(tag.Value);
                     record.IsVisible = contact.IsPrimary;
@@ -344,7 +344,7 @@ class ScanFragment
         bool flag = false;
         foreach (var customModel in SubmissionList)
         {
-            if (customModel.WhsCode == formRef)
+            if (customModel.Key == formRef)
             {
                 flag = true;
                 break;
@@ -363,7 +363,7 @@ class ScanFragment
         string taxoffice = "";
         foreach (FlagRecord record in SubmissionList)
         {
-            if (record.WhsCode == formRef)
+            if (record.Key == formRef)
             {
                 taxoffice = record.Code;
                 break;
