@@ -14,9 +14,11 @@ abstract class OutcomeDialog : WizardPage
     protected readonly List<ElementoDaEsitare> items;
     protected Action done;
     protected decimal amount;
+    /// <summary>
+    /// The page's second field: the header text in the third mode, the signer in the others.
+    /// </summary>
     protected string text = "";
     protected string note = "";
-    protected string signer = "";
     protected Bitmap signature;
     private readonly bool withAmount;
 
@@ -33,13 +35,14 @@ abstract class OutcomeDialog : WizardPage
 
     protected override void Fill()
     {
-        this.Show<EditText>(this.withAmount ? Resource.Id.pageField1 : Resource.Id.pageField2);
+        this.Show<EditText>(Resource.Id.pageField2);
         this.Show<EditText>(Resource.Id.pageField3);
         if (this.withAmount)
         {
-            this.Show<EditText>(Resource.Id.pageField2);
+            AppState2.Detail detail = this.Detail(this.items[0]);
+            this.Show<EditText>(Resource.Id.pageField1);
             this.Show<SignaturePadView>(Resource.Id.signaturePad);
-            this.Show<TextView>(Resource.Id.pageInfo).Text = this.Detail(this.items[0]).j + " - " + this.Detail(this.items[0]).k;
+            this.Show<TextView>(Resource.Id.pageInfo).Text = detail.j + " - " + detail.k;
         }
     }
 
@@ -47,7 +50,7 @@ abstract class OutcomeDialog : WizardPage
     {
         SignaturePadView pad = this.view.FindViewById<SignaturePadView>(Resource.Id.signaturePad);
         this.amount = TextParser.ParseDecimal(this.Text(Resource.Id.pageField1));
-        this.text = this.signer = this.Text(Resource.Id.pageField2);
+        this.text = this.Text(Resource.Id.pageField2);
         this.note = this.Text(Resource.Id.pageField3);
         this.signature = pad.IsBlank ? null : pad.GetImage(Color.Black, Color.White, false, true);
         AppState2.Detail detail = this.Detail(this.items[0]);
@@ -110,7 +113,7 @@ class ConfirmationDialogFragment : OutcomeDialog
     protected override bool Save(ElementoDaEsitare item)
     {
         return new EventSubmitter().SubmitEvent(this.activity, item.IdOperazione, item.IdDettaglio, item.DocumentoNumero, this.amount, 0m, 0m, this.note,
-            this.signature != null, this.signature, new List<Immagine>(), new List<Immagine>(), new List<string>(), this.signer);
+            this.signature != null, this.signature, new List<Immagine>(), new List<Immagine>(), new List<string>(), this.text);
     }
 }
 
@@ -131,6 +134,6 @@ class ValidationDialogFragment : OutcomeDialog
     protected override bool Save(ElementoDaEsitare item)
     {
         return new ReportExporter2().Export(this.activity, item.IdOperazione, item.IdDettaglio, this.amount, 0m, 0m, this.note,
-            this.signature != null, this.signature, new List<Immagine>(), new List<Immagine>(), new List<string>(), this.signer);
+            this.signature != null, this.signature, new List<Immagine>(), new List<Immagine>(), new List<string>(), this.text);
     }
 }
