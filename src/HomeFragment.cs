@@ -143,14 +143,12 @@ class HomeFragment : Android.App.Fragment
         // The settings are the flags the server's settings answer sets; the login lists are not among them.
         this.AddListEntry(Resource.Id.settingListEntry, "IMPOSTAZIONI", act => new PairAdapter(act, typeof(FeatureFlags).GetProperties(BindingFlags.Public | BindingFlags.Static)
             .Where(p => p.PropertyType.IsValueType || p.PropertyType == typeof(string)).Select(p => new SettingEntry { Key = p.Name, Value = Convert.ToString(p.GetValue(null)) }).ToList()));
-        ViewHelper.SetButtonText(this.view, Resource.Id.reportEntry, StringResources.Lookup(3319));
-        this.view.FindViewById<Button>(Resource.Id.reportEntry).Click += (sender, e) => new InputDialogFragment(this.activity).Show(this.FragmentManager, "report");
+        this.Entry(Resource.Id.reportEntry, StringResources.Lookup(3319), () => new InputDialogFragment(this.activity).Show(this.FragmentManager, "report"));
     }
 
     private void AddListEntry(int id, string title, ListPageFragment.LoadHandler load, ListPageFragment.RowHandler rowClicked = null)
     {
-        ViewHelper.SetButtonText(this.view, id, title);
-        this.view.FindViewById<Button>(id).Click += (sender, e) => FragmentNavigator.Push(new ListPageFragment(title, load) { RowClicked = rowClicked });
+        this.Entry(id, title, () => FragmentNavigator.Push(new ListPageFragment(title, load) { RowClicked = rowClicked }));
     }
 
     // The last value each chooser handed back: shown under the entries, and preselected when it opens again.
@@ -177,8 +175,7 @@ class HomeFragment : Android.App.Fragment
 
     private void AddScreenEntry(int id, string key, Func<Android.App.Fragment> screen)
     {
-        ViewHelper.SetButtonText(this.view, id, key);
-        this.view.FindViewById<Button>(id).Click += (sender, e) => FragmentNavigator.Push(screen());
+        this.Entry(id, key, () => FragmentNavigator.Push(screen()));
     }
 
     private void ShowScreenResult(string text)
@@ -209,27 +206,28 @@ class HomeFragment : Android.App.Fragment
         {
             return;
         }
-        this.Entry(Resource.Id.wizardFlowEntry, 41205, () => new WizardFlow().Initialize(RecordId(), ItemId()));
-        this.Entry(Resource.Id.selectionPanelEntry, 43812, () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
-        this.Entry(Resource.Id.selectionPanelDefaultsEntry, 41065, () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
-        this.Entry(Resource.Id.attachmentPickerEntry, 53707, () => new AttachmentPicker().BuildSteps());
-        this.Entry(Resource.Id.itemPickerEntry, 54074, () => new ItemPicker().BuildSteps());
-        this.Entry(Resource.Id.textPickerEntry, 44098, () => new TextPicker().BuildSteps());
-        this.Entry(Resource.Id.fieldCreateEntry, 54784, () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
-        this.Entry(Resource.Id.fieldUpdateEntry, 54200, () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
-        this.Entry(Resource.Id.fieldDeleteEntry, 54126, () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
-        this.Entry(Resource.Id.choiceEditorEntry, 53391, () => new ChoiceEditor().QueueStates());
+        this.Entry(Resource.Id.wizardFlowEntry, StringResources.Lookup(41205), () => new WizardFlow().Initialize(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelEntry, StringResources.Lookup(43812), () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelDefaultsEntry, StringResources.Lookup(41065), () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
+        this.Entry(Resource.Id.attachmentPickerEntry, StringResources.Lookup(53707), () => new AttachmentPicker().BuildSteps());
+        this.Entry(Resource.Id.itemPickerEntry, StringResources.Lookup(54074), () => new ItemPicker().BuildSteps());
+        this.Entry(Resource.Id.textPickerEntry, StringResources.Lookup(44098), () => new TextPicker().BuildSteps());
+        this.Entry(Resource.Id.fieldCreateEntry, StringResources.Lookup(54784), () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldUpdateEntry, StringResources.Lookup(54200), () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
+        this.Entry(Resource.Id.fieldDeleteEntry, StringResources.Lookup(54126), () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
+        this.Entry(Resource.Id.choiceEditorEntry, StringResources.Lookup(53391), () => new ChoiceEditor().QueueStates());
         // The stand-alone signature is queued as an image named after the signer.
-        this.Entry(Resource.Id.signatureEntry, 2034, () => FragmentNavigator.Push(new SignatureFragment("", "", new System.Drawing.PointF[0])
+        this.AddScreenEntry(Resource.Id.signatureEntry, StringResources.Lookup(2034), () => new SignatureFragment("", "", new System.Drawing.PointF[0])
         {
             SignatureConfirmed = (name, points, image) => new ImageUploader().Upload(this.activity, image, name)
-        }));
+        });
     }
 
-    // Each wizard's entry shows the title of its first page; the signature's, the command it queues.
-    private void Entry(int id, int title, Action start)
+    // An entry shows its key's text and runs its start when tapped. Each wizard's entry shows the
+    // title of its first page; the signature's, the command it queues.
+    private void Entry(int id, string key, Action start)
     {
-        ViewHelper.SetButtonText(this.view, id, StringResources.Lookup(title));
+        ViewHelper.SetButtonText(this.view, id, key);
         this.view.FindViewById(id).Click += (sender, e) => start();
     }
 
