@@ -14,6 +14,7 @@ class BackgroundServices : Java.Lang.Object, ILocationListener
 {
     internal static TimeSpan Period = TimeSpan.FromMinutes(1);
     private static Timer timer;
+    private static BackgroundServices listener;
     private readonly Activity activity;
 
     private BackgroundServices(Activity activity)
@@ -23,7 +24,7 @@ class BackgroundServices : Java.Lang.Object, ILocationListener
 
     /// <summary>
     /// Starts the updates and the timer, whose first round runs at once; a new start replaces the
-    /// last one's timer. A round sends only while a user is logged in: every record carries the
+    /// last one's listener and timer. A round sends only while a user is logged in: every record carries the
     /// user.
     /// </summary>
     public static void Start(Activity activity)
@@ -31,6 +32,11 @@ class BackgroundServices : Java.Lang.Object, ILocationListener
         BackgroundServices services = new BackgroundServices(activity);
         LocationManager locations = (LocationManager)activity.GetSystemService(Context.LocationService);
         AppState.gpsEnabled = locations.IsProviderEnabled(LocationManager.GpsProvider);
+        if (listener != null)
+        {
+            locations.RemoveUpdates(listener);
+        }
+        listener = services;
         locations.RequestLocationUpdates(LocationManager.GpsProvider, 10000, 0, services);
         timer?.Dispose();
         timer = new Timer(services.Tick, null, TimeSpan.Zero, Period);
