@@ -81,7 +81,7 @@ internal static partial class AppState
     {
         nameof(AppContext), nameof(DeviceId), nameof(AppVersion), nameof(DeviceManufacturer), nameof(AndroidSDKNumber),
         nameof(screenWidth), nameof(screenHeight), nameof(currentKey), nameof(latitude), nameof(longitude), nameof(accuracy),
-        nameof(speed), nameof(altitude), nameof(CurrentLatitude), nameof(CurrentLongitude), nameof(lastFixUtc),
+        nameof(speed), nameof(altitude), nameof(lastFixUtc),
         nameof(lastUpdate), nameof(gpsEnabled)
     };
 
