@@ -87,21 +87,15 @@ namespace SelneRex.Classi
         }
 
         /// <summary>
-        /// Deletes each picture's file.
+        /// Deletes each picture's file; its path is absolute, so Delete keeps it as it is.
         /// </summary>
         public static void Delete(List<Immagine> images)
         {
             foreach (Immagine image in images)
             {
-                try
+                if (!string.IsNullOrEmpty(image.FilePath))
                 {
-                    if (!string.IsNullOrEmpty(image.FilePath))
-                    {
-                        File.Delete(image.FilePath);
-                    }
-                }
-                catch (Exception)
-                {
+                    Delete(image.FilePath);
                 }
             }
         }
