@@ -30,6 +30,8 @@ namespace StandIn
     public static class Device
     {
         static readonly TimeSpan WaitLimit = TimeSpan.FromSeconds(60);
+        /// <summary>An alert's buttons by their code, as "dialog NAME" names them.</summary>
+        static readonly Dictionary<int, string> ButtonNames = new Dictionary<int, string> { [-1] = "positive", [-2] = "negative", [-3] = "neutral" };
         static readonly List<Activity> activities = new List<Activity>();
         static readonly List<Dialog> dialogs = new List<Dialog>();
         static readonly List<string> toasts = new List<string>();
@@ -174,7 +176,7 @@ namespace StandIn
 
         static void PressDialog(string button)
         {
-            int which = button == "positive" ? -1 : button == "negative" ? -2 : button == "neutral" ? -3 : 0;
+            int which = ButtonNames.FirstOrDefault(b => b.Value == button).Key;
             if (which == 0) Fail("dialog positive|negative|neutral expected");
             if (dialogs.Count == 0) Fail("no dialog is open");
             if (!(dialogs[^1] is AlertDialog alert) || !alert.Buttons.ContainsKey(which)) Fail("the dialog on top has no " + button + " button");
@@ -484,9 +486,8 @@ namespace StandIn
                     if (d is AlertDialog alert)
                     {
                         if (alert.Message != null) sb.AppendLine("  message \"" + Clean(alert.Message) + "\"");
-                        var names = new Dictionary<int, string> { [-1] = "positive", [-2] = "negative", [-3] = "neutral" };
                         if (alert.Buttons.Count > 0)
-                            sb.AppendLine("  buttons: " + string.Join(" | ", alert.Buttons.OrderBy(b => -b.Key).Select(b => names[b.Key] + " \"" + Clean(b.Value.Text) + "\"")));
+                            sb.AppendLine("  buttons: " + string.Join(" | ", alert.Buttons.OrderBy(b => -b.Key).Select(b => ButtonNames[b.Key] + " \"" + Clean(b.Value.Text) + "\"")));
                     }
                     if (d.Content != null) Dump(d.Content, 1, sb);
                 }
