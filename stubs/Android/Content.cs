@@ -28,7 +28,8 @@ namespace Android.Content
         public virtual Java.IO.File GetExternalFilesDir(string type) =>
             Made(new Java.IO.File(new Java.IO.File(Device.DataDir, "external-files"), type ?? ""));
         public string GetString(int resId) => Resources.GetString(resId);
-        public virtual Java.Lang.Object GetSystemService(string name) => name == LocationService ? Device.Location : null;
+        public virtual Java.Lang.Object GetSystemService(string name) =>
+            name == LocationService ? Device.Location : name == InputMethodService ? new Android.Views.InputMethods.InputMethodManager() : null;
         public Permission CheckSelfPermission(string permission) => Device.Granted(permission) ? Permission.Granted : Permission.Denied;
         public virtual ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => new SharedPreferences(name);
 
@@ -92,8 +93,6 @@ namespace Android.Content
     {
         public ContextWrapper(Context baseContext) { BaseContext = baseContext; }
         public Context BaseContext { get; }
-        public override Java.Lang.Object GetSystemService(string name) =>
-            name == InputMethodService ? new Android.Views.InputMethods.InputMethodManager() : base.GetSystemService(name);
     }
 
     /// <summary>Content URIs made here (FileProvider) keep their file's path, so they open as that file.</summary>
