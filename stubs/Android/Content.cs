@@ -174,7 +174,7 @@ namespace Android.Content
         public Intent SetClassName(string packageName, string className)
         {
             Component = new ComponentName(packageName, className);
-            TargetType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className, false)).FirstOrDefault(t => t != null);
+            TargetType = StandIn.Res.LoadedType(className);
             return this;
         }
 

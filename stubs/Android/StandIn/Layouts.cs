@@ -93,7 +93,7 @@ namespace StandIn
         static Type ViewType(string element, string layout)
         {
             var t = (element.Contains('.') ? null : typeof(View).Assembly.GetType("Android.Widget." + element) ?? typeof(View).Assembly.GetType("Android.Views." + element))
-                ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(element, false)).FirstOrDefault(x => x != null);
+                ?? Res.LoadedType(element);
             return t != null && typeof(View).IsAssignableFrom(t) ? t : throw new InflateException("Layout " + layout + ".xml: unknown view class <" + element + ">");
         }
 

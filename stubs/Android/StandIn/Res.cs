@@ -73,6 +73,9 @@ namespace StandIn
             if (names == null) Load(Assembly.GetEntryAssembly());
         }
 
+        /// <summary>The type of this full name in the first loaded assembly that has one, or null.</summary>
+        internal static Type LoadedType(string fullName) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName, false)).FirstOrDefault(t => t != null);
+
         static IEnumerable<Type> SafeTypes(Assembly a)
         {
             try { return a.GetTypes(); }
