@@ -63,7 +63,6 @@ namespace Android.App
         /// <summary>Runs at once on the UI thread; from another thread it is queued for the UI thread.</summary>
         public void RunOnUiThread(Action action) => Device.RunOnUi(action);
         public void StartActivityForResult(Intent intent, int requestCode) => Device.StartActivity(intent, requestCode, this, null);
-        public void SetResult(Result resultCode, Intent data = null) { ResultCode = resultCode; ResultData = data; }
         public void Finish() => Device.Finish(this);
 
         /// <summary>Answered as a user who allows them, through the UI queue; they stay granted on this device.</summary>
@@ -90,7 +89,6 @@ namespace Android.App
         public Context Context => Activity;
         public FragmentManager FragmentManager { get; internal set; }
         public View View { get; internal set; }
-        public Bundle Arguments { get; set; }
         public string Tag { get; internal set; }
         public bool IsAdded { get; internal set; }
         public bool IsHidden { get; internal set; }
@@ -154,8 +152,6 @@ namespace Android.App
 
         public IList<Fragment> Fragments => Added.ToList();
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-        public Fragment FindFragmentByTag(string tag) => Added.LastOrDefault(f => f.Tag == tag);
-        public bool ExecutePendingTransactions() => false;
 
         internal void Add(int containerId, Fragment f, string tag)
         {
@@ -204,7 +200,6 @@ namespace Android.App
         public FragmentTransaction Remove(Fragment fragment) => Op(() => manager.Remove(fragment));
         public FragmentTransaction Hide(Fragment fragment) => Op(() => manager.SetHidden(fragment, true));
         public FragmentTransaction Show(Fragment fragment) => Op(() => manager.SetHidden(fragment, false));
-        public FragmentTransaction AddToBackStack(string name) => this;
 
         public int Commit()
         {
@@ -212,7 +207,6 @@ namespace Android.App
             ops.Clear();
             return 0;
         }
-        public int CommitAllowingStateLoss() => Commit();
 
         FragmentTransaction Op(Action op)
         {
@@ -328,6 +322,5 @@ namespace Android.App
             Device.CloseDialog(Dialog);
             Destroy();
         }
-        public void DismissAllowingStateLoss() => Dismiss();
     }
 }

@@ -22,7 +22,6 @@ namespace Android.Content
         public virtual Resources Resources => Resources.Instance;
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
         public virtual Java.IO.File FilesDir => new Java.IO.File(Device.DataDir);
-        public virtual Java.IO.File CacheDir => Made(new Java.IO.File(Device.DataDir, "cache"));
 
         /// <summary>A folder of the device's data folder, made on demand as Android does.</summary>
         public virtual Java.IO.File GetExternalFilesDir(string type) =>
@@ -102,7 +101,6 @@ namespace Android.Content
 
         public System.IO.Stream OpenInputStream(Android.Net.Uri uri) =>
             uri?.Path != null && System.IO.File.Exists(uri.Path) ? System.IO.File.OpenRead(uri.Path) : throw new Java.IO.FileNotFoundException(uri?.ToString());
-        public System.IO.Stream OpenOutputStream(Android.Net.Uri uri) => System.IO.File.Create(uri.Path);
     }
 
     public class DialogClickEventArgs : EventArgs
@@ -135,10 +133,8 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
-        public const string ActionMain = "android.intent.action.MAIN";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
-        public const string ActionSend = "android.intent.action.SEND";
 
         internal readonly Dictionary<string, object> ExtrasMap = new Dictionary<string, object>();
 
@@ -168,20 +164,13 @@ namespace Android.Content
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
         public Intent PutStringArrayListExtra(string name, IList<string> value) => Put(name, value);
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
-        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent SetType(string type) { Type = type; return this; }
-        public Intent SetPackage(string package) { Package = package; return this; }
         public Intent SetClassName(string packageName, string className)
         {
             Component = new ComponentName(packageName, className);
             TargetType = StandIn.Res.LoadedType(className);
             return this;
         }
-
-        public bool HasExtra(string name) => ExtrasMap.ContainsKey(name);
-        public string GetStringExtra(string name) => ExtrasMap.TryGetValue(name, out var v) ? v as string : null;
-        public int GetIntExtra(string name, int defaultValue) => ExtrasMap.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => ExtrasMap.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
 
         /// <summary>The list under the name; where the key is a hidden token that no list is kept under, the intent's only list.</summary>
         public IList<string> GetStringArrayListExtra(string name)

@@ -52,7 +52,6 @@ namespace Android.Graphics
 
         public int Width { get; }
         public int Height { get; }
-        public bool IsRecycled { get; private set; }
         internal string SourcePath { get; }
 
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
@@ -60,7 +59,6 @@ namespace Android.Graphics
         /// <summary>The part of source turned by m's rotation; a quarter turn swaps the sides.</summary>
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter) =>
             m != null && m.Degrees % 180 != 0 ? new Bitmap(height, width, source.SourcePath) : new Bitmap(width, height, source.SourcePath);
-        public void Recycle() => IsRecycled = true;
 
         /// <summary>Writes the source file's bytes; a bitmap with no file (a drawn one) is written as a blank PNG of its size.</summary>
         public bool Compress(CompressFormat format, int quality, Stream stream)

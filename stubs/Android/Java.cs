@@ -67,7 +67,6 @@ namespace Java.Lang
 
     public static class JavaSystem
     {
-        public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         /// <summary>Does not end the test process: the device marks the app as ended.</summary>
         public static void Exit(int status) => StandIn.Device.EndProcess();
     }
@@ -96,36 +95,18 @@ namespace Java.IO
 
         public string Path { get; }
         public string AbsolutePath => Path;
-        public string CanonicalPath => Path;
         public string Name => System.IO.Path.GetFileName(Path.TrimEnd('/'));
-        public string Parent => System.IO.Path.GetDirectoryName(Path);
-        public File ParentFile => Parent == null ? null : new File(Parent);
         public bool IsFile => System.IO.File.Exists(Path);
         public bool IsDirectory => System.IO.Directory.Exists(Path);
 
         public bool Exists() => IsFile || IsDirectory;
-        public bool CanRead() => Exists();
         public long Length() => IsFile ? new System.IO.FileInfo(Path).Length : 0;
-        public long LastModified() => Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(Path)).ToUnixTimeMilliseconds() : 0;
-        public bool Mkdir() => !Exists() && System.IO.Directory.Exists(Parent) && Directory(Path);
         public bool Mkdirs() => !Exists() && Directory(Path);
-        public bool CreateNewFile()
-        {
-            if (Exists()) return false;
-            System.IO.File.WriteAllBytes(Path, Array.Empty<byte>());
-            return true;
-        }
         public bool Delete()
         {
             if (IsFile) System.IO.File.Delete(Path);
             else if (IsDirectory && !System.IO.Directory.EnumerateFileSystemEntries(Path).Any()) System.IO.Directory.Delete(Path);
             else return false;
-            return true;
-        }
-        public bool RenameTo(File dest)
-        {
-            if (!IsFile) return false;
-            System.IO.File.Move(Path, dest.Path, true);
             return true;
         }
         public File[] ListFiles() =>

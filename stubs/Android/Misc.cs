@@ -112,14 +112,10 @@ namespace Android.Util
         public int HeightPixels = 1920;
     }
 
-    /// <summary>Kept in Device.Log.</summary>
+    /// <summary>Nothing reads the log here, so nothing is kept.</summary>
     public static class Log
     {
-        public static int Debug(string tag, string msg) => Device.AddLog("D", tag, msg);
-        public static int Info(string tag, string msg) => Device.AddLog("I", tag, msg);
-        public static int Warn(string tag, string msg) => Device.AddLog("W", tag, msg);
-        public static int Error(string tag, string msg) => Device.AddLog("E", tag, msg);
-        public static int Verbose(string tag, string msg) => Device.AddLog("V", tag, msg);
+        public static int Debug(string tag, string msg) => 0;
     }
 }
 
@@ -138,12 +134,6 @@ namespace Android.Runtime
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
     public sealed class GeneratedEnumAttribute : Attribute { }
-
-    public static class Extensions
-    {
-        public static T JavaCast<T>(this Java.Lang.Object instance) where T : class =>
-            instance == null ? null : instance as T ?? throw new InvalidCastException(instance.GetType().Name + " is not a " + typeof(T).Name);
-    }
 }
 
 namespace Android.Media
@@ -193,12 +183,9 @@ namespace Android.Locations
         public double Longitude { get; set; }
         public double Altitude { get; set; }
         public float Speed { get; set; }
-        public float Bearing { get; set; }
         public long Time { get; set; }
         public bool HasAccuracy { get; private set; }
         public float Accuracy { get => accuracy; set { accuracy = value; HasAccuracy = true; } }
-        public bool HasAltitude => Altitude != 0;
-        public bool HasSpeed => Speed != 0;
     }
 
     /// <summary>Locations come from the host's "gps LAT LON" action, to every registered listener through the UI queue.</summary>
@@ -207,13 +194,11 @@ namespace Android.Locations
         public const string GpsProvider = "gps";
         public const string NetworkProvider = "network";
         readonly List<ILocationListener> listeners = new List<ILocationListener>();
-        Location last;
 
         internal LocationManager() { }
 
         public bool IsProviderEnabled(string provider) => true;
         public IList<string> GetProviders(bool enabledOnly) => new List<string> { GpsProvider, NetworkProvider };
-        public Location GetLastKnownLocation(string provider) => last;
 
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
         {
@@ -227,7 +212,6 @@ namespace Android.Locations
 
         internal void Deliver(Location location)
         {
-            last = location;
             ILocationListener[] targets;
             lock (listeners) targets = listeners.ToArray();
             foreach (var l in targets) Device.Post(() => l.OnLocationChanged(location));

@@ -14,15 +14,9 @@ namespace Android.OS
         readonly Dictionary<string, object> map = new Dictionary<string, object>();
 
         public void PutString(string key, string value) => map[key] = value;
-        public void PutInt(string key, int value) => map[key] = value;
-        public void PutLong(string key, long value) => map[key] = value;
-        public void PutBoolean(string key, bool value) => map[key] = value;
         public void PutDouble(string key, double value) => map[key] = value;
         public string GetString(string key) => map.TryGetValue(key, out var v) ? v as string : null;
-        public int GetInt(string key, int defaultValue = 0) => map.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public long GetLong(string key, long defaultValue = 0) => map.TryGetValue(key, out var v) && v is long l ? l : defaultValue;
         public bool GetBoolean(string key, bool defaultValue = false) => map.TryGetValue(key, out var v) && v is bool b ? b : defaultValue;
-        public double GetDouble(string key, double defaultValue = 0) => map.TryGetValue(key, out var v) && v is double d ? d : defaultValue;
         public bool ContainsKey(string key) => map.ContainsKey(key);
         public ICollection<string> KeySet() => map.Keys;
     }
@@ -88,8 +82,6 @@ namespace Android.OS
     public sealed class Looper : Java.Lang.Object
     {
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => MainLooper;
-        public static void Prepare() { }
     }
 
     public sealed class Message : Java.Lang.Object
@@ -104,7 +96,6 @@ namespace Android.OS
         public static Message Obtain() => new Message();
         public static Message Obtain(Handler h, int what) => new Message { Target = h, What = what };
         public static Message Obtain(Handler h, int what, int arg1, int arg2) => new Message { Target = h, What = what, Arg1 = arg1, Arg2 = arg2 };
-        public void SendToTarget() => Target.SendMessage(this);
     }
 
     /// <summary>A messenger to a bound service. No service app is installed here, so nothing ever receives its messages.</summary>

@@ -44,7 +44,6 @@ namespace Android.Views
         public void SetBackgroundResource(int resid) => BackgroundResource = resid;
         public void SetBackgroundDrawable(Drawable d) { }
         public void Invalidate() { }
-        public bool RequestFocus() => true;
         /// <summary>No view is shown in a window of the screen here, so none has a window token.</summary>
         public Android.OS.IBinder WindowToken => null;
 
@@ -99,11 +98,6 @@ namespace Android.Views
             if (Children.Remove(child)) child.Parent = null;
         }
         public void RemoveViewAt(int index) => RemoveView(Children[index]);
-        public void RemoveAllViews()
-        {
-            foreach (var c in Children) c.Parent = null;
-            Children.Clear();
-        }
 
         /// <summary>The layout parameters a child gets in this kind of group.</summary>
         internal virtual LayoutParams AdoptParams(LayoutParams p) => p;
@@ -167,13 +161,9 @@ namespace Android.Views
     {
         public void SetLayout(int width, int height) { }
         public void SetBackgroundDrawable(Drawable drawable) { }
-        public void SetSoftInputMode(SoftInput mode) { }
         /// <summary>The window's top view; nothing is drawn, so it is in no window of the screen.</summary>
         public View DecorView { get; } = new View(null);
     }
-
-    [Flags]
-    public enum SoftInput { StateHidden = 2, StateVisible = 4, AdjustResize = 16, AdjustPan = 32 }
 }
 
 namespace Android.Views.InputMethods

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Text.Method;
 using Android.Util;
 using Android.Views;
@@ -130,7 +129,6 @@ namespace Android.Widget
 
         public void SetImageResource(int resId) { ImageResource = resId; Bitmap = null; }
         public void SetImageBitmap(Bitmap bm) { Bitmap = bm; ImageResource = 0; }
-        public void SetImageDrawable(Drawable drawable) { Bitmap = null; ImageResource = 0; }
     }
 
     public class ImageButton : ImageView
@@ -173,9 +171,7 @@ namespace Android.Widget
         public RadioGroup(Context context) : base(context) { }
         public RadioGroup(Context context, IAttributeSet attrs) : base(context) { }
 
-        public int CheckedRadioButtonId => Children.Find(c => c is RadioButton r && r.Checked)?.Id ?? -1;
         public void Check(int id) { if (FindViewById(id) is RadioButton r) r.Checked = true; }
-        public void ClearCheck() { foreach (var c in Children) if (c is RadioButton r) r.Checked = false; }
     }
 
     public class RelativeLayout : ViewGroup
@@ -225,12 +221,10 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual int ViewTypeCount => 1;
         public virtual int GetItemViewType(int position) => 0;
-        public virtual bool HasStableIds => false;
         public bool IsEmpty => Count == 0;
 
         /// <summary>The lists showing this adapter rebuild their rows at the next look.</summary>
         public void NotifyDataSetChanged() { foreach (var o in Observers) o.RowsDirty = true; }
-        public void NotifyDataSetInvalidated() => NotifyDataSetChanged();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -265,7 +259,6 @@ namespace Android.Widget
         public void SetDropDownViewResource(int resource) { }
         public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
         public void Clear() { items.Clear(); NotifyDataSetChanged(); }
-        public int GetPosition(T item) => items.IndexOf(item);
     }
 
     /// <summary>A view whose rows come from an adapter: GetView(i, null, this) for each row, built when looked at.</summary>
@@ -295,7 +288,6 @@ namespace Android.Widget
             }
         }
 
-        public int SelectedItemPosition => selected;
         public Java.Lang.Object SelectedItem => selected >= 0 && adapter != null && selected < adapter.Count ? adapter.GetItem(selected) : null;
         public virtual void SetSelection(int position) => selected = position;
 
@@ -363,7 +355,6 @@ namespace Android.Widget
     {
         public GridView(Context context) : base(context) { }
         public GridView(Context context, IAttributeSet attrs) : base(context) { }
-        public int NumColumns { get; set; }
     }
 
     public abstract class AbsSpinner : AdapterView<ISpinnerAdapter>

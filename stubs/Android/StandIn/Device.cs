@@ -37,7 +37,6 @@ namespace StandIn
         static readonly List<string> toasts = new List<string>();
         static readonly List<Intent> intents = new List<Intent>();
         static readonly List<Pending> pending = new List<Pending>();
-        static readonly List<string> log = new List<string>();
         static readonly List<string> errors = new List<string>();
         static readonly ConcurrentQueue<Action> queue = new ConcurrentQueue<Action>();
         static int toastsShown, intentsShown;
@@ -55,11 +54,7 @@ namespace StandIn
 
         public static Application App { get; private set; }
         public static Activity TopActivity => activities.LastOrDefault();
-        public static IReadOnlyList<Activity> Activities => activities;
         public static IReadOnlyList<Dialog> Dialogs => dialogs;
-        public static IReadOnlyList<string> Toasts { get { lock (toasts) return toasts.ToList(); } }
-        public static IReadOnlyList<Intent> SentIntents { get { lock (intents) return intents.ToList(); } }
-        public static IReadOnlyList<string> Log { get { lock (log) return log.ToList(); } }
         /// <summary>The busy overlay's text while AndHUD shows it, else null.</summary>
         public static string Busy { get; internal set; }
         /// <summary>True once the app killed its own process.</summary>
@@ -76,7 +71,6 @@ namespace StandIn
             lock (toasts) toasts.Clear();
             lock (intents) intents.Clear();
             lock (pending) pending.Clear();
-            lock (log) log.Clear();
             errors.Clear();
             queue.Clear();
             toastsShown = intentsShown = 0;
@@ -105,9 +99,6 @@ namespace StandIn
 
         /// <summary>Pumps the UI queue until it and the thread pool stay idle (see "wait").</summary>
         public static string Wait() => Do("wait");
-
-        /// <summary>The visible view with this id (name or number) on the screen (the top dialog, else the top activity), or null.</summary>
-        public static T Find<T>(string id) where T : View => Matches(ParseId(id), true).OfType<T>().FirstOrDefault();
 
         static void Act(string verb, string rest)
         {
@@ -392,12 +383,6 @@ namespace StandIn
         internal static void AddToast(string text)
         {
             lock (toasts) toasts.Add(text ?? "");
-        }
-
-        internal static int AddLog(string level, string tag, string message)
-        {
-            lock (log) log.Add(level + "/" + tag + ": " + message);
-            return 0;
         }
 
         internal static void EndProcess() => Ended = true;
