@@ -105,41 +105,37 @@ namespace SelneRexServer
                 }
                 values.Add(fields);
             }
-            // The first row registers the fields through Add*; each later one flushes the row before it
-            // and sets its own values; Serialize appends the last pending row.
             RecordBuilder builder = new RecordBuilder();
-            for (int r = 0; r < values.Count; r++)
+            if (names.Count == 0)
             {
-                if (r > 0)
+                // Without fields, every row but the first is one empty row, so [] and [{}] answer nothing.
+                for (int r = 1; r < values.Count; r++)
                 {
                     builder.FlushPayload();
-                    builder.ClearValues();
                 }
+                return builder.Serialize();
+            }
+            // Each field is registered once; every row sets all of them and is flushed as it ends.
+            foreach (string name in names)
+            {
+                builder.RegisterKey(name, nestedNames.Contains(name) ? RecordBuilder.ValueKind.Bytes : RecordBuilder.ValueKind.String);
+            }
+            foreach (Dictionary<string, JsonElement> row in values)
+            {
                 foreach (string name in names)
                 {
                     JsonElement value;
-                    bool has = values[r].TryGetValue(name, out value);
+                    bool has = row.TryGetValue(name, out value);
                     if (nestedNames.Contains(name))
                     {
-                        byte[] bytes = !has ? new byte[0] : value.ValueKind == JsonValueKind.Array ? Build(value) : Encoding.UTF8.GetBytes(Text(value));
-                        if (r == 0)
-                        {
-                            builder.AddBytes(name, bytes);
-                        }
-                        else
-                        {
-                            builder.SetBytes(name, bytes);
-                        }
-                    }
-                    else if (r == 0)
-                    {
-                        builder.AddString(name, has ? Text(value) : "");
+                        builder.SetBytes(name, !has ? new byte[0] : value.ValueKind == JsonValueKind.Array ? Build(value) : Encoding.UTF8.GetBytes(Text(value)));
                     }
                     else
                     {
                         builder.SetString(name, has ? Text(value) : "");
                     }
                 }
+                builder.FlushPayload();
             }
             return builder.Serialize();
         }
