@@ -14,11 +14,14 @@ namespace SelneRexServer
         /// of user, password and (when the entry names one) warehouse answers the user's row;
         /// anything else one row with USERID 0.
         /// </summary>
-        public static byte[] Login(RecordReader request, string dataFolder)
+        public static byte[] Login(byte[] request, string dataFolder)
         {
-            string user = TextParser.Scramble(request.GetString2(StringResources.Lookup(51041)));
-            string password = TextParser.Scramble(request.GetString2(StringResources.Lookup(51047)));
-            string warehouse = request.GetString2(StringResources.Lookup(51053));
+            // Copies of row 1 (a queued request may hold two) are ignored.
+            RecordReader reader = new RecordReader(request);
+            reader.ReadNextBlock();
+            string user = TextParser.Scramble(reader.GetString2(StringResources.Lookup(51041)));
+            string password = TextParser.Scramble(reader.GetString2(StringResources.Lookup(51047)));
+            string warehouse = reader.GetString2(StringResources.Lookup(51053));
             RecordBuilder answer = new RecordBuilder();
             string path = Path.Combine(dataFolder, "users.json");
             if (File.Exists(path))

@@ -91,10 +91,7 @@ namespace SelneRexServer
                 requestRows = rows.Count;
                 command = RecordDump.Text(rows[0][0]);
                 number = Keep(request, rows, command);
-                // Copies of row 1 (a queued request may hold two) are ignored.
-                RecordReader reader = new RecordReader(request);
-                reader.ReadNextBlock();
-                byte[] answer = command == StringResources.Lookup(51018) ? Answers.Login(reader, dataFolder) : Answers.Table(command, dataFolder);
+                byte[] answer = command == StringResources.Lookup(51018) ? Answers.Login(request, dataFolder) : Answers.Table(command, dataFolder);
                 byte[] packed = answer.Length == 0 ? answer : Deflater.Compress(answer);
                 Reply(context, 200, packed);
                 int answerRows = answer.Length >= 4 ? BitConverter.ToInt32(answer, 0) : 0;
