@@ -163,11 +163,9 @@ public class ServicesTests
     {
         using (AppHarness app = new AppHarness())
         {
-            app.StartServer();
             app.WriteTable("s49557", "[{\"s49660\": \"Brakes\", \"s49829\": \"B-1\", \"s49708\": \"S\", \"s49920\": \"S\", \"s49841\": [{\"s49660\": \"TR1\"}]}]");
             app.WriteTable("IMPOSTAZIONI", "[{\"ChecklistSettings\": \"Tractor\", \"StartChecklist\": \"TR1\"}]");
-            app.StartApp();
-            app.Login("mario", "secret", "W1");
+            LogIn(app);
             Device.Do("tap servicesButton");
 
             Assert.Contains("row 0: image=statusIcon3 | s28415 | B-1", Device.Do("tap checklistButton"));

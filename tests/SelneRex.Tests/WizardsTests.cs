@@ -80,9 +80,7 @@ public class WizardsTests
             this.Do("check CheckboxPdcProgetto");
             this.Do("tap continueButton");
             this.Do("tap btnAdd");
-            this.Do("tap btnAdd");
-            this.Do("photo " + Photo());
-            this.Do("tap btnSalva");
+            this.TakePhoto();
             Assert.Contains("s1207", this.Do("tap continueButton"));
             this.Do("tap btnAvanti");
             this.Do("type textField D-1");
