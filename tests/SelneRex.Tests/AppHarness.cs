@@ -103,6 +103,19 @@ public sealed class AppHarness : IDisposable
         File.WriteAllText(Path.Combine(this.DataDir, "tables", command + ".json"), json);
     }
 
+    /// <summary>
+    /// Writes a small PNG picture (width by 3 pixels) in the device's folder and returns its path.
+    /// </summary>
+    public static string Picture(string name, int width = 4)
+    {
+        string path = Path.Combine(Device.DataDir, name);
+        using (FileStream file = File.Create(path))
+        {
+            Android.Graphics.Bitmap.CreateBitmap(width, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+        }
+        return path;
+    }
+
     public string[] Received(string command)
     {
         return Directory.GetFiles(Path.Combine(this.DataDir, "received"), "*-" + command + ".json");

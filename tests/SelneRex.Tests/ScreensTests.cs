@@ -244,14 +244,7 @@ public class ScreensTests
     {
         using (AppHarness app = Start(17, HubJob, Settings("Middle")))
         {
-            string[] photos = { Path.Combine(Device.DataDir, "taken0.png"), Path.Combine(Device.DataDir, "taken1.png") };
-            for (int i = 0; i < photos.Length; i++)
-            {
-                using (FileStream file = File.Create(photos[i]))
-                {
-                    Android.Graphics.Bitmap.CreateBitmap(4 + i, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
-                }
-            }
+            string[] photos = { AppHarness.Picture("taken0.png"), AppHarness.Picture("taken1.png", 5) };
             Do("tap imagesButton", "tap btnTakePhoto", "tap btnTakePhoto", "photo " + photos[0]);
             Assert.Contains("row 1: image=bitmap 96x96", Do("tap btnTakePhoto", "photo " + photos[1]));
             Assert.DoesNotContain("image=", Device.Do("tap btnNext"));

@@ -103,12 +103,7 @@ public class ServicesTests
             Device.Do("type serviceNote s107");
             Device.Do("tap activityButton");
             Device.Do("tap photoButton");
-            string photo = Path.Combine(Device.DataDir, "picked.png");
-            using (FileStream file = File.Create(photo))
-            {
-                Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
-            }
-            Device.Do("photo " + photo);
+            Device.Do("photo " + AppHarness.Picture("picked.png"));
             Device.Wait();
 
             Assert.Contains("\"S52830\": \"s107\"", File.ReadAllText(app.Received("s52765").Single()));

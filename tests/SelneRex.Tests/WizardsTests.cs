@@ -18,16 +18,6 @@ public class WizardsTests
         + " {\"s50463\": \"Note\", \"s49391\": \"N1\", \"s49380\": \"Note one\"}, {\"s50463\": \"Video\", \"s49391\": \"V1\", \"s49380\": \"Video one\"},"
         + " {\"s50463\": \"Document\", \"s49391\": \"D1\", \"s49380\": \"Document one\"}]";
 
-    private static string Photo()
-    {
-        string photo = Path.Combine(Device.DataDir, "picked.png");
-        using (FileStream file = File.Create(photo))
-        {
-            Android.Graphics.Bitmap.CreateBitmap(4, 3, Android.Graphics.Bitmap.Config.Argb8888).Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
-        }
-        return photo;
-    }
-
     private static void Restart(AppHarness app)
     {
         app.StartApp();
@@ -39,11 +29,16 @@ public class WizardsTests
         return File.ReadAllText(Assert.Single(app.Received(command)));
     }
 
-    private void TakePhoto()
+    /// <summary>
+    /// Adds a picture and returns its file.
+    /// </summary>
+    private string TakePhoto()
     {
         this.Do("tap btnAdd");
-        this.Do("photo " + Photo());
+        string photo = AppHarness.Picture("picked.png");
+        this.Do("photo " + photo);
         this.Do("tap btnSalva");
+        return photo;
     }
 
     private string Do(string action)
@@ -80,7 +75,7 @@ public class WizardsTests
             this.Do("check CheckboxPdcProgetto");
             this.Do("tap continueButton");
             this.Do("tap btnAdd");
-            this.TakePhoto();
+            string photo = this.TakePhoto();
             Assert.Contains("s1207", this.Do("tap continueButton"));
             this.Do("tap btnAvanti");
             this.Do("type textField D-1");
@@ -94,7 +89,7 @@ public class WizardsTests
 
             Restart(app);
             Assert.Contains("\"D-1\"", Sent(app, "s64186"));
-            Assert.True(AppHarness.HoldsBytes(Sent(app, "s64186"), File.ReadAllBytes(Photo())));
+            Assert.True(AppHarness.HoldsBytes(Sent(app, "s64186"), File.ReadAllBytes(photo)));
         }
     }
 
@@ -250,7 +245,7 @@ public class WizardsTests
             this.Do("tap continueButton");
             this.Do("tap btnAdd");
             this.TakePhoto();
-            this.TakePhoto();
+            string photo = this.TakePhoto();
             this.Do("type pageField1 7.5");
             this.Do("tap pageAddButton");
             this.Do("tap continueButton");
@@ -266,7 +261,7 @@ public class WizardsTests
             Assert.Contains("\"ok\"", sent);
             Assert.Contains("\"Anna\"", sent);
             // The camera pictures arrive with their bytes.
-            Assert.True(AppHarness.HoldsBytes(sent, File.ReadAllBytes(Photo())));
+            Assert.True(AppHarness.HoldsBytes(sent, File.ReadAllBytes(photo)));
         }
     }
 
