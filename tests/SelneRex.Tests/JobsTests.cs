@@ -67,14 +67,11 @@ public class JobsTests
     private const string Contacts = "[{\"s49660\": \"Brakes\", \"s49829\": \"B-1\", \"s49871\": \"S\", \"s49708\": \"S\", \"s49920\": \"S\", \"s49841\": [{\"s49660\": \"TR1\", \"s49829\": \"AB123\"}]},"
         + "{\"s49660\": \"Lights\", \"s49829\": \"L-1\", \"s49708\": \"S\", \"s49920\": \"S\", \"s49841\": [{\"s49660\": \"TR1\"}]}]";
 
-    // The settings the hub reads; a test sets some of them (NAME or NAME=VALUE) and the others are
-    // off, since the app keeps FeatureFlags from one start to the next.
-    private static readonly string[] Flags = { "IsTagged", "IsSearching", "IsFiltered", "IsSorted", "IsLocal", "IsShared", "IsFocused", "IsQueued", "IsLoggedIn" };
-
+    // The settings the hub reads; a test sets some of them (NAME or NAME=VALUE) and the others keep
+    // a new device's values (off).
     private static AppHarness StartWithJob(string record, params string[] set)
     {
-        string[] on = set.Select(entry => entry.Contains('=') ? entry : entry + "=S").ToArray();
-        string settings = string.Join(", ", Flags.Where(flag => !set.Contains(flag)).Select(flag => flag + "=N").Concat(on)
+        string settings = string.Join(", ", set.Select(entry => entry.Contains('=') ? entry : entry + "=S")
             .Select(entry => $"\"{entry.Split('=')[0]}\": \"{entry.Split('=')[1]}\""));
         AppHarness app = new AppHarness();
         app.StartServer();

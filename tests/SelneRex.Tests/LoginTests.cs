@@ -131,20 +131,13 @@ public class LoginTests
             app.WriteTable("IMPOSTAZIONI", "[{\"ACTIVEVIEW\": \"Detail\"}]");
             app.StartServer();
             app.StartApp();
-            try
-            {
-                string screen = app.Login("mario", "secret", "W1");
+            string screen = app.Login("mario", "secret", "W1");
 
-                Assert.Contains("dialog ConfirmDialogFragment", screen);
-                Assert.Contains("\"s59664\"", screen);
-                Assert.Contains("intent: action=s5022 uri=s4959", screen);
-                Assert.Contains("loginButton(2131296362)", screen);
-                Assert.Empty(app.Received("s56353"));
-            }
-            finally
-            {
-                FeatureFlags.ActiveView = FeatureFlags.ViewMode.List;
-            }
+            Assert.Contains("dialog ConfirmDialogFragment", screen);
+            Assert.Contains("\"s59664\"", screen);
+            Assert.Contains("intent: action=s5022 uri=s4959", screen);
+            Assert.Contains("loginButton(2131296362)", screen);
+            Assert.Empty(app.Received("s56353"));
         }
     }
 }

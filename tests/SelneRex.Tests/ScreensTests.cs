@@ -107,13 +107,13 @@ public class ScreensTests
         + "\"s34943\": [{\"s34949\": 1, \"s34961\": \"LOT-1\", \"s36000\": 3, \"s36016\": 12.5, \"s34973\": \"kg\", \"s35000\": 4}], \"s34866\": [{\"s34872\": \"TR-1\", \"s36781\": \"ACME\", \"s34891\": \"Transfer\", \"s34824\": 9.5}]}, "
         + "{\"s35920\": 2, \"s35933\": \"C\", \"s35948\": \"Delivery 2\", \"s35973\": \"ITEM-2\", \"s34855\": \"s34617\", \"s36293\": \"s34595\", \"s34866\": [{\"s34872\": \"D-7\", \"s45981\": \"sealed\"}]}]}]";
 
-    // The user's role in a job of this type follows the settings, which the app keeps from one
-    // start to the next: an observer, or with IsFiltered an assignee.
-    private const string Observer = "\"IsTagged\": \"N\", \"IsSearching\": \"N\", \"IsFiltered\": \"N\", \"IsSorted\": \"S\", ";
+    // The user's role in a job of this type follows the settings: an observer, or with IsFiltered
+    // an assignee.
+    private const string Observer = "\"IsSorted\": \"S\", ";
 
     private static AppHarness WithJob(bool assignee = false)
     {
-        return Start(17, Job, "[{" + (assignee ? Observer.Replace("\"IsFiltered\": \"N\"", "\"IsFiltered\": \"S\"") : Observer) + "\"IsSynced\": \"S\", \"IsHidden\": \"S\"}]");
+        return Start(17, Job, "[{" + (assignee ? "\"IsFiltered\": \"S\", " : "") + Observer + "\"IsSynced\": \"S\", \"IsHidden\": \"S\"}]");
     }
 
     [Fact]
