@@ -19,21 +19,29 @@ using Xunit;
 public sealed class AppHarness : IDisposable
 {
     public static readonly string Root = FindRoot();
+    // The app's static state as its initializers left it, taken before any test runs the app: a
+    // type initializer does not run again when it is invoked.
+    private static readonly Dictionary<FieldInfo, object> StartState = new[] { typeof(AppState), typeof(AppState2), typeof(FeatureFlags) }
+        .SelectMany(state => state.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(field => !field.IsLiteral).ToDictionary(field => field, field => field.GetValue(null));
     public readonly string DataDir = NewFolder();
     private Process server;
 
     public AppHarness()
     {
         CopyFolder(Path.Combine(Root, "stubs", "Server", "example"), this.DataDir);
-        // A new device: the app's static state starts as in a new process. The initializer sets
-        // no value that is a default (false, 0), so those are cleared first.
-        foreach (Type state in new[] { typeof(AppState), typeof(AppState2), typeof(FeatureFlags) })
+        // A new device: the app's static state starts as in a new process. Each field gets its start
+        // value back, and the lists, which all start empty, are emptied again.
+        foreach (KeyValuePair<FieldInfo, object> start in StartState)
         {
-            foreach (FieldInfo field in state.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType.IsValueType && !f.IsLiteral && !f.IsInitOnly))
+            if (start.Value is System.Collections.IList list && !list.IsFixedSize)
             {
-                field.SetValue(null, Activator.CreateInstance(field.FieldType));
+                list.Clear();
             }
-            state.TypeInitializer.Invoke(null, null);
+            if (!start.Key.IsInitOnly)
+            {
+                start.Key.SetValue(null, start.Value);
+            }
         }
         Device.DataDir = NewFolder();
     }
