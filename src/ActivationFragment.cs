@@ -159,6 +159,7 @@ class ActivationFragment : Android.App.Fragment
             return;
         }
 
+        this.busy = true;
         System.Threading.ThreadPool.QueueUserWorkItem(new WaitCallback(this.LoginWorker));
     }
 
@@ -208,7 +209,8 @@ class ActivationFragment : Android.App.Fragment
             return false;
         }
 
-        this.SaveCredentials(AppState.currentKey, TextParser.Scramble(userField.Text), TextParser.Scramble(passwordField.Text));
+        // The password is not kept on the device; the next start fills in the user name alone.
+        this.SaveCredentials(AppState.currentKey, TextParser.Scramble(userField.Text), "");
         AppState.Password = TextParser.Scramble(passwordField.Text);
         AppState.UserId = response.UserId;
         AppState.SessionUserId = response.UserId;
@@ -400,7 +402,7 @@ class ActivationFragment : Android.App.Fragment
             AppState.RecordMemo = reader.Memo;
             AppState.SessionAddress = reader.Address;
             AppState.LastRecordId = reader.Id;
-            AppState.DeliveryAddress = reader.Address;
+            AppState.ShippingAddress = reader.Address;
             if (!AppState2.SaveAll(false, false, new List<ElementoCheckListValorizzato>(), new List<Immagine>(), ""))
             {
                 AppState.Reset();

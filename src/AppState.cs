@@ -68,7 +68,7 @@ internal static partial class AppState
     public static int RecordId, SessionRecordId, LastRecordId;
     public static string RecordAddress = "", RecordRank = "", RecordProvince = "", RecordZip = "", RecordMobile = "",
         RecordFax = "", RecordWeb = "", RecordTag = "", RecordKind = "", RecordGroup = "", RecordSubject = "",
-        RecordDetail = "", RecordMemo = "", SessionAddress = "", ShippingAddress = "", DeliveryAddress = "";
+        RecordDetail = "", RecordMemo = "", SessionAddress = "", ShippingAddress = "";
 
     // Operator settings, kept by AppState2.
     public static string Setting1 = "", Setting2 = "", Setting3 = "", Setting4 = "", Setting5 = "", Setting6 = "",

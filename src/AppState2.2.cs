@@ -107,6 +107,7 @@ internal partial class AppState2
         public short Option2Id { get { return Count4; } }
         public string Option3Code { get { return Field10; } }
         public string Option3Label { get { return Info7; } }
+        public short Option3Id { get { return Count6; } }
         public string Option4Code { get { return Field11; } }
         public string Option4Label { get { return Field2; } }
         public short Option4Id { get { return Count5; } }

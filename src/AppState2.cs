@@ -1482,8 +1482,8 @@ internal partial class AppState2
 
 	public static bool HasNoErrors()
 	{
-		// Returns true when the pending count is not zero.
-		bool flag = AppState2.CountPendingItems() != 0;
+		// Returns true when the pending count is zero.
+		bool flag = AppState2.CountPendingItems() == 0;
 		return flag;
 	}
 

@@ -628,8 +628,8 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		}
 
 		// Confirmation is blocked when documents exist, FeatureFlags.IsDirty is false and
-		// AppState2.HasNoErrors() is true; a message is shown instead of saving.
-		if (myHasDocuments && !FeatureFlags.IsDirty && AppState2.HasNoErrors())
+		// AppState2.HasNoErrors() is false; a message is shown instead of saving.
+		if (myHasDocuments && !FeatureFlags.IsDirty && !AppState2.HasNoErrors())
 		{
 			Dialogs.ShowMessage(myActivity, ViewHelper.Translate(StringResources.Lookup(57659)));
 			return;

@@ -18,8 +18,8 @@ internal class RecordBuilder
     ArrayList dati = new ArrayList();
     ArrayList bytes = new ArrayList();
     /// <summary>
-    /// Set by every Add* method, never by RegisterKey. When true, Serialize and EntryCount treat
-    /// the current values as one more row.
+    /// Set by every Add* method, never by RegisterKey, and cleared when FlushPayload pushes the
+    /// row. When true, Serialize and EntryCount treat the current values as one more row.
     /// </summary>
     bool hassenderid = false;
 
@@ -143,6 +143,7 @@ internal class RecordBuilder
             pos += parte.Length;
         }
         bytes.Add(buf);
+        hassenderid = false;
     }
     /// <summary>
     /// Setta un dato string
@@ -258,7 +259,7 @@ internal class RecordBuilder
     public void SetTimeSpan(string nomecampo, TimeSpan dato)
     {
         this.SetString(nomecampo,
-          dato.Hours.ToString() + ";" +
+          ((int)dato.TotalHours).ToString() + ";" +
           dato.Minutes.ToString() + ";" +
           dato.Seconds.ToString()
           );
@@ -397,8 +398,7 @@ internal class RecordBuilder
         if (this.EntryCount == 0)
             return new byte[0];
 
-        // Values set through Add* but not yet flushed are pushed as the last row here. Each call
-        // to Serialize therefore appends another row.
+        // Values set through Add* but not yet flushed are pushed as the last row here, once.
         if (hassenderid)
             this.FlushPayload();
 
@@ -871,6 +871,6 @@ internal class TextBuilder
     {
         if (s != null)
             this.AppendToken(s.Replace("${CR}", "\r\n"), false);
-        this.AppendToken("${CR}", false);
+        this.AppendToken("\r\n", false);
     }
 }

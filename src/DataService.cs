@@ -138,7 +138,7 @@ internal class DataService
                             + StringResources.Lookup(54937)
                             + last.Longitude.ToString().Replace(StringResources.Lookup(54937), StringResources.Lookup(54956))
                             + StringResources.Lookup(54962)
-                            + points[0].Label
+                            + last.Label
                             + StringResources.Lookup(54960);
                     }
 

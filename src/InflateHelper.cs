@@ -420,9 +420,11 @@ internal sealed class InflateHelper
 
         internal void ReadBytes(byte[] buffer, int offset, int count)
         {
-            int read = stream.Read(buffer, offset, count);
+            // Reads until count bytes have come; input that ends first throws EndOfStreamException,
+            // so truncated data surfaces as an exception here too.
+            stream.ReadExactly(buffer, offset, count);
             // Bytes to bits: 10 bytes add 80.
-            totalBitsRead += read << 3;
+            totalBitsRead += count << 3;
         }
     }
 

@@ -260,7 +260,10 @@ class ScanEntryFragment : Fragment
         switch (state)
         {
             case ItemRecord.ItemState.Review:
-                ParseQrCode(result.Text);
+                if (!ParseQrCode(result.Text))
+                {
+                    return;
+                }
                 break;
             case ItemRecord.ItemState.Approved:
                 ApplyPlainCode(result.Text);
@@ -287,8 +290,8 @@ class ScanEntryFragment : Fragment
         activity.RunOnUiThread(ShowScanAccepted);
     }
 
-    // carica dati prodotto dal QR Code
-    void ParseQrCode(string scanned)
+    // carica dati prodotto dal QR Code; false when the code is invalid
+    bool ParseQrCode(string scanned)
     {
         string[] parts = scanned.Split(StringResources.Lookup(30824), StringSplitOptions.None);
         // Only the text before the separator is split into fields; the fifth field becomes the
@@ -308,7 +311,7 @@ class ScanEntryFragment : Fragment
             catch (Exception)
             {
                 activity.RunOnUiThread(ShowInvalidCode);
-                return;
+                return false;
             }
         }
 
@@ -318,7 +321,7 @@ class ScanEntryFragment : Fragment
         if (payload?.Details == null || fields.Length < 5)
         {
             activity.RunOnUiThread(ShowInvalidCode);
-            return;
+            return false;
         }
 
         // The expiry date comes from the JSON payload, not from the plain fields of the code.
@@ -327,6 +330,7 @@ class ScanEntryFragment : Fragment
         code = fields[4];
         link = parts[0];
         extra = AppState.dl;
+        return true;
     }
 
     void ApplyPlainCode(string scanned)

@@ -120,7 +120,7 @@ internal class WizardFlow
                 FragmentNavigator.Push(new SettingsFragment(ViewHelper.Localize(StringResources.Lookup(41205)), label, stepNumber, steps.Count, primaryFlag, item.Code, TextParser.Parse(item.RawValue),
                     item.Option1Code, item.Option1Label, item.Option1Id,
                     item.Option2Code, item.Option2Label, item.Option2Id,
-                    item.Option3Code, item.Option3Label, item.Option4Id,
+                    item.Option3Code, item.Option3Label, item.Option3Id,
                     item.Option4Code, item.Option4Label, item.Option4Id,
                     this.hasOptions, this.hasDate,
                     this.firstText, this.firstDetail, this.firstId, this.firstSubId,

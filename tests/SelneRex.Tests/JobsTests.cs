@@ -40,7 +40,9 @@ public class JobsTests
         using (AppHarness app = new AppHarness())
         {
             app.StartServer();
-            app.WriteTable("s49557", "[{\"s49660\": \"Mario Rossi\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Truck\", \"s50028\": \"s24418\"}]}]");
+            // The tag is taken from the contact with an email (s49698), not from the one without.
+            app.WriteTable("s49557", "[{\"s49660\": \"Luca Verdi\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Van\", \"s50028\": \"s24418\"}]},"
+                + " {\"s49660\": \"Mario Rossi\", \"s49698\": \"mario@example.com\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Truck\", \"s50028\": \"s24418\"}]}]");
             app.StartApp();
             app.Login("mario", "secret", "W1");
 

@@ -71,7 +71,8 @@ public class LoginTests
 
             screen = app.StartApp();
             Assert.Contains("userField(2131296864) EditText \"mario\"", screen);
-            Assert.Contains("passwordField(2131296882) EditText \"secret\"", screen);
+            // The password is not kept on the device.
+            Assert.Contains("passwordField(2131296882) EditText \"\"", screen);
         }
     }
 
@@ -139,5 +140,27 @@ public class LoginTests
             Assert.Contains("loginButton(2131296362)", screen);
             Assert.Empty(app.Received("s56353"));
         }
+    }
+
+    [Fact]
+    public void AnAnswerCutShortInAStoredBlockFails()
+    {
+        // A final stored block (header bits 1, 010) that says 10 bytes and holds 4.
+        int length = 10 ^ 61103;
+        byte[] answer = { 0x05, (byte)length, (byte)(length >> 8), 1, 2, 3, 4 };
+
+        Assert.Throws<EndOfStreamException>(() => InflateHelper.CopyStream(new MemoryStream(answer), new MemoryStream()));
+    }
+
+    [Fact]
+    public void ARequestKeepsEachRowOnce()
+    {
+        RecordBuilder builder = new RecordBuilder("s1", "one");
+        builder.FlushPayload();
+        builder.Serialize();
+        RecordReader reader = new RecordReader(builder.Serialize());
+
+        Assert.True(reader.ReadNextBlock());
+        Assert.False(reader.ReadNextBlock());
     }
 }

@@ -64,9 +64,15 @@ public class WizardsTests
     [Fact]
     public void WizardFlowWritesTheStatusReport()
     {
-        using (AppHarness app = this.Start("s50406", Categories))
+        // The item's third and fourth quantities (s36691, s36611) seed the profile page.
+        using (AppHarness app = this.Start("s50406", Categories, "s60127", "[{\"s45791\": \"s34593\", \"s45804\": 1, \"s45822\": \"J-1\","
+            + " \"s35915\": [{\"s35920\": 1, \"s35933\": \"C\", \"s35948\": \"Delivery 1\", \"s35973\": \"s19708\", \"s36691\": 3, \"s36611\": 4}]}]"))
         {
-            this.Do("tap wizardFlowEntry");
+            string screen = this.Do("tap wizardFlowEntry");
+            Assert.Contains("TextBoxQuantita3(2131296878) EditText \"3\"", screen);
+            Assert.Contains("TextBoxQuantita4(2131296879) EditText \"4\"", screen);
+            this.Do("type TextBoxQuantita3 0");
+            this.Do("type TextBoxQuantita4 0");
             Assert.Contains("s18756", this.Do("tap continueButton"));
             this.Do("tap btnAvanti");
             this.Do("pick SpinnerTipo1 1");
@@ -387,7 +393,10 @@ public class WizardsTests
             this.Do("scan LOT-42");
             this.Do("wait");
             this.Do("tap continueButton");
-            Assert.Contains("\"42\"", this.Do("tap nextButton"));
+            // Back from the last page returns to the approval pass's own scan page.
+            string screen = this.Do("tap nextButton");
+            Assert.Contains("\"42\"", screen);
+            Assert.Contains("pageTitleText(2131296699) TextView \"s41065s32149s32153\"", screen);
             this.Do("tap continueButton");
             Assert.Contains("homeTitle", this.Do("tap continueButton"));
 
@@ -405,6 +414,11 @@ public class WizardsTests
             this.Do("tap selectionPanelEntry");
             this.Do("tap btnScan");
             this.Do("scan AAs29758BBs29758CCs29758DDs29758C-9s30824eyJJZGVudGlmaWVyIjoiNyIsIkRldGFpbHMiOnsiRGF0ZVRleHQiOiIyMDMwLTA1LTAxIn19");
+            // An invalid code after a good one is refused and leaves the scanned entry as it was.
+            this.Do("tap btnScan");
+            string screen = this.Do("scan BAD");
+            Assert.Contains("toast: s17723", screen);
+            Assert.DoesNotContain("toast: s17668", screen);
             this.Do("tap continueButton");
             Assert.Contains("s17619", this.Do("wait"));
             this.Do("tap btnAvanti");
