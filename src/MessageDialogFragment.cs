@@ -29,7 +29,8 @@ internal class MessageDialogFragment : DialogFragment
     /// </summary>
     private int activityCode;
     /// <summary>
-    /// When true, neither button reports the activity code before continuing.
+    /// When true, neither button reports the activity code before continuing; OK sets it once the
+    /// code is reported.
     /// </summary>
     private bool skipReport;
 
@@ -88,6 +89,8 @@ internal class MessageDialogFragment : DialogFragment
         SetStyle(DialogFragmentStyle.NoFrame, 3);
         // Back and outside taps are ignored; the dialog closes only from its buttons.
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
         Dialog.SetCanceledOnTouchOutside(false);
 
         return layout;
@@ -122,8 +125,8 @@ internal class MessageDialogFragment : DialogFragment
 
     /// <summary>
     /// The report is sent first, before the note is checked. If it succeeds but the note is then
-    /// empty or fails to submit, the activity code has already been reported, and a second OK
-    /// reports it again.
+    /// empty or fails to submit, the activity code has already been reported, so a second OK or a
+    /// Close does not report it again.
     /// </summary>
     private void BtnOK_Click(object sender, EventArgs e)
     {
@@ -136,6 +139,8 @@ internal class MessageDialogFragment : DialogFragment
                 activity.RunOnUiThread(() => Dialogs.ShowLastError(activity));
                 return;
             }
+
+            skipReport = true;
         }
 
         EditText txtNota = layout.FindViewById<EditText>(Resource.Id.SWRapportino_Etx);
@@ -223,13 +228,13 @@ internal class MessageDialogFragment : DialogFragment
     }
 
     /// <summary>
-    /// Unhooks the Close, OK and List handlers attached in OnCreateView.
+    /// Unhooks the Close, OK and List handlers attached in OnCreateView, if it ran.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
 
-        if (disposing)
+        if (disposing && layout != null)
         {
             btnClose.Click -= BtnClose_Click;
             btnOK.Click -= BtnOK_Click;

@@ -119,7 +119,7 @@ public class ListsTests
             Device.Do("tap btnAvanti");
             Device.Do("type SWRapportino_Etx done");
             Assert.DoesNotContain("MessageDialogFragment", Device.Do("tap SWRapportino_Btn_R"));
-            Assert.Equal(2, app.Received("s1520").Length);
+            Assert.Single(app.Received("s1520"));
             Assert.Contains("done", System.IO.File.ReadAllText(Assert.Single(app.Received("s3554"))));
         }
     }
