@@ -59,20 +59,28 @@ class ButtonListAdapter : BaseAdapter<PhotoEntry>
         button.Focusable = false;
         button.FocusableInTouchMode = false;
         button.Clickable = true;
+        // The tag holds the position at bind time and the handler reads it at click time; a
+        // recycled row already has its one handler, so only a new row gets it.
+        button.Tag = position;
+        if (convertView != null)
+        {
+            return view;
+        }
 
         button.Click += (object sender, EventArgs e) =>
         {
+            PhotoEntry pressed = items[(int)button.Tag];
             if (ItemAction != null)
             {
                 context.RunOnUiThread(() =>
                 {
-                    ItemAction(item.Caption);
+                    ItemAction(pressed.Caption);
                 });
             }
             // The item is removed from the list the caller passed in, so the caller's list shrinks
             // too. The refresh runs on the UI thread because ListView must see count changes
             // there.
-            items.Remove(item);
+            items.Remove(pressed);
             context.RunOnUiThread(() =>
             {
                 NotifyDataSetChanged();
