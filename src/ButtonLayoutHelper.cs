@@ -116,10 +116,8 @@ using Java.Interop;
                 }
             }
 
-            // The loop starts at row_idx + 1, so the row that received the last button and the row
-            // right after it keep their visibility; only rows further on and below numRows are
-            // hidden.
-            for (int idx = (row_idx + 1); idx < numRows; idx++) {
+            // The rows after the last of the numRows that received buttons are hidden.
+            for (int idx = (numRows + 1); idx <= 6; idx++) {
                 switch (idx) {
                     case 1: row1.Visibility = ViewStates.Gone; break;
                     case 2: row2.Visibility = ViewStates.Gone; break;
@@ -289,7 +287,7 @@ using Java.Interop;
                 }
             }
 
-            for (int idx = (row_idx + 1); idx < numRows; idx++) {
+            for (int idx = (numRows + 1); idx <= 6; idx++) {
                 switch (idx) {
                     case 1: row1.Visibility = ViewStates.Gone; break;
                     case 2: row2.Visibility = ViewStates.Gone; break;
@@ -404,9 +402,11 @@ using Java.Interop;
             int span = 1;
             // When the buttons do not fit in one row, fewer per row are tried until the last
             // button spans at most 3 columns. Example: 7 buttons, 4 per row gives 2 rows, 8 cells,
-            // span 8 - 7 + 1 = 2. perRow reaching zero would divide by zero.
+            // span 8 - 7 + 1 = 2. The search starts no lower than a third of the buttons, rounded
+            // up; there the span is at most 3, so the rows never go past three and perRow never
+            // reaches zero.
             if (count > maxPerRow) {
-                for (perRow = maxPerRow; ; perRow--) {
+                for (perRow = Math.Max(maxPerRow, (count + 2) / 3); ; perRow--) {
                     int num_rows = (count / perRow);
                     if ((num_rows * perRow) != count)
                         num_rows++;
@@ -419,8 +419,7 @@ using Java.Interop;
 
             int perRow1 = 1;
             int col_idx1 = 0;
-            // Only three rows exist here; buttons past the third row match no case and stay
-            // detached.
+            // Only three rows exist here; perRow above keeps every button within three rows.
             for (int idx = 0; idx < buttons.Count; idx++) {
                 col_idx1++;
                 switch (perRow1) {
