@@ -186,6 +186,13 @@ class CircleProgressView : View
         Invalidate();
     }
 
+    protected override void OnDetachedFromWindow()
+    {
+        // A view taken off the screen while spinning would otherwise keep posting ticks.
+        StopSpinning();
+        base.OnDetachedFromWindow();
+    }
+
     private void InitPaints()
     {
         this.progressPaint.Color = this.ProgressColor;

@@ -67,6 +67,7 @@ namespace Android.Views
 
         protected virtual void OnDraw(Canvas canvas) { }
         protected virtual void OnAttachedToWindow() { }
+        protected virtual void OnDetachedFromWindow() { }
     }
 
     public class ViewGroup : View
