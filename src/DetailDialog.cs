@@ -43,6 +43,8 @@ class DetailDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         view.FindViewById<TextView>(Resource.Id.textviewInformazioni).Text = testo;
         view.FindViewById<TextView>(Resource.Id.textviewInformazioni).MovementMethod = new ScrollingMovementMethod();
@@ -82,8 +84,8 @@ class DetailDialog : DialogFragment
     {
         base.Dispose(disposing);
 
-        // btnSI is only set in OnCreateView, so disposing before the view exists would throw here.
-        if (disposing)
+        // btnSI is only set in OnCreateView, so there is nothing to unhook before the view exists.
+        if (disposing && view != null)
             btnSI.Click -= Dismiss_Click;
     }
 }

@@ -68,6 +68,8 @@ internal class InputDialogFragment : DialogFragment
         // Neither Back nor a tap outside closes the dialog; only Close or a successful OK
         // dismisses it.
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
         Dialog.SetCanceledOnTouchOutside(false);
 
         return layout;
@@ -177,13 +179,13 @@ internal class InputDialogFragment : DialogFragment
     }
 
     /// <summary>
-    /// Unhooks every handler that OnCreateView attached.
+    /// Unhooks every handler that OnCreateView attached, if it ran.
     /// </summary>
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
 
-        if (disposing)
+        if (disposing && layout != null)
         {
             btnClose.Click -= BtnClose_Click;
             btnOK.Click -= BtnOK_Click;

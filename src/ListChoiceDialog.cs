@@ -66,6 +66,8 @@ class ListChoiceDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         //You can control your dialog fragment while clicking ouside
         Dialog.SetCanceledOnTouchOutside(false);
@@ -100,7 +102,9 @@ class ListChoiceDialog : DialogFragment
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        if (disposing)
+        // The handlers are only attached in OnCreateView, so there is nothing to unhook before the
+        // view exists.
+        if (disposing && view != null)
         {
             btnConferma.Click -= Dismiss_Click;            
             listViewCustomCode.ItemClick -= Item_Click;

@@ -44,6 +44,8 @@ class NoticeDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         view.FindViewById<TextView>(Resource.Id.textviewInformazioni).Text = testo;
         view.FindViewById<TextView>(Resource.Id.textviewInformazioni).MovementMethod = new ScrollingMovementMethod();
@@ -82,9 +84,9 @@ class NoticeDialog : DialogFragment
     {
         base.Dispose(disposing);
 
-        // btnAvanti is only set in OnCreateView, so disposing before the view exists would throw
-        // here.
-        if (disposing)
+        // btnAvanti is only set in OnCreateView, so there is nothing to unhook before the view
+        // exists.
+        if (disposing && view != null)
             btnAvanti.Click -= Dismiss_Click;
     }
 }

@@ -56,6 +56,8 @@ class TwoChoiceDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         //You can control your dialog fragment while clicking ouside
         Dialog.SetCanceledOnTouchOutside(false);
@@ -107,9 +109,9 @@ class TwoChoiceDialog : DialogFragment
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        // Both buttons are only set in OnCreateView, so disposing before the view exists would
-        // throw here.
-        if (disposing)
+        // Both buttons are only set in OnCreateView, so there is nothing to unhook before the
+        // view exists.
+        if (disposing && view != null)
         {
             btnConferma.Click -= Dismiss_Click;
             btnAnnulla.Click -= Dismiss_Click_Secondary;
