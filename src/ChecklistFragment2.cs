@@ -735,22 +735,26 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		}
 
 		// The next screen depends on the record type after the save. A Closed record reloads this
-		// same fragment for the next job, and Unknown replaces the top two entries.
-		switch (AppState2.GetFirstRecord().Type)
+		// same fragment for the next job, and Unknown replaces the top two entries. The screens
+		// change on the UI thread.
+		myActivity.RunOnUiThread(() =>
 		{
-			case AppState2.RecordType.Open:
-				FragmentNavigator.ReplaceTop(new OrderSummaryFragment());
-				break;
-			case AppState2.RecordType.Closed:
-				FragmentNavigator.ReplaceTop(new ChecklistFragment2());
-				break;
-			case AppState2.RecordType.Pending:
-				FragmentNavigator.ReplaceTop(new SummaryFragment());
-				break;
-			case AppState2.RecordType.Unknown:
-				FragmentNavigator.ReplaceTopTwo(new ExtrasFragment());
-				break;
-		}
+			switch (AppState2.GetFirstRecord().Type)
+			{
+				case AppState2.RecordType.Open:
+					FragmentNavigator.ReplaceTop(new OrderSummaryFragment());
+					break;
+				case AppState2.RecordType.Closed:
+					FragmentNavigator.ReplaceTop(new ChecklistFragment2());
+					break;
+				case AppState2.RecordType.Pending:
+					FragmentNavigator.ReplaceTop(new SummaryFragment());
+					break;
+				case AppState2.RecordType.Unknown:
+					FragmentNavigator.ReplaceTopTwo(new ExtrasFragment());
+					break;
+			}
+		});
 	}
 
 	/// <summary>
