@@ -39,6 +39,10 @@ internal class ChecklistFragment : Android.App.Fragment
         this.confirmText = confirmText;
     }
 
+    public ChecklistFragment()
+    {
+    }
+
     /// <summary>
     /// Whether the checklist with this code has rows for the mode (Dialogs.ChecklistApplies).
     /// </summary>
@@ -293,6 +297,7 @@ internal class ChecklistFragment : Android.App.Fragment
         var copies = new List<Immagine>();
         foreach (Immagine x in images)
         {
+            image.FilePath = x.FilePath;
             image.FileUri = x.FileUri;
             image.FileReferenceType = StringResources.Lookup(24036);
             image.BmpThumbNail = x.BmpThumbNail;
