@@ -50,6 +50,10 @@ class ImagePickerFragment : Fragment
             immagini.Add(img);
     }
 
+    public ImagePickerFragment()
+    {
+    }
+
     public override void OnCreate(Bundle savedInstanceState)
     {
         // Replaces the VM policy with an empty one built from defaults, so no VM-level StrictMode
@@ -264,7 +268,8 @@ class ImagePickerFragment : Fragment
             // are added as attachments.
             this.fileGalleria.Clear();
 
-            Java.IO.File[] files = f.ListFiles();
+            // A folder that cannot be listed gives an empty snapshot.
+            Java.IO.File[] files = f.ListFiles() ?? new Java.IO.File[0];
             for (int i = 0; i < files.Length; i++)
             {
                 Java.IO.File file = files[i];
@@ -279,8 +284,9 @@ class ImagePickerFragment : Fragment
 
         if (ibJellyBean)
         {
-            this.timerGalleria.Elapsed += new ElapsedEventHandler(this.refreshGalleryFoto);
-            // Polls the folder every 2000 ms on a thread-pool thread, not the UI thread.
+            // Polls the folder every 2000 ms on a thread-pool thread, not the UI thread. Ticks run one
+            // at a time, so a tick that outlasts the interval does not share the snapshot with the next.
+            this.timerGalleria.Elapsed += new ElapsedEventHandler((source, args) => { lock (this.fileGalleria) { this.refreshGalleryFoto(source, args); } });
             this.timerGalleria.Interval = 2000D;
             this.timerGalleria.Enabled = true;
         }
@@ -320,7 +326,7 @@ class ImagePickerFragment : Fragment
         }
 
         //se sono arrivato a questo punto, vuol dire che ci sono file da postare
-        if (list.Count > 0 && list.Count != fileGalleria.Count)
+        if (list.Count > 0)
         {
             foreach (string img in list)
             {
@@ -329,22 +335,24 @@ class ImagePickerFragment : Fragment
                     //per ogni file nel giro applico direttamente lo stesso metodo del pic della macchina
                     try
                     {
-                        immagini.Add(new Immagine
+                        Immagine immagine = new Immagine
                         {
                             Key = Guid.NewGuid().ToString(),
                             FileReferenceType = "Immagine",
                             FilePath = img,
                             BmpThumbNail = BitmapHelpers.GetThumbnail(img, 96, 96),
-                        });
+                        };
 
-                        // The list view must be rebuilt on the UI thread, because this method runs
-                        // on a timer thread.
-                        attivita.RunOnUiThread(new Action(this.caricaFragment));
+                        // The list is changed and the list view rebuilt on the UI thread, because
+                        // this method runs on a timer thread and the UI thread reads the list.
+                        attivita.RunOnUiThread(() => { immagini.Add(immagine); this.caricaFragment(); });
+                        fileGalleria.Add(img);
                     }
                     catch (Exception)
                     {
                         // A thumbnail failure ends this tick before the snapshot is refreshed, so
-                        // the remaining new files are retried on the next tick.
+                        // the failed and remaining new files are retried on the next tick. The
+                        // files already added are in the snapshot.
                         return;
                     }
                 }
@@ -422,8 +430,8 @@ class ImagePickerFragment : Fragment
 
     void ImpostaTitoliTasti()
     {
-        ViewHelper.b(vista, Resource.Id.btnOK, "pagina_precedente");
-        ViewHelper.b(vista, Resource.Id.btnCamera, "galleria");
+        ViewHelper.b(vista, Resource.Id.btnIndietro, "pagina_precedente");
+        ViewHelper.b(vista, Resource.Id.btnGallera, "galleria");
     }
 
     private void MostraErroreSalvataggio()
