@@ -76,6 +76,12 @@ class ImagePickerFragment2 : Fragment
         }
     }
 
+    public ImagePickerFragment2()
+    {
+        mListaFoto = new List<Immagine>();
+        mNuoveImmagini = new List<string>();
+    }
+
     public override void OnCreate(Bundle savedInstanceState) 
     { 
         // A policy built with no detections turns off all VM-level StrictMode checks for the whole
@@ -314,11 +320,12 @@ class ImagePickerFragment2 : Fragment
                 Btnsalvaaltro.Enabled = false;
             }
 
-            // This snapshot of files already present is the baseline for the first poll, so old
-            // files are not imported as new.
+            // This snapshot of files already present in the polled import subfolder is the
+            // baseline for the first poll, so old files are not imported as new. A subfolder not
+            // yet made gives an empty baseline.
             mNuoveImmagini.Clear();
 
-            Java.IO.File[] Files = mMediaStorageDir.ListFiles();
+            Java.IO.File[] Files = new Java.IO.File(mMediaStorageDir, "tmp_imp").ListFiles() ?? new Java.IO.File[0];
 
             for (int i = 0; i < Files.Length; i++)
             {
@@ -330,8 +337,10 @@ class ImagePickerFragment2 : Fragment
 
             // System.Timers.Timer raises Elapsed on a thread-pool thread every 2000 ms until
             // btnStopImportClick stops it. UI work from the handler must go through RunOnUiThread.
+            // Ticks run one at a time, so a tick that outlasts the interval does not share the
+            // baseline with the next.
             thTimerPreview = new System.Timers.Timer();
-            thTimerPreview.Elapsed += OnTimedEventGetGalleryImages;
+            thTimerPreview.Elapsed += (source, args) => { lock (mNuoveImmagini) { OnTimedEventGetGalleryImages(source, args); } };
 
             thTimerPreview.Interval = 2000;
             thTimerPreview.Enabled = true;
@@ -372,9 +381,8 @@ class ImagePickerFragment2 : Fragment
             return;
         }
 
-        // A tick does work only when the file count changed since the last tick. Each file not
-        // present in the previous listing becomes a new photo.
-        if (mFilesSelneRex.Count > 0 && mFilesSelneRex.Count != mNuoveImmagini.Count)
+        // Each file not present in the previous listing becomes a new photo.
+        if (mFilesSelneRex.Count > 0)
         {
             foreach (string sFile in mFilesSelneRex)
             {
@@ -382,23 +390,26 @@ class ImagePickerFragment2 : Fragment
                 {
                     try
                     {
-                        mListaFoto.Add(new Immagine()
+                        Immagine foto = new Immagine()
                         {
                             Key = Guid.NewGuid().ToString(),
                             FileReferenceType = Immagine.FileRef.ByPath,
                             FilePath = sFile,
                             BmpThumbNail = BitmapHelpers.GetThumbnail(sFile, 96, 96)
-                        });
+                        };
 
+                        // The photo is added on the UI thread, which also reads and changes the list.
 #pragma warning disable CA1416 // Convalida compatibilità la piattaforma
-                        mTheActivity.RunOnUiThread(RefreshGalleryImages);
+                        mTheActivity.RunOnUiThread(() => { mListaFoto.Add(foto); RefreshGalleryImages(); });
 #pragma warning restore CA1416 // Convalida compatibilità la piattaforma
+                        mNuoveImmagini.Add(sFile);
                     }
 
                     catch
                     {
                         // A thumbnail failure ends the tick before the baseline is updated, so the
-                        // next tick compares against the older listing.
+                        // next tick compares against the older listing with the photos already
+                        // added, and tries the failed and remaining files again.
                         return;
                     }
                 }
