@@ -45,6 +45,10 @@ class PhotoGalleryFragment : Android.App.Fragment
         }
     }
 
+    public PhotoGalleryFragment()
+    {
+    }
+
     [Obsolete]
     public override void OnCreate(Android.OS.Bundle savedInstanceState)
     {
@@ -176,8 +180,8 @@ class PhotoGalleryFragment : Android.App.Fragment
             return;
 
         // A result that cannot be decoded as a bitmap is dropped, so no entry points at a missing
-        // or empty file.
-        if (SelneRex.Classi.BitmapHelpers.GetBitmap(photoUri) == null)
+        // or empty file. With no item to tie it to, the photo is dropped too.
+        if (SelneRex.Classi.BitmapHelpers.GetBitmap(photoUri) == null || items.Count == 0)
             return;
 
         ChecklistFragment2.PhotoEntry entry = new ChecklistFragment2.PhotoEntry();
@@ -360,8 +364,9 @@ class PhotoGalleryFragment : Android.App.Fragment
             knownFiles.Clear();
 
             // Snapshot of the files already present, taken before the timer starts, so existing
-            // pictures are not imported as new photos.
-            Java.IO.File[] files = watchDir.ListFiles();
+            // pictures are not imported as new photos. A folder that cannot be listed gives an
+            // empty snapshot.
+            Java.IO.File[] files = watchDir.ListFiles() ?? new Java.IO.File[0];
 
             for (int i = 0; i < files.Length; i++)
             {
@@ -377,7 +382,9 @@ class PhotoGalleryFragment : Android.App.Fragment
 
         if (watching == true)
         {
-            watchTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnWatchTimerElapsed);
+            // Ticks run one at a time, so a tick that outlasts the interval does not share the
+            // snapshot with the next.
+            watchTimer.Elapsed += new System.Timers.ElapsedEventHandler((source, args) => { lock (knownFiles) { OnWatchTimerElapsed(source, args); } });
             watchTimer.Interval = 2000; //2000ms = 2s
             watchTimer.Enabled = true;
         }
@@ -415,10 +422,9 @@ class PhotoGalleryFragment : Android.App.Fragment
             return;
         }
 
-        // Only runs when the file count differs from the last snapshot. If one file is deleted and
-        // one is added in the same 2 s tick, the count stays the same and the new file is not
-        // picked up.
-        if (currentFiles.Count > 0 && currentFiles.Count != knownFiles.Count)
+        // Each file not in the last snapshot is new, also when another file was deleted in the
+        // same 2 s tick.
+        if (currentFiles.Count > 0)
         {
             foreach (string s in currentFiles)
             {
@@ -430,17 +436,18 @@ class PhotoGalleryFragment : Android.App.Fragment
                         // Taken. Those four fields are what RefreshPhotos and OnPhotoItemClick
                         // match on, so a file becomes tied to whichever item is showing when it is
                         // first seen.
-                        photos.Add(new ChecklistFragment2.PhotoEntry() { Id = items[currentIndex].Kind, Title = items[currentIndex].Caption, Kind = items[currentIndex].Note, Taken = items[currentIndex].Taken, Description = Guid.NewGuid().ToString(), Label = StringResources.Lookup(23798), FilePath = s, Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(s, 96, 96) });
+                        ChecklistFragment2.PhotoEntry photo = new ChecklistFragment2.PhotoEntry() { Id = items[currentIndex].Kind, Title = items[currentIndex].Caption, Kind = items[currentIndex].Note, Taken = items[currentIndex].Taken, Description = Guid.NewGuid().ToString(), Label = StringResources.Lookup(23798), FilePath = s, Thumbnail = SelneRex.Classi.BitmapHelpers.GetThumbnail(s, 96, 96) };
 
-                        // The Elapsed handler runs on a thread-pool thread, so list rebuilding
-                        // must go through RunOnUiThread.
-                        mainActivity.RunOnUiThread(new Action(OnPhotosChanged));
+                        // The Elapsed handler runs on a thread-pool thread, so the photo is added
+                        // and the list rebuilt through RunOnUiThread, where RefreshPhotos reads it.
+                        mainActivity.RunOnUiThread(new Action(() => { photos.Add(photo); OnPhotosChanged(); }));
+                        knownFiles.Add(s);
                     }
                     catch
                     {
                         // On the first failing file the tick ends before the snapshot is replaced.
-                        // Every file that was not in knownFiles, including the ones just added, is
-                        // seen again as new on the next tick.
+                        // The files just added are already in knownFiles; the failing file and the
+                        // ones after it are seen again as new on the next tick.
                         return;
                     }
                 }
@@ -533,7 +540,11 @@ class PhotoGalleryFragment : Android.App.Fragment
 
     private void ShowItem()
     {
-        // Throws if items is empty, which happens when neither flag adds an item in OnCreateView.
+        // Nothing is shown if items is empty, which happens when neither flag adds an item in
+        // OnCreateView.
+        if (items.Count == 0)
+            return;
+
         ItemInfo item = items[currentIndex];
 
         Android.Widget.TextView textView = rootView.FindViewById<Android.Widget.TextView>(2131296543);

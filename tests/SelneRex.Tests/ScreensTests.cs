@@ -260,6 +260,23 @@ public class ScreensTests
     }
 
     [Fact]
+    public void PhotosPageWithNoItemToTieAPhotoToOpensAndIsLeft()
+    {
+        // Under IsReversed the hub offers photos for an item whose linked item has details; here
+        // that item lies in the job's second record, so the page lists no item.
+        string job = "[{\"s45791\": \"s34599\", \"s45804\": 1, \"s45822\": \"J-1\", \"s35915\": [{\"s35920\": 1, \"s35933\": \"s299\", \"s35948\": \"Pickup 1\", \"s35982\": \"K1\"}]}, "
+            + "{\"s45791\": \"s34599\", \"s45804\": 2, \"s45822\": \"J-2\", \"s35915\": [{\"s35920\": 2, \"s35933\": \"s35649\", \"s35948\": \"Linked\", \"s35982\": \"K1\", \"s34866\": [{\"s34872\": \"ORD-1\"}]}]}]";
+        using (AppHarness app = Start(17, job, "[{" + Observer + "\"IsReversed\": \"S\"}]"))
+        {
+            Assert.Contains("infoText(2131296543) TextView \"\"", Device.Do("tap imagesButton"));
+            string screen = Do("tap btnTakePhoto", "tap btnTakePhoto", "photo " + AppHarness.Picture("taken.png"));
+            Assert.DoesNotContain("error", screen);
+            Assert.DoesNotContain("row 0:", screen);
+            Assert.Contains("imagesButton", Device.Do("tap exitButton"));
+        }
+    }
+
+    [Fact]
     public void DocumentWizardAddsTheDocumentOnce()
     {
         using (AppHarness app = Start(17, HubJob, Settings("End")))
