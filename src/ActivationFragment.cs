@@ -512,6 +512,8 @@ class ConfirmDialogFragment : DialogFragment
         this.view.FindViewById<TextView>(2131296698).Text = ViewHelper.Translate(StringResources.Lookup(59726));
         this.view.FindViewById<TextView>(2131296686).Text = this.message;
         base.Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        base.Cancelable = false;
         this.okButton = this.view.FindViewById<Button>(2131296369);
         base.Dialog.Window.SetLayout(-2, -2);
         base.Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
@@ -539,7 +541,8 @@ class ConfirmDialogFragment : DialogFragment
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        if (disposing)
+        // okButton is only set in OnCreateView, so there is nothing to unhook before the view exists.
+        if (disposing && this.view != null)
         {
             this.okButton.Click -= this.OnOkClick;
         }

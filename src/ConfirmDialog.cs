@@ -44,6 +44,8 @@ class ConfirmDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         //You can control your dialog fragment while clicking ouside
         Dialog.SetCanceledOnTouchOutside(false);
@@ -78,9 +80,9 @@ class ConfirmDialog : DialogFragment
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        // btnConferma is only set in OnCreateView, so disposing before the view exists would throw
-        // here.
-        if (disposing)
+        // btnConferma is only set in OnCreateView, so there is nothing to unhook before the view
+        // exists.
+        if (disposing && view != null)
             btnConferma.Click -= Dismiss_Click;
     }
 }

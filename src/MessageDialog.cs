@@ -68,6 +68,8 @@ internal class MessageDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         //You can control your dialog fragment while clicking ouside
         Dialog.SetCanceledOnTouchOutside(false);
@@ -89,8 +91,8 @@ internal class MessageDialog : DialogFragment
     {
         base.Dispose(disposing);
         // Unhooks the button only when disposing managed state; btnConferma is set in
-        // OnCreateView, so disposing before the view is created would throw.
-        if (disposing)
+        // OnCreateView, so there is nothing to unhook before the view is created.
+        if (disposing && view != null)
             btnConferma.Click -= Dismiss_Click;
     }
 }

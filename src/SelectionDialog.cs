@@ -106,6 +106,8 @@ class SelectionDialog : DialogFragment
 
         // default false
         Dialog.SetCancelable(false);
+        // The fragment later sets its own flag on the dialog, so that flag is cleared too.
+        Cancelable = false;
 
         //You can control your dialog fragment while clicking ouside
         Dialog.SetCanceledOnTouchOutside(false);
@@ -137,7 +139,9 @@ class SelectionDialog : DialogFragment
     protected override void Dispose(bool disposing)
     {
         base.Dispose(disposing);
-        if (disposing)
+        // The handlers are only attached in OnCreateView, so there is nothing to unhook before the
+        // view exists.
+        if (disposing && view != null)
         {
             btnAvanti.Click -= Dismiss_Click;
             listFile.ItemClick -= Item_Click;
