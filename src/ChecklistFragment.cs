@@ -39,10 +39,6 @@ internal class ChecklistFragment : Android.App.Fragment
         this.confirmText = confirmText;
     }
 
-    public ChecklistFragment()
-    {
-    }
-
     /// <summary>
     /// Whether the checklist with this code has rows for the mode (Dialogs.ChecklistApplies).
     /// </summary>

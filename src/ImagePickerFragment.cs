@@ -50,10 +50,6 @@ class ImagePickerFragment : Fragment
             immagini.Add(img);
     }
 
-    public ImagePickerFragment()
-    {
-    }
-
     public override void OnCreate(Bundle savedInstanceState)
     {
         // Replaces the VM policy with an empty one built from defaults, so no VM-level StrictMode

@@ -76,12 +76,6 @@ class ImagePickerFragment2 : Fragment
         }
     }
 
-    public ImagePickerFragment2()
-    {
-        mListaFoto = new List<Immagine>();
-        mNuoveImmagini = new List<string>();
-    }
-
     public override void OnCreate(Bundle savedInstanceState) 
     { 
         // A policy built with no detections turns off all VM-level StrictMode checks for the whole

@@ -1,16 +1,19 @@
 using Android.App;
+using Android.Content.PM;
 using Android.OS;
 
 /// <summary>
 /// The app's one activity after the disclosure. Its layout holds the container that every page
-/// is shown in; it starts on the login page.
+/// is shown in; it starts on the login page. Its pages are made with their values and callbacks,
+/// which the platform cannot make again: the launcher's configuration changes are handled in
+/// place, and a restored process starts again on the login page without the saved pages.
 /// </summary>
-[Activity(Label = "SelneRex", Theme = "@android:style/Theme.NoTitleBar")]
+[Activity(Label = "SelneRex", Theme = "@android:style/Theme.NoTitleBar", ConfigurationChanges = ConfigChanges.Mcc | ConfigChanges.Mnc | ConfigChanges.Orientation | ConfigChanges.ScreenLayout | ConfigChanges.UiMode | ConfigChanges.ScreenSize)]
 public class MainActivity : Activity
 {
     protected override void OnCreate(Bundle savedInstanceState)
     {
-        base.OnCreate(savedInstanceState);
+        base.OnCreate(null);
         AppState.AppContext = this.ApplicationContext;
         AppState.DeviceId = Android.Provider.Settings.Secure.GetString(this.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
         AppState.AppVersion = this.PackageManager.GetPackageInfo(this.PackageName, 0).VersionName;

@@ -45,10 +45,6 @@ class PhotoGalleryFragment : Android.App.Fragment
         }
     }
 
-    public PhotoGalleryFragment()
-    {
-    }
-
     [Obsolete]
     public override void OnCreate(Android.OS.Bundle savedInstanceState)
     {
