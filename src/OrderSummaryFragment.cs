@@ -213,19 +213,22 @@ class OrderSummaryFragment : Fragment
 
         // The next screen is chosen from the status the record has after ApplyStatuses. A status
         // outside these three cases leaves this screen in place with the confirm button still
-        // disabled.
-        switch (AppState2.GetFirstRecord().Status)
+        // disabled. The screens change on the UI thread.
+        Activity.RunOnUiThread(() =>
         {
-            case AppState2.RecordType.Open:
-                FragmentNavigator.ReplaceTop(new OrderSummaryFragment());
-                break;
-            case AppState2.RecordType.Closed:
-                FragmentNavigator.ReplaceTop(new ChecklistFragment2());
-                break;
-            case AppState2.RecordType.Pending:
-                FragmentNavigator.ReplaceTop(new SummaryFragment());
-                break;
-        }
+            switch (AppState2.GetFirstRecord().Status)
+            {
+                case AppState2.RecordType.Open:
+                    FragmentNavigator.ReplaceTop(new OrderSummaryFragment());
+                    break;
+                case AppState2.RecordType.Closed:
+                    FragmentNavigator.ReplaceTop(new ChecklistFragment2());
+                    break;
+                case AppState2.RecordType.Pending:
+                    FragmentNavigator.ReplaceTop(new SummaryFragment());
+                    break;
+            }
+        });
     }
 
     private bool SalvaDati(List<ElementoCheckListValorizzato> Lista, List<Immagine> Immagini, string NomeFileMail)
