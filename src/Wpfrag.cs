@@ -229,7 +229,7 @@ class ScanFragment
 
         foreach (FeatureFlags.ContactRecord contact in FeatureFlags.ContactRecords)
         {
-            if (!TextParser.e(contact.Email))
+            if (TextParser.e(contact.Email))
             {
                 continue;
             }

@@ -40,9 +40,9 @@ public class JobsTests
         using (AppHarness app = new AppHarness())
         {
             app.StartServer();
-            // The tag is taken from the contact with an email (s49698), not from the one without.
-            app.WriteTable("s49557", "[{\"s49660\": \"Luca Verdi\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Van\", \"s50028\": \"s24418\"}]},"
-                + " {\"s49660\": \"Mario Rossi\", \"s49698\": \"mario@example.com\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Truck\", \"s50028\": \"s24418\"}]}]");
+            // The tag is taken from the contact with no key (s49698), not from the one made for another key.
+            app.WriteTable("s49557", "[{\"s49660\": \"Mario Rossi\", \"s49698\": \"OTHER@EXAMPLE.COM\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Truck\", \"s50028\": \"s24418\"}]},"
+                + " {\"s49660\": \"Luca Verdi\", \"s49906\": \"S\", \"s49841\": [{\"s49660\": \"T1\", \"s49829\": \"Van\", \"s50028\": \"s24418\"}]}]");
             app.StartApp();
             app.Login("mario", "secret", "W1");
 
@@ -53,7 +53,7 @@ public class JobsTests
             string screen = Device.Do("pick lstView 0");
             Assert.Contains($"detailText1({Resource.Id.detailText1}) TextView \"REF-9\"", screen);
             Assert.Contains($"detailText2({Resource.Id.detailText2}) TextView \"T1\"", screen);
-            Assert.Contains($"detailText3({Resource.Id.detailText3}) TextView \"TRUCK\"", screen);
+            Assert.Contains($"detailText3({Resource.Id.detailText3}) TextView \"VAN\"", screen);
 
             Device.Do("tap detailBackButton");
             Device.Do("tap scanEntryButton");
