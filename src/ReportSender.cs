@@ -20,11 +20,11 @@ internal class ReportSender
 		// from one element into the next.
 		headerBuilder.RegisterKey(StringResources.Lookup(59743), RecordBuilder.ValueKind.Int16);
 		headerBuilder.RegisterKey(StringResources.Lookup(59767), RecordBuilder.ValueKind.String);
-		foreach (ReportSender.ReportHeader current in headers)
+		foreach (ReportSender.ReportHeader header in headers)
 		{
 			headerBuilder.ClearValues();
-			headerBuilder.SetInt16(StringResources.Lookup(59743), current.Id);
-			headerBuilder.SetString(StringResources.Lookup(59767), current.Code);
+			headerBuilder.SetInt16(StringResources.Lookup(59743), header.Id);
+			headerBuilder.SetString(StringResources.Lookup(59767), header.Code);
 			headerBuilder.FlushPayload();
 		}
 		RecordBuilder entryBuilder = new RecordBuilder();
@@ -36,15 +36,15 @@ internal class ReportSender
 		// The entry's own pictures are packed inline as bytes under the same key that the report
 		// later uses for the photo set.
 		entryBuilder.RegisterKey(StringResources.Lookup(59800), RecordBuilder.ValueKind.Bytes);
-		foreach (ReportSender.ReportEntry current2 in entries)
+		foreach (ReportSender.ReportEntry entry in entries)
 		{
 			entryBuilder.ClearValues();
-			entryBuilder.SetInt16(StringResources.Lookup(59743), current2.Id);
-			entryBuilder.SetString(StringResources.Lookup(59770), current2.Name);
-			entryBuilder.SetString(StringResources.Lookup(59775), current2.Label);
-			entryBuilder.SetDateTime(StringResources.Lookup(59782), current2.Date);
-			entryBuilder.SetInt32(StringResources.Lookup(59787), current2.Count);
-			entryBuilder.SetBytes(StringResources.Lookup(59800), Dialogs.ay(current2.Images));
+			entryBuilder.SetInt16(StringResources.Lookup(59743), entry.Id);
+			entryBuilder.SetString(StringResources.Lookup(59770), entry.Name);
+			entryBuilder.SetString(StringResources.Lookup(59775), entry.Label);
+			entryBuilder.SetDateTime(StringResources.Lookup(59782), entry.Date);
+			entryBuilder.SetInt32(StringResources.Lookup(59787), entry.Count);
+			entryBuilder.SetBytes(StringResources.Lookup(59800), Dialogs.ay(entry.Images));
 			entryBuilder.FlushPayload();
 		}
 		RecordBuilder detailBuilder = new RecordBuilder();
@@ -52,13 +52,13 @@ internal class ReportSender
 		detailBuilder.RegisterKey(StringResources.Lookup(59809), RecordBuilder.ValueKind.Int16);
 		detailBuilder.RegisterKey(StringResources.Lookup(59826), RecordBuilder.ValueKind.String);
 		detailBuilder.RegisterKey(StringResources.Lookup(59839), RecordBuilder.ValueKind.Decimal);
-		foreach (ReportSender.ReportDetail current3 in details)
+		foreach (ReportSender.ReportDetail detail in details)
 		{
 			detailBuilder.ClearValues();
-			detailBuilder.SetInt16(StringResources.Lookup(59743), current3.Id);
-			detailBuilder.SetInt16(StringResources.Lookup(59809), current3.Number);
-			detailBuilder.SetString(StringResources.Lookup(59826), current3.Name);
-			detailBuilder.SetDecimal(StringResources.Lookup(59839), current3.Amount);
+			detailBuilder.SetInt16(StringResources.Lookup(59743), detail.Id);
+			detailBuilder.SetInt16(StringResources.Lookup(59809), detail.Number);
+			detailBuilder.SetString(StringResources.Lookup(59826), detail.Name);
+			detailBuilder.SetDecimal(StringResources.Lookup(59839), detail.Amount);
 			detailBuilder.FlushPayload();
 		}
 		RecordBuilder photoBuilder = new RecordBuilder();
@@ -67,17 +67,17 @@ internal class ReportSender
 		photoBuilder.RegisterKey(StringResources.Lookup(59775), RecordBuilder.ValueKind.String);
 		photoBuilder.RegisterKey(StringResources.Lookup(59782), RecordBuilder.ValueKind.DateTime);
 		photoBuilder.RegisterKey(StringResources.Lookup(59860), RecordBuilder.ValueKind.Bytes);
-		foreach (ReportSender.ReportPhoto current4 in photos)
+		foreach (ReportSender.ReportPhoto photo in photos)
 		{
 			photoBuilder.ClearValues();
-			photoBuilder.SetInt16(StringResources.Lookup(59743), current4.Id);
-			photoBuilder.SetString(StringResources.Lookup(59770), current4.Title);
-			photoBuilder.SetString(StringResources.Lookup(59775), current4.Kind);
-			photoBuilder.SetDateTime(StringResources.Lookup(59782), current4.Taken);
+			photoBuilder.SetInt16(StringResources.Lookup(59743), photo.Id);
+			photoBuilder.SetString(StringResources.Lookup(59770), photo.Title);
+			photoBuilder.SetString(StringResources.Lookup(59775), photo.Kind);
+			photoBuilder.SetDateTime(StringResources.Lookup(59782), photo.Taken);
 			int num2;
 			// Label decides the image source. Label 59887 loads from the Uri and 59905 loads from
 			// the file path. For any other label no image bytes are set for that photo.
-			if (current4.Label == StringResources.Lookup(59887))
+			if (photo.Label == StringResources.Lookup(59887))
 			{
 				num2 = 0;
 			}
@@ -87,10 +87,10 @@ internal class ReportSender
 			}
 			if (num2 == 0)
 			{
-				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(current4.Location)));
+				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.Location)));
 			}
 			int num3;
-			if (current4.Label == StringResources.Lookup(59905))
+			if (photo.Label == StringResources.Lookup(59905))
 			{
 				num3 = 0;
 			}
@@ -100,7 +100,7 @@ internal class ReportSender
 			}
 			if (num3 == 0)
 			{
-				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(current4.FilePath)));
+				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.FilePath)));
 			}
 			photoBuilder.FlushPayload();
 		}
@@ -110,16 +110,16 @@ internal class ReportSender
 		taskBuilder.RegisterKey(StringResources.Lookup(59775), RecordBuilder.ValueKind.String);
 		taskBuilder.RegisterKey(StringResources.Lookup(59782), RecordBuilder.ValueKind.DateTime);
 		taskBuilder.RegisterKey(StringResources.Lookup(59787), RecordBuilder.ValueKind.Int32);
-		foreach (ReportSender.ReportTask current5 in tasks)
+		foreach (ReportSender.ReportTask task in tasks)
 		{
 			taskBuilder.ClearValues();
 			// Id is written with SetInt32 although the key was registered as Int16. Task ids are
 			// ints.
-			taskBuilder.SetInt32(StringResources.Lookup(59743), current5.Id);
-			taskBuilder.SetString(StringResources.Lookup(59770), current5.Title);
-			taskBuilder.SetString(StringResources.Lookup(59775), current5.Kind);
-			taskBuilder.SetDateTime(StringResources.Lookup(59782), current5.Created);
-			taskBuilder.SetInt32(StringResources.Lookup(59787), current5.Priority);
+			taskBuilder.SetInt32(StringResources.Lookup(59743), task.Id);
+			taskBuilder.SetString(StringResources.Lookup(59770), task.Title);
+			taskBuilder.SetString(StringResources.Lookup(59775), task.Kind);
+			taskBuilder.SetDateTime(StringResources.Lookup(59782), task.Created);
+			taskBuilder.SetInt32(StringResources.Lookup(59787), task.Priority);
 			taskBuilder.FlushPayload();
 		}
 		RecordBuilder reportBuilder = new RecordBuilder();
@@ -150,20 +150,20 @@ internal class ReportSender
 		}
 		// Deletion happens after the write, so a failed write keeps every picture. Photos with a
 		// Uri source have only FilePath deleted.
-		foreach (ReportSender.ReportEntry current6 in entries)
+		foreach (ReportSender.ReportEntry entry in entries)
 		{
-			foreach (Immagine current7 in current6.Images)
+			foreach (Immagine image in entry.Images)
 			{
-				SelneRex.Classi.FileRW.Delete(current7.FilePath);
+				SelneRex.Classi.FileRW.Delete(image.FilePath);
 			}
 		}
-		foreach (ReportSender.ReportPhoto current8 in photos)
+		foreach (ReportSender.ReportPhoto photo in photos)
 		{
-			SelneRex.Classi.FileRW.Delete(current8.FilePath);
+			SelneRex.Classi.FileRW.Delete(photo.FilePath);
 		}
-		foreach (Immagine current9 in images)
+		foreach (Immagine image in images)
 		{
-			SelneRex.Classi.FileRW.Delete(current9.FilePath);
+			SelneRex.Classi.FileRW.Delete(image.FilePath);
 		}
 		return true;
 	}
