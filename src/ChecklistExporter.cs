@@ -18,16 +18,7 @@ internal class ChecklistExporter
 		string section = StringResources.Lookup(7042);
 		foreach (SelneRex.Structs.ElementoCheckListValorizzato current in checklist)
 		{
-			int num;
 			if (current.MotriceRimorchio == StringResources.Lookup(5397))
-			{
-				num = 0;
-			}
-			else
-			{
-				num = 1;
-			}
-			if (num == 0)
 			{
 				section = StringResources.Lookup(5397);
 			}

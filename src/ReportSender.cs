@@ -74,31 +74,13 @@ internal class ReportSender
 			photoBuilder.SetString(StringResources.Lookup(59770), photo.Title);
 			photoBuilder.SetString(StringResources.Lookup(59775), photo.Kind);
 			photoBuilder.SetDateTime(StringResources.Lookup(59782), photo.Taken);
-			int num2;
 			// Label decides the image source. Label 59887 loads from the Uri and 59905 loads from
 			// the file path. For any other label no image bytes are set for that photo.
 			if (photo.Label == StringResources.Lookup(59887))
 			{
-				num2 = 0;
-			}
-			else
-			{
-				num2 = 1;
-			}
-			if (num2 == 0)
-			{
 				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.Location)));
 			}
-			int num3;
 			if (photo.Label == StringResources.Lookup(59905))
-			{
-				num3 = 0;
-			}
-			else
-			{
-				num3 = 1;
-			}
-			if (num3 == 0)
 			{
 				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.FilePath)));
 			}
