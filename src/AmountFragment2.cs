@@ -55,19 +55,19 @@ internal class AmountFragment2 : Fragment
 	[Obsolete]
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 	{
-		view = inflater.Inflate(2131492920, container, false);
+		view = inflater.Inflate(Resource.Layout.fragment_amount2, container, false);
 
-		Button cancelButton = view.FindViewById<Button>(2131296390);
-		Button confirmButton = view.FindViewById<Button>(2131296438);
-		Button allFirstButton = view.FindViewById<Button>(2131296373);
-		Button allThirdButton = view.FindViewById<Button>(2131296365);
-		Button allSecondButton = view.FindViewById<Button>(2131296364);
-		TextView firstLabel = view.FindViewById<TextView>(2131296554);
-		TextView secondLabel = view.FindViewById<TextView>(2131296540);
-		TextView thirdLabel = view.FindViewById<TextView>(2131296541);
-		EditText firstEdit = view.FindViewById<EditText>(2131296870);
-		EditText secondEdit = view.FindViewById<EditText>(2131296868);
-		EditText thirdEdit = view.FindViewById<EditText>(2131296869);
+		Button cancelButton = view.FindViewById<Button>(Resource.Id.exitButton);
+		Button confirmButton = view.FindViewById<Button>(Resource.Id.confirmButton);
+		Button allFirstButton = view.FindViewById<Button>(Resource.Id.allFirstButton);
+		Button allThirdButton = view.FindViewById<Button>(Resource.Id.allThirdButton);
+		Button allSecondButton = view.FindViewById<Button>(Resource.Id.allSecondButton);
+		TextView firstLabel = view.FindViewById<TextView>(Resource.Id.firstLabel);
+		TextView secondLabel = view.FindViewById<TextView>(Resource.Id.secondLabel);
+		TextView thirdLabel = view.FindViewById<TextView>(Resource.Id.thirdLabel);
+		EditText firstEdit = view.FindViewById<EditText>(Resource.Id.firstEdit);
+		EditText secondEdit = view.FindViewById<EditText>(Resource.Id.secondEdit);
+		EditText thirdEdit = view.FindViewById<EditText>(Resource.Id.thirdEdit);
 
 		string text = ViewHelper.Translate(StringResources.Lookup(16774));
 		text = text + StringResources.Lookup(16807) + ViewHelper.FormatNumber(amount, StringResources.Lookup(16810)) + StringResources.Lookup(16816) + description;
@@ -77,7 +77,7 @@ internal class AmountFragment2 : Fragment
 		{
 			text = text + StringResources.Lookup(16822) + ViewHelper.FormatNumber(tolerance, StringResources.Lookup(16810)) + StringResources.Lookup(16856);
 		}
-		view.FindViewById<TextView>(2131296562).Text = text;
+		view.FindViewById<TextView>(Resource.Id.headerText).Text = text;
 
 		if (!firstEnabled)
 		{
@@ -128,9 +128,9 @@ internal class AmountFragment2 : Fragment
 	{
 		// Values are re-read from the views at click time rather than from the fields, so whatever
 		// the user typed is what gets validated.
-		decimal first = TextParser.ParseDecimal(view.FindViewById<EditText>(2131296870).Text);
-		decimal second = TextParser.ParseDecimal(view.FindViewById<EditText>(2131296868).Text);
-		decimal third = TextParser.ParseDecimal(view.FindViewById<EditText>(2131296869).Text);
+		decimal first = TextParser.ParseDecimal(view.FindViewById<EditText>(Resource.Id.firstEdit).Text);
+		decimal second = TextParser.ParseDecimal(view.FindViewById<EditText>(Resource.Id.secondEdit).Text);
+		decimal third = TextParser.ParseDecimal(view.FindViewById<EditText>(Resource.Id.thirdEdit).Text);
 		decimal total = first + second + third;
 
 		// Both bounds are inclusive: with amount 100 and tolerance 0.50, any total from 99.50 to
@@ -176,16 +176,16 @@ internal class AmountFragment2 : Fragment
 
 	private void LoadTexts()
 	{
-		view.FindViewById<TextView>(2131296700).Text = ViewHelper.Translate(StringResources.Lookup(17161));
-		view.FindViewById<TextView>(2131296578).Text = ViewHelper.Translate(StringResources.Lookup(23617));
-		view.FindViewById<TextView>(2131296579).Text = ViewHelper.Translate(StringResources.Lookup(17393));
-		view.FindViewById<TextView>(2131296554).Text = ViewHelper.Translate(StringResources.Lookup(23650));
-		view.FindViewById<TextView>(2131296540).Text = ViewHelper.Translate(StringResources.Lookup(23565));
-		view.FindViewById<TextView>(2131296541).Text = ViewHelper.Translate(StringResources.Lookup(23716));
-		view.FindViewById<Button>(2131296438).Text = ViewHelper.Translate(StringResources.Lookup(23585));
-		view.FindViewById<Button>(2131296373).Text = ViewHelper.Translate(StringResources.Lookup(23663));
-		view.FindViewById<Button>(2131296365).Text = ViewHelper.Translate(StringResources.Lookup(23672));
-		view.FindViewById<Button>(2131296364).Text = ViewHelper.Translate(StringResources.Lookup(23597));
+		view.FindViewById<TextView>(Resource.Id.titleText).Text = ViewHelper.Translate(StringResources.Lookup(17161));
+		view.FindViewById<TextView>(Resource.Id.labelText1).Text = ViewHelper.Translate(StringResources.Lookup(23617));
+		view.FindViewById<TextView>(Resource.Id.labelText2).Text = ViewHelper.Translate(StringResources.Lookup(17393));
+		view.FindViewById<TextView>(Resource.Id.firstLabel).Text = ViewHelper.Translate(StringResources.Lookup(23650));
+		view.FindViewById<TextView>(Resource.Id.secondLabel).Text = ViewHelper.Translate(StringResources.Lookup(23565));
+		view.FindViewById<TextView>(Resource.Id.thirdLabel).Text = ViewHelper.Translate(StringResources.Lookup(23716));
+		view.FindViewById<Button>(Resource.Id.confirmButton).Text = ViewHelper.Translate(StringResources.Lookup(23585));
+		view.FindViewById<Button>(Resource.Id.allFirstButton).Text = ViewHelper.Translate(StringResources.Lookup(23663));
+		view.FindViewById<Button>(Resource.Id.allThirdButton).Text = ViewHelper.Translate(StringResources.Lookup(23672));
+		view.FindViewById<Button>(Resource.Id.allSecondButton).Text = ViewHelper.Translate(StringResources.Lookup(23597));
 	}
 
 	private void ShowTooHighError()
