@@ -41,12 +41,12 @@ class CatalogFragment : Fragment
     }
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492994, container, false);
-        Button button = (Button)view.FindViewById(2131296390);
-        Button btnCompleteDecremet = (Button)view.FindViewById(2131296438);
-        ImageButton btnnlami = (ImageButton)view.FindViewById(2131296377);
-        ImageButton btnnlamd = (ImageButton)view.FindViewById(2131296378);
-        ListView listView = (ListView)view.FindViewById(2131296748);
+        view = inflater.Inflate(Resource.Layout.fragment_catalog, container, false);
+        Button button = (Button)view.FindViewById(Resource.Id.exitButton);
+        Button btnCompleteDecremet = (Button)view.FindViewById(Resource.Id.confirmButton);
+        ImageButton btnnlami = (ImageButton)view.FindViewById(Resource.Id.btnPrevious);
+        ImageButton btnnlamd = (ImageButton)view.FindViewById(Resource.Id.btnNext);
+        ListView listView = (ListView)view.FindViewById(Resource.Id.catalogListView);
 
         button.Click += button_Click;
         btnCompleteDecremet.Click += btnComplete_Click;
@@ -59,7 +59,7 @@ class CatalogFragment : Fragment
         // With a single visit the stepping controls have nothing to do, so their container is
         // hidden.
         if (AppState2.GetFirstRecord().Items.Count == 1)
-            ((LinearLayout)view.FindViewById(2131296283)).Visibility = ViewStates.Gone;
+            ((LinearLayout)view.FindViewById(Resource.Id.navigationLayout)).Visibility = ViewStates.Gone;
 
         SetDate();
 
@@ -157,7 +157,7 @@ class CatalogFragment : Fragment
     {
         TextView tvProductId = null, tvEAN13Carton = null;
         AppState2.Item answer = AppState2.GetFirstRecord().Items[pos];
-        tvEAN13Carton = view.FindViewById<TextView>(2131296543);
+        tvEAN13Carton = view.FindViewById<TextView>(Resource.Id.infoText);
         // Cleared first because the three header parts are appended onto the current text.
         tvEAN13Carton.Text = "";
 
@@ -191,7 +191,7 @@ class CatalogFragment : Fragment
             if (TextParser.f(al.Label5))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label5, al.Description5, al.Amount5);
         }
-        ListView listView = view.FindViewById<ListView>(2131296748);
+        ListView listView = view.FindViewById<ListView>(Resource.Id.catalogListView);
         listView.Adapter = new QuantityRowAdapter(mainActivity, l);
     }
 
@@ -219,7 +219,7 @@ class CatalogFragment : Fragment
 
     private void SetLabels()
     {
-        ViewHelper.a(view, 2131296687, StringResources.Lookup(16682));
-        ViewHelper.b(view, 2131296438, StringResources.Lookup(16700));
+        ViewHelper.a(view, Resource.Id.loginText4, StringResources.Lookup(16682));
+        ViewHelper.b(view, Resource.Id.confirmButton, StringResources.Lookup(16700));
     }
 }
