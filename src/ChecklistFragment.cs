@@ -61,13 +61,13 @@ internal class ChecklistFragment : Android.App.Fragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        rootView = inflater.Inflate(2131492919, container, false);
-        rootView.FindViewById<Button>(2131296390).Click += new EventHandler(OnBackClick);
-        rootView.FindViewById<Button>(2131296392).Click += new EventHandler(OnImagesClick);
-        rootView.FindViewById<Button>(2131296428).Click += new EventHandler(OnExtraClick);
-        rootView.FindViewById<Button>(2131296424).Click += new EventHandler(OnNotesClick);
-        rootView.FindViewById<Button>(2131296439).Click += new EventHandler(OnConfirmClick);
-        ListView listView = rootView.FindViewById<ListView>(2131296732);
+        rootView = inflater.Inflate(Resource.Layout.fragment_checklist, container, false);
+        rootView.FindViewById<Button>(Resource.Id.exitButton).Click += new EventHandler(OnBackClick);
+        rootView.FindViewById<Button>(Resource.Id.checklistImagesButton).Click += new EventHandler(OnImagesClick);
+        rootView.FindViewById<Button>(Resource.Id.extraButton).Click += new EventHandler(OnExtraClick);
+        rootView.FindViewById<Button>(Resource.Id.notesButton).Click += new EventHandler(OnNotesClick);
+        rootView.FindViewById<Button>(Resource.Id.btnSend).Click += new EventHandler(OnConfirmClick);
+        ListView listView = rootView.FindViewById<ListView>(Resource.Id.checklistView);
         listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(OnItemClick);
         // The first code's rows are added before the second code's, and the list keeps that order.
         // A code rejected by TextParser.f adds no rows.
@@ -106,16 +106,16 @@ internal class ChecklistFragment : Android.App.Fragment
         // The adapter holds the same collection, so edits made in OnItemClick show after
         // NotifyDataSetChanged.
         listView.Adapter = new StatusListAdapter(activity, items);
-        rootView.FindViewById<TextView>(2131296642).Text = firstTitle;
-        rootView.FindViewById<TextView>(2131296643).Text = secondTitle;
-        rootView.FindViewById<TextView>(2131296646).Text = GetLabelForCode(firstCode);
-        rootView.FindViewById<TextView>(2131296647).Text = GetLabelForCode(secondCode);
-        rootView.FindViewById<Button>(2131296439).Text = confirmText;
+        rootView.FindViewById<TextView>(Resource.Id.firstTitleText).Text = firstTitle;
+        rootView.FindViewById<TextView>(Resource.Id.secondTitleText).Text = secondTitle;
+        rootView.FindViewById<TextView>(Resource.Id.firstLabelText).Text = GetLabelForCode(firstCode);
+        rootView.FindViewById<TextView>(Resource.Id.secondLabelText).Text = GetLabelForCode(secondCode);
+        rootView.FindViewById<Button>(Resource.Id.btnSend).Text = confirmText;
         // UpdateButtons reads rootView, so it can run only after the inflate above.
         UpdateButtons();
         ApplyLabels();
         // Runs after the labels and visibility are set, so it works with the final button state.
-        ButtonLayoutHelper.DistributeAcrossRows(rootView.FindViewById<LinearLayout>(2131296276), rootView.FindViewById<LinearLayout>(2131296277), null);
+        ButtonLayoutHelper.DistributeAcrossRows(rootView.FindViewById<LinearLayout>(Resource.Id.buttonRow1), rootView.FindViewById<LinearLayout>(Resource.Id.buttonRow2), null);
         return rootView;
     }
 
@@ -397,7 +397,7 @@ internal class ChecklistFragment : Android.App.Fragment
             index++;
         }
 
-        ((StatusListAdapter)rootView.FindViewById<ListView>(2131296732).Adapter).NotifyDataSetChanged();
+        ((StatusListAdapter)rootView.FindViewById<ListView>(Resource.Id.checklistView).Adapter).NotifyDataSetChanged();
     }
 
     /// <summary>
@@ -406,7 +406,7 @@ internal class ChecklistFragment : Android.App.Fragment
     /// </summary>
     void UpdateButtons()
     {
-        Button imagesButton = rootView.FindViewById<Button>(2131296392);
+        Button imagesButton = rootView.FindViewById<Button>(Resource.Id.checklistImagesButton);
         if (images.Count == 0)
         {
             imagesButton.SetBackgroundResource(2131230917);
@@ -416,7 +416,7 @@ internal class ChecklistFragment : Android.App.Fragment
             imagesButton.SetBackgroundResource(2131230925);
         }
 
-        Button notesButton = rootView.FindViewById<Button>(2131296424);
+        Button notesButton = rootView.FindViewById<Button>(Resource.Id.notesButton);
         // The notes button uses the same two backgrounds as the images button, chosen by
         // TextParser.e(notes).
         if ((TextParser.e(notes) == false))
@@ -428,7 +428,7 @@ internal class ChecklistFragment : Android.App.Fragment
             notesButton.SetBackgroundResource(2131230925);
         }
 
-        Button extraButton = rootView.FindViewById<Button>(2131296428);
+        Button extraButton = rootView.FindViewById<Button>(Resource.Id.extraButton);
         if (extraButton != null)
         {
             // The extra button is always hidden here, and the null check allows layouts without
@@ -631,34 +631,34 @@ internal class ChecklistFragment : Android.App.Fragment
         switch (filterMode)
         {
             case Dialogs.FilterMode.b:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(24559));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(24559));
                 break;
             case Dialogs.FilterMode.c:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(22538));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22538));
                 break;
             case Dialogs.FilterMode.d:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(22563));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22563));
                 break;
             case Dialogs.FilterMode.e:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(22581));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22581));
                 break;
             case Dialogs.FilterMode.i:
             case Dialogs.FilterMode.j:
             case Dialogs.FilterMode.k:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(22601));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22601));
                 break;
             case Dialogs.FilterMode.f:
             case Dialogs.FilterMode.g:
             case Dialogs.FilterMode.h:
-                ViewHelper.a(rootView, 2131296687, StringResources.Lookup(22632));
+                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22632));
                 break;
         }
 
-        ViewHelper.b(rootView, 2131296428, StringResources.Lookup(22660));
-        ViewHelper.b(rootView, 2131296392, StringResources.Lookup(22799));
-        rootView.FindViewById<TextView>(2131296683).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(2131296695).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(2131296684).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(2131296696).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
+        ViewHelper.b(rootView, Resource.Id.extraButton, StringResources.Lookup(22660));
+        ViewHelper.b(rootView, Resource.Id.checklistImagesButton, StringResources.Lookup(22799));
+        rootView.FindViewById<TextView>(Resource.Id.firstCodeCaption).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.firstLabelCaption).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.secondCodeCaption).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.secondLabelCaption).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
     }
 }
