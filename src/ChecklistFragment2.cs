@@ -66,22 +66,22 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	[Obsolete]
 	public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 	{
-		myContainer = inflater.Inflate(2131492985, container, false);
-		Android.Widget.TextView in_Seconda_Riga = myContainer.FindViewById<Android.Widget.TextView>(2131296698);
-		Android.Widget.TextView in_Prima_Riga = myContainer.FindViewById<Android.Widget.TextView>(2131296679);
-		Android.Widget.Button in_Avvia_Attivita = myContainer.FindViewById<Android.Widget.Button>(2131296390);
-		Android.Widget.Button buttonConfirm = myContainer.FindViewById<Android.Widget.Button>(2131296367);
-		Android.Widget.Button in_Attrezzature = myContainer.FindViewById<Android.Widget.Button>(2131296376);
-		Android.Widget.Button buttonSummary = myContainer.FindViewById<Android.Widget.Button>(2131296395);
-		Android.Widget.Button buttonDocuments = myContainer.FindViewById<Android.Widget.Button>(2131296388);
-		Android.Widget.Button buttonNavigate = myContainer.FindViewById<Android.Widget.Button>(2131296422);
-		Android.Widget.Button buttonQuantities = myContainer.FindViewById<Android.Widget.Button>(2131296434);
-		Android.Widget.Button buttonSelection = myContainer.FindViewById<Android.Widget.Button>(2131296431);
-		Android.Widget.Button buttonMaterials = myContainer.FindViewById<Android.Widget.Button>(2131296379);
-		Android.Widget.Button buttonHistory = myContainer.FindViewById<Android.Widget.Button>(2131296380);
-		Android.Widget.Button buttonPhotos = myContainer.FindViewById<Android.Widget.Button>(2131296396);
-		Android.Widget.Button buttonReadings = myContainer.FindViewById<Android.Widget.Button>(2131296394);
-		Android.Widget.Button buttonDetails = myContainer.FindViewById<Android.Widget.Button>(2131296381);
+		myContainer = inflater.Inflate(Resource.Layout.fragment_job_hub, container, false);
+		Android.Widget.TextView in_Seconda_Riga = myContainer.FindViewById<Android.Widget.TextView>(Resource.Id.headingText);
+		Android.Widget.TextView in_Prima_Riga = myContainer.FindViewById<Android.Widget.TextView>(Resource.Id.itemText);
+		Android.Widget.Button in_Avvia_Attivita = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.exitButton);
+		Android.Widget.Button buttonConfirm = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonConfirm);
+		Android.Widget.Button in_Attrezzature = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.equipmentButton);
+		Android.Widget.Button buttonSummary = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonSummary);
+		Android.Widget.Button buttonDocuments = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonDocuments);
+		Android.Widget.Button buttonNavigate = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonNavigate);
+		Android.Widget.Button buttonQuantities = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonQuantities);
+		Android.Widget.Button buttonSelection = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonSelection);
+		Android.Widget.Button buttonMaterials = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonMaterials);
+		Android.Widget.Button buttonHistory = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonHistory);
+		Android.Widget.Button buttonPhotos = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.imagesButton);
+		Android.Widget.Button buttonReadings = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonReadings);
+		Android.Widget.Button buttonDetails = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonDetails);
 
 		in_Avvia_Attivita.Click += InAvviaAttivita_Click;
 		buttonConfirm.Click += ButtonConfirm_Click;
@@ -363,7 +363,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		// Gone take up no slot.
 		// The hints go on before the spread, which detaches the hidden buttons.
 		SetButtonHints();
-		ButtonLayoutHelper.DistributeAcrossRows(myContainer.FindViewById<LinearLayout>(2131296276), myContainer.FindViewById<LinearLayout>(2131296277), myContainer.FindViewById<LinearLayout>(2131296278));
+		ButtonLayoutHelper.DistributeAcrossRows(myContainer.FindViewById<LinearLayout>(Resource.Id.buttonRow1), myContainer.FindViewById<LinearLayout>(Resource.Id.buttonRow2), myContainer.FindViewById<LinearLayout>(Resource.Id.buttonRow3));
 
 		return myContainer;
 	}
@@ -444,20 +444,20 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	{
 		if (OpenDocuments().Count == 0)
 		{
-			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = false);
+			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonDocuments).Enabled = false);
 			return;
 		}
-		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = true);
+		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonDocuments).Enabled = true);
 	}
 
 	private void OnDocumentsCompleted()
 	{
 		if (OpenDocuments().Count == 0)
 		{
-			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = false);
+			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonDocuments).Enabled = false);
 			return;
 		}
-		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296388).Enabled = true);
+		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonDocuments).Enabled = true);
 	}
 
 	private void ButtonSummary_Click(object sender, EventArgs e)
@@ -495,7 +495,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		myQuantities.Clear();
 		foreach (QuantityEntry entry in entries)
 			myQuantities.Add(entry);
-		UpdateButtonState(2131296434, myQuantities.Count);
+		UpdateButtonState(Resource.Id.buttonQuantities, myQuantities.Count);
 		RefreshDetails();
 	}
 
@@ -522,7 +522,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		myMaterials.Clear();
 		foreach (MaterialEntry entry in entries)
 			myMaterials.Add(entry);
-		UpdateButtonState(2131296379, myMaterials.Count);
+		UpdateButtonState(Resource.Id.buttonMaterials, myMaterials.Count);
 		RefreshDetails();
 	}
 
@@ -536,7 +536,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		myPhotos.Clear();
 		foreach (PhotoEntry entry in entries)
 			myPhotos.Add(entry);
-		UpdateButtonState(2131296396, myPhotos.Count);
+		UpdateButtonState(Resource.Id.imagesButton, myPhotos.Count);
 		RefreshDetails();
 	}
 
@@ -550,7 +550,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		myReadings.Clear();
 		foreach (ReadingEntry entry in entries)
 			myReadings.Add(entry);
-		UpdateButtonState(2131296394, myReadings.Count);
+		UpdateButtonState(Resource.Id.buttonReadings, myReadings.Count);
 		RefreshDetails();
 	}
 
@@ -727,10 +727,10 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	/// </summary>
 	private void SaveAndContinue(List<ElementoCheckListValorizzato> values, List<Immagine> images, string note)
 	{
-		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296367).Enabled = false);
+		myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonConfirm).Enabled = false);
 		if (!SaveAll(values, images, note))
 		{
-			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(2131296367).Enabled = true);
+			myActivity.RunOnUiThread(() => myContainer.FindViewById<Button>(Resource.Id.buttonConfirm).Enabled = true);
 			return;
 		}
 
@@ -1236,20 +1236,20 @@ internal class ChecklistFragment2 : Android.App.Fragment
 		}
 
 		// The adapter is rebuilt on every refresh rather than updated in place.
-		myContainer.FindViewById<ListView>(2131296742).Adapter = new DetailAdapter(myActivity, builder.Rows, 160, 140);
+		myContainer.FindViewById<ListView>(Resource.Id.detailListView).Adapter = new DetailAdapter(myActivity, builder.Rows, 160, 140);
 	}
 
 	private void SetButtonHints()
 	{
-		ViewHelper.SetHint(myContainer, 2131296395, StringResources.Lookup(44952));
-		ViewHelper.SetHint(myContainer, 2131296376, StringResources.Lookup(41148));
-		ViewHelper.SetHint(myContainer, 2131296388, StringResources.Lookup(44967));
-		ViewHelper.SetHint(myContainer, 2131296422, StringResources.Lookup(41097));
-		ViewHelper.SetHint(myContainer, 2131296434, StringResources.Lookup(41139));
-		ViewHelper.SetHint(myContainer, 2131296431, StringResources.Lookup(41191));
-		ViewHelper.SetHint(myContainer, 2131296379, StringResources.Lookup(43849));
-		ViewHelper.SetHint(myContainer, 2131296380, StringResources.Lookup(43948));
-		ViewHelper.SetHint(myContainer, 2131296396, StringResources.Lookup(41172));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonSummary, StringResources.Lookup(44952));
+		ViewHelper.SetHint(myContainer, Resource.Id.equipmentButton, StringResources.Lookup(41148));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonDocuments, StringResources.Lookup(44967));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonNavigate, StringResources.Lookup(41097));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonQuantities, StringResources.Lookup(41139));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonSelection, StringResources.Lookup(41191));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonMaterials, StringResources.Lookup(43849));
+		ViewHelper.SetHint(myContainer, Resource.Id.buttonHistory, StringResources.Lookup(43948));
+		ViewHelper.SetHint(myContainer, Resource.Id.imagesButton, StringResources.Lookup(41172));
 	}
 	#endregion
 
