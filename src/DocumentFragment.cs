@@ -71,17 +71,17 @@ using Structs = SelneRex.Structs;
 		[Obsolete]
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			view = inflater.Inflate(2131492978, container, false);
+			view = inflater.Inflate(Resource.Layout.fragment_document, container, false);
 
-			view.FindViewById<Button>(2131296390).Click += CmdReturn;
-			view.FindViewById<Button>(2131296384).Click += CmdAdd;
-			view.FindViewById<Button>(2131296383).Click += CmdInsertAnother;
-			view.FindViewById<Button>(2131296385).Click += CmdAddToPending;
+			view.FindViewById<Button>(Resource.Id.exitButton).Click += CmdReturn;
+			view.FindViewById<Button>(Resource.Id.addButton).Click += CmdAdd;
+			view.FindViewById<Button>(Resource.Id.insertAnotherButton).Click += CmdInsertAnother;
+			view.FindViewById<Button>(Resource.Id.addToPendingButton).Click += CmdAddToPending;
 
 			// The detail rows are built from this item, so it must be found for the given
 			// operation and detail ids before CompleteProspettive runs.
 			AppState2.Item item = AppState2.FindItem(_IdOp, _IdDettaglio);
-			view.FindViewById<TextView>(2131296679).Text = ViewHelper.Localize(StringResources.Lookup(24546)) + StringResources.Lookup(24553) + item.Description;
+			view.FindViewById<TextView>(Resource.Id.itemText).Text = ViewHelper.Localize(StringResources.Lookup(24546)) + StringResources.Lookup(24553) + item.Description;
 			// CompleteProspettive writes into the list view of the inflated layout, so it must run
 			// after Inflate has set view.
 			CompleteProspettive(item);
@@ -358,7 +358,7 @@ using Structs = SelneRex.Structs;
 				builder.AddRow (ViewHelper.Localize (StringResources.Lookup (21843)), item.Remarks, false);
 			}
 
-			ListView listView = view.FindViewById<ListView> (2131296742);
+			ListView listView = view.FindViewById<ListView> (Resource.Id.detailListView);
 			// The two numbers are passed as they stand to DetailAdapter together with the rows
 			// collected above.
 			listView.Adapter = new DetailAdapter (currentActivity, builder.Rows, 180, 140);
@@ -372,15 +372,15 @@ using Structs = SelneRex.Structs;
 			// every theme.
 			if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.Dark)
 			{
-				ViewHelper.SetText(view, 2131296698, StringResources.Lookup(20783));
+				ViewHelper.SetText(view, Resource.Id.headingText, StringResources.Lookup(20783));
 			}
 			else
 			{
-				ViewHelper.SetText(view, 2131296698, StringResources.Lookup(20821));
+				ViewHelper.SetText(view, Resource.Id.headingText, StringResources.Lookup(20821));
 			}
-			ViewHelper.SetButtonText(view, 2131296385, StringResources.Lookup(20840));
-			ViewHelper.SetButtonText(view, 2131296383, StringResources.Lookup(20891));
-			ViewHelper.SetButtonText(view, 2131296384, StringResources.Lookup(20864));
+			ViewHelper.SetButtonText(view, Resource.Id.addToPendingButton, StringResources.Lookup(20840));
+			ViewHelper.SetButtonText(view, Resource.Id.insertAnotherButton, StringResources.Lookup(20891));
+			ViewHelper.SetButtonText(view, Resource.Id.addButton, StringResources.Lookup(20864));
 		}
 		#endregion
 	}
