@@ -41,50 +41,50 @@ class InvoiceFormFragment : Fragment
 	[Obsolete]
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 	{
-		this.view = inflater.Inflate(2131492993, container, false);
-		Button backButton = this.view.FindViewById<Button>(2131296390);
+		this.view = inflater.Inflate(Resource.Layout.fragment_invoice_form, container, false);
+		Button backButton = this.view.FindViewById<Button>(Resource.Id.exitButton);
 		backButton.Click += this.OnBackClick;
-		Button chooseCodeButton = this.view.FindViewById<Button>(2131296445);
+		Button chooseCodeButton = this.view.FindViewById<Button>(Resource.Id.chooseCodeButton);
 		chooseCodeButton.Click += this.OnChooseCodeClick;
-		Button imagesButton = this.view.FindViewById<Button>(2131296396);
+		Button imagesButton = this.view.FindViewById<Button>(Resource.Id.imagesButton);
 		imagesButton.Click += this.OnImagesClick;
-		Button confirmButton = this.view.FindViewById<Button>(2131296438);
+		Button confirmButton = this.view.FindViewById<Button>(Resource.Id.confirmButton);
 		confirmButton.Click += this.OnConfirmClick;
-		ImageButton previousDayButton = this.view.FindViewById<ImageButton>(2131296374);
+		ImageButton previousDayButton = this.view.FindViewById<ImageButton>(Resource.Id.previousDayButton);
 		previousDayButton.Click += this.OnPreviousDayClick;
-		ImageButton nextDayButton = this.view.FindViewById<ImageButton>(2131296375);
+		ImageButton nextDayButton = this.view.FindViewById<ImageButton>(Resource.Id.nextDayButton);
 		nextDayButton.Click += this.OnNextDayClick;
-		Button scanButton = this.view.FindViewById<Button>(2131296440);
+		Button scanButton = this.view.FindViewById<Button>(Resource.Id.btnScan);
 		scanButton.Click += this.OnScanClick;
 		// With exactly one code available it is preselected, so the user does not have to open the
 		// chooser.
 		if (Dialogs.ae(FeatureFlags.ItemKind.Note).Count == 1)
 		{
 			this.selectedCode = Dialogs.ae(FeatureFlags.ItemKind.Note)[0].Codice;
-			this.view.FindViewById<TextView>(2131296648).Text = Dialogs.af(FeatureFlags.ItemKind.Note, this.selectedCode);
+			this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.af(FeatureFlags.ItemKind.Note, this.selectedCode);
 		}
 		// The date fields start at today. Day, month and year sit in separate fields and are
 		// re-read and validated on every use.
-		this.view.FindViewById<EditText>(2131296865).Text = (DateTime.Today.Day).ToString();
-		this.view.FindViewById<EditText>(2131296871).Text = (DateTime.Today.Month).ToString();
-		this.view.FindViewById<EditText>(2131296857).Text = (DateTime.Today.Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (DateTime.Today.Day).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (DateTime.Today.Month).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (DateTime.Today.Year).ToString();
 		// One scanner is created per view and reused for every scan press.
 		this.scanner = new ZXing.Mobile.MobileBarcodeScanner();
 		// List mode hides the image button and its labels. UpdateImageCount skips the count label
 		// in that mode.
 		if (this.imageMode == FeatureFlags.ViewMode.List)
 		{
-			this.view.FindViewById<Button>(2131296396).Visibility = ViewStates.Gone;
-			this.view.FindViewById<TextView>(2131296574).Visibility = ViewStates.Gone;
-			this.view.FindViewById<TextView>(2131296615).Visibility = ViewStates.Gone;
+			this.view.FindViewById<Button>(Resource.Id.imagesButton).Visibility = ViewStates.Gone;
+			this.view.FindViewById<TextView>(Resource.Id.imagesLabel).Visibility = ViewStates.Gone;
+			this.view.FindViewById<TextView>(Resource.Id.imageCountText).Visibility = ViewStates.Gone;
 		}
 		// List mode hides the scan button and the number field. The number then reads as whatever
 		// the hidden field holds, and it is not required.
 		if (this.numberMode == FeatureFlags.ViewMode.List)
 		{
-			this.view.FindViewById<Button>(2131296440).Visibility = ViewStates.Gone;
-			this.view.FindViewById<TextView>(2131296566).Visibility = ViewStates.Gone;
-			this.view.FindViewById<EditText>(2131296866).Visibility = ViewStates.Gone;
+			this.view.FindViewById<Button>(Resource.Id.btnScan).Visibility = ViewStates.Gone;
+			this.view.FindViewById<TextView>(Resource.Id.numberLabel).Visibility = ViewStates.Gone;
+			this.view.FindViewById<EditText>(Resource.Id.numberField).Visibility = ViewStates.Gone;
 		}
 		this.UpdateImageCount();
 		this.ApplyTranslations();
@@ -109,7 +109,7 @@ class InvoiceFormFragment : Fragment
 	private void OnCodeChosen(string code)
 	{
 		this.selectedCode = code;
-		this.view.FindViewById<TextView>(2131296648).Text = Dialogs.af(FeatureFlags.ItemKind.Note, code);
+		this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.af(FeatureFlags.ItemKind.Note, code);
 	}
 
 	private void OnImagesClick(object sender, EventArgs e)
@@ -140,13 +140,13 @@ class InvoiceFormFragment : Fragment
 		}
 		// Safe to build only because IsDateValid passed. The DateTime constructor throws on an
 		// impossible day, such as 31 in a 30-day month.
-		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(2131296857).Text), TextParser.bfj(this.view.FindViewById<EditText>(2131296871).Text), TextParser.bfj(this.view.FindViewById<EditText>(2131296865).Text));
+		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
 		// All three fields come from the same shifted date, so month and year roll over. For
 		// example, 1/3/2024 becomes 29/2/2024, and 1/1/2000 becomes 31/12/1999, which IsDateValid
 		// then rejects on the next press.
-		this.view.FindViewById<EditText>(2131296865).Text = (dateTime.AddDays(-1.0).Day).ToString();
-		this.view.FindViewById<EditText>(2131296871).Text = (dateTime.AddDays(-1.0).Month).ToString();
-		this.view.FindViewById<EditText>(2131296857).Text = (dateTime.AddDays(-1.0).Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (dateTime.AddDays(-1.0).Day).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (dateTime.AddDays(-1.0).Month).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (dateTime.AddDays(-1.0).Year).ToString();
 	}
 
 	private void OnNextDayClick(object sender, EventArgs e)
@@ -155,21 +155,21 @@ class InvoiceFormFragment : Fragment
 		{
 			return;
 		}
-		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(2131296857).Text), TextParser.bfj(this.view.FindViewById<EditText>(2131296871).Text), TextParser.bfj(this.view.FindViewById<EditText>(2131296865).Text));
+		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
 		// Same rollover as the previous-day case: 31/12/2024 becomes 1/1/2025. Moving past 2100
 		// leaves a date that later validation refuses.
-		this.view.FindViewById<EditText>(2131296865).Text = (dateTime.AddDays(1.0).Day).ToString();
-		this.view.FindViewById<EditText>(2131296871).Text = (dateTime.AddDays(1.0).Month).ToString();
-		this.view.FindViewById<EditText>(2131296857).Text = (dateTime.AddDays(1.0).Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (dateTime.AddDays(1.0).Day).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (dateTime.AddDays(1.0).Month).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (dateTime.AddDays(1.0).Year).ToString();
 	}
 
 	private void OnConfirmClick(object sender, EventArgs e)
 	{
-		string text = this.view.FindViewById<EditText>(2131296873).Text;
-		int year = TextParser.bfj(this.view.FindViewById<EditText>(2131296857).Text);
-		int day = TextParser.bfj(this.view.FindViewById<EditText>(2131296865).Text);
-		int number = TextParser.bfj(this.view.FindViewById<EditText>(2131296866).Text);
-		int month = TextParser.bfj(this.view.FindViewById<EditText>(2131296871).Text);
+		string text = this.view.FindViewById<EditText>(Resource.Id.textField).Text;
+		int year = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
+		int day = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
+		int number = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.numberField).Text);
+		int month = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
 		if (!TextParser.e(this.selectedCode))
 		{
 			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17268)));
@@ -233,7 +233,7 @@ class InvoiceFormFragment : Fragment
 		}
 		if ((num != 0))
 		{
-			this.view.FindViewById<EditText>(2131296866).Text = num.ToString();
+			this.view.FindViewById<EditText>(Resource.Id.numberField).Text = num.ToString();
 			// The toast is marshalled onto the UI thread through the activity.
 			this.activity.RunOnUiThread(new Action(this.ShowScanToast));
 		}
@@ -241,9 +241,9 @@ class InvoiceFormFragment : Fragment
 
 	private bool IsDateValid()
 	{
-		byte day = TextParser.bfl(this.view.FindViewById<EditText>(2131296865).Text);
-		byte month = TextParser.bfl(this.view.FindViewById<EditText>(2131296871).Text);
-		short year = TextParser.bfi(this.view.FindViewById<EditText>(2131296857).Text);
+		byte day = TextParser.bfl(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
+		byte month = TextParser.bfl(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
+		short year = TextParser.bfi(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
 		// The && chain short-circuits, so month is range-checked before DaysInMonth, which throws
 		// for a month outside 1 to 12. Years are held to 2000 through 2100.
 		return day >= 1 && (month >= 1 && (year <= 2100 && (year >= 2000 && (month <= 12 && day <= DateTime.DaysInMonth(year, month)))));
@@ -256,25 +256,25 @@ class InvoiceFormFragment : Fragment
 			if (this.images.Count == 0)
 			{
 				// An empty list shows a text label instead of "0".
-				this.view.FindViewById<TextView>(2131296615).Text = ViewHelper.a(StringResources.Lookup(23897)).ToUpper();
+				this.view.FindViewById<TextView>(Resource.Id.imageCountText).Text = ViewHelper.a(StringResources.Lookup(23897)).ToUpper();
 				return;
 			}
-			this.view.FindViewById<TextView>(2131296615).Text = this.images.Count.ToString();
+			this.view.FindViewById<TextView>(Resource.Id.imageCountText).Text = this.images.Count.ToString();
 		}
 	}
 
 	private void ApplyTranslations()
 	{
-		ViewHelper.a(this.view, 2131296687, StringResources.Lookup(24042));
-		ViewHelper.b(this.view, 2131296438, StringResources.Lookup(22691));
-		ViewHelper.b(this.view, 2131296445, StringResources.Lookup(24158));
-		ViewHelper.b(this.view, 2131296396, StringResources.Lookup(24168));
-		ViewHelper.b(this.view, 2131296440, StringResources.Lookup(22804));
-		ViewHelper.a(this.view, 2131296648, StringResources.Lookup(22829));
-		ViewHelper.a(this.view, 2131296574, StringResources.Lookup(22786));
-		ViewHelper.a(this.view, 2131296697, StringResources.Lookup(24181));
-		ViewHelper.a(this.view, 2131296594, StringResources.Lookup(22822));
-		ViewHelper.a(this.view, 2131296556, StringResources.Lookup(22746));
+		ViewHelper.a(this.view, Resource.Id.loginText4, StringResources.Lookup(24042));
+		ViewHelper.b(this.view, Resource.Id.confirmButton, StringResources.Lookup(22691));
+		ViewHelper.b(this.view, Resource.Id.chooseCodeButton, StringResources.Lookup(24158));
+		ViewHelper.b(this.view, Resource.Id.imagesButton, StringResources.Lookup(24168));
+		ViewHelper.b(this.view, Resource.Id.btnScan, StringResources.Lookup(22804));
+		ViewHelper.a(this.view, Resource.Id.noteCodeText, StringResources.Lookup(22829));
+		ViewHelper.a(this.view, Resource.Id.imagesLabel, StringResources.Lookup(22786));
+		ViewHelper.a(this.view, Resource.Id.groupText, StringResources.Lookup(24181));
+		ViewHelper.a(this.view, Resource.Id.dateLabel, StringResources.Lookup(22822));
+		ViewHelper.a(this.view, Resource.Id.codeLabel, StringResources.Lookup(22746));
 	}
 
 	private async void OnScanClick(object sender, EventArgs e)
