@@ -66,16 +66,16 @@ class PhotoGalleryFragment : Android.App.Fragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        rootView = inflater.Inflate(2131492989, container, false);
+        rootView = inflater.Inflate(Resource.Layout.fragment_photo_gallery, container, false);
 
-        Button btnBack = rootView.FindViewById<Button>(2131296390);
-        Button btnTakePhoto = rootView.FindViewById<Button>(2131296425);
-        Button btnSave = rootView.FindViewById<Button>(2131296438);
-        Button btnExternalCamera = rootView.FindViewById<Button>(2131296427);
-        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(2131296377);
-        ImageButton btnNext = rootView.FindViewById<ImageButton>(2131296378);
-        Button btnStopWatch = rootView.FindViewById<Button>(2131296443);
-        ListView listView = rootView.FindViewById<ListView>(2131296749);
+        Button btnBack = rootView.FindViewById<Button>(Resource.Id.exitButton);
+        Button btnTakePhoto = rootView.FindViewById<Button>(Resource.Id.btnTakePhoto);
+        Button btnSave = rootView.FindViewById<Button>(Resource.Id.confirmButton);
+        Button btnExternalCamera = rootView.FindViewById<Button>(Resource.Id.btnExternalCamera);
+        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(Resource.Id.btnPrevious);
+        ImageButton btnNext = rootView.FindViewById<ImageButton>(Resource.Id.btnNext);
+        Button btnStopWatch = rootView.FindViewById<Button>(Resource.Id.btnStopWatch);
+        ListView listView = rootView.FindViewById<ListView>(Resource.Id.listView);
 
         btnBack.Click += OnBackClick;
         btnExternalCamera.Click += OnExternalCameraClick;
@@ -333,13 +333,13 @@ class PhotoGalleryFragment : Android.App.Fragment
             return;
         }
 
-        Button btnBack = rootView.FindViewById<Button>(2131296390);
-        Button btnTakePhoto = rootView.FindViewById<Button>(2131296425);
-        Button btnSave = rootView.FindViewById<Button>(2131296438);
-        Button btnExternalCamera = rootView.FindViewById<Button>(2131296427);
-        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(2131296377);
-        ImageButton btnNext = rootView.FindViewById<ImageButton>(2131296378);
-        Button btnStopWatch = rootView.FindViewById<Button>(2131296443);
+        Button btnBack = rootView.FindViewById<Button>(Resource.Id.exitButton);
+        Button btnTakePhoto = rootView.FindViewById<Button>(Resource.Id.btnTakePhoto);
+        Button btnSave = rootView.FindViewById<Button>(Resource.Id.confirmButton);
+        Button btnExternalCamera = rootView.FindViewById<Button>(Resource.Id.btnExternalCamera);
+        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(Resource.Id.btnPrevious);
+        ImageButton btnNext = rootView.FindViewById<ImageButton>(Resource.Id.btnNext);
+        Button btnStopWatch = rootView.FindViewById<Button>(Resource.Id.btnStopWatch);
 
         if (watching)
         {
@@ -460,13 +460,13 @@ class PhotoGalleryFragment : Android.App.Fragment
 
     private void OnStopWatchClick(object sender, System.EventArgs e)
     {
-        Android.Widget.Button btnBack = rootView.FindViewById<Android.Widget.Button>(2131296390);
-        Android.Widget.Button btnSave = rootView.FindViewById<Android.Widget.Button>(2131296438);
-        Android.Widget.Button btnExternalCamera = rootView.FindViewById<Android.Widget.Button>(2131296427);
-        Android.Widget.Button btnTakePhoto = rootView.FindViewById<Android.Widget.Button>(2131296425);
-        Android.Widget.ImageButton btnPrevious = rootView.FindViewById<Android.Widget.ImageButton>(2131296377);
-        Android.Widget.ImageButton btnNext = rootView.FindViewById<Android.Widget.ImageButton>(2131296378);
-        Android.Widget.Button btnStopWatch = rootView.FindViewById<Android.Widget.Button>(2131296443);
+        Android.Widget.Button btnBack = rootView.FindViewById<Android.Widget.Button>(Resource.Id.exitButton);
+        Android.Widget.Button btnSave = rootView.FindViewById<Android.Widget.Button>(Resource.Id.confirmButton);
+        Android.Widget.Button btnExternalCamera = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnExternalCamera);
+        Android.Widget.Button btnTakePhoto = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnTakePhoto);
+        Android.Widget.ImageButton btnPrevious = rootView.FindViewById<Android.Widget.ImageButton>(Resource.Id.btnPrevious);
+        Android.Widget.ImageButton btnNext = rootView.FindViewById<Android.Widget.ImageButton>(Resource.Id.btnNext);
+        Android.Widget.Button btnStopWatch = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnStopWatch);
 
         if (watchTimer != null)
         {
@@ -543,7 +543,7 @@ class PhotoGalleryFragment : Android.App.Fragment
 
         ItemInfo item = items[currentIndex];
 
-        Android.Widget.TextView textView = rootView.FindViewById<Android.Widget.TextView>(2131296543);
+        Android.Widget.TextView textView = rootView.FindViewById<Android.Widget.TextView>(Resource.Id.infoText);
 
         textView.Text = "";
 
@@ -584,15 +584,15 @@ class PhotoGalleryFragment : Android.App.Fragment
                         }
         }
 
-        rootView.FindViewById<Android.Widget.ListView>(2131296749).Adapter = new RemovableItemAdapter(mainActivity, photoEntries);
+        rootView.FindViewById<Android.Widget.ListView>(Resource.Id.listView).Adapter = new RemovableItemAdapter(mainActivity, photoEntries);
     }
 
     private void ApplyTexts()
     {
-        ViewHelper.SetText(rootView, 2131296687, StringResources.Lookup(21961));
+        ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(21961));
 
-        ViewHelper.SetButtonText(rootView, 2131296438, StringResources.Lookup(22066));
-        ViewHelper.SetButtonText(rootView, 2131296425, StringResources.Lookup(22078));
+        ViewHelper.SetButtonText(rootView, Resource.Id.confirmButton, StringResources.Lookup(22066));
+        ViewHelper.SetButtonText(rootView, Resource.Id.btnTakePhoto, StringResources.Lookup(22078));
     }
 
     private void ShowCameraUnavailable()
