@@ -37,7 +37,7 @@ class ConfirmDialog : DialogFragment
         btnConferma.Text = ViewHelper.Localize(StringResources.Lookup(12346));
         view.FindViewById<TextView>(Resource.Id.textviewInformazioni).Text = testo;
         //You can control your dialog fragment while clicking ouside
-        Dialog.Window.SetLayout(-2, -2);
+        Dialog.Window.SetLayout(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         //setta sfondo trasparete
         Dialog.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));

@@ -58,7 +58,7 @@ class DetailDialog : DialogFragment
         view.FindViewById<TextView>(Resource.Id.lblTitolo).Text = ViewHelper.Localize(StringResources.Lookup(14321));
 
         //You can control your dialog fragment while clicking ouside
-        Dialog.Window.SetLayout(-2, -2);
+        Dialog.Window.SetLayout(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         Dialog.SetCanceledOnTouchOutside(false);
 

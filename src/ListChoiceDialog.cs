@@ -55,7 +55,7 @@ class ListChoiceDialog : DialogFragment
         listViewCustomCode.Adapter = new CaptionAdapter(context, list);
 
         //You can control your dialog fragment while clicking ouside
-        Dialog.Window.SetLayout(-2, -2);
+        Dialog.Window.SetLayout(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         //set sfondo trasparete
         Dialog.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));

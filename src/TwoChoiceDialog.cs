@@ -49,7 +49,7 @@ class TwoChoiceDialog : DialogFragment
         btnAnnulla.Text = ViewHelper.Localize(StringResources.Lookup(12687));
 
         //You can control your dialog fragment while clicking ouside
-        Dialog.Window.SetLayout(-2, -2);
+        Dialog.Window.SetLayout(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         //setta sfondo trasparete
         Dialog.Window.SetBackgroundDrawable(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));
