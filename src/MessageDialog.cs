@@ -17,8 +17,8 @@ internal class MessageDialog : DialogFragment
     private Activity context;
     View view;
     Button btnConferma;
-    string testo = "";
-    string button = "";
+    string titolo = "";
+    string messaggio = "";
     #endregion
 
 
@@ -26,9 +26,8 @@ internal class MessageDialog : DialogFragment
     public MessageDialog(Activity activity, string titolo, string messaggio)
     {
         context = activity;
-        testo = titolo;
-        // The third argument is the body text shown in txtInformazione, not a button label.
-        button = messaggio;
+        this.titolo = titolo;
+        this.messaggio = messaggio;
     }
 
 
@@ -37,8 +36,8 @@ internal class MessageDialog : DialogFragment
         view = inflater.Inflate(Resource.Layout.dialog_info, container, true);
         // Scrolling lets a long message be read inside the fixed-size window set in OnResume.
         view.FindViewById<TextView>(Resource.Id.txtInformazione).MovementMethod = new Android.Text.Method.ScrollingMovementMethod();
-        view.FindViewById<TextView>(Resource.Id.lblTitolo).Text = testo;
-        view.FindViewById<TextView>(Resource.Id.txtInformazione).Text = button;
+        view.FindViewById<TextView>(Resource.Id.lblTitolo).Text = titolo;
+        view.FindViewById<TextView>(Resource.Id.txtInformazione).Text = messaggio;
         btnConferma = view.FindViewById<Button>(Resource.Id.btnDismiss);
         btnConferma.Click += Dismiss_Click;
         return view;
