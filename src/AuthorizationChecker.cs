@@ -14,16 +14,16 @@ internal class AuthorizationChecker
 		builder.AddString(StringResources.Lookup(58841), AppState.cr);
 		builder.AddString(StringResources.Lookup(58133), AppState.cp);
 		builder.AddInt32(StringResources.Lookup(58155), id);
-		byte[] array = new byte[0];
-		if (!Dialogs.a(builder.Serialize(), ref array))
+		byte[] response = new byte[0];
+		if (!Dialogs.a(builder.Serialize(), ref response))
 		{
 			return false;
 		}
-		if (array.Length == 0)
+		if (response.Length == 0)
 		{
 			return false;
 		}
-		RecordReader reader = new RecordReader(array);
+		RecordReader reader = new RecordReader(response);
 		// When the reply holds more than one block, the last one wins.
 		while (reader.ReadNextBlock())
 		{

@@ -16,9 +16,9 @@ internal class ChecklistExporter
 		// The section starts at the default label. Once any element matches the 5397 value it
 		// switches to that value and stays there for the rest of the loop.
 		string section = StringResources.Lookup(7042);
-		foreach (SelneRex.Structs.ElementoCheckListValorizzato current in checklist)
+		foreach (SelneRex.Structs.ElementoCheckListValorizzato element in checklist)
 		{
-			if (current.MotriceRimorchio == StringResources.Lookup(5397))
+			if (element.MotriceRimorchio == StringResources.Lookup(5397))
 			{
 				section = StringResources.Lookup(5397);
 			}
@@ -41,8 +41,8 @@ internal class ChecklistExporter
 		// response bytes are ignored.
 		if (Dialogs.ab(activity))
 		{
-			byte[] array = new byte[0];
-			if (Dialogs.a(builder.Serialize(), ref array))
+			byte[] response = new byte[0];
+			if (Dialogs.a(builder.Serialize(), ref response))
 			{
 				// Pictures are deleted only after the data has been sent or written. On failure
 				// they are kept so the user can retry.

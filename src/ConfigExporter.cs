@@ -12,9 +12,9 @@ internal class ConfigExporter
 		builder.AddString(StringResources.Lookup(60289), AppState.cr);
 		builder.AddString(StringResources.Lookup(60305), AppState.cp);
 		builder.AddInt32(StringResources.Lookup(60312), id);
-		byte[] array = new byte[0];
+		byte[] response = new byte[0];
 		// The && chain short-circuits, so nothing is written unless the request succeeded and
 		// returned bytes.
-		return Dialogs.a(builder.Serialize(), ref array) && array.Length != 0 && SelneRex.Classi.FileRW.WriteAllBytes(StringResources.Lookup(60327), array);
+		return Dialogs.a(builder.Serialize(), ref response) && response.Length != 0 && SelneRex.Classi.FileRW.WriteAllBytes(StringResources.Lookup(60327), response);
 	}
 }

@@ -18,17 +18,17 @@ internal class ProjectSync
 		builder.AddString(StringResources.Lookup(4116), AppState.cr);
 		builder.AddString(StringResources.Lookup(4131), AppState.cp);
 		builder.AddInt32(StringResources.Lookup(4137), id);
-		byte[] array = new byte[0];
-		if (!Dialogs.a(builder.Serialize(), ref array))
+		byte[] response = new byte[0];
+		if (!Dialogs.a(builder.Serialize(), ref response))
 		{
 			return false;
 		}
 		// The list is cleared only after a successful request. Each call replaces the old list and
 		// never appends to it.
 		this.projects.Clear();
-		if (array.Length != 0)
+		if (response.Length != 0)
 		{
-			RecordReader reader = new RecordReader(array);
+			RecordReader reader = new RecordReader(response);
 			while (reader.ReadNextBlock())
 			{
 				ProjectSync.ProjectRecord item = default(ProjectSync.ProjectRecord);
@@ -73,12 +73,12 @@ internal class ProjectSync
 				// Sections and attachments start as empty lists, never null, so callers can
 				// iterate without checks.
 				item.Sections = new List<ProjectSync.ProjectSection>(0);
-				byte[] array2 = reader.GetBytes(StringResources.Lookup(64462));
+				byte[] sectionData = reader.GetBytes(StringResources.Lookup(64462));
 				// Sections nest item records inside their own blob. Each level is read with its
 				// own reader.
-				if (array2.Length != 0)
+				if (sectionData.Length != 0)
 				{
-					RecordReader sectionReader = new RecordReader(array2);
+					RecordReader sectionReader = new RecordReader(sectionData);
 					while (sectionReader.ReadNextBlock())
 					{
 						ProjectSync.ProjectSection section = default(ProjectSync.ProjectSection);
@@ -95,10 +95,10 @@ internal class ProjectSync
 						section.Caption = sectionReader.GetString2(StringResources.Lookup(62084));
 						section.Owner = sectionReader.GetString2(StringResources.Lookup(62120));
 						section.Items = new List<ProjectSync.SectionItem>(0);
-						byte[] array3 = sectionReader.GetBytes(StringResources.Lookup(62149));
-						if (array3.Length != 0)
+						byte[] itemData = sectionReader.GetBytes(StringResources.Lookup(62149));
+						if (itemData.Length != 0)
 						{
-							RecordReader itemReader = new RecordReader(array3);
+							RecordReader itemReader = new RecordReader(itemData);
 							while (itemReader.ReadNextBlock())
 							{
 								ProjectSync.SectionItem sectionItem = default(ProjectSync.SectionItem);
@@ -137,13 +137,13 @@ internal class ProjectSync
 				// other notes for which TextParser.e is false on their kind, skipping ids already
 				// taken.
 				item.Attachments = new List<ProjectSync.ProjectNote>(0);
-				byte[] array4 = reader.GetBytes(StringResources.Lookup(51908));
-				if (array4.Length != 0)
+				byte[] noteData = reader.GetBytes(StringResources.Lookup(51908));
+				if (noteData.Length != 0)
 				{
 					// Ids taken in the first pass go here so the second pass does not add the same
 					// note twice.
-					List<string> list = new List<string>(0);
-					RecordReader noteReader = new RecordReader(array4);
+					List<string> takenIds = new List<string>(0);
+					RecordReader noteReader = new RecordReader(noteData);
 					while (noteReader.ReadNextBlock())
 					{
 						ProjectSync.ProjectNote note = default(ProjectSync.ProjectNote);
@@ -154,13 +154,13 @@ internal class ProjectSync
 						note.Path = noteReader.GetString2(StringResources.Lookup(64313));
 						if (note.Kind == AppState.currentKey)
 						{
-							list.Add(note.Id);
+							takenIds.Add(note.Id);
 							item.Attachments.Add(note);
 						}
 					}
 					// A new reader is needed because the first one has already reached the end of
 					// the blob.
-					RecordReader otherNoteReader = new RecordReader(array4);
+					RecordReader otherNoteReader = new RecordReader(noteData);
 					while (otherNoteReader.ReadNextBlock())
 					{
 						ProjectSync.ProjectNote otherNote = default(ProjectSync.ProjectNote);
@@ -169,7 +169,7 @@ internal class ProjectSync
 						otherNote.Kind = otherNoteReader.GetString2(StringResources.Lookup(51958));
 						otherNote.Caption = otherNoteReader.GetString2(StringResources.Lookup(60646));
 						otherNote.Path = otherNoteReader.GetString2(StringResources.Lookup(64313));
-						if (!TextParser.e(otherNote.Kind) && !list.Contains(otherNote.Id))
+						if (!TextParser.e(otherNote.Kind) && !takenIds.Contains(otherNote.Id))
 						{
 							item.Attachments.Add(otherNote);
 						}
