@@ -106,16 +106,16 @@ class ItemListLoader2
         item.Coating = reader.GetString2(StringResources.Lookup(4478));
         item.Grade = reader.GetString2(StringResources.Lookup(4500));
         // The short IDs are widened to int. Negative values keep their sign.
-        item.CategoryId = (int)reader.GetInt16(StringResources.Lookup(4429));
+        item.CategoryId = reader.GetInt16(StringResources.Lookup(4429));
         item.Location = reader.GetString2(StringResources.Lookup(4453));
         item.Bin = reader.GetString2(StringResources.Lookup(4777));
-        item.GroupId = (int)reader.GetInt16(StringResources.Lookup(4806));
+        item.GroupId = reader.GetInt16(StringResources.Lookup(4806));
         item.Vendor = reader.GetString2(StringResources.Lookup(4626));
         item.VendorCode = reader.GetString2(StringResources.Lookup(4647));
-        item.ColorId = (int)reader.GetInt16(StringResources.Lookup(5863));
+        item.ColorId = reader.GetInt16(StringResources.Lookup(5863));
         item.Origin = reader.GetString2(StringResources.Lookup(5885));
         item.Region = reader.GetString2(StringResources.Lookup(4576));
-        item.LevelId = (int)reader.GetInt16(StringResources.Lookup(4602));
+        item.LevelId = reader.GetInt16(StringResources.Lookup(4602));
         item.Batch = reader.GetString2(StringResources.Lookup(5910));
         item.Remark = reader.GetString2(StringResources.Lookup(5939));
         item.Tag = summary;
@@ -123,8 +123,8 @@ class ItemListLoader2
         item.Zone = reader.GetString2(StringResources.Lookup(6017));
         item.Note = reader.GetString2(StringResources.Lookup(4241));
         item.Aisle = reader.GetString2(StringResources.Lookup(4668));
-        item.QuantityCount = (int)reader.GetInt16(StringResources.Lookup(4689));
-        item.StockCount = (int)reader.GetInt16(StringResources.Lookup(4554));
+        item.QuantityCount = reader.GetInt16(StringResources.Lookup(4689));
+        item.StockCount = reader.GetInt16(StringResources.Lookup(4554));
         this.items.Add(item);
     }
 
