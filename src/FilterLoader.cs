@@ -7,19 +7,18 @@ internal class FilterLoader {
     /// </summary>
     public bool LoadFilters()
     {
-        byte[] data = default(byte[]);
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(49541), StringResources.Lookup(49557));
         builder.AddString(StringResources.Lookup(49592), AppState.DeviceId);
         builder.AddString(StringResources.Lookup(49600), AppState.UserId);
         builder.AddString(StringResources.Lookup(49608), AppState.CompanyId);
-        byte[] data2 = new byte[0];
-        if (!Dialogs.SendRequest(builder.Serialize(), ref data2))
+        byte[] response = new byte[0];
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
         {
             return false;
         }
 
-        if (data2.Length == 0)
+        if (response.Length == 0)
         {
             return false;
         }
@@ -27,7 +26,7 @@ internal class FilterLoader {
         // The list is cleared only after a non-empty reply arrives, so a failed download keeps the
         // old contacts.
         FeatureFlags.ContactRecords.Clear();
-        RecordReader reader = new RecordReader(data2);
+        RecordReader reader = new RecordReader(response);
         while (reader.ReadNextBlock())
         {
             FeatureFlags.ContactRecord item = default(FeatureFlags.ContactRecord);
@@ -49,10 +48,10 @@ internal class FilterLoader {
             // meet a null list.
             item.Tags = new List<FeatureFlags.TagRecord>();
             // Tags come as a nested block stream inside a byte field; a zero length means no tags.
-            data = reader.GetBytes(StringResources.Lookup(49841));
-            if (data.Length != 0)
+            byte[] tagData = reader.GetBytes(StringResources.Lookup(49841));
+            if (tagData.Length != 0)
             {
-                RecordReader tagReader = new RecordReader(data);
+                RecordReader tagReader = new RecordReader(tagData);
                 while (tagReader.ReadNextBlock())
                 {
                     item.Tags.Add(new FeatureFlags.TagRecord

@@ -54,7 +54,6 @@ internal class ImageExporter {
     /// </summary>
     public bool ExportPackage(Activity activity, short kind, short sequence, string reference, bool hasFirstImage, Bitmap firstImage, string firstImageName, bool hasSecondImage, Bitmap secondImage, string secondImageName, bool hasThirdImage, Bitmap thirdImage, string thirdImageName, string origin, string destination, List<ExportEntry> entries)
     {
-        Guid fileId = default(Guid);
         RecordBuilder builder = new RecordBuilder();
         // Keys are registered once with fixed value kinds before any row is filled, so each row
         // carries the same columns in the same order.
@@ -117,7 +116,7 @@ internal class ImageExporter {
         envelope.AddBytes(StringResources.Lookup(49352), builder.Serialize());
         // A fresh GUID per export gives each package its own file name, so earlier packages
         // waiting for upload are not overwritten.
-        fileId = Guid.NewGuid();
+        Guid fileId = Guid.NewGuid();
         if (!FileRW.WriteAllBytes(string.Concat(fileId.ToString(), StringResources.Lookup(52704)), envelope.Serialize()))
         {
             return false;

@@ -11,7 +11,6 @@ internal class ReportArchiver {
     /// </summary>
     public bool ArchiveReport(Activity activity, string code, string description, List<ElementoCheckListValorizzato> items, List<Immagine> images, string note)
     {
-        Guid guid = default(Guid);
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(51440), StringResources.Lookup(51460));
         builder.AddString(StringResources.Lookup(51485), AppState.DeviceId);
@@ -27,7 +26,7 @@ internal class ReportArchiver {
         builder.AddBytes(StringResources.Lookup(50613), ChecklistSerializer.BuildChecklistBytes(items));
         builder.AddBytes(StringResources.Lookup(50663), Dialogs.PackImages(images));
         // A new GUID per report keeps pending report files from replacing one another.
-        guid = Guid.NewGuid();
+        Guid guid = Guid.NewGuid();
         if (!FileRW.WriteAllBytes(guid.ToString() + StringResources.Lookup(51501), builder.Serialize()))
         {
             return false;
