@@ -97,7 +97,7 @@ internal class AttachmentPicker
 		switch (currentStep.Kind)
 		{
 		case PickerKind.Camera:
-			FragmentNavigator.Push(new cx(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue)
+			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue)
 			{
 				ajp = OnCodeEntered
 			});
@@ -109,7 +109,7 @@ internal class AttachmentPicker
 			});
 			break;
 		case PickerKind.Library:
-			FragmentNavigator.Push(new cu(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemValue, checklist)
+			FragmentNavigator.Push(new TagChecklistFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemValue, checklist)
 			{
 				ajg = OnChecklistDone
 			});
@@ -128,7 +128,7 @@ internal class AttachmentPicker
 			});
 			break;
 		case PickerKind.Combined:
-			FragmentNavigator.Push(new cs(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue, checklist, images, notes)
+			FragmentNavigator.Push(new ChecklistReviewFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue, checklist, images, notes)
 			{
 				aiw = OnReviewFinished
 			});

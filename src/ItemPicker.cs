@@ -87,7 +87,7 @@ internal class ItemPicker
 		switch (currentStep.Kind)
 		{
 		case ItemKind.Summary:
-			FragmentNavigator.Push(new cx(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, "")
+			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, "")
 			{
 				ajp = OnCodeEntered
 			});
@@ -111,7 +111,7 @@ internal class ItemPicker
 			});
 			break;
 		case ItemKind.Tagged:
-			FragmentNavigator.Push(new ct(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, selectedId, images, notes)
+			FragmentNavigator.Push(new ItemReviewFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, selectedId, images, notes)
 			{
 				ajb = OnReviewFinished
 			});

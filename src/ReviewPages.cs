@@ -236,7 +236,7 @@ class GalleryFragment : ReviewPage
 /// <summary>
 /// AttachmentPicker's last page: code, tag, checklist, pictures and note, archived by ReportArchiver.
 /// </summary>
-class cs : ReviewPage
+class ChecklistReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
@@ -247,7 +247,7 @@ class cs : ReviewPage
     private readonly List<Immagine> images;
     private readonly string notes;
 
-    public cs(string title, string message, int step, int count, string code, string value, List<ElementoCheckListValorizzato> checklist, List<Immagine> images, string notes) : base(title, message, step, count)
+    public ChecklistReviewFragment(string title, string message, int step, int count, string code, string value, List<ElementoCheckListValorizzato> checklist, List<Immagine> images, string notes) : base(title, message, step, count)
     {
         this.code = code;
         this.value = value;
@@ -281,7 +281,7 @@ class cs : ReviewPage
 /// <summary>
 /// ItemPicker's last page: the object, its process, pictures and note, sent by AttachmentSender.
 /// </summary>
-class ct : ReviewPage
+class ItemReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
@@ -291,7 +291,7 @@ class ct : ReviewPage
     private readonly List<Immagine> images;
     private readonly string notes;
 
-    public ct(string title, string message, int step, int count, string value, int selectedId, List<Immagine> images, string notes) : base(title, message, step, count)
+    public ItemReviewFragment(string title, string message, int step, int count, string value, int selectedId, List<Immagine> images, string notes) : base(title, message, step, count)
     {
         this.value = value;
         this.selectedId = selectedId;
@@ -320,7 +320,7 @@ class ct : ReviewPage
 /// <summary>
 /// TextPicker's last page: the chosen code, pictures and note, sent by ImageReportSender.
 /// </summary>
-class cy : ReviewPage
+class CodeReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
@@ -329,7 +329,7 @@ class cy : ReviewPage
     private readonly List<Immagine> images;
     private readonly string notes;
 
-    public cy(string title, string message, int step, int count, string selection, List<Immagine> images, string notes) : base(title, message, step, count)
+    public CodeReviewFragment(string title, string message, int step, int count, string selection, List<Immagine> images, string notes) : base(title, message, step, count)
     {
         this.selection = selection;
         this.images = images;

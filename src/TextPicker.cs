@@ -101,7 +101,7 @@ internal class TextPicker
 			});
 			break;
 		case TextKind.Entry:
-			FragmentNavigator.Push(new cy(ViewHelper.a(StringResources.Lookup(44098)), text, num, steps.Count, selection, images, notes)
+			FragmentNavigator.Push(new CodeReviewFragment(ViewHelper.a(StringResources.Lookup(44098)), text, num, steps.Count, selection, images, notes)
 			{
 				ajv = OnReviewFinished
 			});

@@ -240,7 +240,7 @@ class ValueEntryFragment : WizardPage
 /// <summary>
 /// A code and its value.
 /// </summary>
-class cx : WizardPage
+class CodeValueFragment : WizardPage
 {
     public delegate void CodeListener(bool goBack, string code, string value);
 
@@ -248,7 +248,7 @@ class cx : WizardPage
     private string code;
     private string value;
 
-    public cx(string title, string message, int step, int count, string code, string value) : base(title, message, step, count)
+    public CodeValueFragment(string title, string message, int step, int count, string code, string value) : base(title, message, step, count)
     {
         this.code = code;
         this.value = value;
@@ -281,14 +281,14 @@ class cx : WizardPage
 /// <summary>
 /// The checklist of a tag: every check code, each tapped between not done and done.
 /// </summary>
-class cu : WizardPage
+class TagChecklistFragment : WizardPage
 {
     public delegate void ChecklistListener(bool goBack, List<ElementoCheckListValorizzato> items);
 
     public ChecklistListener ajg;
     private readonly List<ElementoCheckListValorizzato> items;
 
-    public cu(string title, string message, int step, int count, string value, List<ElementoCheckListValorizzato> items) : base(title, message, step, count)
+    public TagChecklistFragment(string title, string message, int step, int count, string value, List<ElementoCheckListValorizzato> items) : base(title, message, step, count)
     {
         this.items = new List<ElementoCheckListValorizzato>(items);
         if (this.items.Count == 0)
