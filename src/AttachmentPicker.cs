@@ -99,7 +99,7 @@ internal class AttachmentPicker
 		case PickerKind.Camera:
 			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue)
 			{
-				ajp = OnCodeEntered
+				Listener = OnCodeEntered
 			});
 			break;
 		case PickerKind.Scanner:
@@ -111,7 +111,7 @@ internal class AttachmentPicker
 		case PickerKind.Library:
 			FragmentNavigator.Push(new TagChecklistFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemValue, checklist)
 			{
-				ajg = OnChecklistDone
+				Listener = OnChecklistDone
 			});
 			break;
 		case PickerKind.Upload:
@@ -130,7 +130,7 @@ internal class AttachmentPicker
 		case PickerKind.Combined:
 			FragmentNavigator.Push(new ChecklistReviewFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue, checklist, images, notes)
 			{
-				aiw = OnReviewFinished
+				Listener = OnReviewFinished
 			});
 			break;
 		}

@@ -89,7 +89,7 @@ internal class ItemPicker
 		case ItemKind.Summary:
 			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, "")
 			{
-				ajp = OnCodeEntered
+				Listener = OnCodeEntered
 			});
 			break;
 		case ItemKind.Count:
@@ -113,7 +113,7 @@ internal class ItemPicker
 		case ItemKind.Tagged:
 			FragmentNavigator.Push(new ItemReviewFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, selectedId, images, notes)
 			{
-				ajb = OnReviewFinished
+				Listener = OnReviewFinished
 			});
 			break;
 		}

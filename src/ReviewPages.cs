@@ -46,12 +46,6 @@ class DetailsFragment : ReviewPage
         this.values = values;
     }
 
-    public DetailsListener aky
-    {
-        get { return this.Listener; }
-        set { this.Listener = value; }
-    }
-
     protected override void AddRows(DetailsBuilder builder)
     {
         foreach (ElementoDaEsitare item in this.items)
@@ -172,7 +166,7 @@ class GalleryFragment : ReviewPage
 {
     public delegate void GalleryHandler(bool goBack);
 
-    public GalleryHandler ahm;
+    public GalleryHandler Listener;
     private readonly short recordId;
     private readonly short itemId;
     private readonly string session;
@@ -229,7 +223,7 @@ class GalleryFragment : ReviewPage
 
     protected override void Report(bool goBack)
     {
-        this.ahm(goBack);
+        this.Listener(goBack);
     }
 }
 
@@ -240,7 +234,7 @@ class ChecklistReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
-    public ReviewListener aiw;
+    public ReviewListener Listener;
     private readonly string code;
     private readonly string value;
     private readonly List<ElementoCheckListValorizzato> checklist;
@@ -274,7 +268,7 @@ class ChecklistReviewFragment : ReviewPage
 
     protected override void Report(bool goBack)
     {
-        this.aiw(goBack);
+        this.Listener(goBack);
     }
 }
 
@@ -285,7 +279,7 @@ class ItemReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
-    public ReviewListener ajb;
+    public ReviewListener Listener;
     private readonly string value;
     private readonly int selectedId;
     private readonly List<Immagine> images;
@@ -313,7 +307,7 @@ class ItemReviewFragment : ReviewPage
 
     protected override void Report(bool goBack)
     {
-        this.ajb(goBack);
+        this.Listener(goBack);
     }
 }
 
@@ -324,7 +318,7 @@ class CodeReviewFragment : ReviewPage
 {
     public delegate void ReviewListener(bool goBack);
 
-    public ReviewListener ajv;
+    public ReviewListener Listener;
     private readonly string selection;
     private readonly List<Immagine> images;
     private readonly string notes;
@@ -350,7 +344,7 @@ class CodeReviewFragment : ReviewPage
 
     protected override void Report(bool goBack)
     {
-        this.ajv(goBack);
+        this.Listener(goBack);
     }
 }
 

@@ -103,7 +103,7 @@ internal class TextPicker
 		case TextKind.Entry:
 			FragmentNavigator.Push(new CodeReviewFragment(ViewHelper.a(StringResources.Lookup(44098)), text, num, steps.Count, selection, images, notes)
 			{
-				ajv = OnReviewFinished
+				Listener = OnReviewFinished
 			});
 			break;
 		}

@@ -433,13 +433,13 @@ class WizardController
                     TotaleOreMassimo, PortataRichiesta, ActualPortataViewVisible,
                     NecessarioInserireDatiViraggio, amountFirst, amountSecond, amountThird)
                 {
-                    akp = new AmountFragment.AmountListener(OnAmountResult),
+                    Listener = new AmountFragment.AmountListener(OnAmountResult),
                 });
                 break;
             case StepTarget.Signature:
                 FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, signatureText, signaturePoints)
                 {
-                    akv = new LabelFragment.LabelListener(OnSignatureResult),
+                    Listener = new LabelFragment.LabelListener(OnSignatureResult),
                 });
                 break;
             case StepTarget.BackImages:
@@ -458,7 +458,7 @@ class WizardController
             case StepTarget.Attachments:
                 FragmentNavigator.Push(new AttachmentsFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, attachments)
                 {
-                    agp = new AttachmentsFragment.AttachmentsListener(OnAttachmentsResult),
+                    Listener = new AttachmentsFragment.AttachmentsListener(OnAttachmentsResult),
                 });
                 break;
             case StepTarget.Header:
@@ -486,7 +486,7 @@ class WizardController
                 FragmentNavigator.Push(new DetailsFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, itemsToComplete, loadMode, footerText, amountFirst, amountSecond, amountThird, signatureText, signaturePoints,
                     signatureBitmap, backImages, frontImages, overviewText, headerText, attachments)
                 {
-                    aky = new DetailsFragment.DetailsListener(OnDetailsResult),
+                    Listener = new DetailsFragment.DetailsListener(OnDetailsResult),
                 });
                 break;
             case StepTarget.None:

@@ -16,7 +16,7 @@ class AmountFragment : WizardPage
 {
     public delegate void AmountListener(bool goBack, decimal first, decimal second, decimal third);
 
-    public AmountListener akp;
+    public AmountListener Listener;
     private readonly string serial;
     private readonly decimal minimum;
     private readonly decimal maximum;
@@ -87,7 +87,7 @@ class AmountFragment : WizardPage
 
     protected override void Report(bool goBack)
     {
-        this.akp(goBack, this.first, this.second, this.third);
+        this.Listener(goBack, this.first, this.second, this.third);
     }
 }
 
@@ -109,12 +109,6 @@ class LabelFragment : WizardPage
         this.optional = optional;
         this.name = name;
         this.points = points;
-    }
-
-    public LabelListener akv
-    {
-        get { return this.Listener; }
-        set { this.Listener = value; }
     }
 
     protected override void Fill()
@@ -162,12 +156,6 @@ class AttachmentsFragment : WizardPage
     {
         this.optional = optional;
         this.values = new List<string>(values);
-    }
-
-    public AttachmentsListener agp
-    {
-        get { return this.Listener; }
-        set { this.Listener = value; }
     }
 
     protected override void Fill()
@@ -244,7 +232,7 @@ class CodeValueFragment : WizardPage
 {
     public delegate void CodeListener(bool goBack, string code, string value);
 
-    public CodeListener ajp;
+    public CodeListener Listener;
     private string code;
     private string value;
 
@@ -274,7 +262,7 @@ class CodeValueFragment : WizardPage
 
     protected override void Report(bool goBack)
     {
-        this.ajp(goBack, this.code, this.value);
+        this.Listener(goBack, this.code, this.value);
     }
 }
 
@@ -285,7 +273,7 @@ class TagChecklistFragment : WizardPage
 {
     public delegate void ChecklistListener(bool goBack, List<ElementoCheckListValorizzato> items);
 
-    public ChecklistListener ajg;
+    public ChecklistListener Listener;
     private readonly List<ElementoCheckListValorizzato> items;
 
     public TagChecklistFragment(string title, string message, int step, int count, string value, List<ElementoCheckListValorizzato> items) : base(title, message, step, count)
@@ -324,7 +312,7 @@ class TagChecklistFragment : WizardPage
 
     protected override void Report(bool goBack)
     {
-        this.ajg(goBack, this.items);
+        this.Listener(goBack, this.items);
     }
 }
 

@@ -201,7 +201,7 @@ namespace SelneRex
 				// in an approval pass never show here.
 				FragmentNavigator.Push(new GalleryFragment(ViewHelper.a(StringResources.Lookup(43812)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Review, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), FeatureFlags.ViewMode.List)
 				{
-					ahm = OnReviewGalleryClosed
+					Listener = OnReviewGalleryClosed
 				});
 				break;
 			}
@@ -236,7 +236,7 @@ namespace SelneRex
 			case ItemKind.Description:
 				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41078)), message, stepNumber, steps.Count, currentStep.Selected, descriptionText, descriptionPoints)
 				{
-					akv = OnDescriptionLabelled
+					Listener = OnDescriptionLabelled
 				});
 				break;
 			case ItemKind.Gallery:
@@ -254,7 +254,7 @@ namespace SelneRex
 			case ItemKind.Notes:
 				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41378)), message, stepNumber, steps.Count, currentStep.Selected, notesText, notesPoints)
 				{
-					akv = OnNotesLabelled
+					Listener = OnNotesLabelled
 				});
 				break;
 			case ItemKind.Extras:
@@ -272,7 +272,7 @@ namespace SelneRex
 			case ItemKind.Lines:
 				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41515)), message, stepNumber, steps.Count, currentStep.Selected, linesText, linesPoints)
 				{
-					akv = OnLinesLabelled
+					Listener = OnLinesLabelled
 				});
 				break;
 			case ItemKind.Pins:
@@ -290,7 +290,7 @@ namespace SelneRex
 			case ItemKind.Main:
 				FragmentNavigator.Push(new GalleryFragment(ViewHelper.a(StringResources.Lookup(41065)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Approved, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, images, summaryImages, footnoteImages, tagImages, FeatureFlags.ViewMode.List)
 				{
-					ahm = OnApprovalGalleryClosed
+					Listener = OnApprovalGalleryClosed
 				});
 				break;
 			case ItemKind.Legend:
