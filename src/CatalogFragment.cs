@@ -176,19 +176,19 @@ class CatalogFragment : Fragment
         // own description and amount. The line's Id, Code and Reference are shared by all of them.
         foreach (AppState2.Line al in answer.Lines)
         {
-            if (TextParser.f(al.Label1))
+            if (TextParser.HasText(al.Label1))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label1, al.Description1, al.Amount1);
 
-            if (TextParser.f(al.Label2))
+            if (TextParser.HasText(al.Label2))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label2, al.Description2, al.Amount2);
 
-            if (TextParser.f(al.Label3))
+            if (TextParser.HasText(al.Label3))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label3, al.Description3, al.Amount3);
 
-            if (TextParser.f(al.Label4))
+            if (TextParser.HasText(al.Label4))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label4, al.Description4, al.Amount4);
 
-            if (TextParser.f(al.Label5))
+            if (TextParser.HasText(al.Label5))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label5, al.Description5, al.Amount5);
         }
         ListView listView = view.FindViewById<ListView>(Resource.Id.catalogListView);

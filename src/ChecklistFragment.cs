@@ -70,8 +70,8 @@ internal class ChecklistFragment : Android.App.Fragment
         ListView listView = rootView.FindViewById<ListView>(Resource.Id.checklistView);
         listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(OnItemClick);
         // The first code's rows are added before the second code's, and the list keeps that order.
-        // A code rejected by TextParser.f adds no rows.
-        if (TextParser.f(firstCode))
+        // A code rejected by TextParser.HasText adds no rows.
+        if (TextParser.HasText(firstCode))
         {
             foreach (FeatureFlags.ContactRecord record in GetRecordsForCode(firstCode))
             {
@@ -87,7 +87,7 @@ internal class ChecklistFragment : Android.App.Fragment
             }
         }
 
-        if (TextParser.f(secondCode))
+        if (TextParser.HasText(secondCode))
         {
             foreach (FeatureFlags.ContactRecord record in GetRecordsForCode(secondCode))
             {
@@ -135,11 +135,11 @@ internal class ChecklistFragment : Android.App.Fragment
         bool needsPhoto = false;
         string photoItems = "";
         bool anyFilled = false;
-        // The loop stops at the first item whose Footer passes TextParser.f, so only one filled
+        // The loop stops at the first item whose Footer passes TextParser.HasText, so only one filled
         // item is needed to get past the first check.
         foreach (TextBlock item in items)
         {
-            if (TextParser.f(item.Footer))
+            if (TextParser.HasText(item.Footer))
             {
                 anyFilled = true;
                 break;
@@ -166,11 +166,11 @@ internal class ChecklistFragment : Android.App.Fragment
                     {
                         if (record.IsPrimary)
                         {
-                            if (TextParser.f(item.Footer) == false)
+                            if (TextParser.HasText(item.Footer) == false)
                             {
-                                // The separator is inserted only when TextParser.f accepts the
+                                // The separator is inserted only when TextParser.HasText accepts the
                                 // text built so far, so the first entry gets no leading separator.
-                                if (TextParser.f(missingItems))
+                                if (TextParser.HasText(missingItems))
                                     missingItems += StringResources.Lookup(18727);
 
                                 missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
@@ -190,9 +190,9 @@ internal class ChecklistFragment : Android.App.Fragment
                     {
                         if (record.IsPrimary)
                         {
-                            if (TextParser.f(item.Footer) == false)
+                            if (TextParser.HasText(item.Footer) == false)
                             {
-                                if (TextParser.f(missingItems))
+                                if (TextParser.HasText(missingItems))
                                     missingItems += StringResources.Lookup(18727);
 
                                 missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18315)) + StringResources.Lookup(18780);
@@ -206,12 +206,12 @@ internal class ChecklistFragment : Android.App.Fragment
 
             // Any item whose Footer equals the photo-requiring state is listed here, whether or
             // not it is mandatory.
-            if (TextParser.f(item.Footer))
+            if (TextParser.HasText(item.Footer))
             {
                 if (item.Footer == StringResources.Lookup(18337))
                 {
                     needsPhoto = true;
-                    if (TextParser.f(photoItems))
+                    if (TextParser.HasText(photoItems))
                     {
                         photoItems += StringResources.Lookup(18727);
                     }
@@ -261,7 +261,7 @@ internal class ChecklistFragment : Android.App.Fragment
     }
 
     /// <summary>
-    /// Only items whose Footer passes TextParser.f are sent. Title, Subtitle and Footer map to
+    /// Only items whose Footer passes TextParser.HasText are sent. Title, Subtitle and Footer map to
     /// MotriceRimorchio, Codice and Stato.
     /// </summary>
     void SubmitChecklist()
@@ -269,7 +269,7 @@ internal class ChecklistFragment : Android.App.Fragment
         List<ElementoCheckListValorizzato> results = new List<ElementoCheckListValorizzato>();
         foreach (TextBlock item in items)
         {
-            if (TextParser.f(item.Footer))
+            if (TextParser.HasText(item.Footer))
             {
                 results.Add(new ElementoCheckListValorizzato
                 {
@@ -418,8 +418,8 @@ internal class ChecklistFragment : Android.App.Fragment
 
         Button notesButton = rootView.FindViewById<Button>(Resource.Id.notesButton);
         // The notes button uses the same two backgrounds as the images button, chosen by
-        // TextParser.e(notes).
-        if ((TextParser.e(notes) == false))
+        // TextParser.HasText(notes).
+        if ((TextParser.HasText(notes) == false))
         {
             notesButton.SetBackgroundResource(2131230917);
         }
@@ -561,7 +561,7 @@ internal class ChecklistFragment : Android.App.Fragment
                 if (record.FullName == name)
                 {
                     // The record whose Email equals AppState.currentKey is preferred. Otherwise
-                    // the first record with that name for which TextParser.e(Email) is false is
+                    // the first record with that name for which TextParser.HasText(Email) is false is
                     // used. A name matching neither produces no row.
                     if (record.Email == AppState.currentKey)
                     {
@@ -586,7 +586,7 @@ internal class ChecklistFragment : Android.App.Fragment
                 {
                     if (record.FullName == name)
                     {
-                        if ((TextParser.e(record.Email) == false))
+                        if ((TextParser.HasText(record.Email) == false))
                         {
                             result.Add(new FeatureFlags.ContactRecord
                             {

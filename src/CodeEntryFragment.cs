@@ -120,8 +120,8 @@ internal class CodeEntryFragment : Android.App.Fragment
 			return;
 		}
 		// A cancelled scan gives a null result and leaves the field unchanged; text that
-		// TextParser.f rejects is ignored in the same way.
-		if (!TextParser.f(result.Text))
+		// TextParser.HasText rejects is ignored in the same way.
+		if (!TextParser.HasText(result.Text))
 		{
 			return;
 		}

@@ -212,7 +212,7 @@ internal class DataService
     {
         // Binding is asynchronous: isBound turns true only once the connect callback runs, so a
         // SendPoints call made right after this still takes the link path.
-        if (TextParser.f(packageName))
+        if (TextParser.HasText(packageName))
         {
             try
             {

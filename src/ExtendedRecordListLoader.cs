@@ -51,8 +51,8 @@ class ExtendedRecordListLoader
 
 		// NumDocumento
 		string numDocumento = aXml.GetString2(StringResources.Lookup(54119));
-		// The order code is appended in wrapping separators only when TextParser.e accepts it.
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(54188)))) {
+		// The order code is appended in wrapping separators only when TextParser.HasText accepts it.
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(54188)))) {
 			numDocumento = string.Concat(numDocumento, StringResources.Lookup(54231), aXml.GetString2(StringResources.Lookup(54188)), StringResources.Lookup(54234));
 		}
 
@@ -64,11 +64,11 @@ class ExtendedRecordListLoader
 
 		// The two phone numbers are joined with a separator only when the first is present.
 		string aTel = "";
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(54266)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(54266)))) {
 			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(44058)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(54266)));
 		}
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(44068)))) {
-			if (TextParser.e(aTel)) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44068)))) {
+			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(44134);
 			}
 			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(44138)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(44068)));
@@ -80,23 +80,23 @@ class ExtendedRecordListLoader
 
 		// Without a first name, the second name is used untrimmed.
 		string nome = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(44320)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44320)))) {
 			nome = aXml.GetString2(StringResources.Lookup(44320)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(44347)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44347)))) {
 				nome = string.Concat(nome, StringResources.Lookup(44134), aXml.GetString2(StringResources.Lookup(44347)));
 			}
 		} else {
 			nome = aXml.GetString2(StringResources.Lookup(44347));
 		}
 
-		// The note is added only when TextParser.f accepts it.
+		// The note is added only when TextParser.HasText accepts it.
 		string riferimento = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(44357)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44357)))) {
 			riferimento = aXml.GetString2(StringResources.Lookup(44357)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(44386)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44386)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(44134), aXml.GetString2(StringResources.Lookup(44386)));
 			}
-			if (TextParser.f(aXml.GetString2(StringResources.Lookup(44402)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44402)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(44412), aXml.GetString2(StringResources.Lookup(44402)));
 			}
 		} else {

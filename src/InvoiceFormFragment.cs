@@ -170,12 +170,12 @@ class InvoiceFormFragment : Fragment
 		int day = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
 		int number = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.numberField).Text);
 		int month = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
-		if (!TextParser.e(this.selectedCode))
+		if (!TextParser.HasText(this.selectedCode))
 		{
 			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17268)));
 			return;
 		}
-		if ((!TextParser.f(text)))
+		if ((!TextParser.HasText(text)))
 		{
 			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17302)));
 			return;
@@ -210,7 +210,7 @@ class InvoiceFormFragment : Fragment
 
 	private void HandleScanResult(ZXing.Result result)
 	{
-		if (result == null || !TextParser.f(result.Text))
+		if (result == null || !TextParser.HasText(result.Text))
 		{
 			return;
 		}

@@ -108,10 +108,10 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
             view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
-            Dialogs.am(view, 2131296511, TextParser.e(item.Article));
-            Dialogs.am(view, 2131296521, TextParser.e(item.Description));
-            Dialogs.am(view, 2131296534, TextParser.e(item.Reference));
-            Dialogs.am(view, 2131296522, TextParser.e(item.Note));
+            Dialogs.am(view, 2131296511, TextParser.HasText(item.Article));
+            Dialogs.am(view, 2131296521, TextParser.HasText(item.Description));
+            Dialogs.am(view, 2131296534, TextParser.HasText(item.Reference));
+            Dialogs.am(view, 2131296522, TextParser.HasText(item.Note));
 
             // Quantity and minutes show only when the flag is set and the value is filled.
             // Otherwise they are set hidden explicitly, so a recycled row doesn't keep them
@@ -150,12 +150,12 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
         // Remark shows only under this flag. It is set false otherwise, because the row may be
         // recycled.
         if (FeatureFlags.IsFirstRun)
-            Dialogs.am(view, 2131296527, TextParser.f(item.Remark));
+            Dialogs.am(view, 2131296527, TextParser.HasText(item.Remark));
         else
             Dialogs.am(view, 2131296527, false);
 
-        Dialogs.am(view, 2131296518, TextParser.e(item.Operator));
-        Dialogs.am(view, 2131296529, TextParser.e(item.Batch));
+        Dialogs.am(view, 2131296518, TextParser.HasText(item.Operator));
+        Dialogs.am(view, 2131296529, TextParser.HasText(item.Batch));
         Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Date));
 
         if (FeatureFlags.IsArchived)

@@ -51,7 +51,7 @@ class ItemListLoader
 		if (aXml.GetString2(StringResources.Lookup(52528)) == StringResources.Lookup(52546)) {
 			numDoc = string.Concat(numDoc, StringResources.Lookup(52562), ViewHelper.a(StringResources.Lookup(52566)).ToUpper());
 		}
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(52579)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52579)))) {
 			numDoc = string.Concat(numDoc, StringResources.Lookup(52597), aXml.GetString2(StringResources.Lookup(52579)), StringResources.Lookup(52600));
 		}
 
@@ -61,11 +61,11 @@ class ItemListLoader
 		}
 
 		string aTel = "";
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(52632)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52632)))) {
 			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(52664)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52632)));
 		}
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(52682)))) {
-			if (TextParser.e(aTel)) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52682)))) {
+			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(52562);
 			}
 			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(52714)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52682)));
@@ -76,9 +76,9 @@ class ItemListLoader
 		string aIndStr2 = Dialogs.@as(aXml.GetString2(StringResources.Lookup(52996)), aXml.GetString2(StringResources.Lookup(53019)), aXml.GetString2(StringResources.Lookup(53043)), aXml.GetString2(StringResources.Lookup(53108)));
 
 		string nome = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(53135)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53135)))) {
 			nome = aXml.GetString2(StringResources.Lookup(53135)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(53158)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53158)))) {
 				nome = string.Concat(nome, StringResources.Lookup(52562), aXml.GetString2(StringResources.Lookup(53158)));
 			}
 		} else {
@@ -86,14 +86,12 @@ class ItemListLoader
 		}
 
 		string riferimento = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(53168)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53168)))) {
 			riferimento = aXml.GetString2(StringResources.Lookup(53168)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(53193)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53193)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(52562), aXml.GetString2(StringResources.Lookup(53193)));
 			}
-			// Unlike the other loaders, the contact note here is checked with TextParser.e rather
-			// than TextParser.f.
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(53209)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53209)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(53227), aXml.GetString2(StringResources.Lookup(53209)));
 			}
 		} else {
@@ -118,19 +116,19 @@ class ItemListLoader
 		// 5, the text holds two entries with one separator between them.
 		string totali = "";
 		if (qta1 != 0) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			totali = string.Concat(totali, ViewHelper.a(StringResources.Lookup(51428)), StringResources.Lookup(52679), qta1.ToString());
 		}
 		if (qta2 != 0) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			totali = string.Concat(totali, ViewHelper.a(StringResources.Lookup(51448)), StringResources.Lookup(52679), qta2.ToString());
 		}
 		if (imp1 != decimal.Zero) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			// The first two amounts use a label, a format and a trailing suffix. The last two take
@@ -138,19 +136,19 @@ class ItemListLoader
 			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50439)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp1, StringResources.Lookup(50475)), StringResources.Lookup(50574) });
 		}
 		if (imp2 != decimal.Zero) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50578)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp2, StringResources.Lookup(50593)), StringResources.Lookup(50609) });
 		}
 		if (imp3 != decimal.Zero) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			totali = string.Concat(totali, descrImp3, StringResources.Lookup(52679), ViewHelper.FormatNumber(imp3, StringResources.Lookup(50593)));
 		}
 		if (imp4 != decimal.Zero) {
-			if (TextParser.e(totali)) {
+			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
 			totali = string.Concat(totali, descrImp4, StringResources.Lookup(52679), ViewHelper.FormatNumber(imp4, StringResources.Lookup(50593)));

@@ -127,9 +127,9 @@ internal class ItemPickerFragment : Fragment
             }
         }
 
-        // Confirm is refused only when there are rows and the picked code fails TextParser.f. An
+        // Confirm is refused only when there are rows and the picked code fails TextParser.HasText. An
         // empty list goes straight through.
-        if (items.Count != 0 && !TextParser.f(code))
+        if (items.Count != 0 && !TextParser.HasText(code))
         {
             activity.RunOnUiThread(ShowSelectionRequired);
             return;
@@ -193,7 +193,7 @@ internal class ItemPickerFragment : Fragment
 
     /// <summary>
     /// Adds at most one row per code. Tags of the contact whose Email equals AppState.currentKey
-    /// take priority. Otherwise the first contact whose Email passes the TextParser.e check is
+    /// take priority. Otherwise the first contact whose Email passes the TextParser.HasText check is
     /// used. If neither has the code, no row is added, so the list can be shorter than the
     /// collected codes.
     /// </summary>
@@ -221,7 +221,7 @@ internal class ItemPickerFragment : Fragment
 
         foreach (FeatureFlags.ContactRecord contact in FeatureFlags.ContactRecords)
         {
-            if (!TextParser.e(contact.Email))
+            if (!TextParser.HasText(contact.Email))
             {
                 foreach (FeatureFlags.TagRecord tag in contact.Tags)
                 {

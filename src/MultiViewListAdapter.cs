@@ -120,14 +120,12 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Qta, StringResources.Lookup(27477));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
-            Dialogs.am(view, 2131296511, TextParser.e(item.Street));
-            Dialogs.am(view, 2131296521, TextParser.e(item.Description));
-            Dialogs.am(view, 2131296534, TextParser.e(item.Customer));
-            // Province and postal code are tested with TextParser.f, while the other header fields
-            // use TextParser.e.
-            Dialogs.am(view, 2131296504, TextParser.f(item.Province));
-            Dialogs.am(view, 2131296505, TextParser.f(item.PostalCode));
-            Dialogs.am(view, 2131296522, TextParser.e(item.City));
+            Dialogs.am(view, 2131296511, TextParser.HasText(item.Street));
+            Dialogs.am(view, 2131296521, TextParser.HasText(item.Description));
+            Dialogs.am(view, 2131296534, TextParser.HasText(item.Customer));
+            Dialogs.am(view, 2131296504, TextParser.HasText(item.Province));
+            Dialogs.am(view, 2131296505, TextParser.HasText(item.PostalCode));
+            Dialogs.am(view, 2131296522, TextParser.HasText(item.City));
 
             // Quantity and minutes show only under this flag and only when filled.
             if (FeatureFlags.IsArchived)
@@ -164,13 +162,13 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296605).Text = DataOra.ToShortDateTimeString(item.DueDate);
 
             if (FeatureFlags.IsFirstRun)
-                Dialogs.am(view, 2131296527, TextParser.f(item.Memo));
+                Dialogs.am(view, 2131296527, TextParser.HasText(item.Memo));
             else
                 Dialogs.am(view, 2131296527, false);
 
             Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Data));
-            Dialogs.am(view, 2131296529, TextParser.e(item.PaymentTerms));
-            Dialogs.am(view, 2131296518, TextParser.e(item.FiscalCode));
+            Dialogs.am(view, 2131296529, TextParser.HasText(item.PaymentTerms));
+            Dialogs.am(view, 2131296518, TextParser.HasText(item.FiscalCode));
 
             // Due date goes under the same flag as quantity and minutes. Each field is set false
             // otherwise, so a recycled row doesn't keep the visibility it had for the previous

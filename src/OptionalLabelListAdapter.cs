@@ -57,9 +57,9 @@ class OptionalLabelListAdapter : BaseAdapter<TransactionHeader>
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
         }
 
-        // The description line uses Gone, not Invisible, so it takes no space when TextParser.f
+        // The description line uses Gone, not Invisible, so it takes no space when TextParser.HasText
         // rejects it. Visibility is set both ways because rows are recycled.
-        if (TextParser.f(item.Description))
+        if (TextParser.HasText(item.Description))
             view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Visible;
         else
             view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Gone;

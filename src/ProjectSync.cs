@@ -134,7 +134,7 @@ internal class ProjectSync
 				}
 				// Attachments are read in two passes over the same bytes. The first keeps notes
 				// whose kind equals AppState.currentKey, so they come first. The second adds the
-				// other notes for which TextParser.e is false on their kind, skipping ids already
+				// other notes for which TextParser.HasText is false on their kind, skipping ids already
 				// taken.
 				item.Attachments = new List<ProjectSync.ProjectNote>(0);
 				byte[] noteData = reader.GetBytes(StringResources.Lookup(51908));
@@ -169,7 +169,7 @@ internal class ProjectSync
 						otherNote.Kind = otherNoteReader.GetString2(StringResources.Lookup(51958));
 						otherNote.Caption = otherNoteReader.GetString2(StringResources.Lookup(60646));
 						otherNote.Path = otherNoteReader.GetString2(StringResources.Lookup(64313));
-						if (!TextParser.e(otherNote.Kind) && !takenIds.Contains(otherNote.Id))
+						if (!TextParser.HasText(otherNote.Kind) && !takenIds.Contains(otherNote.Id))
 						{
 							item.Attachments.Add(otherNote);
 						}

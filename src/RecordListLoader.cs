@@ -53,9 +53,9 @@ class RecordListLoader
 		if (aXml.GetString2(StringResources.Lookup(6984)) == StringResources.Lookup(7006)) {
 			numDoc = string.Concat(numDoc, StringResources.Lookup(7004), ViewHelper.a(StringResources.Lookup(7013)).ToUpper());
 		}
-		// The order code is added only when TextParser.e accepts it, wrapped between two
+		// The order code is added only when TextParser.HasText accepts it, wrapped between two
 		// separators.
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(7030)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(7030)))) {
 			numDoc = string.Concat(numDoc, StringResources.Lookup(7049), aXml.GetString2(StringResources.Lookup(7030)), StringResources.Lookup(7067));
 		}
 
@@ -70,11 +70,11 @@ class RecordListLoader
 		// The phone text is built from up to two numbers, each with its own label. The separator
 		// goes in only when the first part is already present, so a single number never gets a
 		// leading separator.
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(7137)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(7137)))) {
 			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(5127)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(7137)));
 		}
-		if (TextParser.f(aXml.GetString2(StringResources.Lookup(5137)))) {
-			if (TextParser.e(aTel)) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(5137)))) {
+			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(7004);
 			}
 			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(5167)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(5137)));
@@ -86,9 +86,9 @@ class RecordListLoader
 
 		// If the first name field is rejected, the second name is used alone, without trimming.
 		string nome = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(60922)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(60922)))) {
 			nome = aXml.GetString2(StringResources.Lookup(60922)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(60941)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(60941)))) {
 				nome = string.Concat(nome, StringResources.Lookup(7004), aXml.GetString2(StringResources.Lookup(60941)));
 			}
 		} else {
@@ -98,12 +98,12 @@ class RecordListLoader
 		// The contact text follows the same rule as the name, with the note appended after its own
 		// separator.
 		string riferimento = "";
-		if (TextParser.e(aXml.GetString2(StringResources.Lookup(61274)))) {
+		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(61274)))) {
 			riferimento = aXml.GetString2(StringResources.Lookup(61274)).Trim();
-			if (TextParser.e(aXml.GetString2(StringResources.Lookup(61299)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(61299)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(7004), aXml.GetString2(StringResources.Lookup(61299)));
 			}
-			if (TextParser.f(aXml.GetString2(StringResources.Lookup(61334)))) {
+			if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(61334)))) {
 				riferimento = string.Concat(riferimento, StringResources.Lookup(60380), aXml.GetString2(StringResources.Lookup(61334)));
 			}
 		} else {

@@ -162,7 +162,7 @@ class ScanEntryFragment : Fragment
         eTanno.Enabled = false;
 
         // The notice appears only when a code is already present.
-        tvAvviso.Text = TextParser.f(code) ? ViewHelper.a(StringResources.Lookup(32249)) : "";
+        tvAvviso.Text = TextParser.HasText(code) ? ViewHelper.a(StringResources.Lookup(32249)) : "";
         eTidProdotto.Text = itemId.ToString();
         eTgiorno.Text = expiryDate != SD.Blank ? expiryDate.Day.ToString() : "";
         eTmese.Text = expiryDate != SD.Blank ? expiryDate.Month.ToString() : "";
@@ -225,7 +225,7 @@ class ScanEntryFragment : Fragment
     {
         // The browser opens only for Review items with a usable link, but the callback fires in
         // every case, without popping this screen.
-        if (state == ItemRecord.ItemState.Review && TextParser.e(link))
+        if (state == ItemRecord.ItemState.Review && TextParser.HasText(link))
         {
             await SI.OpenBrowser(new Uri(link));
         }
@@ -252,7 +252,7 @@ class ScanEntryFragment : Fragment
             return;
         }
 
-        if (!TextParser.f(result.Text))
+        if (!TextParser.HasText(result.Text))
         {
             return;
         }
@@ -272,7 +272,7 @@ class ScanEntryFragment : Fragment
 
         // The text fields are refreshed only when a parser produced a non-empty identifier; after
         // an invalid code the screen keeps what it showed.
-        if (!TextParser.f(itemId))
+        if (!TextParser.HasText(itemId))
         {
             return;
         }
@@ -350,7 +350,7 @@ class ScanEntryFragment : Fragment
         // Reset first so any early return, failed request or empty status leaves the submit
         // refused.
         authorized = false;
-        if (!TextParser.f(code))
+        if (!TextParser.HasText(code))
         {
             activity.RunOnUiThread(ShowMissingCode);
             return;
@@ -383,7 +383,7 @@ class ScanEntryFragment : Fragment
         LookupResponse response = JsonConvert.DeserializeObject<LookupResponse>(body);
         if (response != null)
         {
-            if (TextParser.f(response.Status))
+            if (TextParser.HasText(response.Status))
             {
                 authorized = true;
             }
@@ -395,7 +395,7 @@ class ScanEntryFragment : Fragment
     /// </summary>
     async Task Settle()
     {
-        authorized = TextParser.f(code);
+        authorized = TextParser.HasText(code);
     }
     #endregion
 

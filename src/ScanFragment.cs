@@ -85,7 +85,7 @@ class ScanFragment
             EditText EditText = view.FindViewById<EditText>(2131296880);
             // A row only opens details once the text field passes e. Otherwise a message is shown
             // and nothing navigates.
-            if (!TextParser.e(EditText.Text))
+            if (!TextParser.HasText(EditText.Text))
             {
                 Dialogs.i(context, ViewHelper.a(StringResources.Lookup(23948)));
                 return;
@@ -118,7 +118,7 @@ class ScanFragment
         lstView.Adapter = new SimpleListAdapter(context, SubmissionList);
 
         // Each preset button is enabled only when its stored value passes e.
-        if (TextParser.e(AppState.dy))
+        if (TextParser.HasText(AppState.dy))
         {
             FirstButton.Enabled = true;
         }
@@ -127,7 +127,7 @@ class ScanFragment
             FirstButton.Enabled = false;
         }
 
-        if (TextParser.e(AppState.eb))
+        if (TextParser.HasText(AppState.eb))
         {
             SecondButton.Enabled = true;
         }
@@ -147,7 +147,7 @@ class ScanFragment
     {
         // The group is searched by AppState.ea. When no record has that group, the field is only
         // prefilled with AppState.dy instead of navigating.
-        if (TextParser.f(AppState.ea))
+        if (TextParser.HasText(AppState.ea))
         {
             bool flag = false;
             string code = "";
@@ -174,7 +174,7 @@ class ScanFragment
     {
         // Unlike the first group, the match uses ee but navigation passes ec as the second
         // argument. Keep both names in step if this changes.
-        if (TextParser.f(AppState.ee))
+        if (TextParser.HasText(AppState.ee))
         {
             bool flag = false;
             string code = "";
@@ -229,7 +229,7 @@ class ScanFragment
 
         foreach (FeatureFlags.ContactRecord contact in FeatureFlags.ContactRecords)
         {
-            if (TextParser.e(contact.Email))
+            if (TextParser.HasText(contact.Email))
             {
                 continue;
             }
@@ -295,7 +295,7 @@ class ScanFragment
         {
             return;
         }
-        if (!TextParser.f(result.Text))
+        if (!TextParser.HasText(result.Text))
         {
             return;
         }
@@ -330,11 +330,11 @@ class ScanFragment
 
         // Note the asymmetry: tax must pass e while formRef must pass f. The two helpers are not
         // interchangeable here, so keep the check each field uses.
-        if (!TextParser.e(tax))
+        if (!TextParser.HasText(tax))
         {
             return;
         }
-        if (!TextParser.f(formRef))
+        if (!TextParser.HasText(formRef))
         {
             return;
         }

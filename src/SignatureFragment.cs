@@ -84,14 +84,14 @@ class SignatureFragment : Android.App.Fragment
         EditText txtNomeFirmatario = vista.FindViewById<EditText>(Resource.Id.txtFirmaImmagine_NomeFirmatario);
         SignaturePadView signaturePad = vista.FindViewById<SignaturePadView>(Resource.Id.signaturePad);
 
-        // Both a signature and a signer name that TextParser.f accepts are required before the
+        // Both a signature and a signer name that TextParser.HasText accepts are required before the
         // callback runs.
         if (signaturePad.IsBlank)
         {
             Dialogs.i(attivita, ViewHelper.a("firma_assente"));
             return;
         }
-        else if (!TextParser.f(txtNomeFirmatario.Text))
+        else if (!TextParser.HasText(txtNomeFirmatario.Text))
         {
             Dialogs.i(attivita, ViewHelper.a("nome_firmatario_obbligatorio"));
             return;

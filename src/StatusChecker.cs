@@ -35,7 +35,7 @@ class StatusChecker
 			string res2 = xml.GetString2(StringResources.Lookup(65213));
 			// When the value is missing, the state is pending and not active. Otherwise it is
 			// parsed by TextParser.a.
-			if (TextParser.f(res2)) {
+			if (TextParser.HasText(res2)) {
 				isActive = TextParser.a(res2);
 				isPending = false;
 			} else {

@@ -13,8 +13,6 @@ internal static partial class TextParser
         return !string.IsNullOrWhiteSpace(text);
     }
 
-    public static bool e(string text) { return HasText(text); }
-    public static bool f(string text) { return HasText(text); }
     public static bool HasValue(string text) { return HasText(text); }
     public static bool IsNotEmpty(string text) { return HasText(text); }
     public static bool IsNotBlank(string text) { return HasText(text); }
