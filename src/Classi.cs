@@ -614,7 +614,7 @@ internal class RecordReader
     /// <returns></returns>
     public bool GetBoolean(string nome)
     {
-        return TextParser.a(this.GetString2(nome));
+        return TextParser.ParseFlag(this.GetString2(nome));
     }
     /// <summary>
     /// Fornisce il valore di un campo come bool

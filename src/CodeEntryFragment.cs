@@ -93,7 +93,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private void OnOkClick(object sender, EventArgs e)
 	{
-		value = TextParser.bfj(rootView.FindViewById<EditText>(2131296866).Text);
+		value = TextParser.ToInt(rootView.FindViewById<EditText>(2131296866).Text);
 		// The fragment is popped before the callback runs, so OnResult can open the next screen
 		// without this one still on the stack.
 		FragmentNavigator.Pop();
@@ -102,7 +102,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private void OnNextClick(object sender, EventArgs e)
 	{
-		value = TextParser.bfj(rootView.FindViewById<EditText>(2131296866).Text);
+		value = TextParser.ToInt(rootView.FindViewById<EditText>(2131296866).Text);
 		FragmentNavigator.Pop();
 		OnResult(true, value);
 	}
@@ -129,13 +129,13 @@ internal class CodeEntryFragment : Android.App.Fragment
 		if (result.Text.StartsWith(StringResources.Lookup(15816)))
 		{
 			string[] array = result.Text.Split('#');
-			if (array.Length == 2 && array[0].Length > 2 && TextParser.bfi(array[0].Substring(2)) == AppState.cr)
+			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.cr)
 			{
-				num = TextParser.bfj(array[1]);
+				num = TextParser.ToInt(array[1]);
 			}
-			if (array.Length == 3 && array[0].Length > 2 && TextParser.bfj(array[0].Substring(2)) == AppState.cq && TextParser.bfi(array[1]) == AppState.cr)
+			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.cq && TextParser.ToShort(array[1]) == AppState.cr)
 			{
-				num = TextParser.bfj(array[2]);
+				num = TextParser.ToInt(array[2]);
 			}
 		}
 		// Zero means no rule matched or the value parsed as zero. In either case the typed value

@@ -420,9 +420,9 @@ internal static partial class Dialogs
         }
         amount = TextParser.ParseDecimal(parts[1]);
         total = TextParser.ParseDecimal(parts[2]);
-        first = TextParser.a(parts[3]);
-        second = TextParser.a(parts[4]);
-        third = TextParser.a(parts[5]);
+        first = TextParser.ParseFlag(parts[3]);
+        second = TextParser.ParseFlag(parts[4]);
+        third = TextParser.ParseFlag(parts[5]);
     }
 
     public static byte[] PackImages(List<Immagine> images) { return SerializeImages(images); }

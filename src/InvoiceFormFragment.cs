@@ -140,7 +140,7 @@ class InvoiceFormFragment : Fragment
 		}
 		// Safe to build only because IsDateValid passed. The DateTime constructor throws on an
 		// impossible day, such as 31 in a 30-day month.
-		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
+		DateTime dateTime = new DateTime(TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
 		// All three fields come from the same shifted date, so month and year roll over. For
 		// example, 1/3/2024 becomes 29/2/2024, and 1/1/2000 becomes 31/12/1999, which IsDateValid
 		// then rejects on the next press.
@@ -155,7 +155,7 @@ class InvoiceFormFragment : Fragment
 		{
 			return;
 		}
-		DateTime dateTime = new DateTime(TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
+		DateTime dateTime = new DateTime(TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
 		// Same rollover as the previous-day case: 31/12/2024 becomes 1/1/2025. Moving past 2100
 		// leaves a date that later validation refuses.
 		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (dateTime.AddDays(1.0).Day).ToString();
@@ -166,10 +166,10 @@ class InvoiceFormFragment : Fragment
 	private void OnConfirmClick(object sender, EventArgs e)
 	{
 		string text = this.view.FindViewById<EditText>(Resource.Id.textField).Text;
-		int year = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
-		int day = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
-		int number = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.numberField).Text);
-		int month = TextParser.bfj(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
+		int year = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
+		int day = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
+		int number = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.numberField).Text);
+		int month = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
 		if (!TextParser.HasText(this.selectedCode))
 		{
 			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17268)));
@@ -222,13 +222,13 @@ class InvoiceFormFragment : Fragment
 			// of the first part are skipped before comparing it, and the last part becomes the
 			// number.
 			string[] array = result.Text.Split('#');
-			if ((array.Length == 2) && (array[0].Length > 2) && (TextParser.bfi(array[0].Substring(2)) == AppState.cr))
+			if ((array.Length == 2) && (array[0].Length > 2) && (TextParser.ToShort(array[0].Substring(2)) == AppState.cr))
 			{
-				num = TextParser.bfj(array[1]);
+				num = TextParser.ToInt(array[1]);
 			}
-			if ((array.Length == 3) && (array[0].Length > 2) && (TextParser.bfj(array[0].Substring(2)) == AppState.cq) && (TextParser.bfi(array[1]) == AppState.cr))
+			if ((array.Length == 3) && (array[0].Length > 2) && (TextParser.ToInt(array[0].Substring(2)) == AppState.cq) && (TextParser.ToShort(array[1]) == AppState.cr))
 			{
-				num = TextParser.bfj(array[2]);
+				num = TextParser.ToInt(array[2]);
 			}
 		}
 		if ((num != 0))
@@ -241,9 +241,9 @@ class InvoiceFormFragment : Fragment
 
 	private bool IsDateValid()
 	{
-		byte day = TextParser.bfl(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
-		byte month = TextParser.bfl(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
-		short year = TextParser.bfi(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
+		byte day = TextParser.ToByte(this.view.FindViewById<EditText>(Resource.Id.dayField).Text);
+		byte month = TextParser.ToByte(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
+		short year = TextParser.ToShort(this.view.FindViewById<EditText>(Resource.Id.yearField).Text);
 		// The && chain short-circuits, so month is range-checked before DaysInMonth, which throws
 		// for a month outside 1 to 12. Years are held to 2000 through 2100.
 		return day >= 1 && (month >= 1 && (year <= 2100 && (year >= 2000 && (month <= 12 && day <= DateTime.DaysInMonth(year, month)))));

@@ -100,7 +100,7 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
             // example, a 70-character note shows its first 50 characters, then the marker, a new
             // line and a fixed label. Note must not be null here.
             view.FindViewById<TextView>(2131296621).Text = string.Concat(
-                TextParser.b(item.Note, 50),
+                TextParser.Truncate(item.Note, 50),
                 item.Note.Length > 50 ? StringResources.Lookup(27288) : "",
                 System.Environment.NewLine,
                 ViewHelper.a(StringResources.Lookup(27292)));

@@ -40,7 +40,7 @@ internal class Loader
     {
         if (type == typeof(bool))
         {
-            return TextParser.a(text);
+            return TextParser.ParseFlag(text);
         }
         if (type.IsEnum)
         {

@@ -108,7 +108,7 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             // new line and a fixed label. For example, a 60-character city shows 50 characters
             // plus the marker. City must not be null here.
             view.FindViewById<TextView>(2131296621).Text = string.Concat(
-                TextParser.b(item.City, 50),
+                TextParser.Truncate(item.City, 50),
                 item.City.Length > 50 ? StringResources.Lookup(27444) : "",
                 System.Environment.NewLine,
                 ViewHelper.a(StringResources.Lookup(27448)));

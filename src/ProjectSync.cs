@@ -48,8 +48,8 @@ internal class ProjectSync
 				item.Owner = reader.GetString2(StringResources.Lookup(4108));
 				item.CreatedOn = reader.GetDateTime(StringResources.Lookup(60658));
 				item.Category = reader.GetString2(StringResources.Lookup(60673));
-				item.IsActive = TextParser.a(reader.GetString2(StringResources.Lookup(60683)));
-				item.IsLocked = TextParser.a(reader.GetString2(StringResources.Lookup(60696)));
+				item.IsActive = TextParser.ParseFlag(reader.GetString2(StringResources.Lookup(60683)));
+				item.IsLocked = TextParser.ParseFlag(reader.GetString2(StringResources.Lookup(60696)));
 				item.Total = reader.GetDecimal(StringResources.Lookup(60718));
 				item.ItemCount = reader.GetInt32(StringResources.Lookup(60731));
 				item.StartDate = reader.GetDateTime(StringResources.Lookup(60745));

@@ -325,7 +325,7 @@ class ScanEntryFragment : Fragment
         }
 
         // The expiry date comes from the JSON payload, not from the plain fields of the code.
-        expiryDate = TextParser.bfo(payload.Details.DateText);
+        expiryDate = TextParser.ParseDate(payload.Details.DateText);
         itemId = payload.Identifier;
         code = fields[4];
         link = parts[0];
@@ -337,9 +337,9 @@ class ScanEntryFragment : Fragment
     {
         // A plain code carries no date, so today's date (time stripped) is used as the expiry.
         expiryDate = DateTime.Now.Date;
-        // The identifier is the scanned text after a regex removal, run through TextParser.bfk;
+        // The identifier is the scanned text after a regex removal, run through TextParser.ParseDigits;
         // the untouched scan is kept as the code.
-        itemId = TextParser.bfk(Regex.Replace(scanned, StringResources.Lookup(30349), "")).ToString();
+        itemId = TextParser.ParseDigits(Regex.Replace(scanned, StringResources.Lookup(30349), "")).ToString();
         code = scanned;
         link = "";
         extra = AppState.dl;
@@ -416,7 +416,7 @@ class ScanEntryFragment : Fragment
         // The keys written here and those read in OnViewStateRestored are looked up by different
         // indices; restoring works only if each pair resolves to the same text.
         savedInstanceState.PutString(StringResources.Lookup(29064), itemId);
-        // The date is saved in the short date format and read back through TextParser.bfo, so both
+        // The date is saved in the short date format and read back through TextParser.ParseDate, so both
         // must agree on culture.
         savedInstanceState.PutString(StringResources.Lookup(29032), expiryDate.ToShortDateString());
         savedInstanceState.PutString(StringResources.Lookup(29056), code);
@@ -435,8 +435,8 @@ class ScanEntryFragment : Fragment
         {
             itemId = savedInstanceState.GetString(StringResources.Lookup(29099));
             // A saved blank date goes round this text form too, so it comes back as whatever
-            // TextParser.bfo gives for that text.
-            expiryDate = TextParser.bfo(savedInstanceState.GetString(StringResources.Lookup(29148)));
+            // TextParser.ParseDate gives for that text.
+            expiryDate = TextParser.ParseDate(savedInstanceState.GetString(StringResources.Lookup(29148)));
             code = savedInstanceState.GetString(StringResources.Lookup(20068));
             link = savedInstanceState.GetString(StringResources.Lookup(20089));
             extra = savedInstanceState.GetString(StringResources.Lookup(20049));
@@ -504,9 +504,9 @@ class ScanEntryFragment : Fragment
     /// </summary>
     bool IsDateValid()
     {
-        byte day = TextParser.bfl(rootView.FindViewById<EditText>(DayFieldId).Text);
-        byte month = TextParser.bfl(rootView.FindViewById<EditText>(MonthFieldId).Text);
-        short year = TextParser.bfi(rootView.FindViewById<EditText>(YearFieldId).Text);
+        byte day = TextParser.ToByte(rootView.FindViewById<EditText>(DayFieldId).Text);
+        byte month = TextParser.ToByte(rootView.FindViewById<EditText>(MonthFieldId).Text);
+        short year = TextParser.ToShort(rootView.FindViewById<EditText>(YearFieldId).Text);
         if (year < 2000)
             return false;
         if (year > 2100)
@@ -531,9 +531,9 @@ class ScanEntryFragment : Fragment
             return;
         }
 
-        // Parsing again with bfj is safe here only because IsDateValid has just checked the same
+        // Parsing again with ToInt is safe here only because IsDateValid has just checked the same
         // three fields.
-        DateTime current = new DateTime(TextParser.bfj(rootView.FindViewById<EditText>(YearFieldId).Text), TextParser.bfj(rootView.FindViewById<EditText>(MonthFieldId).Text), TextParser.bfj(rootView.FindViewById<EditText>(DayFieldId).Text));
+        DateTime current = new DateTime(TextParser.ToInt(rootView.FindViewById<EditText>(YearFieldId).Text), TextParser.ToInt(rootView.FindViewById<EditText>(MonthFieldId).Text), TextParser.ToInt(rootView.FindViewById<EditText>(DayFieldId).Text));
         // AddDays carries over month and year, so stepping back from 1/3/2024 gives 29/2/2024.
         DateTime previous = current.AddDays(-1);
         rootView.FindViewById<EditText>(DayFieldId).Text = previous.Day.ToString();
@@ -548,7 +548,7 @@ class ScanEntryFragment : Fragment
             return;
         }
 
-        DateTime current = new DateTime(TextParser.bfj(rootView.FindViewById<EditText>(YearFieldId).Text), TextParser.bfj(rootView.FindViewById<EditText>(MonthFieldId).Text), TextParser.bfj(rootView.FindViewById<EditText>(DayFieldId).Text));
+        DateTime current = new DateTime(TextParser.ToInt(rootView.FindViewById<EditText>(YearFieldId).Text), TextParser.ToInt(rootView.FindViewById<EditText>(MonthFieldId).Text), TextParser.ToInt(rootView.FindViewById<EditText>(DayFieldId).Text));
         // Stepping forward from 31/12/2100 gives 1/1/2101, which IsDateValid then refuses, so no
         // further steps are possible.
         DateTime next = current.AddDays(1);

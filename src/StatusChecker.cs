@@ -34,9 +34,9 @@ class StatusChecker
 
 			string res2 = xml.GetString2(StringResources.Lookup(65213));
 			// When the value is missing, the state is pending and not active. Otherwise it is
-			// parsed by TextParser.a.
+			// parsed by TextParser.ParseFlag.
 			if (TextParser.HasText(res2)) {
-				isActive = TextParser.a(res2);
+				isActive = TextParser.ParseFlag(res2);
 				isPending = false;
 			} else {
 				isActive = false;

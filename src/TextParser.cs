@@ -4,7 +4,7 @@ using System.Text;
 
 /// <summary>
 /// Lenient text tests and parsers: a text that does not parse gives 0, false or DataOra.Blank.
-/// The short names are the ones older callers use for the same functions.
+/// The second names are the ones older callers use for the same functions.
 /// </summary>
 internal static partial class TextParser
 {
@@ -24,7 +24,6 @@ internal static partial class TextParser
         return int.TryParse((text ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
     }
 
-    public static int bfj(string text) { return ToInt(text); }
     public static int ParseInt(string text) { return ToInt(text); }
 
     public static short ToShort(string text)
@@ -33,7 +32,6 @@ internal static partial class TextParser
         return short.TryParse((text ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : (short)0;
     }
 
-    public static short bfi(string text) { return ToShort(text); }
     public static short ParseCode(string text) { return ToShort(text); }
 
     public static byte ToByte(string text)
@@ -41,8 +39,6 @@ internal static partial class TextParser
         byte value;
         return byte.TryParse((text ?? "").Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : (byte)0;
     }
-
-    public static byte bfl(string text) { return ToByte(text); }
 
     public static long ToLong(string text)
     {
@@ -53,7 +49,7 @@ internal static partial class TextParser
     /// <summary>
     /// The digits of a scanned code as a number; 0 when it holds none.
     /// </summary>
-    public static long bfk(string text)
+    public static long ParseDigits(string text)
     {
         StringBuilder digits = new StringBuilder();
         foreach (char c in text ?? "")
@@ -79,7 +75,7 @@ internal static partial class TextParser
     /// <summary>
     /// A date text in the current culture's short form (as DateTime.ToShortDateString writes it).
     /// </summary>
-    public static DateTime bfo(string text)
+    public static DateTime ParseDate(string text)
     {
         DateTime value;
         if (DateTime.TryParse(text ?? "", CultureInfo.CurrentCulture, DateTimeStyles.None, out value))
@@ -92,14 +88,13 @@ internal static partial class TextParser
     /// <summary>
     /// The "S"/"N" flag of the record format.
     /// </summary>
-    public static bool a(string text)
+    public static bool ParseFlag(string text)
     {
         return text == "S";
     }
 
-    public static bool ParseFlag(string text) { return a(text); }
-    public static bool ToBool(string text) { return a(text); }
-    public static bool Parse(string text) { return a(text); }
+    public static bool ToBool(string text) { return ParseFlag(text); }
+    public static bool Parse(string text) { return ParseFlag(text); }
 
     /// <summary>
     /// Dotted version text as one comparable number: "1.2.3" gives 1002003; missing parts count 0.
@@ -145,7 +140,7 @@ internal static partial class TextParser
     /// <summary>
     /// The text cut to at most max characters.
     /// </summary>
-    public static string b(string text, int max)
+    public static string Truncate(string text, int max)
     {
         text = text ?? "";
         return text.Length > max ? text.Substring(0, max) : text;

@@ -386,9 +386,9 @@ class WizardController
             NumeroSerie = eleinfo.i;
             TotaleOreMinimo = eleinfo.j;
             TotaleOreMassimo = eleinfo.k;
-            PortataRichiesta = TextParser.a(eleinfo.f);
-            ActualPortataViewVisible = TextParser.a(eleinfo.g);
-            NecessarioInserireDatiViraggio = TextParser.a(eleinfo.h);
+            PortataRichiesta = TextParser.ParseFlag(eleinfo.f);
+            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo.g);
+            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo.h);
         }
         if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.c)
         {
@@ -396,9 +396,9 @@ class WizardController
             NumeroSerie = eleinfo2.az;
             TotaleOreMinimo = eleinfo2.ba;
             TotaleOreMassimo = eleinfo2.bb;
-            PortataRichiesta = TextParser.a(eleinfo2.aw);
-            ActualPortataViewVisible = TextParser.a(eleinfo2.ax);
-            NecessarioInserireDatiViraggio = TextParser.a(eleinfo2.ay);
+            PortataRichiesta = TextParser.ParseFlag(eleinfo2.aw);
+            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo2.ax);
+            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo2.ay);
         }
 
         //Ricavo il numero della pagina corrente

@@ -294,7 +294,7 @@ class TagChecklistFragment : WizardPage
         this.view.FindViewById<ListView>(Resource.Id.pageList).ItemClick += (sender, e) =>
         {
             ElementoCheckListValorizzato item = this.items[e.Position];
-            item.Stato = (!TextParser.a(item.Stato)).ToStringSiNo();
+            item.Stato = (!TextParser.ParseFlag(item.Stato)).ToStringSiNo();
             this.items[e.Position] = item;
             this.ShowRows();
         };
