@@ -93,42 +93,42 @@ internal class AttachmentPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.a(StringResources.Lookup(53678)) : Dialogs.h(AppState.dv));
+		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53678)) : Dialogs.h(AppState.dv));
 		switch (currentStep.Kind)
 		{
 		case PickerKind.Camera:
-			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue)
+			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.Translate(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue)
 			{
 				Listener = OnCodeEntered
 			});
 			break;
 		case PickerKind.Scanner:
-			FragmentNavigator.Push(new ItemPickerFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemValue)
+			FragmentNavigator.Push(new ItemPickerFragment(ViewHelper.Translate(StringResources.Lookup(53707)), text, num, steps.Count, itemValue)
 			{
 				Callback = OnItemSelected
 			});
 			break;
 		case PickerKind.Library:
-			FragmentNavigator.Push(new TagChecklistFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemValue, checklist)
+			FragmentNavigator.Push(new TagChecklistFragment(ViewHelper.Translate(StringResources.Lookup(53707)), text, num, steps.Count, itemValue, checklist)
 			{
 				Listener = OnChecklistDone
 			});
 			break;
 		case PickerKind.Upload:
 			// IsSelected is passed to the image screen only; the other screens never receive it.
-			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(53707)), "", text, num, steps.Count, currentStep.IsSelected, images, false)
+			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(53707)), "", text, num, steps.Count, currentStep.IsSelected, images, false)
 			{
 				Callback = OnImagesSelected
 			});
 			break;
 		case PickerKind.Drawing:
-			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, notes)
+			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(53707)), text, num, steps.Count, notes)
 			{
 				OnResult = OnNoteEntered
 			});
 			break;
 		case PickerKind.Combined:
-			FragmentNavigator.Push(new ChecklistReviewFragment(ViewHelper.a(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue, checklist, images, notes)
+			FragmentNavigator.Push(new ChecklistReviewFragment(ViewHelper.Translate(StringResources.Lookup(53707)), text, num, steps.Count, itemCode, itemValue, checklist, images, notes)
 			{
 				Listener = OnReviewFinished
 			});

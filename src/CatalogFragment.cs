@@ -162,10 +162,10 @@ class CatalogFragment : Fragment
         tvEAN13Carton.Text = "";
 
         tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + answer.Key + StringResources.Lookup(18425);
+        tvProductId.Text = tvProductId.Text + ViewHelper.Translate(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + answer.Key + StringResources.Lookup(18425);
         tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.a(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + answer.Info2 + StringResources.Lookup(18425);
-        tvEAN13Carton.Text = tvEAN13Carton.Text + ViewHelper.a(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + answer.Info3;
+        tvProductId.Text = tvProductId.Text + ViewHelper.Translate(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + answer.Info2 + StringResources.Lookup(18425);
+        tvEAN13Carton.Text = tvEAN13Carton.Text + ViewHelper.Translate(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + answer.Info3;
         ListLoader(answer);
     }
 
@@ -219,7 +219,7 @@ class CatalogFragment : Fragment
 
     private void SetLabels()
     {
-        ViewHelper.a(view, Resource.Id.loginText4, StringResources.Lookup(16682));
-        ViewHelper.b(view, Resource.Id.confirmButton, StringResources.Lookup(16700));
+        ViewHelper.SetText(view, Resource.Id.loginText4, StringResources.Lookup(16682));
+        ViewHelper.SetText(view, Resource.Id.confirmButton, StringResources.Lookup(16700));
     }
 }

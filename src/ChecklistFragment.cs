@@ -148,7 +148,7 @@ internal class ChecklistFragment : Android.App.Fragment
 
         if ((anyFilled == false))
         {
-            Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(18686)));
+            Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(18686)));
             return;
         }
 
@@ -173,7 +173,7 @@ internal class ChecklistFragment : Android.App.Fragment
                                 if (TextParser.HasText(missingItems))
                                     missingItems += StringResources.Lookup(18727);
 
-                                missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
+                                missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.Translate(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
 
                                 missingMandatory = true;
                             }
@@ -195,7 +195,7 @@ internal class ChecklistFragment : Android.App.Fragment
                                 if (TextParser.HasText(missingItems))
                                     missingItems += StringResources.Lookup(18727);
 
-                                missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18315)) + StringResources.Lookup(18780);
+                                missingItems += item.Summary + StringResources.Lookup(18730) + ViewHelper.Translate(StringResources.Lookup(18315)) + StringResources.Lookup(18780);
 
                                 missingMandatory = true;
                             }
@@ -220,11 +220,11 @@ internal class ChecklistFragment : Android.App.Fragment
                     // is labelled with the second suffix.
                     if (item.ConfStock == StringResources.Lookup(18721))
                     {
-                        photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
+                        photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.Translate(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
                     }
                     else
                     {
-                        photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.a(StringResources.Lookup(18315)) + StringResources.Lookup(18780);
+                        photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.Translate(StringResources.Lookup(18315)) + StringResources.Lookup(18780);
                     }
                 }
             }
@@ -234,7 +234,7 @@ internal class ChecklistFragment : Android.App.Fragment
         // sees that list first.
         if ((missingMandatory == true))
         {
-            Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(16548)) + StringResources.Lookup(16620) + missingItems);
+            Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(16548)) + StringResources.Lookup(16620) + missingItems);
             return;
         }
 
@@ -246,7 +246,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 if ((images.Count == 0))
                 {
-                    Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(16627)) + StringResources.Lookup(16620) + photoItems);
+                    Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(16627)) + StringResources.Lookup(16620) + photoItems);
                     return;
                 }
             }
@@ -302,7 +302,7 @@ internal class ChecklistFragment : Android.App.Fragment
             copies.Add(image);
         }
 
-        FragmentNavigator.Push(new ImagePickerFragment(ViewHelper.a(StringResources.Lookup(24140)), copies)
+        FragmentNavigator.Push(new ImagePickerFragment(ViewHelper.Translate(StringResources.Lookup(24140)), copies)
         {
             ImagesChanged = OnImagesChanged,
         });
@@ -631,34 +631,34 @@ internal class ChecklistFragment : Android.App.Fragment
         switch (filterMode)
         {
             case Dialogs.FilterMode.b:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(24559));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(24559));
                 break;
             case Dialogs.FilterMode.c:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22538));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(22538));
                 break;
             case Dialogs.FilterMode.d:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22563));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(22563));
                 break;
             case Dialogs.FilterMode.e:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22581));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(22581));
                 break;
             case Dialogs.FilterMode.i:
             case Dialogs.FilterMode.j:
             case Dialogs.FilterMode.k:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22601));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(22601));
                 break;
             case Dialogs.FilterMode.f:
             case Dialogs.FilterMode.g:
             case Dialogs.FilterMode.h:
-                ViewHelper.a(rootView, Resource.Id.loginText4, StringResources.Lookup(22632));
+                ViewHelper.SetText(rootView, Resource.Id.loginText4, StringResources.Lookup(22632));
                 break;
         }
 
-        ViewHelper.b(rootView, Resource.Id.extraButton, StringResources.Lookup(22660));
-        ViewHelper.b(rootView, Resource.Id.checklistImagesButton, StringResources.Lookup(22799));
-        rootView.FindViewById<TextView>(Resource.Id.firstCodeCaption).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(Resource.Id.firstLabelCaption).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(Resource.Id.secondCodeCaption).Text = ViewHelper.a(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
-        rootView.FindViewById<TextView>(Resource.Id.secondLabelCaption).Text = ViewHelper.a(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
+        ViewHelper.SetText(rootView, Resource.Id.extraButton, StringResources.Lookup(22660));
+        ViewHelper.SetText(rootView, Resource.Id.checklistImagesButton, StringResources.Lookup(22799));
+        rootView.FindViewById<TextView>(Resource.Id.firstCodeCaption).Text = ViewHelper.Translate(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.firstLabelCaption).Text = ViewHelper.Translate(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.secondCodeCaption).Text = ViewHelper.Translate(StringResources.Lookup(22679)) + StringResources.Lookup(22725);
+        rootView.FindViewById<TextView>(Resource.Id.secondLabelCaption).Text = ViewHelper.Translate(StringResources.Lookup(22770)) + StringResources.Lookup(22725);
     }
 }

@@ -39,7 +39,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 		this.mode = mode;
 		this.imageIndex = imageIndex;
 		this.description = description;
-		this.title = title + StringResources.Lookup(15537) + ViewHelper.a(StringResources.Lookup(15566));
+		this.title = title + StringResources.Lookup(15537) + ViewHelper.Translate(StringResources.Lookup(15566));
 	}
 
 	public override void OnCreate(Bundle savedInstanceState)
@@ -76,8 +76,8 @@ internal class CodeEntryFragment : Android.App.Fragment
 		scanButton.Click += async delegate
 		{
 			scanner.UseCustomOverlay = false;
-			scanner.TopText = ViewHelper.a(StringResources.Lookup(11617));
-			scanner.BottomText = ViewHelper.a(StringResources.Lookup(11671));
+			scanner.TopText = ViewHelper.Translate(StringResources.Lookup(11617));
+			scanner.BottomText = ViewHelper.Translate(StringResources.Lookup(11671));
 			ZXing.Result result = await scanner.Scan();
 			ApplyScanResult(result);
 		};
@@ -151,13 +151,13 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private void SetButtonLabels()
 	{
-		ViewHelper.b(rootView, 2131296366, StringResources.Lookup(16020));
-		ViewHelper.b(rootView, 2131296399, StringResources.Lookup(16054));
-		ViewHelper.b(rootView, 2131296440, StringResources.Lookup(16067));
+		ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(16020));
+		ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(16054));
+		ViewHelper.SetText(rootView, 2131296440, StringResources.Lookup(16067));
 	}
 
 	private void ShowScanToast()
 	{
-		Toast.MakeText(activity, ViewHelper.a(StringResources.Lookup(16077)), ToastLength.Short).Show();
+		Toast.MakeText(activity, ViewHelper.Translate(StringResources.Lookup(16077)), ToastLength.Short).Show();
 	}
 }

@@ -46,14 +46,14 @@ class ColoredTextListAdapter : BaseAdapter<AddressBlock>
         // colour.
         if (item.Region == StringResources.Lookup(28487))
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28501));
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28501));
             // Text colour is set in both branches, so a recycled row never keeps the colour of the
             // other branch.
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
         }
         else
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28527)) + StringResources.Lookup(28536) + item.ZipCode;
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28527)) + StringResources.Lookup(28536) + item.ZipCode;
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28542)));
         }
         return view;

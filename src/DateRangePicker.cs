@@ -114,19 +114,19 @@ internal class DateRangePicker
 		switch (currentStep.Kind)
 		{
 		case RangeKind.Holiday:
-			FragmentNavigator.Push(new SelectionFragment(ViewHelper.a(StringResources.Lookup(53823)), ViewHelper.a(StringResources.Lookup(53842)), text, num, steps.Count, FeatureFlags.ItemKind.Note, selection, true)
+			FragmentNavigator.Push(new SelectionFragment(ViewHelper.Translate(StringResources.Lookup(53823)), ViewHelper.Translate(StringResources.Lookup(53842)), text, num, steps.Count, FeatureFlags.ItemKind.Note, selection, true)
 			{
 				Callback = OnSelectionMade
 			});
 			break;
 		case RangeKind.Window:
-			FragmentNavigator.Push(new DateInputFragment(ViewHelper.a(StringResources.Lookup(53823)), text, num, steps.Count, dateText, date)
+			FragmentNavigator.Push(new DateInputFragment(ViewHelper.Translate(StringResources.Lookup(53823)), text, num, steps.Count, dateText, date)
 			{
 				DateEntered = OnDateEntered
 			});
 			break;
 		case RangeKind.Timed:
-			FragmentNavigator.Push(new CodeEntryFragment(ViewHelper.a(StringResources.Lookup(53823)), text, num, steps.Count, code)
+			FragmentNavigator.Push(new CodeEntryFragment(ViewHelper.Translate(StringResources.Lookup(53823)), text, num, steps.Count, code)
 			{
 				OnResult = OnCodeEntered
 			});
@@ -134,13 +134,13 @@ internal class DateRangePicker
 		case RangeKind.Notes:
 			// Here the final argument to the image screen is true, where the other wizards pass
 			// false.
-			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(53823)), "", text, num, steps.Count, currentStep.IsSelected, images, true)
+			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(53823)), "", text, num, steps.Count, currentStep.IsSelected, images, true)
 			{
 				Callback = OnImagesSelected
 			});
 			break;
 		case RangeKind.Full:
-			FragmentNavigator.Push(new ReviewFragment(ViewHelper.a(StringResources.Lookup(53823)), text, num, steps.Count, selection, dateText, date, code, images, imageMode, codeMode)
+			FragmentNavigator.Push(new ReviewFragment(ViewHelper.Translate(StringResources.Lookup(53823)), text, num, steps.Count, selection, dateText, date, code, images, imageMode, codeMode)
 			{
 				ResultCallback = OnReviewFinished
 			});

@@ -65,13 +65,13 @@ class ExtendedRecordListLoader
 		// The two phone numbers are joined with a separator only when the first is present.
 		string aTel = "";
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(54266)))) {
-			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(44058)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(54266)));
+			aTel = string.Concat(ViewHelper.Translate(StringResources.Lookup(44058)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(54266)));
 		}
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(44068)))) {
 			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(44134);
 			}
-			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(44138)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(44068)));
+			aTel = string.Concat(aTel, ViewHelper.Translate(StringResources.Lookup(44138)), StringResources.Lookup(44065), aXml.GetString2(StringResources.Lookup(44068)));
 		}
 
 		// indirizzi

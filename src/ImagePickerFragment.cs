@@ -214,7 +214,7 @@ class ImagePickerFragment : Fragment
             }
             catch
             {
-                Dialogs.i(attivita, ViewHelper.a("imposibile_creare_cartella"));
+                Dialogs.i(attivita, ViewHelper.Translate("imposibile_creare_cartella"));
                 return;
             }
         }
@@ -426,15 +426,15 @@ class ImagePickerFragment : Fragment
 
     void ImpostaTitoliTasti()
     {
-        ViewHelper.b(vista, Resource.Id.btnIndietro, "pagina_precedente");
-        ViewHelper.b(vista, Resource.Id.btnGallera, "galleria");
+        ViewHelper.SetText(vista, Resource.Id.btnIndietro, "pagina_precedente");
+        ViewHelper.SetText(vista, Resource.Id.btnGallera, "galleria");
     }
 
     private void MostraErroreSalvataggio()
     {
         Toast.MakeText(
             attivita,
-            ViewHelper.a("errore_salvataggio"),
+            ViewHelper.Translate("errore_salvataggio"),
             ToastLength.Long).Show();
     }
 
@@ -442,7 +442,7 @@ class ImagePickerFragment : Fragment
     {
         Toast.MakeText(
             attivita,
-            ViewHelper.a("salvataggio_offline"),
+            ViewHelper.Translate("salvataggio_offline"),
             ToastLength.Long).Show();
     }
 

@@ -100,7 +100,7 @@ class InvoiceFormFragment : Fragment
 	private void OnChooseCodeClick(object sender, EventArgs e)
 	{
 		List<CodiceDescrizione> codes = Dialogs.ae(FeatureFlags.ItemKind.Note);
-		new ListChoiceDialog(this.activity, ViewHelper.a(StringResources.Lookup(18243)), codes)
+		new ListChoiceDialog(this.activity, ViewHelper.Translate(StringResources.Lookup(18243)), codes)
 		{
 			ItemChosen = new ListChoiceDialog.ItemChosenHandler(this.OnCodeChosen)
 		}.Show(this.FragmentManager, StringResources.Lookup(16992));
@@ -114,7 +114,7 @@ class InvoiceFormFragment : Fragment
 
 	private void OnImagesClick(object sender, EventArgs e)
 	{
-		FragmentNavigator.Push(new ImagePickerFragment(ViewHelper.a(StringResources.Lookup(17141)), this.images)
+		FragmentNavigator.Push(new ImagePickerFragment(ViewHelper.Translate(StringResources.Lookup(17141)), this.images)
 		{
 			ImagesChanged = new ImagePickerFragment.ImagesCallback(this.OnImagesChanged)
 		});
@@ -172,31 +172,31 @@ class InvoiceFormFragment : Fragment
 		int month = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
 		if (!TextParser.HasText(this.selectedCode))
 		{
-			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17268)));
+			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17268)));
 			return;
 		}
 		if ((!TextParser.HasText(text)))
 		{
-			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17302)));
+			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17302)));
 			return;
 		}
 		if ((!this.IsDateValid()))
 		{
-			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17321)));
+			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17321)));
 			return;
 		}
 		// Images are required only in Detail mode. In List mode the image controls are hidden and
 		// an empty list is accepted.
 		if (this.imageMode == FeatureFlags.ViewMode.Detail && this.images.Count == 0)
 		{
-			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17341)));
+			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17341)));
 			return;
 		}
 		// A number of 0 counts as missing. This is also the value a failed barcode match leaves,
 		// so a scan that yields nothing never satisfies this check.
 		if (this.numberMode == FeatureFlags.ViewMode.Detail && number == 0)
 		{
-			Dialogs.i(this.activity, ViewHelper.a(StringResources.Lookup(17368)));
+			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17368)));
 			return;
 		}
 		// The DateTime here cannot throw, because IsDateValid ran above on the same field texts.
@@ -256,7 +256,7 @@ class InvoiceFormFragment : Fragment
 			if (this.images.Count == 0)
 			{
 				// An empty list shows a text label instead of "0".
-				this.view.FindViewById<TextView>(Resource.Id.imageCountText).Text = ViewHelper.a(StringResources.Lookup(23897)).ToUpper();
+				this.view.FindViewById<TextView>(Resource.Id.imageCountText).Text = ViewHelper.Translate(StringResources.Lookup(23897)).ToUpper();
 				return;
 			}
 			this.view.FindViewById<TextView>(Resource.Id.imageCountText).Text = this.images.Count.ToString();
@@ -265,30 +265,30 @@ class InvoiceFormFragment : Fragment
 
 	private void ApplyTranslations()
 	{
-		ViewHelper.a(this.view, Resource.Id.loginText4, StringResources.Lookup(24042));
-		ViewHelper.b(this.view, Resource.Id.confirmButton, StringResources.Lookup(22691));
-		ViewHelper.b(this.view, Resource.Id.chooseCodeButton, StringResources.Lookup(24158));
-		ViewHelper.b(this.view, Resource.Id.imagesButton, StringResources.Lookup(24168));
-		ViewHelper.b(this.view, Resource.Id.btnScan, StringResources.Lookup(22804));
-		ViewHelper.a(this.view, Resource.Id.noteCodeText, StringResources.Lookup(22829));
-		ViewHelper.a(this.view, Resource.Id.imagesLabel, StringResources.Lookup(22786));
-		ViewHelper.a(this.view, Resource.Id.groupText, StringResources.Lookup(24181));
-		ViewHelper.a(this.view, Resource.Id.dateLabel, StringResources.Lookup(22822));
-		ViewHelper.a(this.view, Resource.Id.codeLabel, StringResources.Lookup(22746));
+		ViewHelper.SetText(this.view, Resource.Id.loginText4, StringResources.Lookup(24042));
+		ViewHelper.SetText(this.view, Resource.Id.confirmButton, StringResources.Lookup(22691));
+		ViewHelper.SetText(this.view, Resource.Id.chooseCodeButton, StringResources.Lookup(24158));
+		ViewHelper.SetText(this.view, Resource.Id.imagesButton, StringResources.Lookup(24168));
+		ViewHelper.SetText(this.view, Resource.Id.btnScan, StringResources.Lookup(22804));
+		ViewHelper.SetText(this.view, Resource.Id.noteCodeText, StringResources.Lookup(22829));
+		ViewHelper.SetText(this.view, Resource.Id.imagesLabel, StringResources.Lookup(22786));
+		ViewHelper.SetText(this.view, Resource.Id.groupText, StringResources.Lookup(24181));
+		ViewHelper.SetText(this.view, Resource.Id.dateLabel, StringResources.Lookup(22822));
+		ViewHelper.SetText(this.view, Resource.Id.codeLabel, StringResources.Lookup(22746));
 	}
 
 	private async void OnScanClick(object sender, EventArgs e)
 	{
 		this.scanner.UseCustomOverlay = false;
-		this.scanner.TopText = ViewHelper.a(StringResources.Lookup(22917));
-		this.scanner.BottomText = ViewHelper.a(StringResources.Lookup(22148));
+		this.scanner.TopText = ViewHelper.Translate(StringResources.Lookup(22917));
+		this.scanner.BottomText = ViewHelper.Translate(StringResources.Lookup(22148));
 		ZXing.Result result = await this.scanner.Scan();
 		this.HandleScanResult(result);
 	}
 
 	private void ShowScanToast()
 	{
-		Toast.MakeText(this.activity, ViewHelper.a(StringResources.Lookup(22871)), ToastLength.Short).Show();
+		Toast.MakeText(this.activity, ViewHelper.Translate(StringResources.Lookup(22871)), ToastLength.Short).Show();
 	}
 
 	public delegate void SubmitHandler(string code, string text, DateTime date, int number, List<Immagine> images);

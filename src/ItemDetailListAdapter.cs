@@ -86,12 +86,12 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
 
         if (tipoView == TypeDetail)
         {
-            ViewHelper.a(view, 2131296588, StringResources.Lookup(28600));
-            ViewHelper.a(view, 2131296668, StringResources.Lookup(28642));
-            ViewHelper.a(view, 2131296560, StringResources.Lookup(27272));
-            ViewHelper.a(view, 2131296593, StringResources.Lookup(28612));
-            ViewHelper.a(view, 2131296582, StringResources.Lookup(28621));
-            ViewHelper.a(view, 2131296685, StringResources.Lookup(28628));
+            ViewHelper.SetText(view, 2131296588, StringResources.Lookup(28600));
+            ViewHelper.SetText(view, 2131296668, StringResources.Lookup(28642));
+            ViewHelper.SetText(view, 2131296560, StringResources.Lookup(27272));
+            ViewHelper.SetText(view, 2131296593, StringResources.Lookup(28612));
+            ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28621));
+            ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28628));
 
             view.FindViewById<TextView>(2131296620).Text = item.Description;
             view.FindViewById<TextView>(2131296636).Text = item.Reference;
@@ -103,7 +103,7 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
                 TextParser.Truncate(item.Note, 50),
                 item.Note.Length > 50 ? StringResources.Lookup(27288) : "",
                 System.Environment.NewLine,
-                ViewHelper.a(StringResources.Lookup(27292)));
+                ViewHelper.Translate(StringResources.Lookup(27292)));
 
             view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
@@ -129,14 +129,14 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
             return view;
         }
 
-        ViewHelper.a(view, 2131296596, StringResources.Lookup(27325));
-        ViewHelper.a(view, 2131296658, StringResources.Lookup(25661));
-        ViewHelper.a(view, 2131296583, StringResources.Lookup(25729));
-        ViewHelper.a(view, 2131296576, StringResources.Lookup(25680));
-        ViewHelper.a(view, 2131296656, StringResources.Lookup(27340));
-        ViewHelper.a(view, 2131296559, StringResources.Lookup(25698));
-        ViewHelper.a(view, 2131296582, StringResources.Lookup(28621));
-        ViewHelper.a(view, 2131296685, StringResources.Lookup(28628));
+        ViewHelper.SetText(view, 2131296596, StringResources.Lookup(27325));
+        ViewHelper.SetText(view, 2131296658, StringResources.Lookup(25661));
+        ViewHelper.SetText(view, 2131296583, StringResources.Lookup(25729));
+        ViewHelper.SetText(view, 2131296576, StringResources.Lookup(25680));
+        ViewHelper.SetText(view, 2131296656, StringResources.Lookup(27340));
+        ViewHelper.SetText(view, 2131296559, StringResources.Lookup(25698));
+        ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28621));
+        ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28628));
 
         view.FindViewById<TextView>(2131296622).Text = item.Document;
         view.FindViewById<TextView>(2131296627).Text = item.Batch;

@@ -28,7 +28,7 @@ internal class ItemIdPickerFragment : Fragment
         this.layoutMode = layoutMode;
         this.layoutIndex = layoutIndex;
         this.subtitle = subtitle;
-        this.title = name + StringResources.Lookup(29609) + ViewHelper.a(StringResources.Lookup(29645));
+        this.title = name + StringResources.Lookup(29609) + ViewHelper.Translate(StringResources.Lookup(29645));
     }
 
     public override void OnCreate(Bundle savedInstanceState)
@@ -201,18 +201,18 @@ internal class ItemIdPickerFragment : Fragment
 
     private void SetButtonTexts()
     {
-        ViewHelper.b(rootView, 2131296366, StringResources.Lookup(19464));
-        ViewHelper.b(rootView, 2131296399, StringResources.Lookup(19855));
+        ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(19464));
+        ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(19855));
     }
 
     private void ShowSelectionRequired()
     {
-        Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(19922)));
+        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(19922)));
     }
 
     private void ShowNoItems()
     {
-        Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(19962)));
+        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(19962)));
     }
 
     public delegate void IdResultCallback(bool secondaryAction, int id);

@@ -49,7 +49,7 @@ class ItemListLoader
 		// Documento
 		string numDoc = aXml.GetString2(StringResources.Lookup(52514));
 		if (aXml.GetString2(StringResources.Lookup(52528)) == StringResources.Lookup(52546)) {
-			numDoc = string.Concat(numDoc, StringResources.Lookup(52562), ViewHelper.a(StringResources.Lookup(52566)).ToUpper());
+			numDoc = string.Concat(numDoc, StringResources.Lookup(52562), ViewHelper.Translate(StringResources.Lookup(52566)).ToUpper());
 		}
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52579)))) {
 			numDoc = string.Concat(numDoc, StringResources.Lookup(52597), aXml.GetString2(StringResources.Lookup(52579)), StringResources.Lookup(52600));
@@ -62,13 +62,13 @@ class ItemListLoader
 
 		string aTel = "";
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52632)))) {
-			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(52664)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52632)));
+			aTel = string.Concat(ViewHelper.Translate(StringResources.Lookup(52664)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52632)));
 		}
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(52682)))) {
 			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(52562);
 			}
-			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(52714)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52682)));
+			aTel = string.Concat(aTel, ViewHelper.Translate(StringResources.Lookup(52714)), StringResources.Lookup(52679), aXml.GetString2(StringResources.Lookup(52682)));
 		}
 
 		// indirizzi
@@ -119,13 +119,13 @@ class ItemListLoader
 			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(totali, ViewHelper.a(StringResources.Lookup(51428)), StringResources.Lookup(52679), qta1.ToString());
+			totali = string.Concat(totali, ViewHelper.Translate(StringResources.Lookup(51428)), StringResources.Lookup(52679), qta1.ToString());
 		}
 		if (qta2 != 0) {
 			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(totali, ViewHelper.a(StringResources.Lookup(51448)), StringResources.Lookup(52679), qta2.ToString());
+			totali = string.Concat(totali, ViewHelper.Translate(StringResources.Lookup(51448)), StringResources.Lookup(52679), qta2.ToString());
 		}
 		if (imp1 != decimal.Zero) {
 			if (TextParser.HasText(totali)) {
@@ -133,13 +133,13 @@ class ItemListLoader
 			}
 			// The first two amounts use a label, a format and a trailing suffix. The last two take
 			// their label from the reply and have no suffix.
-			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50439)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp1, StringResources.Lookup(50475)), StringResources.Lookup(50574) });
+			totali = string.Concat(new string[] { totali, ViewHelper.Translate(StringResources.Lookup(50439)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp1, StringResources.Lookup(50475)), StringResources.Lookup(50574) });
 		}
 		if (imp2 != decimal.Zero) {
 			if (TextParser.HasText(totali)) {
 				totali += StringResources.Lookup(52562);
 			}
-			totali = string.Concat(new string[] { totali, ViewHelper.a(StringResources.Lookup(50578)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp2, StringResources.Lookup(50593)), StringResources.Lookup(50609) });
+			totali = string.Concat(new string[] { totali, ViewHelper.Translate(StringResources.Lookup(50578)), StringResources.Lookup(52679), ViewHelper.FormatNumber(imp2, StringResources.Lookup(50593)), StringResources.Lookup(50609) });
 		}
 		if (imp3 != decimal.Zero) {
 			if (TextParser.HasText(totali)) {
@@ -158,7 +158,7 @@ class ItemListLoader
 		// The counter is appended to the description only when it is non-zero. The value is read
 		// twice from the same field.
 		if (aXml.GetInt16(StringResources.Lookup(50668)) != 0) {
-			descrizione = string.Concat(new string[] { descrizione, StringResources.Lookup(52562), ViewHelper.a(StringResources.Lookup(50742)), StringResources.Lookup(52679), aXml.GetInt16(StringResources.Lookup(50668)).ToString() });
+			descrizione = string.Concat(new string[] { descrizione, StringResources.Lookup(52562), ViewHelper.Translate(StringResources.Lookup(50742)), StringResources.Lookup(52679), aXml.GetInt16(StringResources.Lookup(50668)).ToString() });
 		}
 
 		CustomerRecord rec = new CustomerRecord();

@@ -51,7 +51,7 @@ class ItemLoader
                 voce.Description = "";
                 // Description stays empty unless FeatureFlags.IsStarted is set.
                 if (FeatureFlags.IsStarted)
-                    voce.Description = ViewHelper.a(StringResources.Lookup(19)) + StringResources.Lookup(28) + rispXml.GetString2(StringResources.Lookup(35));
+                    voce.Description = ViewHelper.Translate(StringResources.Lookup(19)) + StringResources.Lookup(28) + rispXml.GetString2(StringResources.Lookup(35));
                 lista_voci.Add(voce);
             }
         }

@@ -83,35 +83,35 @@ internal class ItemPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.a(StringResources.Lookup(53998)) : Dialogs.h(AppState.dv));
+		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53998)) : Dialogs.h(AppState.dv));
 		switch (currentStep.Kind)
 		{
 		case ItemKind.Summary:
-			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, "")
+			FragmentNavigator.Push(new CodeValueFragment(ViewHelper.Translate(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, "")
 			{
 				Listener = OnCodeEntered
 			});
 			break;
 		case ItemKind.Count:
-			FragmentNavigator.Push(new ItemIdPickerFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, selectedId)
+			FragmentNavigator.Push(new ItemIdPickerFragment(ViewHelper.Translate(StringResources.Lookup(54074)), text, num, steps.Count, selectedId)
 			{
 				Callback = OnIdSelected
 			});
 			break;
 		case ItemKind.Note:
-			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(54074)), "", text, num, steps.Count, currentStep.IsChecked, images, false)
+			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(54074)), "", text, num, steps.Count, currentStep.IsChecked, images, false)
 			{
 				Callback = OnImagesSelected
 			});
 			break;
 		case ItemKind.Gallery:
-			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, notes)
+			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(54074)), text, num, steps.Count, notes)
 			{
 				OnResult = OnNoteEntered
 			});
 			break;
 		case ItemKind.Tagged:
-			FragmentNavigator.Push(new ItemReviewFragment(ViewHelper.a(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, selectedId, images, notes)
+			FragmentNavigator.Push(new ItemReviewFragment(ViewHelper.Translate(StringResources.Lookup(54074)), text, num, steps.Count, itemValue, selectedId, images, notes)
 			{
 				Listener = OnReviewFinished
 			});

@@ -29,8 +29,8 @@ internal class ItemPickerFragment : Fragment
         this.layoutIndex = layoutIndex;
         this.subtitle = subtitle;
         // The title is the given name followed by two looked-up strings; only the second one
-        // passes through ViewHelper.a.
-        this.title = name + StringResources.Lookup(29228) + ViewHelper.a(StringResources.Lookup(29290));
+        // passes through ViewHelper.Translate.
+        this.title = name + StringResources.Lookup(29228) + ViewHelper.Translate(StringResources.Lookup(29290));
     }
 
     public override void OnCreate(Bundle savedInstanceState)
@@ -247,36 +247,36 @@ internal class ItemPickerFragment : Fragment
     {
         if (value == StringResources.Lookup(29408))
         {
-            return ViewHelper.a(StringResources.Lookup(29476)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(29476)).ToUpper();
         }
         if (value == StringResources.Lookup(29468))
         {
-            return ViewHelper.a(StringResources.Lookup(29488)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(29488)).ToUpper();
         }
         if (value == StringResources.Lookup(29474))
         {
-            return ViewHelper.a(StringResources.Lookup(29501)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(29501)).ToUpper();
         }
         if (value == StringResources.Lookup(29472))
         {
-            return ViewHelper.a(StringResources.Lookup(29519)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(29519)).ToUpper();
         }
         if (value == StringResources.Lookup(29478))
         {
-            return ViewHelper.a(StringResources.Lookup(29533)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(29533)).ToUpper();
         }
         return "";
     }
 
     private void SetButtonTexts()
     {
-        ViewHelper.b(rootView, 2131296366, StringResources.Lookup(29547));
-        ViewHelper.b(rootView, 2131296399, StringResources.Lookup(29571));
+        ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(29547));
+        ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(29571));
     }
 
     private void ShowSelectionRequired()
     {
-        Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(29613)));
+        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(29613)));
     }
 
     public delegate void ResultCallback(bool secondaryAction, string code);

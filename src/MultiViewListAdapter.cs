@@ -94,14 +94,14 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
 
         if (tipoView == TypeHeader)
         {
-            ViewHelper.a(view, 2131296560, StringResources.Lookup(26894));
-            ViewHelper.a(view, 2131296593, StringResources.Lookup(26971));
-            ViewHelper.a(view, 2131296588, StringResources.Lookup(26944));
-            ViewHelper.a(view, 2131296668, StringResources.Lookup(27434));
-            ViewHelper.a(view, 2131296546, StringResources.Lookup(27401));
-            ViewHelper.a(view, 2131296547, StringResources.Lookup(27389));
-            ViewHelper.a(view, 2131296582, StringResources.Lookup(27413));
-            ViewHelper.a(view, 2131296685, StringResources.Lookup(27420));
+            ViewHelper.SetText(view, 2131296560, StringResources.Lookup(26894));
+            ViewHelper.SetText(view, 2131296593, StringResources.Lookup(26971));
+            ViewHelper.SetText(view, 2131296588, StringResources.Lookup(26944));
+            ViewHelper.SetText(view, 2131296668, StringResources.Lookup(27434));
+            ViewHelper.SetText(view, 2131296546, StringResources.Lookup(27401));
+            ViewHelper.SetText(view, 2131296547, StringResources.Lookup(27389));
+            ViewHelper.SetText(view, 2131296582, StringResources.Lookup(27413));
+            ViewHelper.SetText(view, 2131296685, StringResources.Lookup(27420));
 
             view.FindViewById<TextView>(2131296609).Text = item.Street;
             // City is cut at 50 characters, with the marker added only when it is longer, then a
@@ -111,7 +111,7 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
                 TextParser.Truncate(item.City, 50),
                 item.City.Length > 50 ? StringResources.Lookup(27444) : "",
                 System.Environment.NewLine,
-                ViewHelper.a(StringResources.Lookup(27448)));
+                ViewHelper.Translate(StringResources.Lookup(27448)));
 
             view.FindViewById<TextView>(2131296620).Text = item.Description;
             view.FindViewById<TextView>(2131296636).Text = item.Customer;
@@ -143,14 +143,14 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
         // Paid and unpaid rows get the same fields; only the inflated layout differs.
         if (tipoView == TypeStandard || tipoView == TypeAlternate)
         {
-            ViewHelper.a(view, 2131296596, StringResources.Lookup(27481));
-            ViewHelper.a(view, 2131296583, StringResources.Lookup(27513));
-            ViewHelper.a(view, 2131296658, StringResources.Lookup(27530));
-            ViewHelper.a(view, 2131296656, StringResources.Lookup(27496));
-            ViewHelper.a(view, 2131296559, StringResources.Lookup(27580));
-            ViewHelper.a(view, 2131296582, StringResources.Lookup(27413));
-            ViewHelper.a(view, 2131296685, StringResources.Lookup(27420));
-            ViewHelper.a(view, 2131296558, StringResources.Lookup(27545));
+            ViewHelper.SetText(view, 2131296596, StringResources.Lookup(27481));
+            ViewHelper.SetText(view, 2131296583, StringResources.Lookup(27513));
+            ViewHelper.SetText(view, 2131296658, StringResources.Lookup(27530));
+            ViewHelper.SetText(view, 2131296656, StringResources.Lookup(27496));
+            ViewHelper.SetText(view, 2131296559, StringResources.Lookup(27580));
+            ViewHelper.SetText(view, 2131296582, StringResources.Lookup(27413));
+            ViewHelper.SetText(view, 2131296685, StringResources.Lookup(27420));
+            ViewHelper.SetText(view, 2131296558, StringResources.Lookup(27545));
 
             view.FindViewById<TextView>(2131296622).Text = item.VatNumber;
             view.FindViewById<TextView>(2131296618).Text = item.FiscalCode;

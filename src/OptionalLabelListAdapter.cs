@@ -48,12 +48,12 @@ class OptionalLabelListAdapter : BaseAdapter<TransactionHeader>
         // show a fixed red label with no date.
         if (item.IsClosed)
         {
-            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.a(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.CloseTime));
+            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.Translate(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.CloseTime));
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28550)));
         }
         else
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.a(StringResources.Lookup(28590));
+            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28590));
             view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
         }
 

@@ -132,7 +132,7 @@ internal class PageListFragment : global::Android.App.Fragment
 
     private void SetTitle()
     {
-        ViewHelper.a(this.rootView, Resource.Id.ws_itip_titulo_lbl, StringResources.Lookup(14192));
+        ViewHelper.SetText(this.rootView, Resource.Id.ws_itip_titulo_lbl, StringResources.Lookup(14192));
     }
 
     /// <summary>
@@ -179,6 +179,6 @@ internal class PageListFragment : global::Android.App.Fragment
 
     private void ShowValidationMessage()
     {
-        Dialogs.i(this.mainActivity, ViewHelper.a(StringResources.Lookup(14217)));
+        Dialogs.i(this.mainActivity, ViewHelper.Translate(StringResources.Lookup(14217)));
     }
 }

@@ -51,7 +51,7 @@ class RecordListLoader
 		// The status text is appended to the document number only when the status field matches
 		// one value.
 		if (aXml.GetString2(StringResources.Lookup(6984)) == StringResources.Lookup(7006)) {
-			numDoc = string.Concat(numDoc, StringResources.Lookup(7004), ViewHelper.a(StringResources.Lookup(7013)).ToUpper());
+			numDoc = string.Concat(numDoc, StringResources.Lookup(7004), ViewHelper.Translate(StringResources.Lookup(7013)).ToUpper());
 		}
 		// The order code is added only when TextParser.HasText accepts it, wrapped between two
 		// separators.
@@ -71,13 +71,13 @@ class RecordListLoader
 		// goes in only when the first part is already present, so a single number never gets a
 		// leading separator.
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(7137)))) {
-			aTel = string.Concat(ViewHelper.a(StringResources.Lookup(5127)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(7137)));
+			aTel = string.Concat(ViewHelper.Translate(StringResources.Lookup(5127)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(7137)));
 		}
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(5137)))) {
 			if (TextParser.HasText(aTel)) {
 				aTel += StringResources.Lookup(7004);
 			}
-			aTel = string.Concat(aTel, ViewHelper.a(StringResources.Lookup(5167)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(5137)));
+			aTel = string.Concat(aTel, ViewHelper.Translate(StringResources.Lookup(5167)), StringResources.Lookup(5138), aXml.GetString2(StringResources.Lookup(5137)));
 		}
 
 		// indirizzi

@@ -94,7 +94,7 @@ class ScanEntryFragment : Fragment
         detailType = tipoDettaglio;
         displayType = tipoVisualizzazione;
         description = desc;
-        title = idTesta + StringResources.Lookup(32149) + ViewHelper.a(StringResources.Lookup(32153));
+        title = idTesta + StringResources.Lookup(32149) + ViewHelper.Translate(StringResources.Lookup(32153));
     }
 
     #region Gestione eventi fragment
@@ -162,7 +162,7 @@ class ScanEntryFragment : Fragment
         eTanno.Enabled = false;
 
         // The notice appears only when a code is already present.
-        tvAvviso.Text = TextParser.HasText(code) ? ViewHelper.a(StringResources.Lookup(32249)) : "";
+        tvAvviso.Text = TextParser.HasText(code) ? ViewHelper.Translate(StringResources.Lookup(32249)) : "";
         eTidProdotto.Text = itemId.ToString();
         eTgiorno.Text = expiryDate != SD.Blank ? expiryDate.Day.ToString() : "";
         eTmese.Text = expiryDate != SD.Blank ? expiryDate.Month.ToString() : "";
@@ -236,8 +236,8 @@ class ScanEntryFragment : Fragment
     async void OnScanClick(object sender, EventArgs e)
     {
         scanner.UseCustomOverlay = false;
-        scanner.TopText = ViewHelper.a(StringResources.Lookup(32432));
-        scanner.BottomText = ViewHelper.a(StringResources.Lookup(32498));
+        scanner.TopText = ViewHelper.Translate(StringResources.Lookup(32432));
+        scanner.BottomText = ViewHelper.Translate(StringResources.Lookup(32498));
         // Scan returns null when the user cancels; ApplyScanResult ignores that.
         ZXing.Result result = await scanner.Scan();
         ApplyScanResult(result);
@@ -282,7 +282,7 @@ class ScanEntryFragment : Fragment
         rootView.FindViewById<EditText>(MonthFieldId).Text = expiryDate.Month.ToString();
         rootView.FindViewById<EditText>(YearFieldId).Text = expiryDate.Year.ToString();
         rootView.FindViewById<EditText>(ItemIdFieldId).Text = itemId.ToString();
-        ViewHelper.a(rootView, CodeNoticeId, StringResources.Lookup(32674));
+        ViewHelper.SetText(rootView, CodeNoticeId, StringResources.Lookup(32674));
         // Once a scan is applied the day-stepping buttons are disabled, so the scanned date cannot
         // be changed by hand afterwards.
         rootView.FindViewById<ImageButton>(PreviousDayButtonId).Enabled = false;
@@ -401,10 +401,10 @@ class ScanEntryFragment : Fragment
 
     void LocalizeButtons()
     {
-        ViewHelper.b(rootView, SubmitButtonId, StringResources.Lookup(28692));
-        ViewHelper.b(rootView, ConfirmButtonId, StringResources.Lookup(28707));
-        ViewHelper.b(rootView, ExtraButtonId, StringResources.Lookup(28729));
-        ViewHelper.b(rootView, LinkButtonId, StringResources.Lookup(28816));
+        ViewHelper.SetText(rootView, SubmitButtonId, StringResources.Lookup(28692));
+        ViewHelper.SetText(rootView, ConfirmButtonId, StringResources.Lookup(28707));
+        ViewHelper.SetText(rootView, ExtraButtonId, StringResources.Lookup(28729));
+        ViewHelper.SetText(rootView, LinkButtonId, StringResources.Lookup(28816));
     }
 
     #region metodi di overload
@@ -561,27 +561,27 @@ class ScanEntryFragment : Fragment
     #region messaggi
     void ShowNotAuthorized()
     {
-        Dialogs.i(activity, ViewHelper.a(StringResources.Lookup(17619)));
+        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(17619)));
     }
 
     void ShowScanAccepted()
     {
-        Toast.MakeText(activity, ViewHelper.a(StringResources.Lookup(17668)), ToastLength.Short).Show();
+        Toast.MakeText(activity, ViewHelper.Translate(StringResources.Lookup(17668)), ToastLength.Short).Show();
     }
 
     void ShowInvalidCode()
     {
-        Toast.MakeText(activity, ViewHelper.a(StringResources.Lookup(17723)), ToastLength.Short).Show();
+        Toast.MakeText(activity, ViewHelper.Translate(StringResources.Lookup(17723)), ToastLength.Short).Show();
     }
 
     void ShowMissingCode()
     {
-        Toast.MakeText(activity, ViewHelper.a(StringResources.Lookup(17757)), ToastLength.Short).Show();
+        Toast.MakeText(activity, ViewHelper.Translate(StringResources.Lookup(17757)), ToastLength.Short).Show();
     }
 
     void ShowLookupFailed()
     {
-        Toast.MakeText(activity, ViewHelper.a(StringResources.Lookup(17793)), ToastLength.Short).Show();
+        Toast.MakeText(activity, ViewHelper.Translate(StringResources.Lookup(17793)), ToastLength.Short).Show();
     }
     #endregion
 }

@@ -87,7 +87,7 @@ class ScanFragment
             // and nothing navigates.
             if (!TextParser.HasText(EditText.Text))
             {
-                Dialogs.i(context, ViewHelper.a(StringResources.Lookup(23948)));
+                Dialogs.i(context, ViewHelper.Translate(StringResources.Lookup(23948)));
                 return;
             }
             FragmentNavigator.ReplaceTop(new DetailFragment(EditText.Text, SubmissionList[e1.Position].Key, SubmissionList[e1.Position].Code));
@@ -257,23 +257,23 @@ class ScanFragment
     {
         if (value == StringResources.Lookup(24418))
         {
-            return ViewHelper.a(StringResources.Lookup(23049)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(23049)).ToUpper();
         }
         if (value == StringResources.Lookup(24537))
         {
-            return ViewHelper.a(StringResources.Lookup(22241)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(22241)).ToUpper();
         }
         if (value == StringResources.Lookup(22985))
         {
-            return ViewHelper.a(StringResources.Lookup(22270)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(22270)).ToUpper();
         }
         if (value == StringResources.Lookup(23045))
         {
-            return ViewHelper.a(StringResources.Lookup(22336)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(22336)).ToUpper();
         }
         if (value == StringResources.Lookup(23051))
         {
-            return ViewHelper.a(StringResources.Lookup(22358)).ToUpper();
+            return ViewHelper.Translate(StringResources.Lookup(22358)).ToUpper();
         }
         return "";
     }
@@ -281,8 +281,8 @@ class ScanFragment
     async void LoadReader(object sender, EventArgs e)
     {
         Scanner.UseCustomOverlay = false;
-        Scanner.TopText = ViewHelper.a(StringResources.Lookup(23740));
-        Scanner.BottomText = ViewHelper.a(StringResources.Lookup(23761));
+        Scanner.TopText = ViewHelper.Translate(StringResources.Lookup(23740));
+        Scanner.BottomText = ViewHelper.Translate(StringResources.Lookup(23761));
         // Scan returns null when the scanner is closed without a result. HandleScanResult returns
         // early in that case.
         ZXing.Result result = await Scanner.Scan();
@@ -386,19 +386,19 @@ class ScanFragment
 
     void ApplyTexts()
     {
-        ViewHelper.a(view, 2131296687, StringResources.Lookup(21250));
-        ViewHelper.a(view, 2131296682, StringResources.Lookup(21314));
-        ViewHelper.a(view, 2131296674, StringResources.Lookup(21314));
-        ViewHelper.a(view, 2131296675, StringResources.Lookup(11277));
-        ViewHelper.b(view, 2131296440, StringResources.Lookup(11312));
-        ViewHelper.b(view, 2131296386, StringResources.Lookup(21333));
-        ViewHelper.b(view, 2131296421, StringResources.Lookup(11293));
-        ViewHelper.b(view, 2131296437, StringResources.Lookup(21264));
+        ViewHelper.SetText(view, 2131296687, StringResources.Lookup(21250));
+        ViewHelper.SetText(view, 2131296682, StringResources.Lookup(21314));
+        ViewHelper.SetText(view, 2131296674, StringResources.Lookup(21314));
+        ViewHelper.SetText(view, 2131296675, StringResources.Lookup(11277));
+        ViewHelper.SetText(view, 2131296440, StringResources.Lookup(11312));
+        ViewHelper.SetText(view, 2131296386, StringResources.Lookup(21333));
+        ViewHelper.SetText(view, 2131296421, StringResources.Lookup(11293));
+        ViewHelper.SetText(view, 2131296437, StringResources.Lookup(21264));
     }
 
     void ShowScanMessage()
     {
-        Toast.MakeText(context, ViewHelper.a(StringResources.Lookup(11414)), ToastLength.Short).Show();
+        Toast.MakeText(context, ViewHelper.Translate(StringResources.Lookup(11414)), ToastLength.Short).Show();
     }
 }
 
@@ -472,7 +472,7 @@ internal class InputFragment : Fragment
     {
         Intent intent = new Intent(StringResources.Lookup(23909));
         intent.PutExtra(StringResources.Lookup(24348), StringResources.Lookup(24426));
-        intent.PutExtra(StringResources.Lookup(24228), ViewHelper.a(StringResources.Lookup(24256)));
+        intent.PutExtra(StringResources.Lookup(24228), ViewHelper.Translate(StringResources.Lookup(24256)));
         intent.PutExtra(StringResources.Lookup(23974), 1500);
         intent.PutExtra(StringResources.Lookup(24274), 1500);
         intent.PutExtra(StringResources.Lookup(24062), 15000);

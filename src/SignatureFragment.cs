@@ -88,12 +88,12 @@ class SignatureFragment : Android.App.Fragment
         // callback runs.
         if (signaturePad.IsBlank)
         {
-            Dialogs.i(attivita, ViewHelper.a("firma_assente"));
+            Dialogs.i(attivita, ViewHelper.Translate("firma_assente"));
             return;
         }
         else if (!TextParser.HasText(txtNomeFirmatario.Text))
         {
-            Dialogs.i(attivita, ViewHelper.a("nome_firmatario_obbligatorio"));
+            Dialogs.i(attivita, ViewHelper.Translate("nome_firmatario_obbligatorio"));
             return;
         }
 

@@ -45,9 +45,9 @@ class StatusListAdapter : BaseAdapter<TextBlock>
         // Kind is compared exactly against one looked-up string. Any other value, including null,
         // gets the second label.
         if (item.ConfStock == StringResources.Lookup(28392))
-            view.FindViewById<TextView>(2131296589).Text = ViewHelper.a(StringResources.Lookup(28415));
+            view.FindViewById<TextView>(2131296589).Text = ViewHelper.Translate(StringResources.Lookup(28415));
         else
-            view.FindViewById<TextView>(2131296589).Text = ViewHelper.a(StringResources.Lookup(28460));
+            view.FindViewById<TextView>(2131296589).Text = ViewHelper.Translate(StringResources.Lookup(28460));
 
         view.FindViewById<TextView>(2131296560).Text = item.Summary;
 

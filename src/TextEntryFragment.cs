@@ -42,7 +42,7 @@ internal class TextEntryFragment : Android.App.Fragment
 		this.mode = mode;
 		this.imageIndex = imageIndex;
 		this.description = description;
-		this.title = title + StringResources.Lookup(11744) + ViewHelper.a(StringResources.Lookup(11748));
+		this.title = title + StringResources.Lookup(11744) + ViewHelper.Translate(StringResources.Lookup(11748));
 	}
 
 	public override void OnCreate(Bundle savedInstanceState)
@@ -109,7 +109,7 @@ internal class TextEntryFragment : Android.App.Fragment
 	{
 		Intent intent = new Intent(StringResources.Lookup(11928));
 		intent.PutExtra(StringResources.Lookup(12024), StringResources.Lookup(12060));
-		intent.PutExtra(StringResources.Lookup(12169), ViewHelper.a(StringResources.Lookup(12201)));
+		intent.PutExtra(StringResources.Lookup(12169), ViewHelper.Translate(StringResources.Lookup(12201)));
 		intent.PutExtra(StringResources.Lookup(12074), 1500);
 		intent.PutExtra(StringResources.Lookup(12223), 1500);
 		intent.PutExtra(StringResources.Lookup(11971), 15000);
@@ -147,8 +147,8 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	private void SetButtonLabels()
 	{
-		ViewHelper.b(rootView, 2131296366, StringResources.Lookup(10412));
-		ViewHelper.b(rootView, 2131296399, StringResources.Lookup(10500));
-		ViewHelper.b(rootView, 2131296457, StringResources.Lookup(10495));
+		ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(10412));
+		ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(10500));
+		ViewHelper.SetText(rootView, 2131296457, StringResources.Lookup(10495));
 	}
 }

@@ -79,29 +79,29 @@ internal class TextPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.a(StringResources.Lookup(54163)) : Dialogs.h(AppState.dv));
+		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(54163)) : Dialogs.h(AppState.dv));
 		switch (currentStep.Kind)
 		{
 		case TextKind.Range:
-			FragmentNavigator.Push(new SelectionFragment(ViewHelper.a(StringResources.Lookup(44098)), ViewHelper.a(StringResources.Lookup(44552)), text, num, steps.Count, FeatureFlags.ItemKind.Text, selection, true)
+			FragmentNavigator.Push(new SelectionFragment(ViewHelper.Translate(StringResources.Lookup(44098)), ViewHelper.Translate(StringResources.Lookup(44552)), text, num, steps.Count, FeatureFlags.ItemKind.Text, selection, true)
 			{
 				Callback = OnSelectionMade
 			});
 			break;
 		case TextKind.Choice:
-			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(44098)), "", text, num, steps.Count, currentStep.IsSelected, images, false)
+			FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(44098)), "", text, num, steps.Count, currentStep.IsSelected, images, false)
 			{
 				Callback = OnImagesSelected
 			});
 			break;
 		case TextKind.Images:
-			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(44098)), text, num, steps.Count, notes)
+			FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(44098)), text, num, steps.Count, notes)
 			{
 				OnResult = OnNoteEntered
 			});
 			break;
 		case TextKind.Entry:
-			FragmentNavigator.Push(new CodeReviewFragment(ViewHelper.a(StringResources.Lookup(44098)), text, num, steps.Count, selection, images, notes)
+			FragmentNavigator.Push(new CodeReviewFragment(ViewHelper.Translate(StringResources.Lookup(44098)), text, num, steps.Count, selection, images, notes)
 			{
 				Listener = OnReviewFinished
 			});

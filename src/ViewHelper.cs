@@ -25,8 +25,6 @@ internal static partial class ViewHelper
 
     public static void SetButtonText(View root, int id, string key) { SetText(root, id, key); }
 
-    public static void b(View root, int id, string key) { SetText(root, id, key); }
-
     public static void SetHint(View root, int id, string key)
     {
         root.FindViewById<Android.Widget.TextView>(id).Hint = Translate(key);
@@ -47,10 +45,6 @@ internal static partial class ViewHelper
             return value.ToString();
         }
     }
-
-    public static string a(string key) { return Translate(key); }
-
-    public static void a(View root, int id, string key) { SetText(root, id, key); }
 
     /// <summary>
     /// The callers always pass 4, a layout hint that the stand-in does not draw.

@@ -420,16 +420,16 @@ class WizardController
         // completed at once. The single-item branch reads itemsToComplete[0], which is safe only
         // because Count is 1 there.
         if (itemsToComplete.Count == 1)                     //Se si sta cercando di esitare un medoto singolo
-            SAPMsgLbl = ViewHelper.a(StringResources.Lookup(44541)) + StringResources.Lookup(44609) + AppState2.FindItem(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio).h;
+            SAPMsgLbl = ViewHelper.Translate(StringResources.Lookup(44541)) + StringResources.Lookup(44609) + AppState2.FindItem(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio).h;
         else
-            SAPMsgLbl = ViewHelper.a(StringResources.Lookup(44862)) + StringResources.Lookup(44877) + itemsToComplete.Count.ToString() + StringResources.Lookup(44609) + ViewHelper.a(StringResources.Lookup(44930));
+            SAPMsgLbl = ViewHelper.Translate(StringResources.Lookup(44862)) + StringResources.Lookup(44877) + itemsToComplete.Count.ToString() + StringResources.Lookup(44609) + ViewHelper.Translate(StringResources.Lookup(44930));
 
         // Each page is built from the stored fields, so returning to a page shows what the user
         // entered before. A None target pushes nothing and leaves the wizard on the current page.
         switch (currentStep.Target)
         {
             case StepTarget.Amount:
-                FragmentNavigator.Push(new AmountFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, NumeroSerie, TotaleOreMinimo,
+                FragmentNavigator.Push(new AmountFragment(ViewHelper.Translate(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, NumeroSerie, TotaleOreMinimo,
                     TotaleOreMassimo, PortataRichiesta, ActualPortataViewVisible,
                     NecessarioInserireDatiViraggio, amountFirst, amountSecond, amountThird)
                 {
@@ -437,45 +437,45 @@ class WizardController
                 });
                 break;
             case StepTarget.Signature:
-                FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, signatureText, signaturePoints)
+                FragmentNavigator.Push(new LabelFragment(ViewHelper.Translate(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, signatureText, signaturePoints)
                 {
                     Listener = new LabelFragment.LabelListener(OnSignatureResult),
                 });
                 break;
             case StepTarget.BackImages:
-                FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(44946)), ViewHelper.a(StringResources.Lookup(44973)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, backImages, true)
+                FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(44946)), ViewHelper.Translate(StringResources.Lookup(44973)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, backImages, true)
                 {
                     Callback = new ImagePickerFragment2.SelectionCallback(OnBackImagesResult),
                 });
                 break;
             case StepTarget.FrontImages:
-                FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(44946)), ViewHelper.a(StringResources.Lookup(44999)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, frontImages, false)
+                FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(44946)), ViewHelper.Translate(StringResources.Lookup(44999)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, frontImages, false)
                 {
                     Callback = new ImagePickerFragment2.SelectionCallback(OnFrontImagesResult),
                 });
                 break;
 
             case StepTarget.Attachments:
-                FragmentNavigator.Push(new AttachmentsFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, attachments)
+                FragmentNavigator.Push(new AttachmentsFragment(ViewHelper.Translate(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, currentStep.Visible, attachments)
                 {
                     Listener = new AttachmentsFragment.AttachmentsListener(OnAttachmentsResult),
                 });
                 break;
             case StepTarget.Header:
-                FragmentNavigator.Push(new SelectionFragment(ViewHelper.a(StringResources.Lookup(44946)), ViewHelper.a(StringResources.Lookup(45017)), SAPMsgLbl, numeroPagina, steps.Count, FeatureFlags.ItemKind.Video, headerText, true)
+                FragmentNavigator.Push(new SelectionFragment(ViewHelper.Translate(StringResources.Lookup(44946)), ViewHelper.Translate(StringResources.Lookup(45017)), SAPMsgLbl, numeroPagina, steps.Count, FeatureFlags.ItemKind.Video, headerText, true)
                 {
                     Callback = new SelectionFragment.SelectionCallback(OnHeaderResult),
                 });
                 break;
             case StepTarget.Overview:
-                FragmentNavigator.Push(new SelectionFragment(ViewHelper.a(StringResources.Lookup(44946)), ViewHelper.a(StringResources.Lookup(43039)), SAPMsgLbl, numeroPagina, steps.Count,
+                FragmentNavigator.Push(new SelectionFragment(ViewHelper.Translate(StringResources.Lookup(44946)), ViewHelper.Translate(StringResources.Lookup(43039)), SAPMsgLbl, numeroPagina, steps.Count,
                     FeatureFlags.ItemKind.Document, overviewText, true)
                 {
                     Callback = new SelectionFragment.SelectionCallback(OnOverviewResult),
                 });
                 break;
             case StepTarget.Footer:
-                FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, footerText)
+                FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, footerText)
                 {
                     OnResult = new TextEntryFragment.TextResultCallback(OnFooterResult),
                 });
@@ -483,7 +483,7 @@ class WizardController
             case StepTarget.Details:
                 // Details receives every collected value and the load mode, so any new field
                 // gathered by a page must also be passed here.
-                FragmentNavigator.Push(new DetailsFragment(ViewHelper.a(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, itemsToComplete, loadMode, footerText, amountFirst, amountSecond, amountThird, signatureText, signaturePoints,
+                FragmentNavigator.Push(new DetailsFragment(ViewHelper.Translate(StringResources.Lookup(44946)), SAPMsgLbl, numeroPagina, steps.Count, itemsToComplete, loadMode, footerText, amountFirst, amountSecond, amountThird, signatureText, signaturePoints,
                     signatureBitmap, backImages, frontImages, overviewText, headerText, attachments)
                 {
                     Listener = new DetailsFragment.DetailsListener(OnDetailsResult),

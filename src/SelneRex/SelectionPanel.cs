@@ -187,11 +187,11 @@ namespace SelneRex
 					break;
 				}
 			}
-			string message = ViewHelper.a(StringResources.Lookup(43757)) + StringResources.Lookup(43788) + item.h;
+			string message = ViewHelper.Translate(StringResources.Lookup(43757)) + StringResources.Lookup(43788) + item.h;
 			switch (currentStep.Kind)
 			{
 			case ItemKind.Title:
-				FragmentNavigator.Push(new ScanEntryFragment(ViewHelper.a(StringResources.Lookup(43812)), message, stepNumber, steps.Count, entryCode, entryDate, entryNote, ItemRecord.ItemState.Review, entryReference, sessionCode)
+				FragmentNavigator.Push(new ScanEntryFragment(ViewHelper.Translate(StringResources.Lookup(43812)), message, stepNumber, steps.Count, entryCode, entryDate, entryNote, ItemRecord.ItemState.Review, entryReference, sessionCode)
 				{
 					SubmitCallback = OnEntrySubmitted
 				});
@@ -199,7 +199,7 @@ namespace SelneRex
 			case ItemKind.Main:
 				// The review pass always hands the gallery new empty image lists, so images picked
 				// in an approval pass never show here.
-				FragmentNavigator.Push(new GalleryFragment(ViewHelper.a(StringResources.Lookup(43812)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Review, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), FeatureFlags.ViewMode.List)
+				FragmentNavigator.Push(new GalleryFragment(ViewHelper.Translate(StringResources.Lookup(43812)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Review, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), new List<Structs.Immagine>(), FeatureFlags.ViewMode.List)
 				{
 					Listener = OnReviewGalleryClosed
 				});
@@ -224,71 +224,71 @@ namespace SelneRex
 					break;
 				}
 			}
-			string message = ViewHelper.a(StringResources.Lookup(42869)) + StringResources.Lookup(42951) + item.h;
+			string message = ViewHelper.Translate(StringResources.Lookup(42869)) + StringResources.Lookup(42951) + item.h;
 			switch (currentStep.Kind)
 			{
 			case ItemKind.Title:
-				FragmentNavigator.Push(new ScanEntryFragment(ViewHelper.a(StringResources.Lookup(41065)), message, stepNumber, steps.Count, entryCode, entryDate, entryNote, ItemRecord.ItemState.Approved, entryReference, sessionCode)
+				FragmentNavigator.Push(new ScanEntryFragment(ViewHelper.Translate(StringResources.Lookup(41065)), message, stepNumber, steps.Count, entryCode, entryDate, entryNote, ItemRecord.ItemState.Approved, entryReference, sessionCode)
 				{
 					SubmitCallback = OnEntrySubmitted
 				});
 				break;
 			case ItemKind.Description:
-				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41078)), message, stepNumber, steps.Count, currentStep.Selected, descriptionText, descriptionPoints)
+				FragmentNavigator.Push(new LabelFragment(ViewHelper.Translate(StringResources.Lookup(41078)), message, stepNumber, steps.Count, currentStep.Selected, descriptionText, descriptionPoints)
 				{
 					Listener = OnDescriptionLabelled
 				});
 				break;
 			case ItemKind.Gallery:
-				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(41113)), message, stepNumber, steps.Count, galleryText)
+				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(41113)), message, stepNumber, steps.Count, galleryText)
 				{
 					OnResult = OnGalleryTextEntered
 				});
 				break;
 			case ItemKind.Summary:
-				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(41325)), ViewHelper.a(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, summaryImages, false)
+				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(41325)), ViewHelper.Translate(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, summaryImages, false)
 				{
 					Callback = OnSummaryImagesSelected
 				});
 				break;
 			case ItemKind.Notes:
-				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41378)), message, stepNumber, steps.Count, currentStep.Selected, notesText, notesPoints)
+				FragmentNavigator.Push(new LabelFragment(ViewHelper.Translate(StringResources.Lookup(41378)), message, stepNumber, steps.Count, currentStep.Selected, notesText, notesPoints)
 				{
 					Listener = OnNotesLabelled
 				});
 				break;
 			case ItemKind.Extras:
-				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(41413)), message, stepNumber, steps.Count, extrasText)
+				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(41413)), message, stepNumber, steps.Count, extrasText)
 				{
 					OnResult = OnExtrasTextEntered
 				});
 				break;
 			case ItemKind.Footnotes:
-				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(41484)), ViewHelper.a(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, footnoteImages, false)
+				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(41484)), ViewHelper.Translate(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, footnoteImages, false)
 				{
 					Callback = OnFootnoteImagesSelected
 				});
 				break;
 			case ItemKind.Lines:
-				FragmentNavigator.Push(new LabelFragment(ViewHelper.a(StringResources.Lookup(41515)), message, stepNumber, steps.Count, currentStep.Selected, linesText, linesPoints)
+				FragmentNavigator.Push(new LabelFragment(ViewHelper.Translate(StringResources.Lookup(41515)), message, stepNumber, steps.Count, currentStep.Selected, linesText, linesPoints)
 				{
 					Listener = OnLinesLabelled
 				});
 				break;
 			case ItemKind.Pins:
-				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.a(StringResources.Lookup(41543)), message, stepNumber, steps.Count, pinsText)
+				FragmentNavigator.Push(new TextEntryFragment(ViewHelper.Translate(StringResources.Lookup(41543)), message, stepNumber, steps.Count, pinsText)
 				{
 					OnResult = OnPinsTextEntered
 				});
 				break;
 			case ItemKind.Tags:
-				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.a(StringResources.Lookup(41570)), ViewHelper.a(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, tagImages, false)
+				FragmentNavigator.Push(new ImagePickerFragment2(ViewHelper.Translate(StringResources.Lookup(41570)), ViewHelper.Translate(StringResources.Lookup(41351)), message, stepNumber, steps.Count, currentStep.Selected, tagImages, false)
 				{
 					Callback = OnTagImagesSelected
 				});
 				break;
 			case ItemKind.Main:
-				FragmentNavigator.Push(new GalleryFragment(ViewHelper.a(StringResources.Lookup(41065)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Approved, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, images, summaryImages, footnoteImages, tagImages, FeatureFlags.ViewMode.List)
+				FragmentNavigator.Push(new GalleryFragment(ViewHelper.Translate(StringResources.Lookup(41065)), message, stepNumber, steps.Count, recordId, itemId, sessionCode, entryCode, entryDate, ItemRecord.ItemState.Approved, entryReference, descriptionText, descriptionPoints, descriptionImage, notesText, notesPoints, notesImage, linesText, linesPoints, linesImage, galleryText, extrasText, pinsText, images, summaryImages, footnoteImages, tagImages, FeatureFlags.ViewMode.List)
 				{
 					Listener = OnApprovalGalleryClosed
 				});
