@@ -13,14 +13,14 @@ class DetailReader
 	/// Returns false on a failed call or an empty reply. The fields keep their earlier values
 	/// unless a block is read, and the last block wins.
 	/// </summary>
-	public bool Label(int idOperazione)	{
+	public bool Load(int operationId)	{
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(56449), StringResources.Lookup(56464));
 		wreq.AddString(StringResources.Lookup(56577), AppState.cq);
 		wreq.AddString(StringResources.Lookup(56737), AppState.cr);
 		wreq.AddString(StringResources.Lookup(56782), AppState.cp);
-		wreq.AddInt32(StringResources.Lookup(54681), idOperazione);
+		wreq.AddInt32(StringResources.Lookup(54681), operationId);
 
 		byte[] res = new byte[0];
 		if (!Dialogs.a(wreq.Serialize(), ref res)) {

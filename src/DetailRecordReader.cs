@@ -29,14 +29,14 @@ class DetailRecordReader
 	/// Returns false only when the exchange fails. An empty reply returns true and leaves every
 	/// field at its initial value, which is an empty string, zero or false.
 	/// </summary>
-	public bool Code(int pIdOpe)
+	public bool Load(int operationId)
 	{
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(7841), StringResources.Lookup(7849));
 		wreq.AddString(StringResources.Lookup(7908), AppState.cq);
 		wreq.AddString(StringResources.Lookup(7984), AppState.cr);
 		wreq.AddString(StringResources.Lookup(8087), AppState.cp);
-		wreq.AddInt32(StringResources.Lookup(8094), pIdOpe);
+		wreq.AddInt32(StringResources.Lookup(8094), operationId);
 
 		byte[] res = new byte[0];
 		if (Dialogs.a(wreq.Serialize(), ref res)) {

@@ -92,9 +92,9 @@ class ServicesFragment : Fragment
         SessionLoader session = new SessionLoader();
         this.Show(Resource.Id.sessionRow, session.LoadSession(), session.ResultCode);
         DetailReader detail = new DetailReader();
-        this.Show(Resource.Id.detailRow, detail.Label(record), detail.Title, detail.Kind, detail.Description, detail.Number, detail.Count);
+        this.Show(Resource.Id.detailRow, detail.Load(record), detail.Title, detail.Kind, detail.Description, detail.Number, detail.Count);
         DetailRecordReader details = new DetailRecordReader();
-        this.Show(Resource.Id.detailRecordRow, details.Code(record), details.Name, details.Title, details.Region, details.City, details.PostalCode, details.Country,
+        this.Show(Resource.Id.detailRecordRow, details.Load(record), details.Name, details.Title, details.Region, details.City, details.PostalCode, details.Country,
             details.Phone, details.Email, details.Website, details.Notes, details.Reference, details.Owner, details.Category, details.Origin, details.Number,
             details.Description, details.Level, details.Comment, details.IsEnabled.ToStringSiNo(), details.IsVerified.ToStringSiNo());
         bool imported = new RecordImporter().ImportRecords(record);
