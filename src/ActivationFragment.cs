@@ -244,7 +244,7 @@ class ActivationFragment : Android.App.Fragment
             this.activity.RunOnUiThread(() => Dialogs.ShowConnectionError(this.activity));
             return false;
         }
-        if (!new Loader().Load())
+        if (!new SettingsLoader().Load())
         {
             this.activity.RunOnUiThread(() => Dialogs.ShowConnectionError(this.activity));
             return false;

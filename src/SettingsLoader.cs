@@ -6,7 +6,7 @@ using System.Reflection;
 /// user. Each field of the answer sets the flag of the same name; flags the answer leaves out keep
 /// their values.
 /// </summary>
-internal class Loader
+internal class SettingsLoader
 {
     public bool Load()
     {
