@@ -198,8 +198,8 @@ class CircleProgressView : View
         this.progressPaint.Color = this.ProgressColor;
         this.fillPaint.Color = this.FillColor;
         this.textPaint.Color = this.TextColor;
-        this.progressPaint.StrokeWidth = (float) this.StrokeWidth;
-        this.textPaint.TextSize = (float) this.TextSize;
+        this.progressPaint.StrokeWidth = this.StrokeWidth;
+        this.textPaint.TextSize = this.TextSize;
         this.trackPaint.Color = this.TrackColor;
         this.progressPaint.AntiAlias = true;
         this.progressPaint.SetStyle(Paint.Style.Stroke);
@@ -207,7 +207,7 @@ class CircleProgressView : View
         this.fillPaint.SetStyle(Paint.Style.Fill);
         this.trackPaint.AntiAlias = true;
         this.trackPaint.SetStyle(Paint.Style.Stroke);
-        this.trackPaint.StrokeWidth = (float) this.ArcPadding;
+        this.trackPaint.StrokeWidth = this.ArcPadding;
         this.textPaint.SetStyle(Paint.Style.Fill);
         this.textPaint.AntiAlias = true;
     }
@@ -218,9 +218,9 @@ class CircleProgressView : View
         // fixed pixel sizes; with MatchParent or WrapContent these are negative and the bounds
         // come out wrong.
         this.outerRadius = (LayoutParameters.Width - this.RightOffset - this.StrokeWidth) / 2;
-        this.bounds = new RectF((float) (this.LeftOffset + StrokeWidth), (float) (TopMargin + StrokeWidth),
-            (float) (LayoutParameters.Width - this.RightOffset - this.StrokeWidth),
-            (float) (LayoutParameters.Height - BottomMargin - StrokeWidth));
+        this.bounds = new RectF(this.LeftOffset + StrokeWidth, TopMargin + StrokeWidth,
+            LayoutParameters.Width - this.RightOffset - this.StrokeWidth,
+            LayoutParameters.Height - BottomMargin - StrokeWidth);
         // FillRadius set before attach is overwritten here. Example: width 200, RightOffset 5,
         // StrokeWidth 20 gives outerRadius 87 and FillRadius 68.
         this.FillRadius = this.outerRadius - this.StrokeWidth + 1;
@@ -235,17 +235,17 @@ class CircleProgressView : View
         {
             // Android measures arcs from three o'clock, so subtracting 90 starts them at twelve
             // o'clock.
-            canvas.DrawArc(this.bounds, (float) (this.angle - 90), (float) this.SweepAngle, false,
+            canvas.DrawArc(this.bounds, this.angle - 90, this.SweepAngle, false,
                 this.progressPaint);
         }
         else
         {
-            canvas.DrawArc(this.bounds, (float) -90, (float) this.angle, false, this.progressPaint);
+            canvas.DrawArc(this.bounds, -90, this.angle, false, this.progressPaint);
         }
         // The centre is worked out from bounds size, ArcPadding and margins, so it matches the arc
         // centre only when ArcPadding equals StrokeWidth, as in the defaults.
         canvas.DrawCircle(this.bounds.Width() / 2.0f + this.ArcPadding + this.LeftOffset,
-            this.bounds.Height() / 2.0f + this.ArcPadding + TopMargin, (float) this.FillRadius, this.fillPaint
+            this.bounds.Height() / 2.0f + this.ArcPadding + TopMargin, this.FillRadius, this.fillPaint
         );
     }
 
@@ -284,15 +284,15 @@ class CircleProgressView : View
     {
         // Maps 0 to 100 percent onto 0 to 360 degrees, for example 25 gives 90. Values outside
         // that range are not clamped.
-        int target = (int) ((float) percent / 100.0f * 360.0f);
+        int target = (int) (percent / 100.0f * 360.0f);
         this.spinning = false;
         if (this.sdkVersion >= BuildVersionCodes.Honeycomb)
         {
             // Animates from the current angle, so a repeated call starts from where the last one
             // got to. A new animator is made on each call.
-            ValueAnimator lv = ((ValueAnimator) ValueAnimator.OfInt(this.angle, target)).SetDuration(250L);
-            lv.Update += OnAnimationUpdate;
-            lv.Start();
+            ValueAnimator animator = ValueAnimator.OfInt(this.angle, target).SetDuration(250L);
+            animator.Update += OnAnimationUpdate;
+            animator.Start();
         }
         else
         {
@@ -324,8 +324,7 @@ class CircleProgressView : View
     private void OnAnimationUpdate(Object sender, ValueAnimator.AnimatorUpdateEventArgs e)
     {
         // AnimatedValue is an int here because the animator was made with OfInt.
-        int value = (int) e.Animation.AnimatedValue;
-        this.angle = value;
+        this.angle = (int) e.Animation.AnimatedValue;
         Invalidate();
     }
 
