@@ -20,7 +20,7 @@ class ActivityReporter
         rich.AddString(StringResources.Lookup(1692), AppState.cz);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
         return true;
     }

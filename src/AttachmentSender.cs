@@ -25,7 +25,7 @@ class AttachmentSender
         rich.AddString(StringResources.Lookup(7368), oggetto);
         rich.AddInt32(StringResources.Lookup(5289), tipo_processo);
         rich.AddString(StringResources.Lookup(7378), note);
-        rich.AddBytes(StringResources.Lookup(5280), Dialogs.ay(immagini));
+        rich.AddBytes(StringResources.Lookup(5280), Dialogs.PackImageList(immagini));
 
         Guid id = Guid.NewGuid();
         // The images are deleted only after the write succeeds, so a failed write leaves them on

@@ -15,7 +15,7 @@ class AuthCheck
         builder.AddInt32(StringResources.Lookup(61844), code);
 
         byte[] response = new byte[0];
-        if (!Dialogs.a(builder.Serialize(), ref response))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
             return false;
 
         // An empty reply counts as a failure, and isValid keeps its previous value.

@@ -15,7 +15,7 @@ internal class AuthorizationChecker
 		builder.AddString(StringResources.Lookup(58133), AppState.cp);
 		builder.AddInt32(StringResources.Lookup(58155), id);
 		byte[] response = new byte[0];
-		if (!Dialogs.a(builder.Serialize(), ref response))
+		if (!Dialogs.SendRequest(builder.Serialize(), ref response))
 		{
 			return false;
 		}

@@ -41,9 +41,9 @@ class BitmapReportExporter
         builder.AddString(StringResources.Lookup(65165), text3);
         builder.AddString(StringResources.Lookup(64993), note);
         builder.AddString(StringResources.Lookup(65022), address);
-        // Whether the bitmap is included is left to Dialogs.az, driven by includeBitmap.
-        builder.AddString(StringResources.Lookup(64963), Dialogs.az(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
-        builder.AddString(StringResources.Lookup(65193), Dialogs.bd(values));
+        // Whether the bitmap is included is left to Dialogs.PackSignatureAndPhotos, driven by includeBitmap.
+        builder.AddString(StringResources.Lookup(64963), Dialogs.PackSignatureAndPhotos(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
+        builder.AddString(StringResources.Lookup(65193), Dialogs.PackTags(values));
 
         // A fresh GUID keeps every saved report in its own file.
         Guid guid = Guid.NewGuid();

@@ -7,7 +7,7 @@ using SelneRex.Structs;
 internal class ChecklistExporter
 {
 	/// <summary>
-	/// Packs the checklist with its pictures and sends it at once when Dialogs.ab reports the
+	/// Packs the checklist with its pictures and sends it at once when Dialogs.IsConnected reports the
 	/// activity can reach the server. If not, or if the send fails, it queues it as a local file.
 	/// Returns false only when that file cannot be written.
 	/// </summary>
@@ -36,13 +36,13 @@ internal class ChecklistExporter
 		builder.AddDecimal(StringResources.Lookup(5538), AppState.cz);
 		builder.AddString(StringResources.Lookup(5417), comment);
 		builder.AddBytes(StringResources.Lookup(5481), ChecklistSerializer.BuildChecklistBytes(checklist));
-		builder.AddBytes(StringResources.Lookup(5518), Dialogs.bc(images, section));
+		builder.AddBytes(StringResources.Lookup(5518), Dialogs.PackSection(images, section));
 		// A failed send falls through to the queue path, so the checklist is never lost. The
 		// response bytes are ignored.
-		if (Dialogs.ab(activity))
+		if (Dialogs.IsConnected(activity))
 		{
 			byte[] response = new byte[0];
-			if (Dialogs.a(builder.Serialize(), ref response))
+			if (Dialogs.SendRequest(builder.Serialize(), ref response))
 			{
 				// Pictures are deleted only after the data has been sent or written. On failure
 				// they are kept so the user can retry.

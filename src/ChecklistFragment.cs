@@ -148,7 +148,7 @@ internal class ChecklistFragment : Android.App.Fragment
 
         if ((anyFilled == false))
         {
-            Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(18686)));
+            Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(18686)));
             return;
         }
 
@@ -234,7 +234,7 @@ internal class ChecklistFragment : Android.App.Fragment
         // sees that list first.
         if ((missingMandatory == true))
         {
-            Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(16548)) + StringResources.Lookup(16620) + missingItems);
+            Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(16548)) + StringResources.Lookup(16620) + missingItems);
             return;
         }
 
@@ -246,7 +246,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 if ((images.Count == 0))
                 {
-                    Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(16627)) + StringResources.Lookup(16620) + photoItems);
+                    Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(16627)) + StringResources.Lookup(16620) + photoItems);
                     return;
                 }
             }

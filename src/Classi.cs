@@ -546,7 +546,7 @@ internal class RecordReader
         for (i = 0, j = 0; i < di.Length; i = i + 2, j++)
         {
             names[j] = di[i];
-            tipi[j] = (FieldKind)Dialogs.m(di[i + 1]);
+            tipi[j] = (FieldKind)TextParser.ToInt(di[i + 1]);
         }
         dimhead = names.Length;
         values = new ArrayList(dimhead);
@@ -634,7 +634,7 @@ internal class RecordReader
     /// <returns></returns>
     public int GetInt32(string nome)
     {
-        return Dialogs.m(this.GetString2(nome));
+        return TextParser.ToInt(this.GetString2(nome));
     }
     /// <summary>
     /// Fornisce il valore di un campo come int16
@@ -643,7 +643,7 @@ internal class RecordReader
     /// <returns></returns>
     public short GetInt16(string nome)
     {
-        return Dialogs.o(this.GetString2(nome));
+        return TextParser.ToShort(this.GetString2(nome));
     }
     /// <summary>
     /// Fornisce il valore di un campo come byte
@@ -652,7 +652,7 @@ internal class RecordReader
     /// <returns></returns>
     public byte GetByte(string nome)
     {
-        return Dialogs.p(this.GetString2(nome));
+        return TextParser.ToByte(this.GetString2(nome));
     }
     /// <summary>
     /// Fornisce il valore di un campo come decimal
@@ -685,7 +685,7 @@ internal class RecordReader
     /// <returns></returns>
     public long GetInt64(string nome)
     {
-        return Dialogs.n(this.GetString2(nome));
+        return TextParser.ToLong(this.GetString2(nome));
     }
     /// <summary>
     /// Fornisce il valore di un campo come byte()
@@ -717,7 +717,7 @@ internal class RecordReader
     {
         string[] v = this.GetString2(nome).Split(';');
         if (v.Length == 6)
-            return new DateTime(Dialogs.m(v[0]), Dialogs.m(v[1]), Dialogs.m(v[2]), Dialogs.m(v[3]), Dialogs.m(v[4]), Dialogs.m(v[5]));
+            return new DateTime(TextParser.ToInt(v[0]), TextParser.ToInt(v[1]), TextParser.ToInt(v[2]), TextParser.ToInt(v[3]), TextParser.ToInt(v[4]), TextParser.ToInt(v[5]));
         return DataOra.Blank;
     }
     /// <summary>
@@ -729,7 +729,7 @@ internal class RecordReader
     {
         string[] v = this.GetString2(nome).Split(';');
         if (v.Length == 3)
-            return new TimeSpan(Dialogs.m(v[0]), Dialogs.m(v[1]), Dialogs.m(v[2]));
+            return new TimeSpan(TextParser.ToInt(v[0]), TextParser.ToInt(v[1]), TextParser.ToInt(v[2]));
         return new TimeSpan(0, 0, 0);
     }
     private string GetStringUTF8(byte[] arr)

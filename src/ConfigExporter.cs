@@ -15,6 +15,6 @@ internal class ConfigExporter
 		byte[] response = new byte[0];
 		// The && chain short-circuits, so nothing is written unless the request succeeded and
 		// returned bytes.
-		return Dialogs.a(builder.Serialize(), ref response) && response.Length != 0 && SelneRex.Classi.FileRW.WriteAllBytes(StringResources.Lookup(60327), response);
+		return Dialogs.SendRequest(builder.Serialize(), ref response) && response.Length != 0 && SelneRex.Classi.FileRW.WriteAllBytes(StringResources.Lookup(60327), response);
 	}
 }

@@ -15,7 +15,7 @@ class ConfigFetcher
         rich.AddInt32(StringResources.Lookup(4228), id);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // The data is reset only after a successful exchange, so a failure keeps the previous

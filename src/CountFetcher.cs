@@ -15,7 +15,7 @@ class CountFetcher
         rich.AddInt32(StringResources.Lookup(891), AppState.cs);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // An empty reply keeps the last count, or 0 on the first call.

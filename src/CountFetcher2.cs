@@ -16,7 +16,7 @@ class CountFetcher2
 		byte[] res = new byte[0];
 		// A call that succeeds but returns nothing still returns true and leaves the previous
 		// count in place.
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 
 				RecordReader xml = new RecordReader(res);

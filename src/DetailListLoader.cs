@@ -16,7 +16,7 @@ class DetailListLoader
         builder.AddInt32(StringResources.Lookup(61463), code);
 
         byte[] response = new byte[0];
-        if (!Dialogs.a(builder.Serialize(), ref response))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
             return false;
 
         // The list is cleared only after the request succeeds, so on failure the previous details

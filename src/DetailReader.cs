@@ -23,7 +23,7 @@ class DetailReader
 		wreq.AddInt32(StringResources.Lookup(54681), operationId);
 
 		byte[] res = new byte[0];
-		if (!Dialogs.a(wreq.Serialize(), ref res)) {
+		if (!Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			return false;
 		}
 		if (res.Length == 0) {

@@ -39,7 +39,7 @@ class DetailRecordReader
 		wreq.AddInt32(StringResources.Lookup(8094), operationId);
 
 		byte[] res = new byte[0];
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 
 				RecordReader xml = new RecordReader(res);

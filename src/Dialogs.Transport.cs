@@ -63,9 +63,4 @@ internal static partial class Dialogs
         AppState.lastMessage = message;
         return false;
     }
-
-    public static bool a(byte[] request, ref byte[] response)
-    {
-        return SendRequest(request, ref response);
-    }
 }

@@ -145,14 +145,10 @@ internal static partial class Dialogs
         ObserverPickup = i, ObserverDelivery = j, ObserverBoth = k
     }
 
-    public static void i(Activity activity, string text) { ShowMessage(activity, text); }
-
     /// <summary>
     /// A request that did not go through: the server could not be reached or refused it.
     /// </summary>
     public static void ShowError(Activity activity) { ShowConnectionError(activity); }
-
-    public static void k(Activity activity) { ShowError(activity); }
 
     /// <summary>
     /// The address lines that hold text, in order, one space apart.
@@ -170,19 +166,10 @@ internal static partial class Dialogs
         return string.Join(" ", lines);
     }
 
-    public static bool ab(Activity activity) { return IsConnected(activity); }
-
-    // ImagePickerFragment's names of the picture checks.
-    public const int bca = StorageThresholdWhereHideCamera;
-    public const int bcb = StorageThresholdWhereHideExternalIntent;
-    public static bool v(Activity activity) { return PermessiConcessi(activity); }
-    public static bool bu(Activity activity) { return RemainingStorageForCameraPicture(activity); }
-    public static int bo() { return StorageInUsePerc(); }
-
     /// <summary>
     /// The checklist's pictures under the section (tractor or trailer) they belong to.
     /// </summary>
-    public static byte[] bc(List<Immagine> images, string section)
+    public static byte[] PackSection(List<Immagine> images, string section)
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString("SEZIONE", section);
@@ -228,11 +215,7 @@ internal static partial class Dialogs
         root.FindViewById<View>(id).Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
     }
 
-    public static void am(View root, int id, bool visible) { SetVisible(root, id, visible); }
-
     public static string Format(System.DateTime date) { return date.ToShortDateTimeString(); }
-
-    public static string @as(string line1, string line2, string line3, string line4) { return FormatAddress(line1, line2, line3, line4); }
 
     /// <summary>
     /// After a failed exchange with the server.
@@ -250,8 +233,6 @@ internal static partial class Dialogs
 
     public static void ChiudiTastiera(Context context) { HideKeyboard(context); }
 
-    public static List<CodiceDescrizione> ae(FeatureFlags.ItemKind kind) { return GetCodeList(kind); }
-    public static string af(FeatureFlags.ItemKind kind, string code) { return GetKindDescription(kind, code); }
     public static string LookupDescription(FeatureFlags.ItemKind kind, string code) { return GetKindDescription(kind, code); }
 
     public const int CameraMinSdk = StorageThresholdWhereHideCamera;
@@ -277,12 +258,12 @@ internal static partial class Dialogs
         public static implicit operator string(Packed packed) { return Convert.ToBase64String(packed); }
     }
 
-    public static Packed ay(List<Immagine> images) { return new Packed(SerializeImages(images)); }
+    public static Packed PackImageList(List<Immagine> images) { return new Packed(SerializeImages(images)); }
 
     /// <summary>
     /// The picture as JPEG bytes.
     /// </summary>
-    public static byte[] ah(Bitmap image)
+    public static byte[] ToJpegBytes(Bitmap image)
     {
         MemoryStream stream = new MemoryStream();
         image.Compress(Bitmap.CompressFormat.Jpeg, 90, stream);
@@ -298,8 +279,6 @@ internal static partial class Dialogs
     {
         Toast.MakeText(activity, text, ToastLength.Short).Show();
     }
-
-    public static void y(Context context) { HideKeyboard(context); }
 
     // Pictures: permissions are asked with request code 110, whose answer MainActivity hands on.
     public const int StorageThresholdWhereHideCamera = 20;
@@ -362,7 +341,7 @@ internal static partial class Dialogs
     /// <summary>
     /// The hint and label of a counted field: its label and detail.
     /// </summary>
-    public static void ax(int id, ref string hint, ref string label)
+    public static void GetCountedLabels(int id, ref string hint, ref string label)
     {
         foreach (FeatureFlags.CountedRecord record in FeatureFlags.CountedRecords)
         {
@@ -378,7 +357,7 @@ internal static partial class Dialogs
     /// <summary>
     /// A wizard's title: the code of the record with that id.
     /// </summary>
-    public static string h(int recordId)
+    public static string GetRecordCode(int recordId)
     {
         foreach (AppState2.Record record in AppState2.Records)
         {
@@ -437,7 +416,7 @@ internal static partial class Dialogs
         for (int index = 0; index < parts.Length; index += 2)
         {
             object part = parts[index + 1];
-            byte[] bytes = part is List<Immagine> images ? SerializeImages(images) : part is Bitmap bitmap ? ah(bitmap) : new byte[0];
+            byte[] bytes = part is List<Immagine> images ? SerializeImages(images) : part is Bitmap bitmap ? ToJpegBytes(bitmap) : new byte[0];
             builder.AddBytes((string)parts[index], bytes);
         }
         return builder.Serialize();
@@ -446,12 +425,12 @@ internal static partial class Dialogs
     /// <summary>
     /// The signature (when taken) with the photos and the attachments.
     /// </summary>
-    public static Packed az(bool withSignature, Bitmap signature, List<Immagine> photos, List<Immagine> attachments)
+    public static Packed PackSignatureAndPhotos(bool withSignature, Bitmap signature, List<Immagine> photos, List<Immagine> attachments)
     {
         return new Packed(PackParts("FIRMA", withSignature ? signature : null, "FOTO", photos, "ALLEGATI", attachments));
     }
 
-    public static Packed bb(List<Immagine> photos, List<Immagine> others)
+    public static Packed PackPhotos(List<Immagine> photos, List<Immagine> others)
     {
         return new Packed(PackParts("FOTO", photos, "ALTRE", others));
     }
@@ -466,7 +445,7 @@ internal static partial class Dialogs
     /// <summary>
     /// The tags (or instrument values) as a table with one row per value.
     /// </summary>
-    public static Packed bd(List<string> tags)
+    public static Packed PackTags(List<string> tags)
     {
         RecordBuilder builder = new RecordBuilder();
         builder.RegisterKey("VALORE", RecordBuilder.ValueKind.String);

@@ -19,7 +19,7 @@ class DimensionsFetcher
         rich.AddInt32(StringResources.Lookup(715), AppState.cw);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // An empty reply keeps the previous dimensions, which start at 0.

@@ -17,7 +17,7 @@ class DocumentLoader
         rich.AddInt32(StringResources.Lookup(7772), AppState.cp);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
         // The list is cleared only after a successful exchange.
         lista_file.Clear();

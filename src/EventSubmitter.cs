@@ -35,8 +35,8 @@ internal class EventSubmitter
 		builder.AddString(StringResources.Lookup(58128), comment);
 		// The signature is packed together with the photos and attachments. Only hasSignature
 		// tells the packer whether the bitmap is used.
-		builder.AddBytes(StringResources.Lookup(57934), Dialogs.az(hasSignature, signature, photos, attachments));
-		builder.AddBytes(StringResources.Lookup(58088), Dialogs.bd(tags));
+		builder.AddBytes(StringResources.Lookup(57934), Dialogs.PackSignatureAndPhotos(hasSignature, signature, photos, attachments));
+		builder.AddBytes(StringResources.Lookup(58088), Dialogs.PackTags(tags));
 		Guid fileId = Guid.NewGuid();
 		if (!SelneRex.Classi.FileRW.WriteAllBytes(fileId.ToString() + StringResources.Lookup(58175), builder.Serialize()))
 		{

@@ -38,7 +38,7 @@ class ExtendedDetailRecordReader
 		wreq.AddString(StringResources.Lookup(61009), AppState.cp);
 
 		byte[] res = new byte[0];
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 
 				RecordReader xml = new RecordReader(res);

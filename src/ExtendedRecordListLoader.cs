@@ -27,7 +27,7 @@ class ExtendedRecordListLoader
 		wreq.AddString(StringResources.Lookup(54060), AppState.cw);
 
 		byte[] res = new byte[0];
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 
 				RecordReader xml = new RecordReader(res);
@@ -75,8 +75,8 @@ class ExtendedRecordListLoader
 		}
 
 		// indirizzi
-		string aIndStr = Dialogs.@as(aXml.GetString2(StringResources.Lookup(44150)), aXml.GetString2(StringResources.Lookup(44167)), aXml.GetString2(StringResources.Lookup(44185)), aXml.GetString2(StringResources.Lookup(44208)));
-		string aIndStr2 = Dialogs.@as(aXml.GetString2(StringResources.Lookup(44229)), aXml.GetString2(StringResources.Lookup(44248)), aXml.GetString2(StringResources.Lookup(44272)), aXml.GetString2(StringResources.Lookup(44297)));
+		string aIndStr = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(44150)), aXml.GetString2(StringResources.Lookup(44167)), aXml.GetString2(StringResources.Lookup(44185)), aXml.GetString2(StringResources.Lookup(44208)));
+		string aIndStr2 = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(44229)), aXml.GetString2(StringResources.Lookup(44248)), aXml.GetString2(StringResources.Lookup(44272)), aXml.GetString2(StringResources.Lookup(44297)));
 
 		// Without a first name, the second name is used untrimmed.
 		string nome = "";

@@ -18,7 +18,7 @@ class FileListLoader
         rich.AddInt32(StringResources.Lookup(61002), id);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         lista_file.Clear();

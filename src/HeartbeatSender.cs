@@ -22,7 +22,7 @@ class HeartbeatSender
         rich.AddString(StringResources.Lookup(2960), AppState.cz);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
         return true;
     }

@@ -30,8 +30,8 @@ class ImageListExporter
         builder.AddString(StringResources.Lookup(63929), address);
         // The bitmap is always excluded here (false, null), so only the two photo lists are
         // serialized.
-        builder.AddString(StringResources.Lookup(63894), Dialogs.az(false, null, immagini_temporanee, immagini_temporanee_panoramiche));
-        builder.AddString(StringResources.Lookup(63822), Dialogs.bd(values));
+        builder.AddString(StringResources.Lookup(63894), Dialogs.PackSignatureAndPhotos(false, null, immagini_temporanee, immagini_temporanee_panoramiche));
+        builder.AddString(StringResources.Lookup(63822), Dialogs.PackTags(values));
 
         // A new GUID per report prevents name clashes among files waiting to be sent.
         Guid guid = Guid.NewGuid();

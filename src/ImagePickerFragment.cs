@@ -134,7 +134,7 @@ class ImagePickerFragment : Fragment
 
     void BtnCamera_Click(object sender, EventArgs e)
     {
-        if (!Dialogs.v(attivita))
+        if (!Dialogs.PermessiConcessi(attivita))
             return;
 
         cartellaFoto = new Java.IO.File(Application.Context.GetExternalFilesDir(null), Android.OS.Environment.DirectoryPictures);
@@ -156,14 +156,14 @@ class ImagePickerFragment : Fragment
             string s = ex.Message + "\n" + ex.StackTrace;
         }
 
-        if (!Dialogs.bu(attivita))
+        if (!Dialogs.RemainingStorageForCameraPicture(attivita))
             return;
 
         try
         {
-            // The camera is launched only when Dialogs.bo() exceeds Dialogs.bca; otherwise an
+            // The camera is launched only when Dialogs.StorageInUsePerc() exceeds Dialogs.StorageThresholdWhereHideCamera; otherwise an
             // error toast is shown.
-            if (Dialogs.bo() > Dialogs.bca)
+            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideCamera)
                 this.LaunchCamera();
             else
             {
@@ -214,7 +214,7 @@ class ImagePickerFragment : Fragment
             }
             catch
             {
-                Dialogs.i(attivita, ViewHelper.Translate("imposibile_creare_cartella"));
+                Dialogs.ShowMessage(attivita, ViewHelper.Translate("imposibile_creare_cartella"));
                 return;
             }
         }
@@ -224,7 +224,7 @@ class ImagePickerFragment : Fragment
 
         try
         {
-            if (Dialogs.bo() > Dialogs.bcb)
+            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideExternalIntent)
                 StartActivity(Application.Context.PackageManager.GetLaunchIntentForPackage("com.android.gallery3d"));
             else
             {

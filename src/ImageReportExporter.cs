@@ -33,9 +33,9 @@ class ImageReportExporter
         builder.AddDecimal(StringResources.Lookup(65397), value2);
         builder.AddString(StringResources.Lookup(65395), note);
         builder.AddString(StringResources.Lookup(65378), address);
-        // includeBitmap and bitmap are passed on to Dialogs.az together with both photo lists.
-        builder.AddString(StringResources.Lookup(63584), Dialogs.az(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
-        builder.AddString(StringResources.Lookup(65440), Dialogs.bd(values));
+        // includeBitmap and bitmap are passed on to Dialogs.PackSignatureAndPhotos together with both photo lists.
+        builder.AddString(StringResources.Lookup(63584), Dialogs.PackSignatureAndPhotos(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
+        builder.AddString(StringResources.Lookup(65440), Dialogs.PackTags(values));
 
         // Each call writes a new GUID-named file; nothing existing is overwritten.
         Guid guid = Guid.NewGuid();

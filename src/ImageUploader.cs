@@ -12,7 +12,7 @@ class ImageUploader
 {
     public bool Upload(Activity activity, Bitmap immagine, string nome)
     {
-        byte[] dati = Dialogs.ah(immagine);
+        byte[] dati = Dialogs.ToJpegBytes(immagine);
 
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(2016), StringResources.Lookup(2034));

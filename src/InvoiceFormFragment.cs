@@ -58,10 +58,10 @@ class InvoiceFormFragment : Fragment
 		scanButton.Click += this.OnScanClick;
 		// With exactly one code available it is preselected, so the user does not have to open the
 		// chooser.
-		if (Dialogs.ae(FeatureFlags.ItemKind.Note).Count == 1)
+		if (Dialogs.GetCodeList(FeatureFlags.ItemKind.Note).Count == 1)
 		{
-			this.selectedCode = Dialogs.ae(FeatureFlags.ItemKind.Note)[0].Codice;
-			this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.af(FeatureFlags.ItemKind.Note, this.selectedCode);
+			this.selectedCode = Dialogs.GetCodeList(FeatureFlags.ItemKind.Note)[0].Codice;
+			this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.GetKindDescription(FeatureFlags.ItemKind.Note, this.selectedCode);
 		}
 		// The date fields start at today. Day, month and year sit in separate fields and are
 		// re-read and validated on every use.
@@ -99,7 +99,7 @@ class InvoiceFormFragment : Fragment
 
 	private void OnChooseCodeClick(object sender, EventArgs e)
 	{
-		List<CodiceDescrizione> codes = Dialogs.ae(FeatureFlags.ItemKind.Note);
+		List<CodiceDescrizione> codes = Dialogs.GetCodeList(FeatureFlags.ItemKind.Note);
 		new ListChoiceDialog(this.activity, ViewHelper.Translate(StringResources.Lookup(18243)), codes)
 		{
 			ItemChosen = new ListChoiceDialog.ItemChosenHandler(this.OnCodeChosen)
@@ -109,7 +109,7 @@ class InvoiceFormFragment : Fragment
 	private void OnCodeChosen(string code)
 	{
 		this.selectedCode = code;
-		this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.af(FeatureFlags.ItemKind.Note, code);
+		this.view.FindViewById<TextView>(Resource.Id.noteCodeText).Text = Dialogs.GetKindDescription(FeatureFlags.ItemKind.Note, code);
 	}
 
 	private void OnImagesClick(object sender, EventArgs e)
@@ -172,31 +172,31 @@ class InvoiceFormFragment : Fragment
 		int month = TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text);
 		if (!TextParser.HasText(this.selectedCode))
 		{
-			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17268)));
+			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17268)));
 			return;
 		}
 		if ((!TextParser.HasText(text)))
 		{
-			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17302)));
+			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17302)));
 			return;
 		}
 		if ((!this.IsDateValid()))
 		{
-			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17321)));
+			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17321)));
 			return;
 		}
 		// Images are required only in Detail mode. In List mode the image controls are hidden and
 		// an empty list is accepted.
 		if (this.imageMode == FeatureFlags.ViewMode.Detail && this.images.Count == 0)
 		{
-			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17341)));
+			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17341)));
 			return;
 		}
 		// A number of 0 counts as missing. This is also the value a failed barcode match leaves,
 		// so a scan that yields nothing never satisfies this check.
 		if (this.numberMode == FeatureFlags.ViewMode.Detail && number == 0)
 		{
-			Dialogs.i(this.activity, ViewHelper.Translate(StringResources.Lookup(17368)));
+			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17368)));
 			return;
 		}
 		// The DateTime here cannot throw, because IsDateValid ran above on the same field texts.

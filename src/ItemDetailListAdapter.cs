@@ -108,23 +108,23 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
             view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
-            Dialogs.am(view, 2131296511, TextParser.HasText(item.Article));
-            Dialogs.am(view, 2131296521, TextParser.HasText(item.Description));
-            Dialogs.am(view, 2131296534, TextParser.HasText(item.Reference));
-            Dialogs.am(view, 2131296522, TextParser.HasText(item.Note));
+            Dialogs.SetVisible(view, 2131296511, TextParser.HasText(item.Article));
+            Dialogs.SetVisible(view, 2131296521, TextParser.HasText(item.Description));
+            Dialogs.SetVisible(view, 2131296534, TextParser.HasText(item.Reference));
+            Dialogs.SetVisible(view, 2131296522, TextParser.HasText(item.Note));
 
             // Quantity and minutes show only when the flag is set and the value is filled.
             // Otherwise they are set hidden explicitly, so a recycled row doesn't keep them
             // visible.
             if (FeatureFlags.IsArchived)
             {
-                Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Quantity));
-                Dialogs.am(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
+                Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Quantity));
+                Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
             }
             else
             {
-                Dialogs.am(view, 2131296517, false);
-                Dialogs.am(view, 2131296535, false);
+                Dialogs.SetVisible(view, 2131296517, false);
+                Dialogs.SetVisible(view, 2131296535, false);
             }
             return view;
         }
@@ -150,23 +150,23 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
         // Remark shows only under this flag. It is set false otherwise, because the row may be
         // recycled.
         if (FeatureFlags.IsFirstRun)
-            Dialogs.am(view, 2131296527, TextParser.HasText(item.Remark));
+            Dialogs.SetVisible(view, 2131296527, TextParser.HasText(item.Remark));
         else
-            Dialogs.am(view, 2131296527, false);
+            Dialogs.SetVisible(view, 2131296527, false);
 
-        Dialogs.am(view, 2131296518, TextParser.HasText(item.Operator));
-        Dialogs.am(view, 2131296529, TextParser.HasText(item.Batch));
-        Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Date));
+        Dialogs.SetVisible(view, 2131296518, TextParser.HasText(item.Operator));
+        Dialogs.SetVisible(view, 2131296529, TextParser.HasText(item.Batch));
+        Dialogs.SetVisible(view, 2131296510, DataOra.IsValorizzata(item.Date));
 
         if (FeatureFlags.IsArchived)
         {
-            Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
-            Dialogs.am(view, 2131296535, Extensions_Int.IsValorizzato(item.TotalMinutes));
+            Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
+            Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.TotalMinutes));
         }
         else
         {
-            Dialogs.am(view, 2131296517, false);
-            Dialogs.am(view, 2131296535, false);
+            Dialogs.SetVisible(view, 2131296517, false);
+            Dialogs.SetVisible(view, 2131296535, false);
         }
         return view;
     }

@@ -175,14 +175,14 @@ internal class ItemIdPickerFragment : Fragment
     }
 
     /// <summary>
-    /// Dialogs.ax fills the hint and label for the id through the ref arguments. Both start empty,
+    /// Dialogs.GetCountedLabels fills the hint and label for the id through the ref arguments. Both start empty,
     /// so they stay empty if it sets nothing.
     /// </summary>
     private void AddItem(int id)
     {
         string hint = "";
         string label = "";
-        Dialogs.ax(id, ref hint, ref label);
+        Dialogs.GetCountedLabels(id, ref hint, ref label);
 
         FieldSpec item = new FieldSpec();
         item.Id = id;
@@ -207,12 +207,12 @@ internal class ItemIdPickerFragment : Fragment
 
     private void ShowSelectionRequired()
     {
-        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(19922)));
+        Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(19922)));
     }
 
     private void ShowNoItems()
     {
-        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(19962)));
+        Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(19962)));
     }
 
     public delegate void IdResultCallback(bool secondaryAction, int id);

@@ -24,7 +24,7 @@ class ItemListLoader
 		wreq.AddString(StringResources.Lookup(52432), AppState.cs);
 
 		byte[] res = new byte[0];
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 
 				RecordReader xml = new RecordReader(res);
@@ -72,8 +72,8 @@ class ItemListLoader
 		}
 
 		// indirizzi
-		string aIndStr = Dialogs.@as(aXml.GetString2(StringResources.Lookup(52902)), aXml.GetString2(StringResources.Lookup(52927)), aXml.GetString2(StringResources.Lookup(52945)), aXml.GetString2(StringResources.Lookup(52979)));
-		string aIndStr2 = Dialogs.@as(aXml.GetString2(StringResources.Lookup(52996)), aXml.GetString2(StringResources.Lookup(53019)), aXml.GetString2(StringResources.Lookup(53043)), aXml.GetString2(StringResources.Lookup(53108)));
+		string aIndStr = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(52902)), aXml.GetString2(StringResources.Lookup(52927)), aXml.GetString2(StringResources.Lookup(52945)), aXml.GetString2(StringResources.Lookup(52979)));
+		string aIndStr2 = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(52996)), aXml.GetString2(StringResources.Lookup(53019)), aXml.GetString2(StringResources.Lookup(53043)), aXml.GetString2(StringResources.Lookup(53108)));
 
 		string nome = "";
 		if (TextParser.HasText(aXml.GetString2(StringResources.Lookup(53135)))) {

@@ -16,7 +16,7 @@ class ItemListLoader3
         builder.AddInt32(StringResources.Lookup(62951), code);
 
         byte[] response = new byte[0];
-        if (!Dialogs.a(builder.Serialize(), ref response))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
             return false;
 
         // The list is cleared only after a successful request. A failed call leaves the previous

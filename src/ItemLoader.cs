@@ -17,7 +17,7 @@ class ItemLoader
         rich.AddInt32(StringResources.Lookup(1850), AppState.cp);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // Clearing comes after the exchange, so a failure leaves the earlier list in place.

@@ -276,7 +276,7 @@ internal class ItemPickerFragment : Fragment
 
     private void ShowSelectionRequired()
     {
-        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(29613)));
+        Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(29613)));
     }
 
     public delegate void ResultCallback(bool secondaryAction, string code);

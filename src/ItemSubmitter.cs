@@ -27,8 +27,8 @@ internal class ItemSubmitter
 		builder.AddString(StringResources.Lookup(63151), description);
 		builder.AddString(StringResources.Lookup(65224), comment);
 		// There is no signature for items, so false and null are passed to the shared packer.
-		builder.AddBytes(StringResources.Lookup(65281), Dialogs.az(false, null, photos, attachments));
-		builder.AddBytes(StringResources.Lookup(63056), Dialogs.bd(tags));
+		builder.AddBytes(StringResources.Lookup(65281), Dialogs.PackSignatureAndPhotos(false, null, photos, attachments));
+		builder.AddBytes(StringResources.Lookup(63056), Dialogs.PackTags(tags));
 		Guid fileId = Guid.NewGuid();
 		if (!SelneRex.Classi.FileRW.WriteAllBytes(fileId.ToString() + StringResources.Lookup(62762), builder.Serialize()))
 		{

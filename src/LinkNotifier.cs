@@ -14,7 +14,7 @@ class LinkNotifier
         rich.AddString(StringResources.Lookup(7640), collegamento);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
         return true;
     }

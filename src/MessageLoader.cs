@@ -16,7 +16,7 @@ class MessageLoader
         rich.AddInt32(StringResources.Lookup(3044), AppState.cp);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // The list is cleared only after the exchange succeeds, so a failed call keeps the old

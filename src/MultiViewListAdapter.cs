@@ -120,23 +120,23 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Qta, StringResources.Lookup(27477));
             view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
-            Dialogs.am(view, 2131296511, TextParser.HasText(item.Street));
-            Dialogs.am(view, 2131296521, TextParser.HasText(item.Description));
-            Dialogs.am(view, 2131296534, TextParser.HasText(item.Customer));
-            Dialogs.am(view, 2131296504, TextParser.HasText(item.Province));
-            Dialogs.am(view, 2131296505, TextParser.HasText(item.PostalCode));
-            Dialogs.am(view, 2131296522, TextParser.HasText(item.City));
+            Dialogs.SetVisible(view, 2131296511, TextParser.HasText(item.Street));
+            Dialogs.SetVisible(view, 2131296521, TextParser.HasText(item.Description));
+            Dialogs.SetVisible(view, 2131296534, TextParser.HasText(item.Customer));
+            Dialogs.SetVisible(view, 2131296504, TextParser.HasText(item.Province));
+            Dialogs.SetVisible(view, 2131296505, TextParser.HasText(item.PostalCode));
+            Dialogs.SetVisible(view, 2131296522, TextParser.HasText(item.City));
 
             // Quantity and minutes show only under this flag and only when filled.
             if (FeatureFlags.IsArchived)
             {
-                Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Qta));
-                Dialogs.am(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
+                Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Qta));
+                Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
             }
             else
             {
-                Dialogs.am(view, 2131296517, false);
-                Dialogs.am(view, 2131296535, false);
+                Dialogs.SetVisible(view, 2131296517, false);
+                Dialogs.SetVisible(view, 2131296535, false);
             }
         }
 
@@ -162,28 +162,28 @@ class MultiViewListAdapter : BaseAdapter<InvoiceDetails>
             view.FindViewById<TextView>(2131296605).Text = DataOra.ToShortDateTimeString(item.DueDate);
 
             if (FeatureFlags.IsFirstRun)
-                Dialogs.am(view, 2131296527, TextParser.HasText(item.Memo));
+                Dialogs.SetVisible(view, 2131296527, TextParser.HasText(item.Memo));
             else
-                Dialogs.am(view, 2131296527, false);
+                Dialogs.SetVisible(view, 2131296527, false);
 
-            Dialogs.am(view, 2131296510, DataOra.IsValorizzata(item.Data));
-            Dialogs.am(view, 2131296529, TextParser.HasText(item.PaymentTerms));
-            Dialogs.am(view, 2131296518, TextParser.HasText(item.FiscalCode));
+            Dialogs.SetVisible(view, 2131296510, DataOra.IsValorizzata(item.Data));
+            Dialogs.SetVisible(view, 2131296529, TextParser.HasText(item.PaymentTerms));
+            Dialogs.SetVisible(view, 2131296518, TextParser.HasText(item.FiscalCode));
 
             // Due date goes under the same flag as quantity and minutes. Each field is set false
             // otherwise, so a recycled row doesn't keep the visibility it had for the previous
             // item.
             if (FeatureFlags.IsArchived)
             {
-                Dialogs.am(view, 2131296517, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
-                Dialogs.am(view, 2131296535, Extensions_Int.IsValorizzato(item.TotalMinutes));
-                Dialogs.am(view, 2131296509, DataOra.IsValorizzata(item.DueDate));
+                Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
+                Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.TotalMinutes));
+                Dialogs.SetVisible(view, 2131296509, DataOra.IsValorizzata(item.DueDate));
             }
             else
             {
-                Dialogs.am(view, 2131296517, false);
-                Dialogs.am(view, 2131296535, false);
-                Dialogs.am(view, 2131296509, false);
+                Dialogs.SetVisible(view, 2131296517, false);
+                Dialogs.SetVisible(view, 2131296535, false);
+                Dialogs.SetVisible(view, 2131296509, false);
             }
         }
 

@@ -149,7 +149,7 @@ internal class PageListFragment : global::Android.App.Fragment
 
         internal void ExitLoader()
         {
-            Dialogs.k(this.Owner.mainActivity);
+            Dialogs.ShowError(this.Owner.mainActivity);
         }
 
         internal void BindAdapter()
@@ -169,16 +169,16 @@ internal class PageListFragment : global::Android.App.Fragment
 
     private void ShowSubmitError()
     {
-        Dialogs.k(this.mainActivity);
+        Dialogs.ShowError(this.mainActivity);
     }
 
     private void ShowSyncError()
     {
-        Dialogs.k(this.mainActivity);
+        Dialogs.ShowError(this.mainActivity);
     }
 
     private void ShowValidationMessage()
     {
-        Dialogs.i(this.mainActivity, ViewHelper.Translate(StringResources.Lookup(14217)));
+        Dialogs.ShowMessage(this.mainActivity, ViewHelper.Translate(StringResources.Lookup(14217)));
     }
 }

@@ -22,7 +22,7 @@ class ProfileReader
         rich.AddInt32(StringResources.Lookup(213), AppState.cp);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         if (risp.Length != 0)

@@ -19,7 +19,7 @@ internal class ProjectSync
 		builder.AddString(StringResources.Lookup(4131), AppState.cp);
 		builder.AddInt32(StringResources.Lookup(4137), id);
 		byte[] response = new byte[0];
-		if (!Dialogs.a(builder.Serialize(), ref response))
+		if (!Dialogs.SendRequest(builder.Serialize(), ref response))
 		{
 			return false;
 		}

@@ -26,7 +26,7 @@ class RecordListLoader
 		byte[] res = new byte[0];
 		// Only a failed exchange returns false; the reply buffer stays empty unless the call fills
 		// it.
-		if (Dialogs.a(wreq.Serialize(), ref res)) {
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			if (res.Length > 0) {
 				RecordReader xml = new RecordReader(res);
 				// ciclo SE ci sono righe nella tabella dell'xml
@@ -81,8 +81,8 @@ class RecordListLoader
 		}
 
 		// indirizzi
-		string aIndStr = Dialogs.@as(aXml.GetString2(StringResources.Lookup(5195)), aXml.GetString2(StringResources.Lookup(6029)), aXml.GetString2(StringResources.Lookup(4268)), aXml.GetString2(StringResources.Lookup(4295)));
-		string aIndStr2 = Dialogs.@as(aXml.GetString2(StringResources.Lookup(4320)), aXml.GetString2(StringResources.Lookup(4343)), aXml.GetString2(StringResources.Lookup(60805)), aXml.GetString2(StringResources.Lookup(60885)));
+		string aIndStr = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(5195)), aXml.GetString2(StringResources.Lookup(6029)), aXml.GetString2(StringResources.Lookup(4268)), aXml.GetString2(StringResources.Lookup(4295)));
+		string aIndStr2 = Dialogs.FormatAddress(aXml.GetString2(StringResources.Lookup(4320)), aXml.GetString2(StringResources.Lookup(4343)), aXml.GetString2(StringResources.Lookup(60805)), aXml.GetString2(StringResources.Lookup(60885)));
 
 		// If the first name field is rejected, the second name is used alone, without trimming.
 		string nome = "";

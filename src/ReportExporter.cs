@@ -26,11 +26,11 @@ class ReportExporter {
 		wreq.AddString(StringResources.Lookup(53755), AppState.cz);
 		wreq.AddString(StringResources.Lookup(53767), aUsername);
 		wreq.AddBytes(StringResources.Lookup(53783), ChecklistSerializer.BuildChecklistBytes(pCheckList));
-		wreq.AddString(StringResources.Lookup(53803), Dialogs.ay(listaImmagini));
+		wreq.AddString(StringResources.Lookup(53803), Dialogs.PackImageList(listaImmagini));
 		byte[] res = new byte[0];
 		// The images are deleted only after a successful exchange, so a failure keeps them for a
 		// later retry. The reply content is not examined.
-		if (Dialogs.a(wreq.Serialize(), ref res))
+		if (Dialogs.SendRequest(wreq.Serialize(), ref res))
 		{
 			FileRW.Delete(listaImmagini);
 			return true;

@@ -36,8 +36,8 @@ class ReportExporter2
         builder.AddDecimal(StringResources.Lookup(63334), value2);
         builder.AddString(StringResources.Lookup(61581), note);
         builder.AddString(StringResources.Lookup(63189), address);
-        builder.AddString(StringResources.Lookup(61669), Dialogs.az(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
-        builder.AddString(StringResources.Lookup(63198), Dialogs.bd(values));
+        builder.AddString(StringResources.Lookup(61669), Dialogs.PackSignatureAndPhotos(includeBitmap, bitmap, immagini_temporanee, immagini_temporanee_panoramiche));
+        builder.AddString(StringResources.Lookup(63198), Dialogs.PackTags(values));
 
         // A new GUID per call gives each saved report its own file name, so an earlier unsent
         // report is not overwritten.

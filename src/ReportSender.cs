@@ -44,7 +44,7 @@ internal class ReportSender
 			entryBuilder.SetString(StringResources.Lookup(59775), entry.Label);
 			entryBuilder.SetDateTime(StringResources.Lookup(59782), entry.Date);
 			entryBuilder.SetInt32(StringResources.Lookup(59787), entry.Count);
-			entryBuilder.SetBytes(StringResources.Lookup(59800), Dialogs.ay(entry.Images));
+			entryBuilder.SetBytes(StringResources.Lookup(59800), Dialogs.PackImageList(entry.Images));
 			entryBuilder.FlushPayload();
 		}
 		RecordBuilder detailBuilder = new RecordBuilder();
@@ -78,11 +78,11 @@ internal class ReportSender
 			// the file path. For any other label no image bytes are set for that photo.
 			if (photo.Label == StringResources.Lookup(59887))
 			{
-				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.Location)));
+				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ToJpegBytes(BitmapHelpers.LoadAndRotateBitmap(photo.Location)));
 			}
 			if (photo.Label == StringResources.Lookup(59905))
 			{
-				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ah(BitmapHelpers.LoadAndRotateBitmap(photo.FilePath)));
+				photoBuilder.SetBytes(StringResources.Lookup(59860), Dialogs.ToJpegBytes(BitmapHelpers.LoadAndRotateBitmap(photo.FilePath)));
 			}
 			photoBuilder.FlushPayload();
 		}
@@ -124,7 +124,7 @@ internal class ReportSender
 		reportBuilder.AddBytes(StringResources.Lookup(60412), taskBuilder.Serialize());
 		reportBuilder.AddString(StringResources.Lookup(60166), comment);
 		reportBuilder.AddBytes(StringResources.Lookup(60389), ChecklistSerializer.BuildChecklistBytes(checklist));
-		reportBuilder.AddBytes(StringResources.Lookup(59995), Dialogs.ay(images));
+		reportBuilder.AddBytes(StringResources.Lookup(59995), Dialogs.PackImageList(images));
 		Guid fileId = Guid.NewGuid();
 		if (!SelneRex.Classi.FileRW.WriteAllBytes(fileId.ToString() + StringResources.Lookup(60096), reportBuilder.Serialize()))
 		{

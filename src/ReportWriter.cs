@@ -49,7 +49,7 @@ class ReportWriter
         builder.AddString(StringResources.Lookup(64441), text10);
         // The photos are folded into a single string field, so only that string goes into the
         // record, not the image files.
-        builder.AddString(StringResources.Lookup(64107), Dialogs.bb(immagini_temporanee, immagini_temporanee_panoramiche));
+        builder.AddString(StringResources.Lookup(64107), Dialogs.PackPhotos(immagini_temporanee, immagini_temporanee_panoramiche));
 
         // Each report gets its own GUID file name, so saved reports never overwrite one another.
         Guid guid = Guid.NewGuid();

@@ -561,7 +561,7 @@ class ScanEntryFragment : Fragment
     #region messaggi
     void ShowNotAuthorized()
     {
-        Dialogs.i(activity, ViewHelper.Translate(StringResources.Lookup(17619)));
+        Dialogs.ShowMessage(activity, ViewHelper.Translate(StringResources.Lookup(17619)));
     }
 
     void ShowScanAccepted()

@@ -87,7 +87,7 @@ class ScanFragment
             // and nothing navigates.
             if (!TextParser.HasText(EditText.Text))
             {
-                Dialogs.i(context, ViewHelper.Translate(StringResources.Lookup(23948)));
+                Dialogs.ShowMessage(context, ViewHelper.Translate(StringResources.Lookup(23948)));
                 return;
             }
             FragmentNavigator.ReplaceTop(new DetailFragment(EditText.Text, SubmissionList[e1.Position].Key, SubmissionList[e1.Position].Code));

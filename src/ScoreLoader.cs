@@ -16,7 +16,7 @@ class ScoreLoader
         builder.AddInt32(StringResources.Lookup(53064), code);
 
         byte[] response = new byte[0];
-        if (!Dialogs.a(builder.Serialize(), ref response))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
             return false;
 
         // Cleared only once the request has succeeded, so a failed call keeps the old scores

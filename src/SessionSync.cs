@@ -16,7 +16,7 @@ class SessionSync
 
         byte[] risp = new byte[0];
         // A failed exchange returns false and leaves the previous Validated value untouched.
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
         if (risp.Length == 0)
             return false;

@@ -75,7 +75,7 @@ class SignatureFragment : Android.App.Fragment
 
     void BtnIndietro_Click(object sender, EventArgs e)
     {
-        Dialogs.y(attivita);
+        Dialogs.HideKeyboard(attivita);
         FragmentNavigator.Pop();
     }
 
@@ -88,12 +88,12 @@ class SignatureFragment : Android.App.Fragment
         // callback runs.
         if (signaturePad.IsBlank)
         {
-            Dialogs.i(attivita, ViewHelper.Translate("firma_assente"));
+            Dialogs.ShowMessage(attivita, ViewHelper.Translate("firma_assente"));
             return;
         }
         else if (!TextParser.HasText(txtNomeFirmatario.Text))
         {
-            Dialogs.i(attivita, ViewHelper.Translate("nome_firmatario_obbligatorio"));
+            Dialogs.ShowMessage(attivita, ViewHelper.Translate("nome_firmatario_obbligatorio"));
             return;
         }
 

@@ -20,7 +20,7 @@ class StatusChecker
 		wreq.AddString(StringResources.Lookup(65206), AppState.du);
 
 		byte[] res = new byte[0];
-		if (!Dialogs.a(wreq.Serialize(), ref res)) {
+		if (!Dialogs.SendRequest(wreq.Serialize(), ref res)) {
 			return false;
 		}
 		if (res.Length == 0) {

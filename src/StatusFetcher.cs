@@ -19,7 +19,7 @@ class StatusFetcher
         rich.AddInt32(StringResources.Lookup(8144), id);
 
         byte[] risp = new byte[0];
-        if (!Dialogs.a(rich.Serialize(), ref risp))
+        if (!Dialogs.SendRequest(rich.Serialize(), ref risp))
             return false;
 
         // An empty reply leaves the earlier values in place, and with several blocks the last one

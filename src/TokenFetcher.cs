@@ -17,7 +17,7 @@ class TokenFetcher
         builder.AddString(StringResources.Lookup(61701), value);
 
         byte[] response = new byte[0];
-        if (!Dialogs.a(builder.Serialize(), ref response))
+        if (!Dialogs.SendRequest(builder.Serialize(), ref response))
             return false;
 
         // An empty reply is a failure, and the earlier token is kept.
