@@ -21,7 +21,7 @@ class AmountSelectionFragment : Android.App.Fragment
     public AmountHandler OnAmountSelected;
 
     View MainView;
-    MainActivity p;
+    MainActivity activity;
     int choosen;
 
     /// <summary>
@@ -37,7 +37,7 @@ class AmountSelectionFragment : Android.App.Fragment
     {
         base.OnCreate(savedInstanceState);
         // The cast throws unless the host activity is a MainActivity.
-        p = (MainActivity)this.Activity;        
+        activity = (MainActivity)this.Activity;        
     }
 
     public override void OnActivityCreated(Bundle savedInstanceState)

@@ -250,9 +250,9 @@ class OrderSummaryFragment : Fragment
                 // unchanged.
                 if (_distanza > 1000.0)
                 {
-                    ReportDataExporter p = new ReportDataExporter();
+                    ReportDataExporter exporter = new ReportDataExporter();
 
-                    if (!p.ExportReportData(Activity, contratto.Id, (decimal)_distanza, contratto.Latitude, contratto.Longitude, StringResources.Lookup(14454)))
+                    if (!exporter.ExportReportData(Activity, contratto.Id, (decimal)_distanza, contratto.Latitude, contratto.Longitude, StringResources.Lookup(14454)))
                     {
                         Activity.RunOnUiThread(() => { NotificaPosizioneNonConfermata(); });
 

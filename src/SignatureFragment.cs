@@ -31,9 +31,9 @@ class SignatureFragment : Android.App.Fragment
     /// <summary>
     /// punti must not be null, since OnCreateView reads its Length.
     /// </summary>
-    public SignatureFragment(string v, string nomeFirmatario, System.Drawing.PointF[] punti)
+    public SignatureFragment(string descrizione, string nomeFirmatario, System.Drawing.PointF[] punti)
     {
-        descrizione = v;
+        this.descrizione = descrizione;
         this.nomeFirmatario = nomeFirmatario;
         this.punti = punti;
     }
