@@ -9,23 +9,23 @@ using System.Web;
 
 class CatalogFragment : Fragment
 {
-    public delegate void PagesSelectedHandler(List<ChecklistFragment2.QuantityEntry> pe_list);
+    public delegate void PagesSelectedHandler(List<ChecklistFragment2.QuantityEntry> quantities);
     public PagesSelectedHandler PageChanged;
     private MainActivity mainActivity;
-    private List<ProductRecord> l = new List<ProductRecord>();
-    private List<ChecklistFragment2.QuantityEntry> pe_list = new List<ChecklistFragment2.QuantityEntry>();
+    private List<ProductRecord> rows = new List<ProductRecord>();
+    private List<ChecklistFragment2.QuantityEntry> quantities = new List<ChecklistFragment2.QuantityEntry>();
     View view;
     int pos;
     /// <summary>
     /// Entries passed in keep their quantities and are shown again for matching rows.
     /// </summary>
-    public CatalogFragment(List<ChecklistFragment2.QuantityEntry> pe_list2)
+    public CatalogFragment(List<ChecklistFragment2.QuantityEntry> entries)
     {
         // Copies the entries into this fragment's own list, so adding entries here does not grow
         // the caller's list.
-        foreach (ChecklistFragment2.QuantityEntry pe in pe_list2)
+        foreach (ChecklistFragment2.QuantityEntry entry in entries)
         {
-            this.pe_list.Add(pe);
+            this.quantities.Add(entry);
         }
 
     }
@@ -42,16 +42,16 @@ class CatalogFragment : Fragment
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
         view = inflater.Inflate(Resource.Layout.fragment_catalog, container, false);
-        Button button = (Button)view.FindViewById(Resource.Id.exitButton);
-        Button btnCompleteDecremet = (Button)view.FindViewById(Resource.Id.confirmButton);
-        ImageButton btnnlami = (ImageButton)view.FindViewById(Resource.Id.btnPrevious);
-        ImageButton btnnlamd = (ImageButton)view.FindViewById(Resource.Id.btnNext);
+        Button exitButton = (Button)view.FindViewById(Resource.Id.exitButton);
+        Button confirmButton = (Button)view.FindViewById(Resource.Id.confirmButton);
+        ImageButton previousButton = (ImageButton)view.FindViewById(Resource.Id.btnPrevious);
+        ImageButton nextButton = (ImageButton)view.FindViewById(Resource.Id.btnNext);
         ListView listView = (ListView)view.FindViewById(Resource.Id.catalogListView);
 
-        button.Click += button_Click;
-        btnCompleteDecremet.Click += btnComplete_Click;
-        btnnlami.Click += btnnlami_Click;
-        btnnlamd.Click += btnnlamd_Click;
+        exitButton.Click += exitButton_Click;
+        confirmButton.Click += confirmButton_Click;
+        previousButton.Click += previousButton_Click;
+        nextButton.Click += nextButton_Click;
         listView.ItemClick += listView_ItemClick;
 
         SetLabels();
@@ -61,23 +61,23 @@ class CatalogFragment : Fragment
         if (AppState2.GetFirstRecord().Items.Count == 1)
             ((LinearLayout)view.FindViewById(Resource.Id.navigationLayout)).Visibility = ViewStates.Gone;
 
-        SetDate();
+        ShowItem();
 
         return view;
     }
 
-    private void button_Click(object sender, EventArgs e)
+    private void exitButton_Click(object sender, EventArgs e)
     {
         FragmentNavigator.Pop();
     }
-    private void btnComplete_Click(object sender, EventArgs e)
+    private void confirmButton_Click(object sender, EventArgs e)
     {
         // Hands the whole list back, including entries for visits not currently shown. PageChanged
         // must be assigned before this runs or the call throws.
-        PageChanged(pe_list);
+        PageChanged(quantities);
         FragmentNavigator.Pop();
     }
-    private void btnnlami_Click(object sender, EventArgs e)
+    private void previousButton_Click(object sender, EventArgs e)
     {
         // Wraps around: stepping back from the first visit goes to the last. With 4 visits, pos
         // goes 0 → 3.
@@ -89,10 +89,10 @@ class CatalogFragment : Fragment
         {
             pos--;
         }
-        SetDate();
+        ShowItem();
     }
 
-    private void btnnlamd_Click(object sender, EventArgs e)
+    private void nextButton_Click(object sender, EventArgs e)
     {
         // Wraps forward: stepping past the last visit returns to 0.
         if (pos == AppState2.GetFirstRecord().Items.Count - 1)
@@ -103,78 +103,75 @@ class CatalogFragment : Fragment
         {
             pos++;
         }
-        SetDate();
+        ShowItem();
     }
     private void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
     {
         // Guards against a click arriving while the row list is empty.
-        if (l.Count == 0)
+        if (rows.Count == 0)
             return;
-        FragmentNavigator.Push(new AmountEntryFragment(l[e.Position].Active, l[e.Position].Brand, l[e.Position].Model, l[e.Position].Color, l[e.Position].AmountMeasured) { Callback = Update });
+        FragmentNavigator.Push(new AmountEntryFragment(rows[e.Position].Active, rows[e.Position].Brand, rows[e.Position].Model, rows[e.Position].Color, rows[e.Position].AmountMeasured) { Callback = Update });
     }
 
 
-    private void Update(short id_buyer, string product_id, decimal alert)
+    private void Update(short number, string name, decimal amount)
     {
-        bool say = false;
-        for (int i = 0; i < pe_list.Count; i++)
+        bool found = false;
+        for (int i = 0; i < quantities.Count; i++)
         {
-            // An entry is matched on three keys: the current visit's a, the buyer id and the
-            // product id. Entries for other visits stay untouched.
-            if (pe_list[i].Id != AppState2.GetFirstRecord().Items[pos].Id)
+            // An entry is matched on three keys: the current visit's id, the number and the name.
+            // Entries for other visits stay untouched.
+            if (quantities[i].Id != AppState2.GetFirstRecord().Items[pos].Id)
                 continue;
 
-            if (pe_list[i].Number != id_buyer)
+            if (quantities[i].Number != number)
                 continue;
 
-            if (pe_list[i].Name != product_id)
+            if (quantities[i].Name != name)
                 continue;
 
-            ChecklistFragment2.QuantityEntry tempdec = pe_list[i];
-            tempdec.Amount = alert;
+            ChecklistFragment2.QuantityEntry entry = quantities[i];
+            entry.Amount = amount;
             // QuantityEntry is written back into the list after editing, so a struct copy is not
             // lost; if it were a class this is a harmless reassignment.
-            pe_list[i] = tempdec;
-            say = true;
+            quantities[i] = entry;
+            found = true;
             break;
         }
-        // No matching entry, so the first quantity for this visit, buyer and product is appended.
+        // No matching entry, so the first quantity for this visit, number and name is appended.
         // Later edits then update it in place rather than adding a duplicate.
-        if (say == false)
+        if (found == false)
         {
-            ChecklistFragment2.QuantityEntry tempdec = new ChecklistFragment2.QuantityEntry();
-            tempdec.Id = AppState2.GetFirstRecord().Items[pos].Id;
-            tempdec.Number = id_buyer;
-            tempdec.Name = product_id;
-            tempdec.Amount = alert;
-            pe_list.Add(tempdec);
+            ChecklistFragment2.QuantityEntry entry = new ChecklistFragment2.QuantityEntry();
+            entry.Id = AppState2.GetFirstRecord().Items[pos].Id;
+            entry.Number = number;
+            entry.Name = name;
+            entry.Amount = amount;
+            quantities.Add(entry);
         }
         // Rebuilds the list so the row shows the quantity just entered.
-        AppState2.Item answer = AppState2.GetFirstRecord().Items[pos];
-        ListLoader(answer);
+        AppState2.Item item = AppState2.GetFirstRecord().Items[pos];
+        ListLoader(item);
     }
-    private void SetDate()
+    private void ShowItem()
     {
-        TextView tvProductId = null, tvEAN13Carton = null;
-        AppState2.Item answer = AppState2.GetFirstRecord().Items[pos];
-        tvEAN13Carton = view.FindViewById<TextView>(Resource.Id.infoText);
+        AppState2.Item item = AppState2.GetFirstRecord().Items[pos];
+        TextView header = view.FindViewById<TextView>(Resource.Id.infoText);
         // Cleared first because the three header parts are appended onto the current text.
-        tvEAN13Carton.Text = "";
+        header.Text = "";
 
-        tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.Translate(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + answer.Key + StringResources.Lookup(18425);
-        tvProductId = tvEAN13Carton;
-        tvProductId.Text = tvProductId.Text + ViewHelper.Translate(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + answer.Info2 + StringResources.Lookup(18425);
-        tvEAN13Carton.Text = tvEAN13Carton.Text + ViewHelper.Translate(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + answer.Info3;
-        ListLoader(answer);
+        header.Text = header.Text + ViewHelper.Translate(StringResources.Lookup(16410)) + StringResources.Lookup(18132) + item.Key + StringResources.Lookup(18425);
+        header.Text = header.Text + ViewHelper.Translate(StringResources.Lookup(18123)) + StringResources.Lookup(18132) + item.Info2 + StringResources.Lookup(18425);
+        header.Text = header.Text + ViewHelper.Translate(StringResources.Lookup(18428)) + StringResources.Lookup(18132) + item.Info3;
+        ListLoader(item);
     }
 
-    private void ListLoader(AppState2.Item answer)
+    private void ListLoader(AppState2.Item item)
     {
-        l.Clear();
+        rows.Clear();
         // Each line can yield up to five rows, one per filled label (Label1 to Label5), each with its
         // own description and amount. The line's Id, Code and Reference are shared by all of them.
-        foreach (AppState2.Line al in answer.Lines)
+        foreach (AppState2.Line al in item.Lines)
         {
             if (TextParser.HasText(al.Label1))
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label1, al.Description1, al.Amount1);
@@ -192,29 +189,29 @@ class CatalogFragment : Fragment
                 SetItemToList(al.Id, al.Code, al.Reference, al.Label5, al.Description5, al.Amount5);
         }
         ListView listView = view.FindViewById<ListView>(Resource.Id.catalogListView);
-        listView.Adapter = new QuantityRowAdapter(mainActivity, l);
+        listView.Adapter = new QuantityRowAdapter(mainActivity, rows);
     }
 
-    private void SetItemToList(short id_buyer, string product_id, string brand, string bar, string ean13, decimal alert)
+    private void SetItemToList(short id, string code, string reference, string label, string description, decimal amount)
     {
-        ProductRecord newquestion = new ProductRecord();
-        newquestion.Active = id_buyer;
-        newquestion.Category = product_id;
-        newquestion.Brand = brand.ToUpper();
-        newquestion.Model = bar;
-        newquestion.Color = ean13.ToUpper();
-        newquestion.AmountMeasured = alert;
-        foreach (ChecklistFragment2.QuantityEntry al in pe_list)
+        ProductRecord row = new ProductRecord();
+        row.Active = id;
+        row.Category = code;
+        row.Brand = reference.ToUpper();
+        row.Model = label;
+        row.Color = description.ToUpper();
+        row.AmountMeasured = amount;
+        foreach (ChecklistFragment2.QuantityEntry entry in quantities)
         {
-            // A stored entry overrides the line's own alert value, so quantities entered earlier
+            // A stored entry overrides the line's own amount, so quantities entered earlier
             // reappear when returning to a visit.
-            if (al.Name == bar && al.Number == id_buyer && al.Id == AppState2.GetFirstRecord().Items[pos].Id)
+            if (entry.Name == label && entry.Number == id && entry.Id == AppState2.GetFirstRecord().Items[pos].Id)
             {
-                newquestion.AmountMeasured = al.Amount;
+                row.AmountMeasured = entry.Amount;
                 break;
             }
         }
-        l.Add(newquestion);
+        rows.Add(row);
     }
 
     private void SetLabels()
