@@ -104,7 +104,7 @@ class ImagePickerFragment2 : Fragment
         
         mTheMainView = thoInflater.Inflate(Resource.Layout.aggiungi_info, thoViewGroup, false);
 
-        btnAdd = (Button)mTheMainView.FindViewById<Button>(Resource.Id.btnAdd);
+        btnAdd = mTheMainView.FindViewById<Button>(Resource.Id.btnAdd);
         btnDelete = mTheMainView.FindViewById<Button>(Resource.Id.btnDelete);
         btnBack = mTheMainView.FindViewById<Button>(Resource.Id.btnBack);
         btnSalva = mTheMainView.FindViewById<Button>(Resource.Id.btnSalva);

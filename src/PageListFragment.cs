@@ -34,8 +34,8 @@ internal class PageListFragment : global::Android.App.Fragment
     {
         this.rootView = inflater.Inflate(Resource.Layout.app_bar_ws_itip, container, false);
         ListView listView = this.rootView.FindViewById<ListView>(Resource.Id.ws_itip_listView);
-        ((global::Android.Views.View)this.rootView.FindViewById<Button>(Resource.Id.ws_iti_selRoute_cancel_btn)).Click += new EventHandler(this.OnCancelClick);
-        ((AdapterView)listView).ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(this.OnItemClick);
+        this.rootView.FindViewById<Button>(Resource.Id.ws_iti_selRoute_cancel_btn).Click += this.OnCancelClick;
+        listView.ItemClick += this.OnItemClick;
         this.SetTitle();
         return this.rootView;
     }
@@ -109,7 +109,7 @@ internal class PageListFragment : global::Android.App.Fragment
             }
         }
 
-        FragmentNavigator.Push((global::Android.App.Fragment)new ExtrasFragment());
+        FragmentNavigator.Push(new ExtrasFragment());
     }
 
     private void LoadRecords()
@@ -154,7 +154,7 @@ internal class PageListFragment : global::Android.App.Fragment
 
         internal void BindAdapter()
         {
-            ((AdapterView<IListAdapter>)this.Owner.rootView.FindViewById<ListView>(Resource.Id.ws_itip_listView)).Adapter = (IListAdapter)new SummaryListAdapter(this.Owner.mainActivity, this.Provider.Records);
+            this.Owner.rootView.FindViewById<ListView>(Resource.Id.ws_itip_listView).Adapter = new SummaryListAdapter(this.Owner.mainActivity, this.Provider.Records);
         }
     }
 
