@@ -36,12 +36,12 @@ class ImagePickerFragment2 : Fragment
     private List<string> mNuoveImmagini;
     
     private bool m_bFromFiltro;
-    private int m_limitFoto;
-    private int m_ObjectId;
+    private int m_stepNumber;
+    private int m_stepCount;
 
     private bool on_edit_photo;
 
-    public ImagePickerFragment2(string sMessage, string sTitolo, string sHelpText, int limitFoto, int ObjectEditingId, bool fromFiltro, List<Immagine> ListaFotoEditing, bool pOn_edit_photo)
+    public ImagePickerFragment2(string sMessage, string sTitolo, string sHelpText, int stepNumber, int stepCount, bool fromFiltro, List<Immagine> ListaFotoEditing, bool pOn_edit_photo)
     {
         sAdditionalMessage = string.Empty;
         this.sTitolo = string.Empty;
@@ -62,8 +62,8 @@ class ImagePickerFragment2 : Fragment
                 ViewHelper.GetTestoByKey(MessagesKeys.registrazione_intervento_default_photo_string);
         }
 
-        this.m_limitFoto = limitFoto;
-        this.m_ObjectId = ObjectEditingId;
+        this.m_stepNumber = stepNumber;
+        this.m_stepCount = stepCount;
         // The field takes the help text; the sTitolo parameter only picks the suffix of the
         // message.
         this.sTitolo = sHelpText;
@@ -120,14 +120,14 @@ class ImagePickerFragment2 : Fragment
         btnDelete.Visibility = ViewStates.Gone;
 
         if (!FeatureFlags.IsTransferring || !on_edit_photo) btnPhoto.Enabled = false;
-        if (m_limitFoto == 1) Btnsalvaaltro.Visibility = ViewStates.Gone;
+        if (m_stepNumber == 1) Btnsalvaaltro.Visibility = ViewStates.Gone;
 
         this.RefreshListaFoto();
 
         mTheMainView.FindViewById<TextView>(Resource.Id.lblMessaggio).Text = sAdditionalMessage;
         mTheMainView.FindViewById<TextView>(Resource.Id.lblHelp).Text = sTitolo;
 
-        ButtonLayoutHelper.ShowNthImage(mTheMainView, m_limitFoto, m_ObjectId);
+        ButtonLayoutHelper.ShowNthImage(mTheMainView, m_stepNumber, m_stepCount);
 
         this.AggiornaTestiPulsanti();
 
@@ -309,7 +309,7 @@ class ImagePickerFragment2 : Fragment
             btnAdd.Enabled = false;
             btnSalva.Enabled = false;
 
-            if (this.m_limitFoto > 1)
+            if (this.m_stepNumber > 1)
             { 
                 Btnsalvaaltro.Enabled = false;
             }
@@ -443,9 +443,9 @@ class ImagePickerFragment2 : Fragment
         btnAdd.Enabled = true;
         btnSalva.Enabled = true;
 
-        // The save-and-add button exists only when more than one photo is allowed; with a limit of
-        // 1 it is hidden in OnCreateView.
-        if (this.m_limitFoto > 1)
+        // The save-and-add button exists only past the first step of the wizard; on the first step
+        // it is hidden in OnCreateView.
+        if (this.m_stepNumber > 1)
         { 
             Btnsalvaaltro.Enabled = true;
         }
