@@ -67,23 +67,23 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 	{
 		myContainer = inflater.Inflate(Resource.Layout.fragment_job_hub, container, false);
-		Android.Widget.TextView in_Seconda_Riga = myContainer.FindViewById<Android.Widget.TextView>(Resource.Id.headingText);
-		Android.Widget.TextView in_Prima_Riga = myContainer.FindViewById<Android.Widget.TextView>(Resource.Id.itemText);
-		Android.Widget.Button in_Avvia_Attivita = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.exitButton);
-		Android.Widget.Button buttonConfirm = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonConfirm);
-		Android.Widget.Button in_Attrezzature = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.equipmentButton);
-		Android.Widget.Button buttonSummary = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonSummary);
-		Android.Widget.Button buttonDocuments = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonDocuments);
-		Android.Widget.Button buttonNavigate = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonNavigate);
-		Android.Widget.Button buttonQuantities = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonQuantities);
-		Android.Widget.Button buttonSelection = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonSelection);
-		Android.Widget.Button buttonMaterials = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonMaterials);
-		Android.Widget.Button buttonHistory = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonHistory);
-		Android.Widget.Button buttonPhotos = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.imagesButton);
-		Android.Widget.Button buttonReadings = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonReadings);
-		Android.Widget.Button buttonDetails = myContainer.FindViewById<Android.Widget.Button>(Resource.Id.buttonDetails);
+		TextView in_Seconda_Riga = myContainer.FindViewById<TextView>(Resource.Id.headingText);
+		TextView in_Prima_Riga = myContainer.FindViewById<TextView>(Resource.Id.itemText);
+		Button exitButton = myContainer.FindViewById<Button>(Resource.Id.exitButton);
+		Button buttonConfirm = myContainer.FindViewById<Button>(Resource.Id.buttonConfirm);
+		Button in_Attrezzature = myContainer.FindViewById<Button>(Resource.Id.equipmentButton);
+		Button buttonSummary = myContainer.FindViewById<Button>(Resource.Id.buttonSummary);
+		Button buttonDocuments = myContainer.FindViewById<Button>(Resource.Id.buttonDocuments);
+		Button buttonNavigate = myContainer.FindViewById<Button>(Resource.Id.buttonNavigate);
+		Button buttonQuantities = myContainer.FindViewById<Button>(Resource.Id.buttonQuantities);
+		Button buttonSelection = myContainer.FindViewById<Button>(Resource.Id.buttonSelection);
+		Button buttonMaterials = myContainer.FindViewById<Button>(Resource.Id.buttonMaterials);
+		Button buttonHistory = myContainer.FindViewById<Button>(Resource.Id.buttonHistory);
+		Button buttonPhotos = myContainer.FindViewById<Button>(Resource.Id.imagesButton);
+		Button buttonReadings = myContainer.FindViewById<Button>(Resource.Id.buttonReadings);
+		Button buttonDetails = myContainer.FindViewById<Button>(Resource.Id.buttonDetails);
 
-		in_Avvia_Attivita.Click += InAvviaAttivita_Click;
+		exitButton.Click += ExitButton_Click;
 		buttonConfirm.Click += ButtonConfirm_Click;
 		in_Attrezzature.Click += InAttrezzature_Click;
 		buttonSummary.Click += ButtonSummary_Click;
@@ -370,7 +370,7 @@ internal class ChecklistFragment2 : Android.App.Fragment
 	#endregion
 
 	#region My Custom Methods
-	private void InAvviaAttivita_Click(object sender, EventArgs e)
+	private void ExitButton_Click(object sender, EventArgs e)
 	{
 		FragmentNavigator.ReplaceTopTwo(new ExtrasFragment());
 	}
