@@ -62,11 +62,11 @@ internal class ChecklistFragment : Android.App.Fragment
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
         rootView = inflater.Inflate(Resource.Layout.fragment_checklist, container, false);
-        rootView.FindViewById<Button>(Resource.Id.exitButton).Click += new EventHandler(OnBackClick);
-        rootView.FindViewById<Button>(Resource.Id.checklistImagesButton).Click += new EventHandler(OnImagesClick);
-        rootView.FindViewById<Button>(Resource.Id.extraButton).Click += new EventHandler(OnExtraClick);
-        rootView.FindViewById<Button>(Resource.Id.notesButton).Click += new EventHandler(OnNotesClick);
-        rootView.FindViewById<Button>(Resource.Id.btnSend).Click += new EventHandler(OnConfirmClick);
+        rootView.FindViewById<Button>(Resource.Id.exitButton).Click += OnBackClick;
+        rootView.FindViewById<Button>(Resource.Id.checklistImagesButton).Click += OnImagesClick;
+        rootView.FindViewById<Button>(Resource.Id.extraButton).Click += OnExtraClick;
+        rootView.FindViewById<Button>(Resource.Id.notesButton).Click += OnNotesClick;
+        rootView.FindViewById<Button>(Resource.Id.btnSend).Click += OnConfirmClick;
         ListView listView = rootView.FindViewById<ListView>(Resource.Id.checklistView);
         listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(OnItemClick);
         // The first code's rows are added before the second code's, and the list keeps that order.

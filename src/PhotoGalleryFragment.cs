@@ -460,13 +460,13 @@ class PhotoGalleryFragment : Android.App.Fragment
 
     private void OnStopWatchClick(object sender, System.EventArgs e)
     {
-        Android.Widget.Button btnBack = rootView.FindViewById<Android.Widget.Button>(Resource.Id.exitButton);
-        Android.Widget.Button btnSave = rootView.FindViewById<Android.Widget.Button>(Resource.Id.confirmButton);
-        Android.Widget.Button btnExternalCamera = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnExternalCamera);
-        Android.Widget.Button btnTakePhoto = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnTakePhoto);
-        Android.Widget.ImageButton btnPrevious = rootView.FindViewById<Android.Widget.ImageButton>(Resource.Id.btnPrevious);
-        Android.Widget.ImageButton btnNext = rootView.FindViewById<Android.Widget.ImageButton>(Resource.Id.btnNext);
-        Android.Widget.Button btnStopWatch = rootView.FindViewById<Android.Widget.Button>(Resource.Id.btnStopWatch);
+        Button btnBack = rootView.FindViewById<Button>(Resource.Id.exitButton);
+        Button btnSave = rootView.FindViewById<Button>(Resource.Id.confirmButton);
+        Button btnExternalCamera = rootView.FindViewById<Button>(Resource.Id.btnExternalCamera);
+        Button btnTakePhoto = rootView.FindViewById<Button>(Resource.Id.btnTakePhoto);
+        ImageButton btnPrevious = rootView.FindViewById<ImageButton>(Resource.Id.btnPrevious);
+        ImageButton btnNext = rootView.FindViewById<ImageButton>(Resource.Id.btnNext);
+        Button btnStopWatch = rootView.FindViewById<Button>(Resource.Id.btnStopWatch);
 
         if (watchTimer != null)
         {
@@ -543,7 +543,7 @@ class PhotoGalleryFragment : Android.App.Fragment
 
         ItemInfo item = items[currentIndex];
 
-        Android.Widget.TextView textView = rootView.FindViewById<Android.Widget.TextView>(Resource.Id.infoText);
+        TextView textView = rootView.FindViewById<TextView>(Resource.Id.infoText);
 
         textView.Text = "";
 
@@ -584,7 +584,7 @@ class PhotoGalleryFragment : Android.App.Fragment
                         }
         }
 
-        rootView.FindViewById<Android.Widget.ListView>(Resource.Id.listView).Adapter = new RemovableItemAdapter(mainActivity, photoEntries);
+        rootView.FindViewById<ListView>(Resource.Id.listView).Adapter = new RemovableItemAdapter(mainActivity, photoEntries);
     }
 
     private void ApplyTexts()
