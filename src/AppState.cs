@@ -109,17 +109,20 @@ internal static partial class AppState
     public static string dy = "", ea = "", eb = "", ec = "", ee = "";
 
     // The row picked in the job list (PageListFragment).
-    public static int em, en, fc;
-    public static string eo = "", ep = "", eq = "", er = "", es = "", et = "", eu = "", ev = "", ew = "", ex = "", ey = "",
-        ez = "", fa = "", fb = "", fd = "";
+    public static int PickedJobId, PickedJobId2, PickedJobId3;
+    public static string PickedCustomer = "", PickedReference = "", PickedRemarks = "", PickedAreaAddress = "", PickedSecondAddress = "",
+        PickedLocation = "", PickedArea = "", PickedNotes = "", PickedLabel = "", PickedMeasurements = "", PickedSummary = "",
+        PickedDisplayName = "", PickedDocumentRemarks = "", PickedCustomer2 = "", PickedCustomer3 = "";
 
     /// <summary>
     /// Clears the picked row.
     /// </summary>
-    public static void a()
+    public static void ClearPickedJob()
     {
-        em = en = fc = 0;
-        eo = ep = eq = er = es = et = eu = ev = ew = ex = ey = ez = fa = fb = fd = "";
+        PickedJobId = PickedJobId2 = PickedJobId3 = 0;
+        PickedCustomer = PickedReference = PickedRemarks = PickedAreaAddress = PickedSecondAddress = PickedLocation = PickedArea =
+            PickedNotes = PickedLabel = PickedMeasurements = PickedSummary = PickedDisplayName = PickedDocumentRemarks =
+            PickedCustomer2 = PickedCustomer3 = "";
     }
 
     // The vehicle checklists, as the settings hold them (ChecklistFragment's titles and codes).

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 internal partial class AppState2
 {
-    public static List<AppState2.Record> a = new List<AppState2.Record>();
+    public static List<AppState2.Record> PickedRecords = new List<AppState2.Record>();
 
     public partial struct Record
     {

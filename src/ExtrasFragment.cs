@@ -16,7 +16,7 @@ internal class ExtrasFragment : Android.App.Fragment
     {
         View view = inflater.Inflate(Resource.Layout.fragment_extras, container, false);
         // The job picked on the job list, as PageListFragment keeps it: each field that holds text.
-        string[] job = { AppState.ez, AppState.ep, AppState.eq, AppState.er, AppState.es, AppState.et, AppState.eu, AppState.ev, AppState.ew, AppState.ex, AppState.ey, AppState.fa };
+        string[] job = { AppState.PickedDisplayName, AppState.PickedReference, AppState.PickedRemarks, AppState.PickedAreaAddress, AppState.PickedSecondAddress, AppState.PickedLocation, AppState.PickedArea, AppState.PickedNotes, AppState.PickedLabel, AppState.PickedMeasurements, AppState.PickedSummary, AppState.PickedDocumentRemarks };
         view.FindViewById<TextView>(Resource.Id.extrasJob).Text = string.Join("\n", Array.FindAll(job, TextParser.HasText));
         string records = "";
         foreach (AppState2.Record record in AppState2.Records)

@@ -59,26 +59,26 @@ internal class PageListFragment : global::Android.App.Fragment
         CustomerSnapshot snapshot = this.records[e.Position];
         // Selection state is reset before the snapshot's fields are copied in, so no value from an
         // earlier selection survives.
-        AppState.a();
-        AppState2.a.Clear();
-        AppState.em = snapshot.ID;
-        AppState.en = snapshot.ID;
-        AppState.eo = snapshot.CUSTNAME;
-        AppState.ep = snapshot.REFNO;
-        AppState.eq = snapshot.REMARKS;
-        AppState.er = snapshot.AREAADDRESS;
-        AppState.es = snapshot.SecondAddress;
-        AppState.et = snapshot.Location;
-        AppState.eu = snapshot.Area;
-        AppState.ev = snapshot.Notes;
-        AppState.ew = snapshot.Label;
-        AppState.ex = snapshot.Measurements;
-        AppState.ey = snapshot.Summary;
-        AppState.ez = snapshot.DisplayName;
-        AppState.fa = snapshot.REFDOCREMARKS;
-        AppState.fb = snapshot.CUSTNAME;
-        AppState.fc = snapshot.ID;
-        AppState.fd = snapshot.CUSTNAME;
+        AppState.ClearPickedJob();
+        AppState2.PickedRecords.Clear();
+        AppState.PickedJobId = snapshot.ID;
+        AppState.PickedJobId2 = snapshot.ID;
+        AppState.PickedCustomer = snapshot.CUSTNAME;
+        AppState.PickedReference = snapshot.REFNO;
+        AppState.PickedRemarks = snapshot.REMARKS;
+        AppState.PickedAreaAddress = snapshot.AREAADDRESS;
+        AppState.PickedSecondAddress = snapshot.SecondAddress;
+        AppState.PickedLocation = snapshot.Location;
+        AppState.PickedArea = snapshot.Area;
+        AppState.PickedNotes = snapshot.Notes;
+        AppState.PickedLabel = snapshot.Label;
+        AppState.PickedMeasurements = snapshot.Measurements;
+        AppState.PickedSummary = snapshot.Summary;
+        AppState.PickedDisplayName = snapshot.DisplayName;
+        AppState.PickedDocumentRemarks = snapshot.REFDOCREMARKS;
+        AppState.PickedCustomer2 = snapshot.CUSTNAME;
+        AppState.PickedJobId3 = snapshot.ID;
+        AppState.PickedCustomer3 = snapshot.CUSTNAME;
 
         ReportSubmitter submitter = new ReportSubmitter();
         // Submit runs on the thread that raised the click, so the error dialog is posted through
@@ -94,7 +94,7 @@ internal class PageListFragment : global::Android.App.Fragment
         if (FeatureFlags.IsGrouped)
         {
             SessionSync sync = new SessionSync();
-            if (!sync.Sync(AppState.em))
+            if (!sync.Sync(AppState.PickedJobId))
             {
                 this.mainActivity.RunOnUiThread(new Action(this.ShowSyncError));
                 return;

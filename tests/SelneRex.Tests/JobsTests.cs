@@ -24,7 +24,7 @@ public class JobsTests
 
             screen = Device.Do("pick ws_itip_listView 0");
             Assert.Contains("extrasRecords", screen);
-            Assert.Equal(5, AppState.em);
+            Assert.Equal(5, AppState.PickedJobId);
             Assert.Single(Directory.GetFiles(Device.DataDir, "*" + StringResources.Lookup(6368), SearchOption.AllDirectories));
 
             app.StartApp();
