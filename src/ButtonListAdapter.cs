@@ -43,12 +43,12 @@ class ButtonListAdapter : BaseAdapter<PhotoEntry>
 
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492931, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_button_list, null);
         }
 
-        var button = view.FindViewById<Button>(2131296382);
+        var button = view.FindViewById<Button>(Resource.Id.btnElimina);
 
-        var image = view.FindViewById<ImageView>(2131296274);
+        var image = view.FindViewById<ImageView>(Resource.Id.immagine);
         image.SetImageBitmap(item.Photo);
         // Image and button are made non-focusable so the list row itself can still take item
         // clicks.

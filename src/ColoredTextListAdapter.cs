@@ -35,26 +35,26 @@ class ColoredTextListAdapter : BaseAdapter<AddressBlock>
 
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492939, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_colored_text_list, null);
         }
 
-        view.FindViewById<TextView>(2131296557).Text = item.Street;
-        view.FindViewById<TextView>(2131296686).Text = item.Locality;
+        view.FindViewById<TextView>(Resource.Id.entryHeadingText).Text = item.Street;
+        view.FindViewById<TextView>(Resource.Id.messageText).Text = item.Locality;
 
         // When Region matches the looked-up value, the third line shows a fixed label in red and
         // ZipCode is left out. Otherwise it shows a label, a separator and ZipCode in a parsed
         // colour.
         if (item.Region == StringResources.Lookup(28487))
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28501));
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = ViewHelper.Translate(StringResources.Lookup(28501));
             // Text colour is set in both branches, so a recycled row never keeps the colour of the
             // other branch.
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.Red);
         }
         else
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28527)) + StringResources.Lookup(28536) + item.ZipCode;
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28542)));
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = ViewHelper.Translate(StringResources.Lookup(28527)) + StringResources.Lookup(28536) + item.ZipCode;
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.ParseColor(StringResources.Lookup(28542)));
         }
         return view;
     }

@@ -37,32 +37,32 @@ class OptionalLabelListAdapter : BaseAdapter<TransactionHeader>
 
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492943, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_optional_label_list, null);
         }
 
-        view.FindViewById<TextView>(2131296557).Text = item.Code;
-        view.FindViewById<TextView>(2131296587).Text = item.Description;
-        view.FindViewById<TextView>(2131296686).Text = item.Reference;
+        view.FindViewById<TextView>(Resource.Id.entryHeadingText).Text = item.Code;
+        view.FindViewById<TextView>(Resource.Id.kindText).Text = item.Description;
+        view.FindViewById<TextView>(Resource.Id.messageText).Text = item.Reference;
 
         // Active headers show a label, a separator and the short date-time of Date. Inactive ones
         // show a fixed red label with no date.
         if (item.IsClosed)
         {
-            view.FindViewById<TextView>(2131296680).Text = string.Concat(ViewHelper.Translate(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.CloseTime));
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(28550)));
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = string.Concat(ViewHelper.Translate(StringResources.Lookup(28571)), StringResources.Lookup(28584), DataOra.ToShortDateTimeString(item.CloseTime));
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.ParseColor(StringResources.Lookup(28550)));
         }
         else
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(28590));
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = ViewHelper.Translate(StringResources.Lookup(28590));
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.Red);
         }
 
         // The description line uses Gone, not Invisible, so it takes no space when TextParser.HasText
         // rejects it. Visibility is set both ways because rows are recycled.
         if (TextParser.HasText(item.Description))
-            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Visible;
+            view.FindViewById<TextView>(Resource.Id.kindText).Visibility = ViewStates.Visible;
         else
-            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Gone;
+            view.FindViewById<TextView>(Resource.Id.kindText).Visibility = ViewStates.Gone;
 
         return view;
     }

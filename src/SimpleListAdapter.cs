@@ -38,11 +38,11 @@ class SimpleListAdapter : BaseAdapter<FlagRecord>
         // A recycled row already carries this layout, so only a null convertView needs inflating.
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492916, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_simple_list, null);
         }
 
-        view.FindViewById<TextView>(2131296697).Text = item.Group;
-        view.FindViewById<TextView>(2131296560).Text = item.Code;
+        view.FindViewById<TextView>(Resource.Id.groupText).Text = item.Group;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = item.Code;
         return view;
     }
 }

@@ -39,17 +39,17 @@ class StatusListAdapter : BaseAdapter<TextBlock>
 
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492918, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_status_list, null);
         }
 
         // Kind is compared exactly against one looked-up string. Any other value, including null,
         // gets the second label.
         if (item.ConfStock == StringResources.Lookup(28392))
-            view.FindViewById<TextView>(2131296589).Text = ViewHelper.Translate(StringResources.Lookup(28415));
+            view.FindViewById<TextView>(Resource.Id.statusKindText).Text = ViewHelper.Translate(StringResources.Lookup(28415));
         else
-            view.FindViewById<TextView>(2131296589).Text = ViewHelper.Translate(StringResources.Lookup(28460));
+            view.FindViewById<TextView>(Resource.Id.statusKindText).Text = ViewHelper.Translate(StringResources.Lookup(28460));
 
-        view.FindViewById<TextView>(2131296560).Text = item.Summary;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = item.Summary;
 
         // Footer picks one of three icon and background pairs, and anything that matches neither
         // of the first two gets the third. Every branch sets both, so a recycled row never keeps
@@ -57,18 +57,18 @@ class StatusListAdapter : BaseAdapter<TextBlock>
         string icon = item.Footer;
         if (icon == StringResources.Lookup(28478))
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230818);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28485)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon2);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28485)));
         }
         else if (icon == StringResources.Lookup(28480))
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230817);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28493)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon1);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28493)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230819);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28519)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon3);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28519)));
         }
 
         return view;

@@ -41,11 +41,11 @@ class TwoLineListAdapter : BaseAdapter<LabelPair>
 
         if (view == null)
         {
-            view = context.LayoutInflater.Inflate(2131492914, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_two_line_list, null);
         }
 
-        view.FindViewById<TextView>(2131296858).Text = item.First;
-        view.FindViewById<TextView>(2131296863).Text = item.Second;
+        view.FindViewById<TextView>(Resource.Id.firstText).Text = item.First;
+        view.FindViewById<TextView>(Resource.Id.secondText).Text = item.Second;
         return view;
     }
 }
