@@ -65,81 +65,81 @@ class DetailListAdapter : BaseAdapter<DetailRow2>
 
 
         if (view == null)
-            view = context.LayoutInflater.Inflate(2131492968, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_detail_list, null);
 
-        ViewHelper.SetText(view, 2131296549, StringResources.Lookup(26956));
+        ViewHelper.SetText(view, Resource.Id.label1, StringResources.Lookup(26956));
 
-        ViewHelper.SetText(view, 2131296656, StringResources.Lookup(27119));
-        ViewHelper.SetText(view, 2131296654, StringResources.Lookup(27186));
+        ViewHelper.SetText(view, Resource.Id.label2, StringResources.Lookup(27119));
+        ViewHelper.SetText(view, Resource.Id.label3, StringResources.Lookup(27186));
 
         // The same label lookup feeds two fields, each with the extra argument 4.
-        ViewHelper.SetText(view, 2131296655, StringResources.Lookup(27079), 4);
-        ViewHelper.SetText(view, 2131296701, StringResources.Lookup(27091));
+        ViewHelper.SetText(view, Resource.Id.label4, StringResources.Lookup(27079), 4);
+        ViewHelper.SetText(view, Resource.Id.label5, StringResources.Lookup(27091));
 
-        ViewHelper.SetText(view, 2131296702, StringResources.Lookup(27079), 4);
-        ViewHelper.SetText(view, 2131296681, StringResources.Lookup(27110));
+        ViewHelper.SetText(view, Resource.Id.label6, StringResources.Lookup(27079), 4);
+        ViewHelper.SetText(view, Resource.Id.label7, StringResources.Lookup(27110));
 
-        ViewHelper.SetText(view, 2131296542, StringResources.Lookup(27237));
-        ViewHelper.SetText(view, 2131296676, StringResources.Lookup(27249));
+        ViewHelper.SetText(view, Resource.Id.label8, StringResources.Lookup(27237));
+        ViewHelper.SetText(view, Resource.Id.label9, StringResources.Lookup(27249));
 
-        ViewHelper.SetText(view, 2131296588, StringResources.Lookup(26980));
-        ViewHelper.SetText(view, 2131296668, StringResources.Lookup(26992));
+        ViewHelper.SetText(view, Resource.Id.label10, StringResources.Lookup(26980));
+        ViewHelper.SetText(view, Resource.Id.label11, StringResources.Lookup(26992));
 
-        ViewHelper.SetText(view, 2131296664, StringResources.Lookup(27010));
-        ViewHelper.SetText(view, 2131296582, StringResources.Lookup(27026));
+        ViewHelper.SetText(view, Resource.Id.label12, StringResources.Lookup(27010));
+        ViewHelper.SetText(view, Resource.Id.label16, StringResources.Lookup(27026));
 
-        ViewHelper.SetText(view, 2131296685, StringResources.Lookup(27266));
-        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.DocumentText;
+        ViewHelper.SetText(view, Resource.Id.label17, StringResources.Lookup(27266));
+        view.FindViewById<TextView>(Resource.Id.codeText).Text = genericoDettaglioAttivita.DocumentText;
 
-        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.DateText;
-        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.AddressText;
+        view.FindViewById<TextView>(Resource.Id.nameText).Text = genericoDettaglioAttivita.DateText;
+        view.FindViewById<TextView>(Resource.Id.startNoteText).Text = genericoDettaglioAttivita.AddressText;
 
-        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.OpenedAt);
-        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.SecondAddressText;
+        view.FindViewById<TextView>(Resource.Id.startDateText).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.OpenedAt);
+        view.FindViewById<TextView>(Resource.Id.endNoteText).Text = genericoDettaglioAttivita.SecondAddressText;
 
-        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.ClosedAt);
-        view.FindViewById<TextView>(2131296640).Text = genericoDettaglioAttivita.Count1;
+        view.FindViewById<TextView>(Resource.Id.endDateText).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.ClosedAt);
+        view.FindViewById<TextView>(Resource.Id.piecesText).Text = genericoDettaglioAttivita.Count1;
 
-        view.FindViewById<TextView>(2131296598).Text = genericoDettaglioAttivita.Count2;
-        view.FindViewById<TextView>(2131296639).Text = genericoDettaglioAttivita.Count3;
+        view.FindViewById<TextView>(Resource.Id.packagesText).Text = genericoDettaglioAttivita.Count2;
+        view.FindViewById<TextView>(Resource.Id.palletsText).Text = genericoDettaglioAttivita.Count3;
 
-        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.NameText;
-        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.ContactText;
+        view.FindViewById<TextView>(Resource.Id.addressText).Text = genericoDettaglioAttivita.NameText;
+        view.FindViewById<TextView>(Resource.Id.cityText).Text = genericoDettaglioAttivita.ContactText;
 
-        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.PhoneText;
+        view.FindViewById<TextView>(Resource.Id.provinceText).Text = genericoDettaglioAttivita.PhoneText;
         // The format string also comes from the string lookup, so the shape of the hours text
         // depends on that entry.
-        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(genericoDettaglioAttivita.Amount, StringResources.Lookup(26976));
+        view.FindViewById<TextView>(Resource.Id.amountText).Text = ViewHelper.FormatNumber(genericoDettaglioAttivita.Amount, StringResources.Lookup(26976));
 
-        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.Quantity);
+        view.FindViewById<TextView>(Resource.Id.minutesText).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.Quantity);
         // This section follows only the setting, not whether Description holds text.
-        Dialogs.SetVisible(view, 2131296527, FeatureFlags.IsFirstRun);
+        Dialogs.SetVisible(view, Resource.Id.nameRow, FeatureFlags.IsFirstRun);
 
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.NameText));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.ContactText));
+        Dialogs.SetVisible(view, Resource.Id.addressRow, TextParser.HasText(genericoDettaglioAttivita.NameText));
+        Dialogs.SetVisible(view, Resource.Id.cityRow, TextParser.HasText(genericoDettaglioAttivita.ContactText));
 
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.PhoneText));
+        Dialogs.SetVisible(view, Resource.Id.provinceRow, TextParser.HasText(genericoDettaglioAttivita.PhoneText));
 
         // Planned hours show only when they are non-zero and the setting allows it; both branches
         // set visibility so a recycled row is reset.
         if (genericoDettaglioAttivita.Amount != 0 && FeatureFlags.IsArchived)
         {
-            view.FindViewById<LinearLayout>(2131296517).Visibility = ViewStates.Visible;
+            view.FindViewById<LinearLayout>(Resource.Id.amountRow).Visibility = ViewStates.Visible;
         }
         else
         {
-            view.FindViewById<LinearLayout>(2131296517).Visibility = ViewStates.Gone;
+            view.FindViewById<LinearLayout>(Resource.Id.amountRow).Visibility = ViewStates.Gone;
         }
 
 
         // Spent minutes follow the same rule: non-zero and allowed by the setting.
         if (genericoDettaglioAttivita.Quantity != 0 && FeatureFlags.IsArchived)
         {
-            view.FindViewById<LinearLayout>(2131296535).Visibility = ViewStates.Visible;
+            view.FindViewById<LinearLayout>(Resource.Id.minutesRow).Visibility = ViewStates.Visible;
         }
         else
         {
-            view.FindViewById<LinearLayout>(2131296535).Visibility = ViewStates.Gone;
+            view.FindViewById<LinearLayout>(Resource.Id.minutesRow).Visibility = ViewStates.Gone;
         }
 
         return view;

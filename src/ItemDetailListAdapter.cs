@@ -76,97 +76,97 @@ class ItemDetailListAdapter : BaseAdapter<ItemDetailRow>
         {
             if (tipoView == TypeDetail)
             {
-                view = context.LayoutInflater.Inflate(2131492971, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.row_item_detail_list, null);
             }
             else
             {
-                view = context.LayoutInflater.Inflate(2131492970, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.row_item_detail_list2, null);
             }
         }
 
         if (tipoView == TypeDetail)
         {
-            ViewHelper.SetText(view, 2131296588, StringResources.Lookup(28600));
-            ViewHelper.SetText(view, 2131296668, StringResources.Lookup(28642));
-            ViewHelper.SetText(view, 2131296560, StringResources.Lookup(27272));
-            ViewHelper.SetText(view, 2131296593, StringResources.Lookup(28612));
-            ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28621));
-            ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28628));
+            ViewHelper.SetText(view, Resource.Id.label10, StringResources.Lookup(28600));
+            ViewHelper.SetText(view, Resource.Id.label11, StringResources.Lookup(28642));
+            ViewHelper.SetText(view, Resource.Id.secondLineText, StringResources.Lookup(27272));
+            ViewHelper.SetText(view, Resource.Id.label18, StringResources.Lookup(28612));
+            ViewHelper.SetText(view, Resource.Id.label16, StringResources.Lookup(28621));
+            ViewHelper.SetText(view, Resource.Id.label17, StringResources.Lookup(28628));
 
-            view.FindViewById<TextView>(2131296620).Text = item.Description;
-            view.FindViewById<TextView>(2131296636).Text = item.Reference;
-            view.FindViewById<TextView>(2131296609).Text = item.Article;
+            view.FindViewById<TextView>(Resource.Id.addressText).Text = item.Description;
+            view.FindViewById<TextView>(Resource.Id.cityText).Text = item.Reference;
+            view.FindViewById<TextView>(Resource.Id.articleText).Text = item.Article;
             // Note is cut to 50 characters, and the marker is added only when it is longer. For
             // example, a 70-character note shows its first 50 characters, then the marker, a new
             // line and a fixed label. Note must not be null here.
-            view.FindViewById<TextView>(2131296621).Text = string.Concat(
+            view.FindViewById<TextView>(Resource.Id.noteText).Text = string.Concat(
                 TextParser.Truncate(item.Note, 50),
                 item.Note.Length > 50 ? StringResources.Lookup(27288) : "",
                 System.Environment.NewLine,
                 ViewHelper.Translate(StringResources.Lookup(27292)));
 
-            view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
-            view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.Minutes);
+            view.FindViewById<TextView>(Resource.Id.amountText).Text = ViewHelper.FormatNumber(item.Quantity, StringResources.Lookup(27321));
+            view.FindViewById<TextView>(Resource.Id.minutesText).Text = Extensions_Int.ToOreMinuti(item.Minutes);
 
-            Dialogs.SetVisible(view, 2131296511, TextParser.HasText(item.Article));
-            Dialogs.SetVisible(view, 2131296521, TextParser.HasText(item.Description));
-            Dialogs.SetVisible(view, 2131296534, TextParser.HasText(item.Reference));
-            Dialogs.SetVisible(view, 2131296522, TextParser.HasText(item.Note));
+            Dialogs.SetVisible(view, Resource.Id.articleRow, TextParser.HasText(item.Article));
+            Dialogs.SetVisible(view, Resource.Id.addressRow, TextParser.HasText(item.Description));
+            Dialogs.SetVisible(view, Resource.Id.cityRow, TextParser.HasText(item.Reference));
+            Dialogs.SetVisible(view, Resource.Id.noteRow, TextParser.HasText(item.Note));
 
             // Quantity and minutes show only when the flag is set and the value is filled.
             // Otherwise they are set hidden explicitly, so a recycled row doesn't keep them
             // visible.
             if (FeatureFlags.IsArchived)
             {
-                Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.Quantity));
-                Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.Minutes));
+                Dialogs.SetVisible(view, Resource.Id.amountRow, Extensions_Decimal.IsValorizzato(item.Quantity));
+                Dialogs.SetVisible(view, Resource.Id.minutesRow, Extensions_Int.IsValorizzato(item.Minutes));
             }
             else
             {
-                Dialogs.SetVisible(view, 2131296517, false);
-                Dialogs.SetVisible(view, 2131296535, false);
+                Dialogs.SetVisible(view, Resource.Id.amountRow, false);
+                Dialogs.SetVisible(view, Resource.Id.minutesRow, false);
             }
             return view;
         }
 
-        ViewHelper.SetText(view, 2131296596, StringResources.Lookup(27325));
-        ViewHelper.SetText(view, 2131296658, StringResources.Lookup(25661));
-        ViewHelper.SetText(view, 2131296583, StringResources.Lookup(25729));
-        ViewHelper.SetText(view, 2131296576, StringResources.Lookup(25680));
-        ViewHelper.SetText(view, 2131296656, StringResources.Lookup(27340));
-        ViewHelper.SetText(view, 2131296559, StringResources.Lookup(25698));
-        ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28621));
-        ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28628));
+        ViewHelper.SetText(view, Resource.Id.label19, StringResources.Lookup(27325));
+        ViewHelper.SetText(view, Resource.Id.label20, StringResources.Lookup(25661));
+        ViewHelper.SetText(view, Resource.Id.label21, StringResources.Lookup(25729));
+        ViewHelper.SetText(view, Resource.Id.label22, StringResources.Lookup(25680));
+        ViewHelper.SetText(view, Resource.Id.label2, StringResources.Lookup(27340));
+        ViewHelper.SetText(view, Resource.Id.label23, StringResources.Lookup(25698));
+        ViewHelper.SetText(view, Resource.Id.label16, StringResources.Lookup(28621));
+        ViewHelper.SetText(view, Resource.Id.label17, StringResources.Lookup(28628));
 
-        view.FindViewById<TextView>(2131296622).Text = item.Document;
-        view.FindViewById<TextView>(2131296627).Text = item.Batch;
-        view.FindViewById<TextView>(2131296616).Text = item.Machine;
-        view.FindViewById<TextView>(2131296618).Text = item.Operator;
-        view.FindViewById<TextView>(2131296626).Text = item.Remark;
-        view.FindViewById<TextView>(2131296606).Text = DataOra.ToShortDateTimeString(item.Date);
-        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(item.TotalQuantity, StringResources.Lookup(27321));
-        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(item.TotalMinutes);
+        view.FindViewById<TextView>(Resource.Id.documentText).Text = item.Document;
+        view.FindViewById<TextView>(Resource.Id.batchText).Text = item.Batch;
+        view.FindViewById<TextView>(Resource.Id.machineText).Text = item.Machine;
+        view.FindViewById<TextView>(Resource.Id.operatorText).Text = item.Operator;
+        view.FindViewById<TextView>(Resource.Id.nameText).Text = item.Remark;
+        view.FindViewById<TextView>(Resource.Id.dateText).Text = DataOra.ToShortDateTimeString(item.Date);
+        view.FindViewById<TextView>(Resource.Id.amountText).Text = ViewHelper.FormatNumber(item.TotalQuantity, StringResources.Lookup(27321));
+        view.FindViewById<TextView>(Resource.Id.minutesText).Text = Extensions_Int.ToOreMinuti(item.TotalMinutes);
 
         // Remark shows only under this flag. It is set false otherwise, because the row may be
         // recycled.
         if (FeatureFlags.IsFirstRun)
-            Dialogs.SetVisible(view, 2131296527, TextParser.HasText(item.Remark));
+            Dialogs.SetVisible(view, Resource.Id.nameRow, TextParser.HasText(item.Remark));
         else
-            Dialogs.SetVisible(view, 2131296527, false);
+            Dialogs.SetVisible(view, Resource.Id.nameRow, false);
 
-        Dialogs.SetVisible(view, 2131296518, TextParser.HasText(item.Operator));
-        Dialogs.SetVisible(view, 2131296529, TextParser.HasText(item.Batch));
-        Dialogs.SetVisible(view, 2131296510, DataOra.IsValorizzata(item.Date));
+        Dialogs.SetVisible(view, Resource.Id.operatorRow, TextParser.HasText(item.Operator));
+        Dialogs.SetVisible(view, Resource.Id.batchRow, TextParser.HasText(item.Batch));
+        Dialogs.SetVisible(view, Resource.Id.dateRow, DataOra.IsValorizzata(item.Date));
 
         if (FeatureFlags.IsArchived)
         {
-            Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
-            Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(item.TotalMinutes));
+            Dialogs.SetVisible(view, Resource.Id.amountRow, Extensions_Decimal.IsValorizzato(item.TotalQuantity));
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, Extensions_Int.IsValorizzato(item.TotalMinutes));
         }
         else
         {
-            Dialogs.SetVisible(view, 2131296517, false);
-            Dialogs.SetVisible(view, 2131296535, false);
+            Dialogs.SetVisible(view, Resource.Id.amountRow, false);
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, false);
         }
         return view;
     }

@@ -60,97 +60,97 @@ class SummaryListAdapter : BaseAdapter<CustomerSnapshot>
         // each call.
         View view = convertView;
 
-        CustomerSnapshot genericoDettaglioAttivita = items[position];
+        CustomerSnapshot snapshot = items[position];
 
 
         if (view == null)
-            view = context.LayoutInflater.Inflate(2131492963, null);
+            view = context.LayoutInflater.Inflate(Resource.Layout.row_summary_list, null);
 
-        ViewHelper.SetText(view, 2131296549, StringResources.Lookup(25758));
+        ViewHelper.SetText(view, Resource.Id.label1, StringResources.Lookup(25758));
 
-        ViewHelper.SetText(view, 2131296656, StringResources.Lookup(26014));
-        ViewHelper.SetText(view, 2131296654, StringResources.Lookup(26043));
+        ViewHelper.SetText(view, Resource.Id.label2, StringResources.Lookup(26014));
+        ViewHelper.SetText(view, Resource.Id.label3, StringResources.Lookup(26043));
 
         // Two fields share one label lookup with the extra argument 4.
-        ViewHelper.SetText(view, 2131296655, StringResources.Lookup(25965), 4);
-        ViewHelper.SetText(view, 2131296701, StringResources.Lookup(25995));
+        ViewHelper.SetText(view, Resource.Id.label4, StringResources.Lookup(25965), 4);
+        ViewHelper.SetText(view, Resource.Id.label5, StringResources.Lookup(25995));
 
-        ViewHelper.SetText(view, 2131296702, StringResources.Lookup(25965), 4);
-        ViewHelper.SetText(view, 2131296681, StringResources.Lookup(25977));
+        ViewHelper.SetText(view, Resource.Id.label6, StringResources.Lookup(25965), 4);
+        ViewHelper.SetText(view, Resource.Id.label7, StringResources.Lookup(25977));
 
-        ViewHelper.SetText(view, 2131296542, StringResources.Lookup(25848));
-        ViewHelper.SetText(view, 2131296676, StringResources.Lookup(25860));
+        ViewHelper.SetText(view, Resource.Id.label8, StringResources.Lookup(25848));
+        ViewHelper.SetText(view, Resource.Id.label9, StringResources.Lookup(25860));
 
-        ViewHelper.SetText(view, 2131296588, StringResources.Lookup(25939));
-        ViewHelper.SetText(view, 2131296668, StringResources.Lookup(25951));
+        ViewHelper.SetText(view, Resource.Id.label10, StringResources.Lookup(25939));
+        ViewHelper.SetText(view, Resource.Id.label11, StringResources.Lookup(25951));
 
-        ViewHelper.SetText(view, 2131296664, StringResources.Lookup(25826));
-        ViewHelper.SetText(view, 2131296584, StringResources.Lookup(25842));
+        ViewHelper.SetText(view, Resource.Id.label12, StringResources.Lookup(25826));
+        ViewHelper.SetText(view, Resource.Id.label13, StringResources.Lookup(25842));
 
-        ViewHelper.SetText(view, 2131296704, StringResources.Lookup(25777));
-        ViewHelper.SetText(view, 2131296555, StringResources.Lookup(25810));
+        ViewHelper.SetText(view, Resource.Id.label14, StringResources.Lookup(25777));
+        ViewHelper.SetText(view, Resource.Id.label15, StringResources.Lookup(25810));
 
-        ViewHelper.SetText(view, 2131296582, StringResources.Lookup(25873));
-        ViewHelper.SetText(view, 2131296685, StringResources.Lookup(25880));
+        ViewHelper.SetText(view, Resource.Id.label16, StringResources.Lookup(25873));
+        ViewHelper.SetText(view, Resource.Id.label17, StringResources.Lookup(25880));
 
-        view.FindViewById<TextView>(2131296603).Text = genericoDettaglioAttivita.REFNO;
-        view.FindViewById<TextView>(2131296626).Text = genericoDettaglioAttivita.REMARKS;
+        view.FindViewById<TextView>(Resource.Id.codeText).Text = snapshot.REFNO;
+        view.FindViewById<TextView>(Resource.Id.nameText).Text = snapshot.REMARKS;
 
-        view.FindViewById<TextView>(2131296624).Text = genericoDettaglioAttivita.Summary;
-        view.FindViewById<TextView>(2131296625).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.CREATEDATETIME);
+        view.FindViewById<TextView>(Resource.Id.startNoteText).Text = snapshot.Summary;
+        view.FindViewById<TextView>(Resource.Id.startDateText).Text = DataOra.ToShortDateTimeString(snapshot.CREATEDATETIME);
 
-        view.FindViewById<TextView>(2131296649).Text = genericoDettaglioAttivita.CREATEUSER;
-        view.FindViewById<TextView>(2131296650).Text = DataOra.ToShortDateTimeString(genericoDettaglioAttivita.MODIFYDATETIME);
+        view.FindViewById<TextView>(Resource.Id.endNoteText).Text = snapshot.CREATEUSER;
+        view.FindViewById<TextView>(Resource.Id.endDateText).Text = DataOra.ToShortDateTimeString(snapshot.MODIFYDATETIME);
 
         // Counts are shown as plain integers, including zero.
-        view.FindViewById<TextView>(2131296640).Text = genericoDettaglioAttivita.ItemCount.ToString();
-        view.FindViewById<TextView>(2131296598).Text = genericoDettaglioAttivita.LineCount.ToString();
+        view.FindViewById<TextView>(Resource.Id.piecesText).Text = snapshot.ItemCount.ToString();
+        view.FindViewById<TextView>(Resource.Id.packagesText).Text = snapshot.LineCount.ToString();
 
-        view.FindViewById<TextView>(2131296639).Text = genericoDettaglioAttivita.PackageCount.ToString();
-        view.FindViewById<TextView>(2131296620).Text = genericoDettaglioAttivita.AREAADDRESS;
+        view.FindViewById<TextView>(Resource.Id.palletsText).Text = snapshot.PackageCount.ToString();
+        view.FindViewById<TextView>(Resource.Id.addressText).Text = snapshot.AREAADDRESS;
 
-        view.FindViewById<TextView>(2131296636).Text = genericoDettaglioAttivita.SecondAddress;
-        view.FindViewById<TextView>(2131296632).Text = genericoDettaglioAttivita.Location;
+        view.FindViewById<TextView>(Resource.Id.cityText).Text = snapshot.SecondAddress;
+        view.FindViewById<TextView>(Resource.Id.provinceText).Text = snapshot.Location;
 
-        view.FindViewById<TextView>(2131296619).Text = genericoDettaglioAttivita.Label;
-        view.FindViewById<TextView>(2131296652).Text = genericoDettaglioAttivita.Area;
+        view.FindViewById<TextView>(Resource.Id.phoneText).Text = snapshot.Label;
+        view.FindViewById<TextView>(Resource.Id.emailText).Text = snapshot.Area;
 
-        view.FindViewById<TextView>(2131296604).Text = genericoDettaglioAttivita.Notes;
+        view.FindViewById<TextView>(Resource.Id.referenceText).Text = snapshot.Notes;
         // The format for planned hours comes from the string lookup rather than a literal.
-        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(genericoDettaglioAttivita.AMOUNT, StringResources.Lookup(25961));
+        view.FindViewById<TextView>(Resource.Id.amountText).Text = ViewHelper.FormatNumber(snapshot.AMOUNT, StringResources.Lookup(25961));
 
-        view.FindViewById<TextView>(2131296644).Text = Extensions_Int.ToOreMinuti(genericoDettaglioAttivita.Progress);
+        view.FindViewById<TextView>(Resource.Id.minutesText).Text = Extensions_Int.ToOreMinuti(snapshot.Progress);
 
         // Description shows only when the setting allows it and there is text; the else resets a
         // recycled row.
         if (FeatureFlags.IsFirstRun)
         {
-            Dialogs.SetVisible(view, 2131296527, TextParser.HasText(genericoDettaglioAttivita.REMARKS));
+            Dialogs.SetVisible(view, Resource.Id.nameRow, TextParser.HasText(snapshot.REMARKS));
         }
         else
         {
-            Dialogs.SetVisible(view, 2131296527, false);
+            Dialogs.SetVisible(view, Resource.Id.nameRow, false);
         }
 
         // Each text section shows only when its value has text.
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasText(genericoDettaglioAttivita.AREAADDRESS));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasText(genericoDettaglioAttivita.SecondAddress));
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasText(genericoDettaglioAttivita.Location));
-        Dialogs.SetVisible(view, 2131296520, TextParser.HasText(genericoDettaglioAttivita.Label));
-        Dialogs.SetVisible(view, 2131296538, TextParser.HasText(genericoDettaglioAttivita.Area));
-        Dialogs.SetVisible(view, 2131296508, TextParser.HasText(genericoDettaglioAttivita.Notes));
+        Dialogs.SetVisible(view, Resource.Id.addressRow, TextParser.HasText(snapshot.AREAADDRESS));
+        Dialogs.SetVisible(view, Resource.Id.cityRow, TextParser.HasText(snapshot.SecondAddress));
+        Dialogs.SetVisible(view, Resource.Id.provinceRow, TextParser.HasText(snapshot.Location));
+        Dialogs.SetVisible(view, Resource.Id.phoneRow, TextParser.HasText(snapshot.Label));
+        Dialogs.SetVisible(view, Resource.Id.emailRow, TextParser.HasText(snapshot.Area));
+        Dialogs.SetVisible(view, Resource.Id.referenceRow, TextParser.HasText(snapshot.Notes));
 
         // Hours and minutes sections appear only when the setting allows them and the value is
         // set; otherwise both are hidden so recycled rows are reset.
         if (FeatureFlags.IsArchived)
         {
-            Dialogs.SetVisible(view, 2131296517, Extensions_Decimal.IsValorizzato(genericoDettaglioAttivita.AMOUNT));
-            Dialogs.SetVisible(view, 2131296535, Extensions_Int.IsValorizzato(genericoDettaglioAttivita.Progress));
+            Dialogs.SetVisible(view, Resource.Id.amountRow, Extensions_Decimal.IsValorizzato(snapshot.AMOUNT));
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, Extensions_Int.IsValorizzato(snapshot.Progress));
         }
         else
         {
-            Dialogs.SetVisible(view, 2131296517, false);
-            Dialogs.SetVisible(view, 2131296535, false);
+            Dialogs.SetVisible(view, Resource.Id.amountRow, false);
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, false);
         }
         return view;
 
