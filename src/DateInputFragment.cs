@@ -64,7 +64,7 @@ internal class DateInputFragment : Fragment
         this.rootView.FindViewById<ImageButton>(2131296374).Click += new EventHandler(this.OnPreviousDayClick);
         this.rootView.FindViewById<ImageButton>(2131296375).Click += new EventHandler(this.OnNextDayClick);
 
-        ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text = this.strRadiodataBroker;
+        this.rootView.FindViewById<EditText>(2131296873).Text = this.strRadiodataBroker;
         this.rootView.FindViewById<EditText>(2131296865).Text = this.sceltaDataMauiCalendar.Day.ToString();
         this.rootView.FindViewById<EditText>(2131296871).Text = this.sceltaDataMauiCalendar.Month.ToString();
         this.rootView.FindViewById<EditText>(2131296857).Text = this.sceltaDataMauiCalendar.Year.ToString();
@@ -91,10 +91,10 @@ internal class DateInputFragment : Fragment
     {
         // The code is required before the date is checked; each failure shows a message and keeps
         // the screen open.
-        string userRadiodate = ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text;
-        int iGio = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
-        int iMes = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
-        int iAnn = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+        string userRadiodate = this.rootView.FindViewById<EditText>(2131296873).Text;
+        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text);
+        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text);
+        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text);
 
         if (TextParser.HasText(userRadiodate) == false)
         {
@@ -123,10 +123,10 @@ internal class DateInputFragment : Fragment
     private void OnAlternateClick(object sender, EventArgs e)
     {
         DateTime dtDataOra;
-        string userRadiodate = ((TextView)this.rootView.FindViewById<EditText>(2131296873)).Text;
-        int iGio = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
-        int iMes = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
-        int iAnn = TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+        string userRadiodate = this.rootView.FindViewById<EditText>(2131296873).Text;
+        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text);
+        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text);
+        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text);
 
         if (this.IsDateValid() == true)
         {
@@ -152,7 +152,7 @@ internal class DateInputFragment : Fragment
             return;
         }
 
-        DateTime dtDataOra = new DateTime(TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text));
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text));
         // AddDays rolls over months and years, e.g. 1/3/2024 steps back to 29/2/2024.
         DateTime prevDataOra = dtDataOra.AddDays(-1);
 
@@ -168,11 +168,11 @@ internal class DateInputFragment : Fragment
             return;
         }
 
-        DateTime dtDataOra = new DateTime(TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text), TextParser.ToInt(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text));
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text));
         DateTime nextDataOra = dtDataOra.AddDays(1);
 
         this.rootView.FindViewById<EditText>(2131296865).Text = nextDataOra.Day.ToString();
-        ((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text = nextDataOra.Month.ToString();
+        this.rootView.FindViewById<EditText>(2131296871).Text = nextDataOra.Month.ToString();
         this.rootView.FindViewById<EditText>(2131296857).Text = nextDataOra.Year.ToString();
     }
 
@@ -182,9 +182,9 @@ internal class DateInputFragment : Fragment
     /// </summary>
     private bool IsDateValid()
     {
-        byte bGGOra = TextParser.ToByte(((TextView)this.rootView.FindViewById<EditText>(2131296865)).Text);
-        byte iMesOra = TextParser.ToByte(((TextView)this.rootView.FindViewById<EditText>(2131296871)).Text);
-        short iAnnoOra = TextParser.ToShort(((TextView)this.rootView.FindViewById<EditText>(2131296857)).Text);
+        byte bGGOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(2131296865).Text);
+        byte iMesOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(2131296871).Text);
+        short iAnnoOra = TextParser.ToShort(this.rootView.FindViewById<EditText>(2131296857).Text);
 
         // The year is checked before DaysInMonth is called, since that call throws for a year or
         // month out of range.
