@@ -56,27 +56,27 @@ internal class DateInputFragment : Fragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        this.rootView = inflater.Inflate(2131493007, container, false);
+        this.rootView = inflater.Inflate(Resource.Layout.fragment_date_input, container, false);
 
-        this.rootView.FindViewById<Button>(2131296390).Click += new EventHandler(this.OnBackClick);
-        this.rootView.FindViewById<Button>(2131296366).Click += new EventHandler(this.OnConfirmClick);
-        this.rootView.FindViewById<Button>(2131296399).Click += new EventHandler(this.OnAlternateClick);
-        this.rootView.FindViewById<ImageButton>(2131296374).Click += new EventHandler(this.OnPreviousDayClick);
-        this.rootView.FindViewById<ImageButton>(2131296375).Click += new EventHandler(this.OnNextDayClick);
+        this.rootView.FindViewById<Button>(Resource.Id.exitButton).Click += new EventHandler(this.OnBackClick);
+        this.rootView.FindViewById<Button>(Resource.Id.continueButton).Click += new EventHandler(this.OnConfirmClick);
+        this.rootView.FindViewById<Button>(Resource.Id.nextButton).Click += new EventHandler(this.OnAlternateClick);
+        this.rootView.FindViewById<ImageButton>(Resource.Id.previousDayButton).Click += new EventHandler(this.OnPreviousDayClick);
+        this.rootView.FindViewById<ImageButton>(Resource.Id.nextDayButton).Click += new EventHandler(this.OnNextDayClick);
 
-        this.rootView.FindViewById<EditText>(2131296873).Text = this.strRadiodataBroker;
-        this.rootView.FindViewById<EditText>(2131296865).Text = this.sceltaDataMauiCalendar.Day.ToString();
-        this.rootView.FindViewById<EditText>(2131296871).Text = this.sceltaDataMauiCalendar.Month.ToString();
-        this.rootView.FindViewById<EditText>(2131296857).Text = this.sceltaDataMauiCalendar.Year.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.textField).Text = this.strRadiodataBroker;
+        this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text = this.sceltaDataMauiCalendar.Day.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text = this.sceltaDataMauiCalendar.Month.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text = this.sceltaDataMauiCalendar.Year.ToString();
 
         // Mode 1 hides the alternate button, so that path is offered only in other modes.
         if (this.visOggi == 1)
         {
-            this.rootView.FindViewById<Button>(2131296399).Visibility = ViewStates.Gone;
+            this.rootView.FindViewById<Button>(Resource.Id.nextButton).Visibility = ViewStates.Gone;
         }
 
-        this.rootView.FindViewById<TextView>(2131296699).Text = this.strTitolo;
-        this.rootView.FindViewById<TextView>(2131296562).Text = this.strDescrizione;
+        this.rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = this.strTitolo;
+        this.rootView.FindViewById<TextView>(Resource.Id.headerText).Text = this.strDescrizione;
         ButtonLayoutHelper.ShowNthImage(this.rootView, this.visOggi, this.currentSett);
         this.ApplyLabels();
         return this.rootView;
@@ -91,10 +91,10 @@ internal class DateInputFragment : Fragment
     {
         // The code is required before the date is checked; each failure shows a message and keeps
         // the screen open.
-        string userRadiodate = this.rootView.FindViewById<EditText>(2131296873).Text;
-        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text);
-        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text);
-        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text);
+        string userRadiodate = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
+        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text);
+        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text);
+        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text);
 
         if (TextParser.HasText(userRadiodate) == false)
         {
@@ -123,10 +123,10 @@ internal class DateInputFragment : Fragment
     private void OnAlternateClick(object sender, EventArgs e)
     {
         DateTime dtDataOra;
-        string userRadiodate = this.rootView.FindViewById<EditText>(2131296873).Text;
-        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text);
-        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text);
-        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text);
+        string userRadiodate = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
+        int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text);
+        int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text);
+        int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text);
 
         if (this.IsDateValid() == true)
         {
@@ -152,13 +152,13 @@ internal class DateInputFragment : Fragment
             return;
         }
 
-        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text));
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text));
         // AddDays rolls over months and years, e.g. 1/3/2024 steps back to 29/2/2024.
         DateTime prevDataOra = dtDataOra.AddDays(-1);
 
-        this.rootView.FindViewById<EditText>(2131296865).Text = prevDataOra.Day.ToString();
-        this.rootView.FindViewById<EditText>(2131296871).Text = prevDataOra.Month.ToString();
-        this.rootView.FindViewById<EditText>(2131296857).Text = prevDataOra.Year.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text = prevDataOra.Day.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text = prevDataOra.Month.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text = prevDataOra.Year.ToString();
     }
 
     private void OnNextDayClick(object sender, EventArgs e)
@@ -168,12 +168,12 @@ internal class DateInputFragment : Fragment
             return;
         }
 
-        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296857).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296871).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(2131296865).Text));
+        DateTime dtDataOra = new DateTime(TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text));
         DateTime nextDataOra = dtDataOra.AddDays(1);
 
-        this.rootView.FindViewById<EditText>(2131296865).Text = nextDataOra.Day.ToString();
-        this.rootView.FindViewById<EditText>(2131296871).Text = nextDataOra.Month.ToString();
-        this.rootView.FindViewById<EditText>(2131296857).Text = nextDataOra.Year.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text = nextDataOra.Day.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text = nextDataOra.Month.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text = nextDataOra.Year.ToString();
     }
 
     /// <summary>
@@ -182,9 +182,9 @@ internal class DateInputFragment : Fragment
     /// </summary>
     private bool IsDateValid()
     {
-        byte bGGOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(2131296865).Text);
-        byte iMesOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(2131296871).Text);
-        short iAnnoOra = TextParser.ToShort(this.rootView.FindViewById<EditText>(2131296857).Text);
+        byte bGGOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text);
+        byte iMesOra = TextParser.ToByte(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text);
+        short iAnnoOra = TextParser.ToShort(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text);
 
         // The year is checked before DaysInMonth is called, since that call throws for a year or
         // month out of range.
@@ -223,9 +223,9 @@ internal class DateInputFragment : Fragment
 
     private void ApplyLabels()
     {
-        ViewHelper.SetText(this.rootView, 2131296594, StringResources.Lookup(1388));
-        ViewHelper.SetText(this.rootView, 2131296556, StringResources.Lookup(1877));
-        ViewHelper.SetButtonText(this.rootView, 2131296366, StringResources.Lookup(1839));
-        ViewHelper.SetButtonText(this.rootView, 2131296399, StringResources.Lookup(1428));
+        ViewHelper.SetText(this.rootView, Resource.Id.dateLabel, StringResources.Lookup(1388));
+        ViewHelper.SetText(this.rootView, Resource.Id.codeLabel, StringResources.Lookup(1877));
+        ViewHelper.SetButtonText(this.rootView, Resource.Id.continueButton, StringResources.Lookup(1839));
+        ViewHelper.SetButtonText(this.rootView, Resource.Id.nextButton, StringResources.Lookup(1428));
     }
 }
