@@ -16,30 +16,30 @@ internal class DateInputFragment : Fragment
     private MainActivity m_Contesto;
     private string strTitolo = "";
     private string strDescrizione = "";
-    private int visOggi;
-    private int currentSett;
-    private string strRadiodataBroker = "";
-    private DateTime sceltaDataMauiCalendar = DataOra.Blank;
+    private int step;
+    private int count;
+    private string strCodice = "";
+    private DateTime sceltaData = DataOra.Blank;
     private View rootView;
 
     public DateInputFragment.DateEnteredHandler DateEntered;
 
     public delegate void DateEnteredHandler(bool alternate, string value, DateTime date);
 
-    public DateInputFragment(string title, string description, int mode, int step, string value, DateTime date)
+    public DateInputFragment(string title, string description, int step, int count, string value, DateTime date)
     {
-        this.strRadiodataBroker = value;
-        this.sceltaDataMauiCalendar = date;
-        this.visOggi = mode;
-        this.currentSett = step;
+        this.strCodice = value;
+        this.sceltaData = date;
+        this.step = step;
+        this.count = count;
         this.strDescrizione = description;
         this.strTitolo = title + StringResources.Lookup(1141) + ViewHelper.Translate(StringResources.Lookup(1145));
 
         // A date that is not set falls back to today so the day, month and year fields always
         // start filled.
-        if (DataOra.IsValorizzata(this.sceltaDataMauiCalendar) == false)
+        if (DataOra.IsValorizzata(this.sceltaData) == false)
         {
-            this.sceltaDataMauiCalendar = DateTime.Today;
+            this.sceltaData = DateTime.Today;
         }
     }
 
@@ -64,20 +64,20 @@ internal class DateInputFragment : Fragment
         this.rootView.FindViewById<ImageButton>(Resource.Id.previousDayButton).Click += new EventHandler(this.OnPreviousDayClick);
         this.rootView.FindViewById<ImageButton>(Resource.Id.nextDayButton).Click += new EventHandler(this.OnNextDayClick);
 
-        this.rootView.FindViewById<EditText>(Resource.Id.textField).Text = this.strRadiodataBroker;
-        this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text = this.sceltaDataMauiCalendar.Day.ToString();
-        this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text = this.sceltaDataMauiCalendar.Month.ToString();
-        this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text = this.sceltaDataMauiCalendar.Year.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.textField).Text = this.strCodice;
+        this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text = this.sceltaData.Day.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text = this.sceltaData.Month.ToString();
+        this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text = this.sceltaData.Year.ToString();
 
-        // Mode 1 hides the alternate button, so that path is offered only in other modes.
-        if (this.visOggi == 1)
+        // The first step hides the alternate button, so that path is offered only on later steps.
+        if (this.step == 1)
         {
             this.rootView.FindViewById<Button>(Resource.Id.nextButton).Visibility = ViewStates.Gone;
         }
 
         this.rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = this.strTitolo;
         this.rootView.FindViewById<TextView>(Resource.Id.headerText).Text = this.strDescrizione;
-        ButtonLayoutHelper.ShowNthImage(this.rootView, this.visOggi, this.currentSett);
+        ButtonLayoutHelper.ShowNthImage(this.rootView, this.step, this.count);
         this.ApplyLabels();
         return this.rootView;
     }
@@ -91,12 +91,12 @@ internal class DateInputFragment : Fragment
     {
         // The code is required before the date is checked; each failure shows a message and keeps
         // the screen open.
-        string userRadiodate = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
+        string codice = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
         int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text);
         int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text);
         int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text);
 
-        if (TextParser.HasText(userRadiodate) == false)
+        if (TextParser.HasText(codice) == false)
         {
             Dialogs.ShowMessage(this.m_Contesto, ViewHelper.Translate(StringResources.Lookup(1207)));
             return;
@@ -113,7 +113,7 @@ internal class DateInputFragment : Fragment
         FragmentNavigator.Pop();
         // Valid here because IsDateValid has just accepted the same field values; the code is
         // passed in upper case.
-        this.DateEntered(false, userRadiodate.ToUpper(), new DateTime(iAnn, iMes, iGio));
+        this.DateEntered(false, codice.ToUpper(), new DateTime(iAnn, iMes, iGio));
     }
 
     /// <summary>
@@ -123,7 +123,7 @@ internal class DateInputFragment : Fragment
     private void OnAlternateClick(object sender, EventArgs e)
     {
         DateTime dtDataOra;
-        string userRadiodate = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
+        string codice = this.rootView.FindViewById<EditText>(Resource.Id.textField).Text;
         int iGio = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.dayField).Text);
         int iMes = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.monthField).Text);
         int iAnn = TextParser.ToInt(this.rootView.FindViewById<EditText>(Resource.Id.yearField).Text);
@@ -138,7 +138,7 @@ internal class DateInputFragment : Fragment
         }
 
         FragmentNavigator.Pop();
-        this.DateEntered(true, userRadiodate, dtDataOra);
+        this.DateEntered(true, codice, dtDataOra);
     }
 
     /// <summary>
