@@ -42,15 +42,15 @@ class ScanFragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492915, container, false);
+        view = inflater.Inflate(Resource.Layout.fragment_scan, container, false);
 
-        Button BackButton = view.FindViewById<Button>(2131296390);
-        Button QRReaderButton = view.FindViewById<Button>(2131296440);
-        Button SelectedButton = view.FindViewById<Button>(2131296386);
-        Button FirstButton = view.FindViewById<Button>(2131296421);
-        Button SecondButton = view.FindViewById<Button>(2131296437);
-        ListView lstView = view.FindViewById<ListView>(2131296734);
-        LinearLayout SavedFormRefLayout = view.FindViewById<LinearLayout>(2131296282);
+        Button BackButton = view.FindViewById<Button>(Resource.Id.exitButton);
+        Button QRReaderButton = view.FindViewById<Button>(Resource.Id.btnScan);
+        Button SelectedButton = view.FindViewById<Button>(Resource.Id.selectedButton);
+        Button FirstButton = view.FindViewById<Button>(Resource.Id.firstGroupButton);
+        Button SecondButton = view.FindViewById<Button>(Resource.Id.secondGroupButton);
+        ListView lstView = view.FindViewById<ListView>(Resource.Id.lstView);
+        LinearLayout SavedFormRefLayout = view.FindViewById<LinearLayout>(Resource.Id.savedFormRefLayout);
         SavedFormRefLayout.Visibility = ViewStates.Gone;
         SelectedButton.Visibility = ViewStates.Gone;
 
@@ -82,7 +82,7 @@ class ScanFragment
             {
                 return;
             }
-            EditText EditText = view.FindViewById<EditText>(2131296880);
+            EditText EditText = view.FindViewById<EditText>(Resource.Id.formRefField);
             // A row only opens details once the text field passes e. Otherwise a message is shown
             // and nothing navigates.
             if (!TextParser.HasText(EditText.Text))
@@ -167,7 +167,7 @@ class ScanFragment
                 return;
             }
         }
-        view.FindViewById<EditText>(2131296880).Text = AppState.dy;
+        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.dy;
     }
 
     void ShowSecondGroup()
@@ -194,7 +194,7 @@ class ScanFragment
                 return;
             }
         }
-        view.FindViewById<EditText>(2131296880).Text = AppState.eb;
+        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.eb;
     }
 
     /// <summary>
@@ -375,25 +375,25 @@ class ScanFragment
         QualificationApplicationID = tax;
         QScannedFormRef = formRef;
         QualificationXMLSTR = taxoffice;
-        view.FindViewById<LinearLayout>(2131296282).Visibility = ViewStates.Visible;
-        view.FindViewById<Button>(2131296386).Visibility = ViewStates.Visible;
-        view.FindViewById<TextView>(2131296637).Text = QualificationApplicationID;
-        view.FindViewById<TextView>(2131296638).Text = QualificationXMLSTR;
+        view.FindViewById<LinearLayout>(Resource.Id.savedFormRefLayout).Visibility = ViewStates.Visible;
+        view.FindViewById<Button>(Resource.Id.selectedButton).Visibility = ViewStates.Visible;
+        view.FindViewById<TextView>(Resource.Id.applicationIdText).Text = QualificationApplicationID;
+        view.FindViewById<TextView>(Resource.Id.taxOfficeText).Text = QualificationXMLSTR;
         // Hides the list and its container so the scanned record replaces the manual selection.
-        view.FindViewById<LinearLayout>(2131296281).Visibility = ViewStates.Gone;
-        view.FindViewById<ListView>(2131296734).Visibility = ViewStates.Gone;
+        view.FindViewById<LinearLayout>(Resource.Id.listLayout).Visibility = ViewStates.Gone;
+        view.FindViewById<ListView>(Resource.Id.lstView).Visibility = ViewStates.Gone;
     }
 
     void ApplyTexts()
     {
-        ViewHelper.SetText(view, 2131296687, StringResources.Lookup(21250));
-        ViewHelper.SetText(view, 2131296682, StringResources.Lookup(21314));
-        ViewHelper.SetText(view, 2131296674, StringResources.Lookup(21314));
-        ViewHelper.SetText(view, 2131296675, StringResources.Lookup(11277));
-        ViewHelper.SetText(view, 2131296440, StringResources.Lookup(11312));
-        ViewHelper.SetText(view, 2131296386, StringResources.Lookup(21333));
-        ViewHelper.SetText(view, 2131296421, StringResources.Lookup(11293));
-        ViewHelper.SetText(view, 2131296437, StringResources.Lookup(21264));
+        ViewHelper.SetText(view, Resource.Id.loginText4, StringResources.Lookup(21250));
+        ViewHelper.SetText(view, Resource.Id.scanLabel1, StringResources.Lookup(21314));
+        ViewHelper.SetText(view, Resource.Id.scanLabel2, StringResources.Lookup(21314));
+        ViewHelper.SetText(view, Resource.Id.scanLabel3, StringResources.Lookup(11277));
+        ViewHelper.SetText(view, Resource.Id.btnScan, StringResources.Lookup(11312));
+        ViewHelper.SetText(view, Resource.Id.selectedButton, StringResources.Lookup(21333));
+        ViewHelper.SetText(view, Resource.Id.firstGroupButton, StringResources.Lookup(11293));
+        ViewHelper.SetText(view, Resource.Id.secondGroupButton, StringResources.Lookup(21264));
     }
 
     void ShowScanMessage()
@@ -439,11 +439,11 @@ internal class InputFragment : Fragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        view = inflater.Inflate(2131492944, container, false);
-        Button cancelbtn = view.FindViewById<Button>(2131296390);
-        Button nextbtn = view.FindViewById<Button>(2131296438);
-        Button scanbtn = view.FindViewById<Button>(2131296457);
-        EditText pinnoedit = view.FindViewById<EditText>(2131296881);
+        view = inflater.Inflate(Resource.Layout.fragment_input, container, false);
+        Button cancelbtn = view.FindViewById<Button>(Resource.Id.exitButton);
+        Button nextbtn = view.FindViewById<Button>(Resource.Id.confirmButton);
+        Button scanbtn = view.FindViewById<Button>(Resource.Id.speakButton);
+        EditText pinnoedit = view.FindViewById<EditText>(Resource.Id.editText);
 
         cancelbtn.Click += delegate
         {
@@ -454,7 +454,7 @@ internal class InputFragment : Fragment
         {
             // submitted must be assigned before Next is pressed. Invoke is called without a null
             // check.
-            submitted.Invoke(view.FindViewById<EditText>(2131296881).Text);
+            submitted.Invoke(view.FindViewById<EditText>(Resource.Id.editText).Text);
             FragmentNavigator.Pop();
         };
 
@@ -492,7 +492,7 @@ internal class InputFragment : Fragment
     public override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent intent)
     {
         base.OnActivityResult(requestCode, resultCode, intent);
-        EditText pinnoedit = view.FindViewById<EditText>(2131296881);
+        EditText pinnoedit = view.FindViewById<EditText>(Resource.Id.editText);
         // Cancelled or foreign results leave the text unchanged.
         if (requestCode != this.requestCode || resultCode != Result.Ok)
         {
