@@ -22,9 +22,9 @@ class ScanFragment
     List<FlagRecord> SubmissionList = new List<FlagRecord>();
     MobileBarcodeScanner Scanner;
 
-    string QualificationApplicationID = "";
-    string QScannedFormRef = "";
-    string QualificationXMLSTR = "";
+    string scannedTax = "";
+    string scannedFormRef = "";
+    string scannedTaxOffice = "";
 
     [Obsolete]
     public override void OnCreate(Bundle savedInstanceState)
@@ -61,7 +61,7 @@ class ScanFragment
 
         SelectedButton.Click += delegate
         {
-            FragmentNavigator.ReplaceTop(new DetailFragment(QualificationApplicationID, QScannedFormRef, QualificationXMLSTR));
+            FragmentNavigator.ReplaceTop(new DetailFragment(scannedTax, scannedFormRef, scannedTaxOffice));
         };
 
         FirstButton.Click += delegate
@@ -372,13 +372,13 @@ class ScanFragment
 
         // These three fields feed the Selected button. They stay empty until a successful scan,
         // and that button is hidden until then.
-        QualificationApplicationID = tax;
-        QScannedFormRef = formRef;
-        QualificationXMLSTR = taxoffice;
+        scannedTax = tax;
+        scannedFormRef = formRef;
+        scannedTaxOffice = taxoffice;
         view.FindViewById<LinearLayout>(Resource.Id.savedFormRefLayout).Visibility = ViewStates.Visible;
         view.FindViewById<Button>(Resource.Id.selectedButton).Visibility = ViewStates.Visible;
-        view.FindViewById<TextView>(Resource.Id.applicationIdText).Text = QualificationApplicationID;
-        view.FindViewById<TextView>(Resource.Id.taxOfficeText).Text = QualificationXMLSTR;
+        view.FindViewById<TextView>(Resource.Id.applicationIdText).Text = scannedTax;
+        view.FindViewById<TextView>(Resource.Id.taxOfficeText).Text = scannedTaxOffice;
         // Hides the list and its container so the scanned record replaces the manual selection.
         view.FindViewById<LinearLayout>(Resource.Id.listLayout).Visibility = ViewStates.Gone;
         view.FindViewById<ListView>(Resource.Id.lstView).Visibility = ViewStates.Gone;
