@@ -31,8 +31,8 @@ class ItemListLoader
 
 				// ciclo SE ci sono righe nella tabella dell'xml
 				while (xml.ReadNextBlock()) {
-					CustomerRecord li = leggiListino(xml);
-					lstRecords.Add(li);
+					CustomerRecord record = leggiListino(xml);
+					lstRecords.Add(record);
 				}
 			}
 		} else return false;

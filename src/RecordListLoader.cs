@@ -12,9 +12,9 @@ class RecordListLoader
 	/// The list is always cleared first, so on a failed call the caller gets an empty list and
 	/// false. An empty reply still returns true with no rows.
 	/// </summary>
-	public bool LoadRecords(ref List<DetailRow2> lavDaOd)  {
+	public bool LoadRecords(ref List<DetailRow2> rows)  {
 
-		lavDaOd.Clear();
+		rows.Clear();
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(7655), StringResources.Lookup(7663));
@@ -31,8 +31,8 @@ class RecordListLoader
 				RecordReader xml = new RecordReader(res);
 				// ciclo SE ci sono righe nella tabella dell'xml
 				while (xml.ReadNextBlock()) {
-					DetailRow2 oa = leggiOperazioneAperta(xml);
-					lavDaOd.Add(oa);
+					DetailRow2 row = leggiOperazioneAperta(xml);
+					rows.Add(row);
 				}
 			}
 		} else return false;
@@ -110,37 +110,37 @@ class RecordListLoader
 			riferimento = aXml.GetString2(StringResources.Lookup(61299));
 		}
 
-		DetailRow2 bL = new DetailRow2();
-		bL.Id = aXml.GetInt32(StringResources.Lookup(60409));
-		bL.Number = aXml.GetString2(StringResources.Lookup(7749));
-		bL.OrderCode = aXml.GetString2(StringResources.Lookup(7030));
-		bL.TypeCode = aXml.GetString2(StringResources.Lookup(58562));
-		bL.SecondName = aXml.GetString2(StringResources.Lookup(60941));
-		bL.FirstName = aXml.GetString2(StringResources.Lookup(60922));
-		bL.ContactNumber = aXml.GetString2(StringResources.Lookup(61299));
-		bL.ContactName = aXml.GetString2(StringResources.Lookup(61274));
-		bL.ContactNote = aXml.GetString2(StringResources.Lookup(61334));
-		bL.Info1 = aXml.GetString2(StringResources.Lookup(58567));
-		bL.Info2 = aXml.GetString2(StringResources.Lookup(58594));
-		bL.Info3 = aXml.GetString2(StringResources.Lookup(57810));
-		bL.Info4 = aXml.GetString2(StringResources.Lookup(57835));
-		bL.Status = aXml.GetString2(StringResources.Lookup(6984));
+		DetailRow2 row = new DetailRow2();
+		row.Id = aXml.GetInt32(StringResources.Lookup(60409));
+		row.Number = aXml.GetString2(StringResources.Lookup(7749));
+		row.OrderCode = aXml.GetString2(StringResources.Lookup(7030));
+		row.TypeCode = aXml.GetString2(StringResources.Lookup(58562));
+		row.SecondName = aXml.GetString2(StringResources.Lookup(60941));
+		row.FirstName = aXml.GetString2(StringResources.Lookup(60922));
+		row.ContactNumber = aXml.GetString2(StringResources.Lookup(61299));
+		row.ContactName = aXml.GetString2(StringResources.Lookup(61274));
+		row.ContactNote = aXml.GetString2(StringResources.Lookup(61334));
+		row.Info1 = aXml.GetString2(StringResources.Lookup(58567));
+		row.Info2 = aXml.GetString2(StringResources.Lookup(58594));
+		row.Info3 = aXml.GetString2(StringResources.Lookup(57810));
+		row.Info4 = aXml.GetString2(StringResources.Lookup(57835));
+		row.Status = aXml.GetString2(StringResources.Lookup(6984));
 		// The three counts are kept as text, converted from integers.
-		bL.Count1 = aXml.GetInt32(StringResources.Lookup(57855)).ToString();
-		bL.Count2 = aXml.GetInt32(StringResources.Lookup(57856)).ToString();
-		bL.Count3 = aXml.GetInt32(StringResources.Lookup(57864)).ToString();
-		bL.Amount = aXml.GetDecimal(StringResources.Lookup(57873));
-		bL.Quantity = aXml.GetInt32(StringResources.Lookup(57876));
-		bL.DocumentText = numDoc;
-		bL.DateText = aData;
-		bL.AddressText = aIndStr;
-		bL.OpenedAt = aXml.GetDateTime(StringResources.Lookup(57884));
-		bL.SecondAddressText = aIndStr2;
-		bL.ClosedAt = aXml.GetDateTime(StringResources.Lookup(57910));
-		bL.NameText = nome;
-		bL.ContactText = riferimento;
-		bL.PhoneText = aTel;
-		return bL;
+		row.Count1 = aXml.GetInt32(StringResources.Lookup(57855)).ToString();
+		row.Count2 = aXml.GetInt32(StringResources.Lookup(57856)).ToString();
+		row.Count3 = aXml.GetInt32(StringResources.Lookup(57864)).ToString();
+		row.Amount = aXml.GetDecimal(StringResources.Lookup(57873));
+		row.Quantity = aXml.GetInt32(StringResources.Lookup(57876));
+		row.DocumentText = numDoc;
+		row.DateText = aData;
+		row.AddressText = aIndStr;
+		row.OpenedAt = aXml.GetDateTime(StringResources.Lookup(57884));
+		row.SecondAddressText = aIndStr2;
+		row.ClosedAt = aXml.GetDateTime(StringResources.Lookup(57910));
+		row.NameText = nome;
+		row.ContactText = riferimento;
+		row.PhoneText = aTel;
+		return row;
 	}
 
 }
