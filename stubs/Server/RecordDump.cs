@@ -1,4 +1,4 @@
-// Strict reading of a serialized record (src/Classi.cs format) into rows of fields, and their JSON form for DIR/received.
+// Strict reading of a serialized record (src/RecordFormat.cs format) into rows of fields, and their JSON form for DIR/received.
 using System;
 using System.Collections.Generic;
 using System.Text;
