@@ -55,12 +55,12 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 	{
-		rootView = inflater.Inflate(2131493001, container, false);
-		Button cancelButton = rootView.FindViewById<Button>(2131296390);
-		Button okButton = rootView.FindViewById<Button>(2131296366);
-		Button nextButton = rootView.FindViewById<Button>(2131296399);
-		Button scanButton = rootView.FindViewById<Button>(2131296440);
-		EditText editText = rootView.FindViewById<EditText>(2131296866);
+		rootView = inflater.Inflate(Resource.Layout.fragment_code_entry, container, false);
+		Button cancelButton = rootView.FindViewById<Button>(Resource.Id.exitButton);
+		Button okButton = rootView.FindViewById<Button>(Resource.Id.continueButton);
+		Button nextButton = rootView.FindViewById<Button>(Resource.Id.nextButton);
+		Button scanButton = rootView.FindViewById<Button>(Resource.Id.btnScan);
+		EditText editText = rootView.FindViewById<EditText>(Resource.Id.numberField);
 		cancelButton.Click += OnCancelClick;
 		okButton.Click += OnOkClick;
 		nextButton.Click += OnNextClick;
@@ -70,8 +70,8 @@ internal class CodeEntryFragment : Android.App.Fragment
 		{
 			nextButton.Visibility = ViewStates.Gone;
 		}
-		rootView.FindViewById<TextView>(2131296699).Text = title;
-		rootView.FindViewById<TextView>(2131296562).Text = description;
+		rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
+		rootView.FindViewById<TextView>(Resource.Id.headerText).Text = description;
 		scanner = new MobileBarcodeScanner();
 		scanButton.Click += async delegate
 		{
@@ -93,7 +93,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private void OnOkClick(object sender, EventArgs e)
 	{
-		value = TextParser.ToInt(rootView.FindViewById<EditText>(2131296866).Text);
+		value = TextParser.ToInt(rootView.FindViewById<EditText>(Resource.Id.numberField).Text);
 		// The fragment is popped before the callback runs, so OnResult can open the next screen
 		// without this one still on the stack.
 		FragmentNavigator.Pop();
@@ -102,7 +102,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private void OnNextClick(object sender, EventArgs e)
 	{
-		value = TextParser.ToInt(rootView.FindViewById<EditText>(2131296866).Text);
+		value = TextParser.ToInt(rootView.FindViewById<EditText>(Resource.Id.numberField).Text);
 		FragmentNavigator.Pop();
 		OnResult(true, value);
 	}
@@ -144,16 +144,16 @@ internal class CodeEntryFragment : Android.App.Fragment
 		{
 			return;
 		}
-		rootView.FindViewById<EditText>(2131296866).Text = num.ToString();
+		rootView.FindViewById<EditText>(Resource.Id.numberField).Text = num.ToString();
 		// The scan completes in an async handler, so the toast is posted to the UI thread.
 		activity.RunOnUiThread(ShowScanToast);
 	}
 
 	private void SetButtonLabels()
 	{
-		ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(16020));
-		ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(16054));
-		ViewHelper.SetText(rootView, 2131296440, StringResources.Lookup(16067));
+		ViewHelper.SetText(rootView, Resource.Id.continueButton, StringResources.Lookup(16020));
+		ViewHelper.SetText(rootView, Resource.Id.nextButton, StringResources.Lookup(16054));
+		ViewHelper.SetText(rootView, Resource.Id.btnScan, StringResources.Lookup(16067));
 	}
 
 	private void ShowScanToast()

@@ -58,12 +58,12 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 	{
-		rootView = inflater.Inflate(2131493005, container, false);
-		Button cancelButton = rootView.FindViewById<Button>(2131296390);
-		Button okButton = rootView.FindViewById<Button>(2131296366);
-		Button nextButton = rootView.FindViewById<Button>(2131296399);
-		Button speakButton = rootView.FindViewById<Button>(2131296457);
-		EditText editText = rootView.FindViewById<EditText>(2131296881);
+		rootView = inflater.Inflate(Resource.Layout.fragment_text_entry, container, false);
+		Button cancelButton = rootView.FindViewById<Button>(Resource.Id.exitButton);
+		Button okButton = rootView.FindViewById<Button>(Resource.Id.continueButton);
+		Button nextButton = rootView.FindViewById<Button>(Resource.Id.nextButton);
+		Button speakButton = rootView.FindViewById<Button>(Resource.Id.speakButton);
+		EditText editText = rootView.FindViewById<EditText>(Resource.Id.editText);
 		cancelButton.Click += OnCancelClick;
 		okButton.Click += OnOkClick;
 		nextButton.Click += OnNextClick;
@@ -74,8 +74,8 @@ internal class TextEntryFragment : Android.App.Fragment
 		{
 			nextButton.Visibility = ViewStates.Gone;
 		}
-		rootView.FindViewById<TextView>(2131296699).Text = title;
-		rootView.FindViewById<TextView>(2131296562).Text = description;
+		rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
+		rootView.FindViewById<TextView>(Resource.Id.headerText).Text = description;
 		ButtonLayoutHelper.ShowNthImage(rootView, mode, imageIndex);
 		SetButtonLabels();
 		return rootView;
@@ -88,7 +88,7 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	private void OnOkClick(object sender, EventArgs e)
 	{
-		text = rootView.FindViewById<EditText>(2131296881).Text;
+		text = rootView.FindViewById<EditText>(Resource.Id.editText).Text;
 		// Popping first lets the callback move to the next screen straight away.
 		FragmentNavigator.Pop();
 		OnResult(false, text);
@@ -96,7 +96,7 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	private void OnNextClick(object sender, EventArgs e)
 	{
-		text = rootView.FindViewById<EditText>(2131296881).Text;
+		text = rootView.FindViewById<EditText>(Resource.Id.editText).Text;
 		FragmentNavigator.Pop();
 		OnResult(true, text);
 	}
@@ -129,7 +129,7 @@ internal class TextEntryFragment : Android.App.Fragment
 	public override void OnActivityResult(int requestCode, Result resultCode, Intent data)
 	{
 		base.OnActivityResult(requestCode, resultCode, data);
-		EditText editText = rootView.FindViewById<EditText>(2131296881);
+		EditText editText = rootView.FindViewById<EditText>(Resource.Id.editText);
 		// Cancelled or unrelated results are ignored, so data is only read after a successful
 		// speech reply.
 		if (requestCode != SpeechRequestCode || resultCode != Result.Ok)
@@ -147,8 +147,8 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	private void SetButtonLabels()
 	{
-		ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(10412));
-		ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(10500));
-		ViewHelper.SetText(rootView, 2131296457, StringResources.Lookup(10495));
+		ViewHelper.SetText(rootView, Resource.Id.continueButton, StringResources.Lookup(10412));
+		ViewHelper.SetText(rootView, Resource.Id.nextButton, StringResources.Lookup(10500));
+		ViewHelper.SetText(rootView, Resource.Id.speakButton, StringResources.Lookup(10495));
 	}
 }
