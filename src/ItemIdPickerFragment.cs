@@ -44,12 +44,12 @@ internal class ItemIdPickerFragment : Fragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        rootView = inflater.Inflate(2131493014, container, false);
+        rootView = inflater.Inflate(Resource.Layout.fragment_item_id_picker, container, false);
 
-        Button backButton = rootView.FindViewById<Button>(2131296390);
-        Button confirmButton = rootView.FindViewById<Button>(2131296366);
-        Button secondaryButton = rootView.FindViewById<Button>(2131296399);
-        ListView listView = rootView.FindViewById<ListView>(2131296747);
+        Button backButton = rootView.FindViewById<Button>(Resource.Id.exitButton);
+        Button confirmButton = rootView.FindViewById<Button>(Resource.Id.continueButton);
+        Button secondaryButton = rootView.FindViewById<Button>(Resource.Id.nextButton);
+        ListView listView = rootView.FindViewById<ListView>(Resource.Id.pageListView);
 
         backButton.Click += OnBackClick;
         confirmButton.Click += OnConfirmClick;
@@ -79,8 +79,8 @@ internal class ItemIdPickerFragment : Fragment
             secondaryButton.Visibility = ViewStates.Gone;
         }
 
-        rootView.FindViewById<TextView>(2131296699).Text = title;
-        rootView.FindViewById<TextView>(2131296562).Text = subtitle;
+        rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
+        rootView.FindViewById<TextView>(Resource.Id.headerText).Text = subtitle;
         ButtonLayoutHelper.ShowNthImage(rootView, layoutMode, layoutIndex);
         SetButtonTexts();
 
@@ -171,7 +171,7 @@ internal class ItemIdPickerFragment : Fragment
             items[index] = item;
         }
 
-        ((CategoryRowAdapter)rootView.FindViewById<ListView>(2131296747).Adapter).NotifyDataSetChanged();
+        ((CategoryRowAdapter)rootView.FindViewById<ListView>(Resource.Id.pageListView).Adapter).NotifyDataSetChanged();
     }
 
     /// <summary>
@@ -201,8 +201,8 @@ internal class ItemIdPickerFragment : Fragment
 
     private void SetButtonTexts()
     {
-        ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(19464));
-        ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(19855));
+        ViewHelper.SetText(rootView, Resource.Id.continueButton, StringResources.Lookup(19464));
+        ViewHelper.SetText(rootView, Resource.Id.nextButton, StringResources.Lookup(19855));
     }
 
     private void ShowSelectionRequired()

@@ -46,12 +46,12 @@ internal class ItemPickerFragment : Fragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        rootView = inflater.Inflate(2131493016, container, false);
+        rootView = inflater.Inflate(Resource.Layout.fragment_item_picker, container, false);
 
-        Button backButton = rootView.FindViewById<Button>(2131296390);
-        Button confirmButton = rootView.FindViewById<Button>(2131296366);
-        Button secondaryButton = rootView.FindViewById<Button>(2131296399);
-        ListView listView = rootView.FindViewById<ListView>(2131296747);
+        Button backButton = rootView.FindViewById<Button>(Resource.Id.exitButton);
+        Button confirmButton = rootView.FindViewById<Button>(Resource.Id.continueButton);
+        Button secondaryButton = rootView.FindViewById<Button>(Resource.Id.nextButton);
+        ListView listView = rootView.FindViewById<ListView>(Resource.Id.pageListView);
 
         backButton.Click += OnBackClick;
         confirmButton.Click += OnConfirmClick;
@@ -98,8 +98,8 @@ internal class ItemPickerFragment : Fragment
             secondaryButton.Visibility = ViewStates.Gone;
         }
 
-        rootView.FindViewById<TextView>(2131296699).Text = title;
-        rootView.FindViewById<TextView>(2131296562).Text = subtitle;
+        rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
+        rootView.FindViewById<TextView>(Resource.Id.headerText).Text = subtitle;
         ButtonLayoutHelper.ShowNthImage(rootView, layoutMode, layoutIndex);
         SetButtonTexts();
 
@@ -188,7 +188,7 @@ internal class ItemPickerFragment : Fragment
             items[index] = item;
         }
 
-        ((ProductRowAdapter)rootView.FindViewById<ListView>(2131296747).Adapter).NotifyDataSetChanged();
+        ((ProductRowAdapter)rootView.FindViewById<ListView>(Resource.Id.pageListView).Adapter).NotifyDataSetChanged();
     }
 
     /// <summary>
@@ -270,8 +270,8 @@ internal class ItemPickerFragment : Fragment
 
     private void SetButtonTexts()
     {
-        ViewHelper.SetText(rootView, 2131296366, StringResources.Lookup(29547));
-        ViewHelper.SetText(rootView, 2131296399, StringResources.Lookup(29571));
+        ViewHelper.SetText(rootView, Resource.Id.continueButton, StringResources.Lookup(29547));
+        ViewHelper.SetText(rootView, Resource.Id.nextButton, StringResources.Lookup(29571));
     }
 
     private void ShowSelectionRequired()
