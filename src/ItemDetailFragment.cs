@@ -30,11 +30,11 @@ internal class ItemDetailFragment : Fragment
     {
         // All views are looked up on this inflated root, so every handler below assumes
         // OnCreateView has already run.
-        this.rootView = inflater.Inflate(2131492972, container, false);
+        this.rootView = inflater.Inflate(Resource.Layout.fragment_item_detail, container, false);
 
-        this.rootView.FindViewById<Button>(2131296390).Click += new EventHandler(this.OnBackClick);
-        this.rootView.FindViewById<ImageButton>(2131296377).Click += new EventHandler(this.OnPreviousClick);
-        this.rootView.FindViewById<ImageButton>(2131296378).Click += new EventHandler(this.OnNextClick);
+        this.rootView.FindViewById<Button>(Resource.Id.exitButton).Click += new EventHandler(this.OnBackClick);
+        this.rootView.FindViewById<ImageButton>(Resource.Id.btnPrevious).Click += new EventHandler(this.OnPreviousClick);
+        this.rootView.FindViewById<ImageButton>(Resource.Id.btnNext).Click += new EventHandler(this.OnNextClick);
 
         this.ApplyLabels();
 
@@ -42,7 +42,7 @@ internal class ItemDetailFragment : Fragment
         // hidden.
         if (AppState2.GetFirstRecord().Items.Count < 2)
         {
-            this.rootView.FindViewById<LinearLayout>(2131296283).Visibility = ViewStates.Gone;
+            this.rootView.FindViewById<LinearLayout>(Resource.Id.navigationLayout).Visibility = ViewStates.Gone;
         }
 
         // ShowItem indexes Items[currentIndex], so it is only called when at least one item
@@ -106,7 +106,7 @@ internal class ItemDetailFragment : Fragment
         AppState2.Record rlDettaglioMiele = AppState2.GetFirstRecord();
         AppState2.Item dettaglioMiele = rlDettaglioMiele.Items[this.currentIndex];
 
-        TextView textInfoMiele = this.rootView.FindViewById<TextView>(2131296543);
+        TextView textInfoMiele = this.rootView.FindViewById<TextView>(Resource.Id.infoText);
         // Cleared first because the header is built by appending to Text.
         textInfoMiele.Text = "";
         textInfoMiele.Text += ViewHelper.Translate(StringResources.Lookup(9217)) + StringResources.Lookup(9258) + dettaglioMiele.Title + StringResources.Lookup(9257);
@@ -268,7 +268,7 @@ internal class ItemDetailFragment : Fragment
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(9539)), dettaglioMiele.StatusNote, false);
         }
 
-        this.rootView.FindViewById<ListView>(2131296742).Adapter = new DetailAdapter(this.m_Contesto, dettaglioTable.Rows, 150, 140);
+        this.rootView.FindViewById<ListView>(Resource.Id.detailListView).Adapter = new DetailAdapter(this.m_Contesto, dettaglioTable.Rows, 150, 140);
     }
 
     /// <summary>
@@ -291,11 +291,11 @@ internal class ItemDetailFragment : Fragment
             table.AddSeparator();
         }
 
-        this.rootView.FindViewById<ListView>(2131296742).Adapter = new DetailAdapter(this.m_Contesto, table.Rows, 150, 140);
+        this.rootView.FindViewById<ListView>(Resource.Id.detailListView).Adapter = new DetailAdapter(this.m_Contesto, table.Rows, 150, 140);
     }
 
     private void ApplyLabels()
     {
-        ViewHelper.SetText(this.rootView, 2131296698, StringResources.Lookup(1117));
+        ViewHelper.SetText(this.rootView, Resource.Id.headingText, StringResources.Lookup(1117));
     }
 }

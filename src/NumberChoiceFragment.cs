@@ -31,11 +31,11 @@ class NumberChoiceFragment : Fragment
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
 		Bundle savedInstanceState)
 	{
-		MyView = inflater.Inflate(2131492925, container, false);
-		var button1 = MyView.FindViewById<Button>(2131296390);
-		RadioButton rbNotYetButton = MyView.FindViewById<RadioButton>(2131296770);
-		RadioButton rbMalButton = MyView.FindViewById<RadioButton>(2131296773);
-		RadioButton rbGoodButton = MyView.FindViewById<RadioButton>(2131296771);
+		MyView = inflater.Inflate(Resource.Layout.fragment_number_choice, container, false);
+		var button1 = MyView.FindViewById<Button>(Resource.Id.exitButton);
+		RadioButton rbNotYetButton = MyView.FindViewById<RadioButton>(Resource.Id.rbNotYetButton);
+		RadioButton rbMalButton = MyView.FindViewById<RadioButton>(Resource.Id.rbMalButton);
+		RadioButton rbGoodButton = MyView.FindViewById<RadioButton>(Resource.Id.rbGoodButton);
 
 		button1.Click += Button1_Click;
 		rbNotYetButton.Click += RbNotYetButton_Click;
@@ -98,9 +98,9 @@ class NumberChoiceFragment : Fragment
 
 	private void SetText()
 	{
-		ViewHelper.SetTextView(MyView, 2131296687, StringResources.Lookup(26288));
-		ViewHelper.SetRadioButtonText(MyView, 2131296770, StringResources.Lookup(25528));
-		ViewHelper.SetRadioButtonText(MyView, 2131296773, StringResources.Lookup(26370));
-		ViewHelper.SetRadioButtonText(MyView, 2131296771, StringResources.Lookup(25515));
+		ViewHelper.SetTextView(MyView, Resource.Id.loginText4, StringResources.Lookup(26288));
+		ViewHelper.SetRadioButtonText(MyView, Resource.Id.rbNotYetButton, StringResources.Lookup(25528));
+		ViewHelper.SetRadioButtonText(MyView, Resource.Id.rbMalButton, StringResources.Lookup(26370));
+		ViewHelper.SetRadioButtonText(MyView, Resource.Id.rbGoodButton, StringResources.Lookup(25515));
 	}
 }

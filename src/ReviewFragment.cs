@@ -76,19 +76,19 @@ internal class ReviewFragment : Fragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        this.rootView = inflater.Inflate(2131493009, container, false);
+        this.rootView = inflater.Inflate(Resource.Layout.fragment_review, container, false);
 
-        this.rootView.FindViewById<Button>(2131296390).Click += new EventHandler(this.OnBackClick);
-        this.rootView.FindViewById<Button>(2131296399).Click += new EventHandler(this.OnAlternateClick);
-        this.rootView.FindViewById<Button>(2131296439).Click += new EventHandler(this.OnConfirmClick);
+        this.rootView.FindViewById<Button>(Resource.Id.exitButton).Click += new EventHandler(this.OnBackClick);
+        this.rootView.FindViewById<Button>(Resource.Id.nextButton).Click += new EventHandler(this.OnAlternateClick);
+        this.rootView.FindViewById<Button>(Resource.Id.btnSend).Click += new EventHandler(this.OnConfirmClick);
 
         if (this.visOggi == 1)
         {
-            this.rootView.FindViewById<Button>(2131296399).Visibility = ViewStates.Gone;
+            this.rootView.FindViewById<Button>(Resource.Id.nextButton).Visibility = ViewStates.Gone;
         }
-        this.rootView.FindViewById<TextView>(2131296699).Text = this.strTitolo;
+        this.rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = this.strTitolo;
 
-        this.rootView.FindViewById<TextView>(2131296562).Text = this.strDescrizione;
+        this.rootView.FindViewById<TextView>(Resource.Id.headerText).Text = this.strDescrizione;
 
         ButtonLayoutHelper.ShowNthImage(this.rootView, this.visOggi, this.currentSett);
         this.FillTable();
@@ -184,13 +184,13 @@ internal class ReviewFragment : Fragment
             }
         }
 
-        this.rootView.FindViewById<ListView>(2131296742).Adapter = new DetailAdapter(this.m_Contesto, table.Rows, 140, 140);
+        this.rootView.FindViewById<ListView>(Resource.Id.detailListView).Adapter = new DetailAdapter(this.m_Contesto, table.Rows, 140, 140);
     }
 
     private void ApplyLabels()
     {
-        ViewHelper.SetButtonText(this.rootView, 2131296399, StringResources.Lookup(15489));
-        ViewHelper.SetButtonText(this.rootView, 2131296439, StringResources.Lookup(15525));
+        ViewHelper.SetButtonText(this.rootView, Resource.Id.nextButton, StringResources.Lookup(15489));
+        ViewHelper.SetButtonText(this.rootView, Resource.Id.btnSend, StringResources.Lookup(15525));
     }
 
     /// <summary>

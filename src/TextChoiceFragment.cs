@@ -36,11 +36,11 @@ class TextChoiceFragment : Fragment
 	public override View OnCreateView(LayoutInflater inflater, ViewGroup container,
 		Bundle savedInstanceState)
 	{
-		MyView = inflater.Inflate(2131492924, container, false);
+		MyView = inflater.Inflate(Resource.Layout.fragment_text_choice, container, false);
 
-		var button1 = MyView.FindViewById<Button>(2131296390);
-		RadioButton firstButton = MyView.FindViewById<RadioButton>(2131296774);
-		RadioButton secondButton = MyView.FindViewById<RadioButton>(2131296772);
+		var button1 = MyView.FindViewById<Button>(Resource.Id.exitButton);
+		RadioButton firstButton = MyView.FindViewById<RadioButton>(Resource.Id.firstButton);
+		RadioButton secondButton = MyView.FindViewById<RadioButton>(Resource.Id.secondButton);
 
 		button1.Click += Button1_Click;
 		firstButton.Click += FirstButton_Click;
@@ -88,9 +88,9 @@ class TextChoiceFragment : Fragment
 
 	private void SetText()
 	{
-		ViewHelper.SetTextView(MyView, 2131296687, StringResources.Lookup(26337));
-		ViewHelper.SetRadioButtonText(MyView, 2131296774, StringResources.Lookup(26599));
-		ViewHelper.SetRadioButtonText(MyView, 2131296772, StringResources.Lookup(26539));
+		ViewHelper.SetTextView(MyView, Resource.Id.loginText4, StringResources.Lookup(26337));
+		ViewHelper.SetRadioButtonText(MyView, Resource.Id.firstButton, StringResources.Lookup(26599));
+		ViewHelper.SetRadioButtonText(MyView, Resource.Id.secondButton, StringResources.Lookup(26539));
 	}
 
 }
