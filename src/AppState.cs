@@ -103,10 +103,11 @@ internal static partial class AppState
     }
 
     // The device's form: ButtonLayoutHelper sizes buttons on the short or the long screen side.
-    public static string co = "";
+    public static string DeviceForm = "";
 
     // The scan page's two preset entries: reference, group and key each.
-    public static string dy = "", ea = "", eb = "", ec = "", ee = "";
+    public static string FirstPresetReference = "", FirstPresetGroup = "", SecondPresetReference = "", SecondPresetKey = "",
+        SecondPresetGroup = "";
 
     // The row picked in the job list (PageListFragment).
     public static int PickedJobId, PickedJobId2, PickedJobId3;
@@ -166,8 +167,8 @@ internal static partial class AppState
     public static string lastMessage = "";
 
     // The session code scanned lots are sent with, and the record a wizard's title names.
-    public static string dl = "";
-    public static int dv;
+    public static string ScanSessionCode = "";
+    public static int WizardRecordId;
     public static int SelectedRecordId;
     public static AppState2.Record SelectedRecord;
     public static string OperatorCode { get { return OperatorId.ToString(); } }

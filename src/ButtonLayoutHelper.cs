@@ -40,7 +40,7 @@ using Java.Interop;
             int max;
             // This branch takes the shorter screen side and the other takes the longer side; on a
             // 1080x1920 screen this gives 1080 or 1920.
-            if (AppState.co == StringResources.Lookup(55929)) {
+            if (AppState.DeviceForm == StringResources.Lookup(55929)) {
                 if (AppState.screenHeight > AppState.screenWidth) {
                     max = AppState.screenWidth;
                 } else {
@@ -377,7 +377,7 @@ using Java.Interop;
             int count = buttons.Count;
 
             int max;
-            if (AppState.co == StringResources.Lookup(54068)) {
+            if (AppState.DeviceForm == StringResources.Lookup(54068)) {
                 if (AppState.screenHeight > AppState.screenWidth) {
                     max = AppState.screenWidth;
                 } else {

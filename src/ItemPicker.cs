@@ -83,7 +83,7 @@ internal class ItemPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53998)) : Dialogs.GetRecordCode(AppState.dv));
+		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53998)) : Dialogs.GetRecordCode(AppState.WizardRecordId));
 		switch (currentStep.Kind)
 		{
 		case ItemKind.Summary:

@@ -329,7 +329,7 @@ class ScanEntryFragment : Fragment
         itemId = payload.Identifier;
         code = fields[4];
         link = parts[0];
-        extra = AppState.dl;
+        extra = AppState.ScanSessionCode;
         return true;
     }
 
@@ -342,7 +342,7 @@ class ScanEntryFragment : Fragment
         itemId = TextParser.ParseDigits(Regex.Replace(scanned, StringResources.Lookup(30349), "")).ToString();
         code = scanned;
         link = "";
-        extra = AppState.dl;
+        extra = AppState.ScanSessionCode;
     }
 
     async Task LoadDetails()

@@ -83,7 +83,7 @@ class ScanFragment
                 return;
             }
             EditText EditText = view.FindViewById<EditText>(Resource.Id.formRefField);
-            // A row only opens details once the text field passes e. Otherwise a message is shown
+            // A row only opens details once the text field passes HasText. Otherwise a message is shown
             // and nothing navigates.
             if (!TextParser.HasText(EditText.Text))
             {
@@ -117,8 +117,8 @@ class ScanFragment
 
         lstView.Adapter = new SimpleListAdapter(context, SubmissionList);
 
-        // Each preset button is enabled only when its stored value passes e.
-        if (TextParser.HasText(AppState.dy))
+        // Each preset button is enabled only when its stored value passes HasText.
+        if (TextParser.HasText(AppState.FirstPresetReference))
         {
             FirstButton.Enabled = true;
         }
@@ -127,7 +127,7 @@ class ScanFragment
             FirstButton.Enabled = false;
         }
 
-        if (TextParser.HasText(AppState.eb))
+        if (TextParser.HasText(AppState.SecondPresetReference))
         {
             SecondButton.Enabled = true;
         }
@@ -145,15 +145,15 @@ class ScanFragment
 
     void ShowFirstGroup()
     {
-        // The group is searched by AppState.ea. When no record has that group, the field is only
-        // prefilled with AppState.dy instead of navigating.
-        if (TextParser.HasText(AppState.ea))
+        // The group is searched by AppState.FirstPresetGroup. When no record has that group, the field is only
+        // prefilled with AppState.FirstPresetReference instead of navigating.
+        if (TextParser.HasText(AppState.FirstPresetGroup))
         {
             bool flag = false;
             string code = "";
             foreach (FlagRecord record in SubmissionList)
             {
-                if (record.Group == AppState.ea)
+                if (record.Group == AppState.FirstPresetGroup)
                 {
                     flag = true;
                     code = record.Code;
@@ -163,24 +163,24 @@ class ScanFragment
 
             if (flag)
             {
-                FragmentNavigator.ReplaceTop(new DetailFragment(AppState.dy, AppState.ea, code));
+                FragmentNavigator.ReplaceTop(new DetailFragment(AppState.FirstPresetReference, AppState.FirstPresetGroup, code));
                 return;
             }
         }
-        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.dy;
+        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.FirstPresetReference;
     }
 
     void ShowSecondGroup()
     {
-        // Unlike the first group, the match uses ee but navigation passes ec as the second
+        // Unlike the first group, the match uses SecondPresetGroup but navigation passes SecondPresetKey as the second
         // argument. Keep both names in step if this changes.
-        if (TextParser.HasText(AppState.ee))
+        if (TextParser.HasText(AppState.SecondPresetGroup))
         {
             bool flag = false;
             string code = "";
             foreach (FlagRecord record in SubmissionList)
             {
-                if (record.Group == AppState.ee)
+                if (record.Group == AppState.SecondPresetGroup)
                 {
                     flag = true;
                     code = record.Code;
@@ -190,16 +190,16 @@ class ScanFragment
 
             if (flag)
             {
-                FragmentNavigator.ReplaceTop(new DetailFragment(AppState.eb, AppState.ec, code));
+                FragmentNavigator.ReplaceTop(new DetailFragment(AppState.SecondPresetReference, AppState.SecondPresetKey, code));
                 return;
             }
         }
-        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.eb;
+        view.FindViewById<EditText>(Resource.Id.formRefField).Text = AppState.SecondPresetReference;
     }
 
     /// <summary>
     /// Adds at most one record for the code. A tag on the contact whose Email equals
-    /// AppState.currentKey is preferred. Otherwise the first contact whose Email passes e is used.
+    /// AppState.currentKey is preferred. Otherwise the first contact whose Email passes HasText is used.
     /// If neither matches, nothing is added.
     /// </summary>
     void AddRecord(string code)
@@ -328,8 +328,6 @@ class ScanFragment
             }
         }
 
-        // Note the asymmetry: tax must pass e while formRef must pass f. The two helpers are not
-        // interchangeable here, so keep the check each field uses.
         if (!TextParser.HasText(tax))
         {
             return;

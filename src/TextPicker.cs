@@ -79,7 +79,7 @@ internal class TextPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(54163)) : Dialogs.GetRecordCode(AppState.dv));
+		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(54163)) : Dialogs.GetRecordCode(AppState.WizardRecordId));
 		switch (currentStep.Kind)
 		{
 		case TextKind.Range:

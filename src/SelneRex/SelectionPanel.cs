@@ -101,7 +101,7 @@ namespace SelneRex
 		{
 			recordId = recordNumber;
 			itemId = itemNumber;
-			sessionCode = AppState.dl;
+			sessionCode = AppState.ScanSessionCode;
 			BuildReviewSteps();
 			// steps always holds at least Title and Main here, so index 0 exists.
 			currentStep = steps[0];
@@ -120,7 +120,7 @@ namespace SelneRex
 		{
 			recordId = recordNumber;
 			itemId = itemNumber;
-			sessionCode = AppState.dl;
+			sessionCode = AppState.ScanSessionCode;
 			BuildApprovalSteps();
 			currentStep = steps[0];
 			ShowApprovalStep();
