@@ -178,23 +178,23 @@ class SelectableAdapter : BaseAdapter<LoginRequest>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131493021, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_selectable, null);
         }
 
-        view.FindViewById<TextView>(2131296549).Text = risorsa.UserName;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Password;
+        view.FindViewById<TextView>(Resource.Id.label1).Text = risorsa.UserName;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = risorsa.Password;
 
         if (risorsa.RememberMe)
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230814);
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.checkedIcon);
             // Color.ParseColor throws on a string it cannot parse, so the looked-up resource must
             // hold a valid colour string.
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28051)));
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28051)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230974);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28083)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.uncheckedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28083)));
         }
 
         return view;
@@ -237,11 +237,11 @@ class StatusRowAdapter : BaseAdapter<TextBlock>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131493013, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_status_row, null);
         }
 
-        view.FindViewById<TextView>(2131296549).Text = risorsa.Subtitle;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Summary;
+        view.FindViewById<TextView>(Resource.Id.label1).Text = risorsa.Subtitle;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = risorsa.Summary;
 
         string stato = risorsa.Footer;
 
@@ -250,18 +250,18 @@ class StatusRowAdapter : BaseAdapter<TextBlock>
         // branch.
         if (stato == StringResources.Lookup(28133))
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230818);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28170)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon2);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28170)));
         }
         else if (stato == StringResources.Lookup(28153))
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230817);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28227)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon1);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28227)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230819);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28235)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.statusIcon3);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28235)));
         }
 
         return view;
@@ -304,21 +304,21 @@ class ProductRowAdapter : BaseAdapter<FlagRecord>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131493017, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_product_row, null);
         }
 
-        view.FindViewById<TextView>(2131296697).Text = risorsa.Group;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Code;
+        view.FindViewById<TextView>(Resource.Id.groupText).Text = risorsa.Group;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = risorsa.Code;
 
         if (risorsa.IsSelected)
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230814);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28145)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.checkedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28145)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230974);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28219)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.uncheckedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28219)));
         }
 
         return view;
@@ -361,21 +361,21 @@ class CategoryRowAdapter : BaseAdapter<FieldSpec>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131493015, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_category_row, null);
         }
 
-        view.FindViewById<TextView>(2131296544).Text = risorsa.Hint;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Name;
+        view.FindViewById<TextView>(Resource.Id.hintText).Text = risorsa.Hint;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = risorsa.Name;
 
         if (risorsa.IsRequired)
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230814);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28243)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.checkedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28243)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230974);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28251)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.uncheckedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28251)));
         }
 
         return view;
@@ -415,11 +415,11 @@ class HeaderTextAdapter : BaseAdapter<LabelPair>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492934, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_header_text, null);
         }
 
-        view.FindViewById<TextView>(2131296858).Text = risorsa.First;
-        view.FindViewById<TextView>(2131296863).Text = risorsa.Second;
+        view.FindViewById<TextView>(Resource.Id.firstText).Text = risorsa.First;
+        view.FindViewById<TextView>(Resource.Id.secondText).Text = risorsa.Second;
 
         return view;
     }
@@ -462,68 +462,68 @@ class InvoiceLineAdapter : BaseAdapter<AuditEntry>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492941, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_invoice_line, null);
         }
 
         // Status must equal the localized string exactly. Any other value, including null, takes
         // the second branch.
         if (risorsa.MovCode == StringResources.Lookup(28259))
         {
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28290)));
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28290)));
         }
         else
         {
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28298)));
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(28298)));
         }
 
         if (risorsa.MovCode == StringResources.Lookup(28259))
         {
-            view.FindViewById<ImageView>(2131296261).SetImageResource(2131230907);
+            view.FindViewById<ImageView>(Resource.Id.rowIcon2).SetImageResource(Resource.Drawable.entryIconMatch);
             // The heading is built from the translated text in upper case, then a separator
             // resource, then the formatted creation time.
-            view.FindViewById<TextView>(2131296557).Text = ViewHelper.Translate(StringResources.Lookup(28308)).ToUpper() + StringResources.Lookup(28477) + Dialogs.Format(risorsa.CreatedAt);
+            view.FindViewById<TextView>(Resource.Id.entryHeadingText).Text = ViewHelper.Translate(StringResources.Lookup(28308)).ToUpper() + StringResources.Lookup(28477) + Dialogs.Format(risorsa.CreatedAt);
         }
         else
         {
-            view.FindViewById<ImageView>(2131296261).SetImageResource(2131230906);
-            view.FindViewById<TextView>(2131296557).Text = ViewHelper.Translate(StringResources.Lookup(28558)).ToUpper() + StringResources.Lookup(28477) + Dialogs.Format(risorsa.CreatedAt);
+            view.FindViewById<ImageView>(Resource.Id.rowIcon2).SetImageResource(Resource.Drawable.entryIconOther);
+            view.FindViewById<TextView>(Resource.Id.entryHeadingText).Text = ViewHelper.Translate(StringResources.Lookup(28558)).ToUpper() + StringResources.Lookup(28477) + Dialogs.Format(risorsa.CreatedAt);
         }
 
         // The kind line is filled only for this status. For other statuses it is cleared, so a
         // recycled row does not keep old text.
         if (risorsa.MovCode == StringResources.Lookup(28580))
         {
-            view.FindViewById<TextView>(2131296587).Text = ViewHelper.Translate(StringResources.Lookup(27132)) + StringResources.Lookup(28477) + risorsa.Kind;
+            view.FindViewById<TextView>(Resource.Id.kindText).Text = ViewHelper.Translate(StringResources.Lookup(27132)) + StringResources.Lookup(28477) + risorsa.Kind;
         }
         else
         {
-            view.FindViewById<TextView>(2131296587).Text = "";
+            view.FindViewById<TextView>(Resource.Id.kindText).Text = "";
         }
 
-        view.FindViewById<TextView>(2131296686).Text = risorsa.Origin;
+        view.FindViewById<TextView>(Resource.Id.messageText).Text = risorsa.Origin;
 
         // Open entries use translated text in red. Closed entries show the close time in a colour
         // read from the resources.
         if (risorsa.IsKeyRow)
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(27357)) + StringResources.Lookup(28477) + Dialogs.Format(risorsa.DateTo);
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.ParseColor(StringResources.Lookup(27371)));
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = ViewHelper.Translate(StringResources.Lookup(27357)) + StringResources.Lookup(28477) + Dialogs.Format(risorsa.DateTo);
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.ParseColor(StringResources.Lookup(27371)));
         }
         else
         {
-            view.FindViewById<TextView>(2131296680).Text = ViewHelper.Translate(StringResources.Lookup(27379));
-            view.FindViewById<TextView>(2131296680).SetTextColor(Color.Red);
+            view.FindViewById<TextView>(Resource.Id.closedText).Text = ViewHelper.Translate(StringResources.Lookup(27379));
+            view.FindViewById<TextView>(Resource.Id.closedText).SetTextColor(Color.Red);
         }
 
         // Visibility depends only on Kind, not on Status. With a non-empty Kind and another
         // status, the line is visible but holds an empty string.
         if (TextParser.IsNotEmpty(risorsa.Kind))
         {
-            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Visible;
+            view.FindViewById<TextView>(Resource.Id.kindText).Visibility = ViewStates.Visible;
         }
         else
         {
-            view.FindViewById<TextView>(2131296587).Visibility = ViewStates.Gone;
+            view.FindViewById<TextView>(Resource.Id.kindText).Visibility = ViewStates.Gone;
         }
 
         return view;
@@ -567,21 +567,21 @@ class SelectionRowAdapter : BaseAdapter<LoginRequest>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131493011, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_selection_row, null);
         }
 
-        view.FindViewById<TextView>(2131296549).Text = risorsa.UserName;
-        view.FindViewById<TextView>(2131296560).Text = risorsa.Password;
+        view.FindViewById<TextView>(Resource.Id.label1).Text = risorsa.UserName;
+        view.FindViewById<TextView>(Resource.Id.secondLineText).Text = risorsa.Password;
 
         if (risorsa.RememberMe)
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230814);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(25613)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.checkedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(25613)));
         }
         else
         {
-            view.FindViewById<ImageView>(2131296263).SetImageResource(2131230974);
-            view.FindViewById<RelativeLayout>(2131296289).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(25647)));
+            view.FindViewById<ImageView>(Resource.Id.rowIcon).SetImageResource(Resource.Drawable.uncheckedIcon);
+            view.FindViewById<RelativeLayout>(Resource.Id.rowLayout).SetBackgroundColor(Color.ParseColor(StringResources.Lookup(25647)));
         }
 
         return view;
@@ -630,12 +630,12 @@ class RemovableItemAdapter : BaseAdapter<PhotoEntry>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492990, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_removable_item, null);
         }
 
-        Button btnElimina = view.FindViewById<Button>(2131296382);
+        Button btnElimina = view.FindViewById<Button>(Resource.Id.btnElimina);
 
-        ImageView immagine = view.FindViewById<ImageView>(2131296274);
+        ImageView immagine = view.FindViewById<ImageView>(Resource.Id.immagine);
         immagine.SetImageBitmap(risorsa.Photo);
         // Child views in a list row are made non-focusable. A focusable child would take focus
         // away from the row and stop row clicks.
@@ -711,23 +711,23 @@ class TotalRowAdapter : BaseAdapter<OrderHeader>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492987, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_total_row, null);
         }
 
-        view.FindViewById<TextView>(2131296693).Text = risorsa.Customer;
-        view.FindViewById<TextView>(2131296595).Text = risorsa.Address;
+        view.FindViewById<TextView>(Resource.Id.customerText).Text = risorsa.Customer;
+        view.FindViewById<TextView>(Resource.Id.addressText2).Text = risorsa.Address;
 
         // An OrderCode of 0 means no order number. It shows a fixed text instead of a prefix and
         // the number.
         if (TextParser.ToInt(risorsa.OrderCode) == 0)
         {
-            view.FindViewById<TextView>(2131296565).Text = StringResources.Lookup(28306);
+            view.FindViewById<TextView>(Resource.Id.orderCodeText).Text = StringResources.Lookup(28306);
         }
         else
         {
             // The text is the prefix resource followed by the number. For example, 1523 is shown
             // as the prefix then "1523".
-            view.FindViewById<TextView>(2131296565).Text = StringResources.Lookup(28320) + risorsa.OrderCode.ToString();
+            view.FindViewById<TextView>(Resource.Id.orderCodeText).Text = StringResources.Lookup(28320) + risorsa.OrderCode.ToString();
         }
 
         return view;
@@ -767,13 +767,13 @@ class QuantityRowAdapter : BaseAdapter<ProductRecord>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492995, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_quantity_row, null);
         }
 
-        view.FindViewById<TextView>(2131296584).Text = risorsa.Brand;
-        view.FindViewById<TextView>(2131296704).Text = risorsa.Color;
+        view.FindViewById<TextView>(Resource.Id.label13).Text = risorsa.Brand;
+        view.FindViewById<TextView>(Resource.Id.label14).Text = risorsa.Color;
         // The quantity is formatted with a pattern stored in the string resources.
-        view.FindViewById<TextView>(2131296657).Text = ViewHelper.FormatNumber(risorsa.AmountMeasured, StringResources.Lookup(28325));
+        view.FindViewById<TextView>(Resource.Id.quantityText).Text = ViewHelper.FormatNumber(risorsa.AmountMeasured, StringResources.Lookup(28325));
 
         return view;
     }
@@ -812,21 +812,21 @@ class DateRowAdapter : BaseAdapter<DeliveryNote>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492992, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_date_row, null);
         }
 
-        view.FindViewById<TextView>(2131296688).Text = risorsa.Carrier;
-        view.FindViewById<TextView>(2131296594).Text = risorsa.TrackingCode;
+        view.FindViewById<TextView>(Resource.Id.carrierText).Text = risorsa.Carrier;
+        view.FindViewById<TextView>(Resource.Id.dateLabel).Text = risorsa.TrackingCode;
 
         // A date that is not set is replaced by a fixed text, so the placeholder date value is
         // never displayed.
         if (risorsa.DispatchDate.IsValorizzata())
         {
-            view.FindViewById<TextView>(2131296556).Text = risorsa.DispatchDate.ToShortDateString();
+            view.FindViewById<TextView>(Resource.Id.codeLabel).Text = risorsa.DispatchDate.ToShortDateString();
         }
         else
         {
-            view.FindViewById<TextView>(2131296556).Text = StringResources.Lookup(28339);
+            view.FindViewById<TextView>(Resource.Id.codeLabel).Text = StringResources.Lookup(28339);
         }
 
         return view;
@@ -869,11 +869,11 @@ class SubtitleAdapter : BaseAdapter<LabelPair>
 
         if (view == null)
         {
-            view = _activity.LayoutInflater.Inflate(2131492948, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_subtitle, null);
         }
 
-        view.FindViewById<TextView>(2131296858).Text = risorsa.First;
-        view.FindViewById<TextView>(2131296863).Text = risorsa.Second;
+        view.FindViewById<TextView>(Resource.Id.firstText).Text = risorsa.First;
+        view.FindViewById<TextView>(Resource.Id.secondText).Text = risorsa.Second;
 
         return view;
     }
