@@ -42,11 +42,11 @@ class CatalogFragment : Fragment
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
         view = inflater.Inflate(Resource.Layout.fragment_catalog, container, false);
-        Button exitButton = (Button)view.FindViewById(Resource.Id.exitButton);
-        Button confirmButton = (Button)view.FindViewById(Resource.Id.confirmButton);
-        ImageButton previousButton = (ImageButton)view.FindViewById(Resource.Id.btnPrevious);
-        ImageButton nextButton = (ImageButton)view.FindViewById(Resource.Id.btnNext);
-        ListView listView = (ListView)view.FindViewById(Resource.Id.catalogListView);
+        Button exitButton = view.FindViewById<Button>(Resource.Id.exitButton);
+        Button confirmButton = view.FindViewById<Button>(Resource.Id.confirmButton);
+        ImageButton previousButton = view.FindViewById<ImageButton>(Resource.Id.btnPrevious);
+        ImageButton nextButton = view.FindViewById<ImageButton>(Resource.Id.btnNext);
+        ListView listView = view.FindViewById<ListView>(Resource.Id.catalogListView);
 
         exitButton.Click += exitButton_Click;
         confirmButton.Click += confirmButton_Click;
@@ -59,7 +59,7 @@ class CatalogFragment : Fragment
         // With a single visit the stepping controls have nothing to do, so their container is
         // hidden.
         if (AppState2.GetFirstRecord().Items.Count == 1)
-            ((LinearLayout)view.FindViewById(Resource.Id.navigationLayout)).Visibility = ViewStates.Gone;
+            view.FindViewById<LinearLayout>(Resource.Id.navigationLayout).Visibility = ViewStates.Gone;
 
         ShowItem();
 
