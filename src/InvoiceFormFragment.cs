@@ -65,9 +65,9 @@ class InvoiceFormFragment : Fragment
 		}
 		// The date fields start at today. Day, month and year sit in separate fields and are
 		// re-read and validated on every use.
-		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (DateTime.Today.Day).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (DateTime.Today.Month).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (DateTime.Today.Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = DateTime.Today.Day.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = DateTime.Today.Month.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = DateTime.Today.Year.ToString();
 		// One scanner is created per view and reused for every scan press.
 		this.scanner = new ZXing.Mobile.MobileBarcodeScanner();
 		// List mode hides the image button and its labels. UpdateImageCount skips the count label
@@ -144,9 +144,9 @@ class InvoiceFormFragment : Fragment
 		// All three fields come from the same shifted date, so month and year roll over. For
 		// example, 1/3/2024 becomes 29/2/2024, and 1/1/2000 becomes 31/12/1999, which IsDateValid
 		// then rejects on the next press.
-		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (dateTime.AddDays(-1.0).Day).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (dateTime.AddDays(-1.0).Month).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (dateTime.AddDays(-1.0).Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = dateTime.AddDays(-1.0).Day.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = dateTime.AddDays(-1.0).Month.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = dateTime.AddDays(-1.0).Year.ToString();
 	}
 
 	private void OnNextDayClick(object sender, EventArgs e)
@@ -158,9 +158,9 @@ class InvoiceFormFragment : Fragment
 		DateTime dateTime = new DateTime(TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.yearField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.monthField).Text), TextParser.ToInt(this.view.FindViewById<EditText>(Resource.Id.dayField).Text));
 		// Same rollover as the previous-day case: 31/12/2024 becomes 1/1/2025. Moving past 2100
 		// leaves a date that later validation refuses.
-		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = (dateTime.AddDays(1.0).Day).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = (dateTime.AddDays(1.0).Month).ToString();
-		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = (dateTime.AddDays(1.0).Year).ToString();
+		this.view.FindViewById<EditText>(Resource.Id.dayField).Text = dateTime.AddDays(1.0).Day.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.monthField).Text = dateTime.AddDays(1.0).Month.ToString();
+		this.view.FindViewById<EditText>(Resource.Id.yearField).Text = dateTime.AddDays(1.0).Year.ToString();
 	}
 
 	private void OnConfirmClick(object sender, EventArgs e)
@@ -175,7 +175,7 @@ class InvoiceFormFragment : Fragment
 			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17268)));
 			return;
 		}
-		if ((!TextParser.HasText(text)))
+		if (!TextParser.HasText(text))
 		{
 			Dialogs.ShowMessage(this.activity, ViewHelper.Translate(StringResources.Lookup(17302)));
 			return;
@@ -222,11 +222,11 @@ class InvoiceFormFragment : Fragment
 			// of the first part are skipped before comparing it, and the last part becomes the
 			// number.
 			string[] array = result.Text.Split('#');
-			if ((array.Length == 2) && (array[0].Length > 2) && (TextParser.ToShort(array[0].Substring(2)) == AppState.cr))
+			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.cr)
 			{
 				num = TextParser.ToInt(array[1]);
 			}
-			if ((array.Length == 3) && (array[0].Length > 2) && (TextParser.ToInt(array[0].Substring(2)) == AppState.cq) && (TextParser.ToShort(array[1]) == AppState.cr))
+			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.cq && TextParser.ToShort(array[1]) == AppState.cr)
 			{
 				num = TextParser.ToInt(array[2]);
 			}
