@@ -93,7 +93,7 @@ internal class AttachmentPicker
 			}
 		}
 		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53678)) : Dialogs.GetRecordCode(AppState.WizardRecordId));
+		text = AppState.du == 0 ? ViewHelper.Translate(StringResources.Lookup(53678)) : Dialogs.GetRecordCode(AppState.WizardRecordId);
 		switch (currentStep.Kind)
 		{
 		case PickerKind.Camera:

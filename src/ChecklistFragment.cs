@@ -419,7 +419,7 @@ internal class ChecklistFragment : Android.App.Fragment
         Button notesButton = rootView.FindViewById<Button>(Resource.Id.notesButton);
         // The notes button uses the same two backgrounds as the images button, chosen by
         // TextParser.HasText(notes).
-        if ((TextParser.HasText(notes) == false))
+        if (TextParser.HasText(notes) == false)
         {
             notesButton.SetBackgroundResource(2131230917);
         }
@@ -586,7 +586,7 @@ internal class ChecklistFragment : Android.App.Fragment
                 {
                     if (record.FullName == name)
                     {
-                        if ((TextParser.HasText(record.Email) == false))
+                        if (TextParser.HasText(record.Email) == false)
                         {
                             result.Add(new FeatureFlags.ContactRecord
                             {

@@ -282,7 +282,7 @@ class ImagePickerFragment : Fragment
         {
             // Polls the folder every 2000 ms on a thread-pool thread, not the UI thread. Ticks run one
             // at a time, so a tick that outlasts the interval does not share the snapshot with the next.
-            this.timerGalleria.Elapsed += new ElapsedEventHandler((source, args) => { lock (this.fileGalleria) { this.refreshGalleryFoto(source, args); } });
+            this.timerGalleria.Elapsed += (source, args) => { lock (this.fileGalleria) { this.refreshGalleryFoto(source, args); } };
             this.timerGalleria.Interval = 2000D;
             this.timerGalleria.Enabled = true;
         }

@@ -380,7 +380,7 @@ class PhotoGalleryFragment : Android.App.Fragment
         {
             // Ticks run one at a time, so a tick that outlasts the interval does not share the
             // snapshot with the next.
-            watchTimer.Elapsed += new System.Timers.ElapsedEventHandler((source, args) => { lock (knownFiles) { OnWatchTimerElapsed(source, args); } });
+            watchTimer.Elapsed += (source, args) => { lock (knownFiles) { OnWatchTimerElapsed(source, args); } };
             watchTimer.Interval = 2000; //2000ms = 2s
             watchTimer.Enabled = true;
         }
@@ -436,7 +436,7 @@ class PhotoGalleryFragment : Android.App.Fragment
 
                         // The Elapsed handler runs on a thread-pool thread, so the photo is added
                         // and the list rebuilt through RunOnUiThread, where RefreshPhotos reads it.
-                        mainActivity.RunOnUiThread(new Action(() => { photos.Add(photo); OnPhotosChanged(); }));
+                        mainActivity.RunOnUiThread(() => { photos.Add(photo); OnPhotosChanged(); });
                         knownFiles.Add(s);
                     }
                     catch
