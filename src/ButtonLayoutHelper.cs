@@ -62,7 +62,7 @@ using Java.Interop;
 
             // Columns that fit side by side at 120 dp each, capped at six; at density 3, 1080 /
             // 360 gives 3.
-            int numCols = (int)(max / width);
+            int numCols = max / width;
 
             if (numCols > 6)
                 numCols = 6;
@@ -80,7 +80,7 @@ using Java.Interop;
 
             // Ceiling division: 7 buttons over 3 columns gives 2, then 3 rows. numCols is zero
             // when max is under 120 dp, and this division then throws.
-            int numRows = (int)(buttons.Count / numCols);
+            int numRows = buttons.Count / numCols;
             if ((numRows * numCols) < buttons.Count) {
                 numRows++;
             }
@@ -247,7 +247,7 @@ using Java.Interop;
 
             // This layout always uses three columns, whatever the screen size.
             int numCols = 3;
-            int numRows = (int)(buttons.Count / numCols);
+            int numRows = buttons.Count / numCols;
             if ((numRows * numCols) < buttons.Count)
                 numRows++;
 
