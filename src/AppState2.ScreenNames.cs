@@ -68,9 +68,7 @@ internal partial class AppState2
 
     public partial struct Item
     {
-        public string h { get { return Title; } }
         public string DocumentType { get { return TypeCode; } }
-        public string b { get { return TypeCode; } }
         public string DocumentNumber { get { return Code; } }
         public string DocumentCode { get { return Key; } }
         public string ExtraInfo { get { return Extra; } }
@@ -91,12 +89,12 @@ internal partial class AppState2
         public string AltPackUnit { get { return Label2; } }
         public decimal AltPackQuantity { get { return Amount2; } }
         // The amount page of a visit: serial, allowed range and its three flags.
-        public string az { get { return Field3; } }
-        public decimal ba { get { return Coordinate1; } }
-        public decimal bb { get { return Coordinate2; } }
-        public string aw { get { return Field4; } }
-        public string ax { get { return Field5; } }
-        public string ay { get { return Field6; } }
+        public string SerialNumber { get { return Field3; } }
+        public decimal MinimumHours { get { return Coordinate1; } }
+        public decimal MaximumHours { get { return Coordinate2; } }
+        public string FlowRequired { get { return Field4; } }
+        public string ActualFlowVisible { get { return Field5; } }
+        public string TurnDataRequired { get { return Field6; } }
         // The profile step of WizardFlow.
         public string RawValue { get { return Field7; } }
         public string Option1Code { get { return Field8; } }
@@ -117,14 +115,8 @@ internal partial class AppState2
     {
         public string Place { get { return AddressLine1; } }
         public string Notes { get { return Comment; } }
-        public string i { get { return Reference; } }
-        public decimal j { get { return Coordinate1; } }
-        public decimal k { get { return Coordinate2; } }
         public decimal Amount { get { return Coordinate1; } }
         public decimal Total { get { return Coordinate2; } }
-        public string f { get { return AddressLine2; } }
-        public string g { get { return AddressLine3; } }
-        public string h { get { return AddressLine4; } }
         public string FirstFlag { get { return AddressLine2; } }
         public string SecondFlag { get { return AddressLine3; } }
         public string ThirdFlag { get { return AddressLine4; } }

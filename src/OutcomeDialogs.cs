@@ -42,7 +42,7 @@ abstract class OutcomeDialog : WizardPage
             AppState2.Detail detail = this.Detail(this.items[0]);
             this.Show<EditText>(Resource.Id.pageField1);
             this.Show<SignaturePadView>(Resource.Id.signaturePad);
-            this.Show<TextView>(Resource.Id.pageInfo).Text = detail.j + " - " + detail.k;
+            this.Show<TextView>(Resource.Id.pageInfo).Text = detail.Amount + " - " + detail.Total;
         }
     }
 
@@ -54,7 +54,7 @@ abstract class OutcomeDialog : WizardPage
         this.note = this.Text(Resource.Id.pageField3);
         this.signature = pad.IsBlank ? null : pad.GetImage(Color.Black, Color.White, false, true);
         AppState2.Detail detail = this.Detail(this.items[0]);
-        if (this.withAmount && !AmountFragment.InRange(this.amount, detail.j, detail.k))
+        if (this.withAmount && !AmountFragment.InRange(this.amount, detail.Amount, detail.Total))
         {
             return this.Refuse("valore_fuori_intervallo");
         }

@@ -166,7 +166,7 @@ class WizardController
                 if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.Dark)                                    //Se si tratta di una rilevazione
                 {
                     if (AppState2.FindDetail(eledacont.IdOperazione, eledacont.IdDettaglio, eledacont.DocumentoTipo,
-                        eledacont.DocumentoNumero, eledacont.DocumentoData).j != 0)
+                        eledacont.DocumentoNumero, eledacont.DocumentoData).Amount != 0)
                     {
                         // This test is the inverse of the one in the visit branch, and both give
                         // the same result: Grid gives false, anything else gives true.
@@ -181,7 +181,7 @@ class WizardController
                 }
                 if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.c)                                    //Se si tratta di una visita
                 {
-                    if (AppState2.FindItem(eledacont.IdOperazione, eledacont.IdDettaglio).ba != 0)
+                    if (AppState2.FindItem(eledacont.IdOperazione, eledacont.IdDettaglio).MinimumHours != 0)
                     {
                         if (FeatureFlags.EndMode == FeatureFlags.ViewMode.Grid)                       //Se geolocalizzazione obbligatoria
                             AddStep(StepTarget.Amount, false);
@@ -255,7 +255,7 @@ class WizardController
                 if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.Dark)                                    //Se si tratta di una rilevazione
                 {
                     if (AppState2.FindDetail(eledacont.IdOperazione, eledacont.IdDettaglio, eledacont.DocumentoTipo,
-                        eledacont.DocumentoNumero, eledacont.DocumentoData).j != 0)
+                        eledacont.DocumentoNumero, eledacont.DocumentoData).Amount != 0)
                     {
                         if (FeatureFlags.EndMode != FeatureFlags.ViewMode.Grid)           //Se geolocalizzazione nel dettaglio diverso da OBBLIGATORIA
                             AddStep(StepTarget.Amount, true);
@@ -268,7 +268,7 @@ class WizardController
                 }
                 if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.c)                                    //Se si tratta di una visita
                 {
-                    if (AppState2.FindItem(eledacont.IdOperazione, eledacont.IdDettaglio).ba != 0)
+                    if (AppState2.FindItem(eledacont.IdOperazione, eledacont.IdDettaglio).MinimumHours != 0)
                     {
                         if (FeatureFlags.EndMode == FeatureFlags.ViewMode.Grid)                       //Se geolocalizzazione obbligatoria
                             AddStep(StepTarget.Amount, false);
@@ -383,22 +383,22 @@ class WizardController
         if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.Dark)
         {
             var eleinfo = AppState2.FindDetail(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio, itemsToComplete[0].DocumentoTipo, itemsToComplete[0].DocumentoNumero, itemsToComplete[0].DocumentoData);
-            NumeroSerie = eleinfo.i;
-            TotaleOreMinimo = eleinfo.j;
-            TotaleOreMassimo = eleinfo.k;
-            PortataRichiesta = TextParser.ParseFlag(eleinfo.f);
-            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo.g);
-            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo.h);
+            NumeroSerie = eleinfo.Reference;
+            TotaleOreMinimo = eleinfo.Amount;
+            TotaleOreMassimo = eleinfo.Total;
+            PortataRichiesta = TextParser.ParseFlag(eleinfo.FirstFlag);
+            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo.SecondFlag);
+            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo.ThirdFlag);
         }
         if (FeatureFlags.CurrentTheme == FeatureFlags.ThemeKind.c)
         {
             var eleinfo2 = AppState2.FindItem(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio);
-            NumeroSerie = eleinfo2.az;
-            TotaleOreMinimo = eleinfo2.ba;
-            TotaleOreMassimo = eleinfo2.bb;
-            PortataRichiesta = TextParser.ParseFlag(eleinfo2.aw);
-            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo2.ax);
-            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo2.ay);
+            NumeroSerie = eleinfo2.SerialNumber;
+            TotaleOreMinimo = eleinfo2.MinimumHours;
+            TotaleOreMassimo = eleinfo2.MaximumHours;
+            PortataRichiesta = TextParser.ParseFlag(eleinfo2.FlowRequired);
+            ActualPortataViewVisible = TextParser.ParseFlag(eleinfo2.ActualFlowVisible);
+            NecessarioInserireDatiViraggio = TextParser.ParseFlag(eleinfo2.TurnDataRequired);
         }
 
         //Ricavo il numero della pagina corrente
@@ -420,7 +420,7 @@ class WizardController
         // completed at once. The single-item branch reads itemsToComplete[0], which is safe only
         // because Count is 1 there.
         if (itemsToComplete.Count == 1)                     //Se si sta cercando di esitare un medoto singolo
-            SAPMsgLbl = ViewHelper.Translate(StringResources.Lookup(44541)) + StringResources.Lookup(44609) + AppState2.FindItem(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio).h;
+            SAPMsgLbl = ViewHelper.Translate(StringResources.Lookup(44541)) + StringResources.Lookup(44609) + AppState2.FindItem(itemsToComplete[0].IdOperazione, itemsToComplete[0].IdDettaglio).Title;
         else
             SAPMsgLbl = ViewHelper.Translate(StringResources.Lookup(44862)) + StringResources.Lookup(44877) + itemsToComplete.Count.ToString() + StringResources.Lookup(44609) + ViewHelper.Translate(StringResources.Lookup(44930));
 

@@ -135,7 +135,7 @@ namespace SelneRex
 			steps.Clear();
 			AddStep(ItemKind.Title, selected: false);
 			AppState2.Item item = AppState2.FindItem(recordId, itemId);
-			if (item.b == StringResources.Lookup(43713))
+			if (item.TypeCode == StringResources.Lookup(43713))
 			{
 				AddStep(ItemKind.Description, selected: true);
 				AddStep(ItemKind.Gallery, selected: true);
@@ -144,7 +144,7 @@ namespace SelneRex
 				AddStep(ItemKind.Extras, selected: false);
 				AddStep(ItemKind.Footnotes, selected: false);
 			}
-			if (item.b == StringResources.Lookup(43719))
+			if (item.TypeCode == StringResources.Lookup(43719))
 			{
 				AddStep(ItemKind.Lines, selected: false);
 				AddStep(ItemKind.Pins, selected: false);
@@ -187,7 +187,7 @@ namespace SelneRex
 					break;
 				}
 			}
-			string message = ViewHelper.Translate(StringResources.Lookup(43757)) + StringResources.Lookup(43788) + item.h;
+			string message = ViewHelper.Translate(StringResources.Lookup(43757)) + StringResources.Lookup(43788) + item.Title;
 			switch (currentStep.Kind)
 			{
 			case ItemKind.Title:
@@ -224,7 +224,7 @@ namespace SelneRex
 					break;
 				}
 			}
-			string message = ViewHelper.Translate(StringResources.Lookup(42869)) + StringResources.Lookup(42951) + item.h;
+			string message = ViewHelper.Translate(StringResources.Lookup(42869)) + StringResources.Lookup(42951) + item.Title;
 			switch (currentStep.Kind)
 			{
 			case ItemKind.Title:
