@@ -40,10 +40,7 @@ class ItemLoader
                 voce.NMcs_TaskId = rispXml.GetInt32(StringResources.Lookup(2009));
                 // The date and time are formatted as a short date, a separator, then a short time.
                 DateTime dataOra = rispXml.GetDateTime(StringResources.Lookup(2002));
-                string data = dataOra.ToShortDateString();
-                string separatore = StringResources.Lookup(2011);
-                dataOra = rispXml.GetDateTime(StringResources.Lookup(2002));
-                voce.Code = data + separatore + dataOra.ToShortTimeString();
+                voce.Code = dataOra.ToShortDateString() + StringResources.Lookup(2011) + dataOra.ToShortTimeString();
                 voce.IsClosed = rispXml.IsTrue(StringResources.Lookup(2024));
                 voce.CloseTime = rispXml.GetDateTime(StringResources.Lookup(1987));
                 voce.Note = testo;
