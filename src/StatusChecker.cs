@@ -32,11 +32,11 @@ class StatusChecker
 		// ciclo SE ci sono righe nella tabella dell'xml
 		while (xml.ReadNextBlock()) {
 
-			string res2 = xml.GetString2(StringResources.Lookup(65213));
+			string value = xml.GetString2(StringResources.Lookup(65213));
 			// When the value is missing, the state is pending and not active. Otherwise it is
 			// parsed by TextParser.ParseFlag.
-			if (TextParser.HasText(res2)) {
-				isActive = TextParser.ParseFlag(res2);
+			if (TextParser.HasText(value)) {
+				isActive = TextParser.ParseFlag(value);
 				isPending = false;
 			} else {
 				isActive = false;
