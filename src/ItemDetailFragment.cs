@@ -198,10 +198,8 @@ internal class ItemDetailFragment : Fragment
             }
         }
 
-        foreach (AppState2.Line r2 in dettaglioMiele.Lines)
+        foreach (AppState2.Line lotto in dettaglioMiele.Lines)
         {
-            AppState2.Line lotto = r2;
-
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15764)), lotto.Code, false);
             // Count and Units are shown as integers, so any fractional part is dropped.
             dettaglioTable.AddRow(ViewHelper.Translate(StringResources.Lookup(15869)), (int)lotto.Number1, false);

@@ -82,8 +82,7 @@ internal class ItemPicker
 				break;
 			}
 		}
-		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53998)) : Dialogs.GetRecordCode(AppState.WizardRecordId));
+		string text = (AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(53998)) : Dialogs.GetRecordCode(AppState.WizardRecordId);
 		switch (currentStep.Kind)
 		{
 		case ItemKind.Summary:

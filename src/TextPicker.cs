@@ -78,8 +78,7 @@ internal class TextPicker
 				break;
 			}
 		}
-		string text = "";
-		text = ((AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(54163)) : Dialogs.GetRecordCode(AppState.WizardRecordId));
+		string text = (AppState.du == 0) ? ViewHelper.Translate(StringResources.Lookup(54163)) : Dialogs.GetRecordCode(AppState.WizardRecordId);
 		switch (currentStep.Kind)
 		{
 		case TextKind.Range:
