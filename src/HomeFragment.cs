@@ -207,8 +207,8 @@ class HomeFragment : Android.App.Fragment
             return;
         }
         this.Entry(Resource.Id.wizardFlowEntry, StringResources.Lookup(41205), () => new WizardFlow().Initialize(RecordId(), ItemId()));
-        this.Entry(Resource.Id.selectionPanelEntry, StringResources.Lookup(43812), () => new SelneRex.SelectionPanel().ApplyLocation(RecordId(), ItemId()));
-        this.Entry(Resource.Id.selectionPanelDefaultsEntry, StringResources.Lookup(41065), () => new SelneRex.SelectionPanel().ApplyLocationWithDefaults(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelEntry, StringResources.Lookup(43812), () => new SelneRex.SelectionPanel().BeginReview(RecordId(), ItemId()));
+        this.Entry(Resource.Id.selectionPanelDefaultsEntry, StringResources.Lookup(41065), () => new SelneRex.SelectionPanel().BeginApproval(RecordId(), ItemId()));
         this.Entry(Resource.Id.attachmentPickerEntry, StringResources.Lookup(53707), () => new AttachmentPicker().BuildSteps());
         this.Entry(Resource.Id.itemPickerEntry, StringResources.Lookup(54074), () => new ItemPicker().BuildSteps());
         this.Entry(Resource.Id.textPickerEntry, StringResources.Lookup(44098), () => new TextPicker().BuildSteps());

@@ -97,7 +97,7 @@ namespace SelneRex
 		private List<Structs.Immagine> tagImages = new List<Structs.Immagine>();
 
 		[Obsolete]
-		public void ApplyLocation(short recordNumber, short itemNumber)
+		public void BeginReview(short recordNumber, short itemNumber)
 		{
 			recordId = recordNumber;
 			itemId = itemNumber;
@@ -116,7 +116,7 @@ namespace SelneRex
 		}
 
 		[Obsolete]
-		public void ApplyLocationWithDefaults(short recordNumber, short itemNumber)
+		public void BeginApproval(short recordNumber, short itemNumber)
 		{
 			recordId = recordNumber;
 			itemId = itemNumber;
