@@ -27,17 +27,17 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	private string description = "";
 
-	private int mode;
+	private int step;
 
-	private int imageIndex;
+	private int count;
 
 	private MobileBarcodeScanner scanner;
 
-	public CodeEntryFragment(string title, string description, int mode, int imageIndex, int value)
+	public CodeEntryFragment(string title, string description, int step, int count, int value)
 	{
 		this.value = value;
-		this.mode = mode;
-		this.imageIndex = imageIndex;
+		this.step = step;
+		this.count = count;
 		this.description = description;
 		this.title = title + StringResources.Lookup(15537) + ViewHelper.Translate(StringResources.Lookup(15566));
 	}
@@ -65,8 +65,8 @@ internal class CodeEntryFragment : Android.App.Fragment
 		okButton.Click += OnOkClick;
 		nextButton.Click += OnNextClick;
 		editText.Text = value.ToString();
-		// Mode 1 hides Next, so the screen can only finish with OK or Cancel.
-		if (mode == 1)
+		// The first step hides Next, so the screen can only finish with OK or Cancel.
+		if (step == 1)
 		{
 			nextButton.Visibility = ViewStates.Gone;
 		}
@@ -81,7 +81,7 @@ internal class CodeEntryFragment : Android.App.Fragment
 			ZXing.Result result = await scanner.Scan();
 			ApplyScanResult(result);
 		};
-		ButtonLayoutHelper.ShowNthImage(rootView, mode, imageIndex);
+		ButtonLayoutHelper.ShowNthImage(rootView, step, count);
 		SetButtonLabels();
 		return rootView;
 	}

@@ -16,17 +16,17 @@ internal class ItemIdPickerFragment : Fragment
     private MainActivity activity;
     private View rootView;
     private int selectedId;
-    private int layoutMode;
-    private int layoutIndex;
+    private int step;
+    private int count;
     private string title = "";
     private string subtitle = "";
     private ObservableCollection<FieldSpec> items = new ObservableCollection<FieldSpec>();
 
-    public ItemIdPickerFragment(string name, string subtitle, int layoutMode, int layoutIndex, int selectedId)
+    public ItemIdPickerFragment(string name, string subtitle, int step, int count, int selectedId)
     {
         this.selectedId = selectedId;
-        this.layoutMode = layoutMode;
-        this.layoutIndex = layoutIndex;
+        this.step = step;
+        this.count = count;
         this.subtitle = subtitle;
         this.title = name + StringResources.Lookup(29609) + ViewHelper.Translate(StringResources.Lookup(29645));
     }
@@ -74,14 +74,14 @@ internal class ItemIdPickerFragment : Fragment
 
         listView.Adapter = new CategoryRowAdapter(activity, items);
 
-        if (layoutMode == 1)
+        if (step == 1)
         {
             secondaryButton.Visibility = ViewStates.Gone;
         }
 
         rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
         rootView.FindViewById<TextView>(Resource.Id.headerText).Text = subtitle;
-        ButtonLayoutHelper.ShowNthImage(rootView, layoutMode, layoutIndex);
+        ButtonLayoutHelper.ShowNthImage(rootView, step, count);
         SetButtonTexts();
 
         return rootView;

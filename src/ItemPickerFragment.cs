@@ -15,18 +15,18 @@ internal class ItemPickerFragment : Fragment
     public ResultCallback Callback;
     private MainActivity activity;
     private View rootView;
-    private int layoutMode;
-    private int layoutIndex;
+    private int step;
+    private int count;
     private string title = "";
     private string subtitle = "";
     private string selectedCode = "";
     private ObservableCollection<FlagRecord> items = new ObservableCollection<FlagRecord>();
 
-    public ItemPickerFragment(string name, string subtitle, int layoutMode, int layoutIndex, string selectedCode)
+    public ItemPickerFragment(string name, string subtitle, int step, int count, string selectedCode)
     {
         this.selectedCode = selectedCode;
-        this.layoutMode = layoutMode;
-        this.layoutIndex = layoutIndex;
+        this.step = step;
+        this.count = count;
         this.subtitle = subtitle;
         // The title is the given name followed by two looked-up strings; only the second one
         // passes through ViewHelper.Translate.
@@ -91,16 +91,16 @@ internal class ItemPickerFragment : Fragment
 
         listView.Adapter = new ProductRowAdapter(activity, items);
 
-        // In layout mode 1 the alternative action cannot be reached, so only confirm and back
+        // On the first step the alternative action cannot be reached, so only confirm and back
         // remain.
-        if (layoutMode == 1)
+        if (step == 1)
         {
             secondaryButton.Visibility = ViewStates.Gone;
         }
 
         rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
         rootView.FindViewById<TextView>(Resource.Id.headerText).Text = subtitle;
-        ButtonLayoutHelper.ShowNthImage(rootView, layoutMode, layoutIndex);
+        ButtonLayoutHelper.ShowNthImage(rootView, step, count);
         SetButtonTexts();
 
         return rootView;

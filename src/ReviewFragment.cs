@@ -20,10 +20,10 @@ internal class ReviewFragment : Fragment
     private string strTitolo = "";
     private string strDescrizione = "";
     private string strOpzione = "";
-    private string strBroker = "";
+    private string strCodice = "";
     private DateTime currentData = DataOra.Blank;
-    private int visOggi;
-    private int currentSett;
+    private int step;
+    private int count;
     private int currentQuantity;
     private List<Immagine> currentImageList = new List<Immagine>();
 
@@ -37,8 +37,8 @@ internal class ReviewFragment : Fragment
 
     public ReviewFragment(string title,
         string description,
-        int mode,
         int step,
+        int count,
         string option,
         string value,
         DateTime date,
@@ -48,12 +48,12 @@ internal class ReviewFragment : Fragment
         FeatureFlags.ViewMode quantityMode)
     {
         this.strOpzione = option;
-        this.strBroker = value;
+        this.strCodice = value;
         this.currentData = date;
         this.currentQuantity = quantity;
         this.currentImageList = images;
-        this.visOggi = mode;
-        this.currentSett = step;
+        this.step = step;
+        this.count = count;
         this.strDescrizione = description;
         this.strTitolo = title + StringResources.Lookup(11456) + ViewHelper.Translate(StringResources.Lookup(11482));
         this.currentImageMode = imageMode;
@@ -82,7 +82,7 @@ internal class ReviewFragment : Fragment
         this.rootView.FindViewById<Button>(Resource.Id.nextButton).Click += new EventHandler(this.OnAlternateClick);
         this.rootView.FindViewById<Button>(Resource.Id.btnSend).Click += new EventHandler(this.OnConfirmClick);
 
-        if (this.visOggi == 1)
+        if (this.step == 1)
         {
             this.rootView.FindViewById<Button>(Resource.Id.nextButton).Visibility = ViewStates.Gone;
         }
@@ -90,7 +90,7 @@ internal class ReviewFragment : Fragment
 
         this.rootView.FindViewById<TextView>(Resource.Id.headerText).Text = this.strDescrizione;
 
-        ButtonLayoutHelper.ShowNthImage(this.rootView, this.visOggi, this.currentSett);
+        ButtonLayoutHelper.ShowNthImage(this.rootView, this.step, this.count);
         this.FillTable();
         this.ApplyLabels();
 
@@ -153,7 +153,7 @@ internal class ReviewFragment : Fragment
         }
 
 
-        table.AddRow(ViewHelper.Translate(StringResources.Lookup(9348)), this.strBroker, false);
+        table.AddRow(ViewHelper.Translate(StringResources.Lookup(9348)), this.strCodice, false);
         table.AddRow(ViewHelper.Translate(StringResources.Lookup(9363)), this.currentData.ToShortDateString(), false);
 
         // In List mode the quantity row is left out completely; otherwise zero shows a

@@ -27,20 +27,20 @@ internal class TextEntryFragment : Android.App.Fragment
 
 	private string text = "";
 
-	private int mode;
+	private int step;
 
-	private int imageIndex;
+	private int count;
 
 	/// <summary>
 	/// Tags the speech request so OnActivityResult can recognise its own reply.
 	/// </summary>
 	private readonly int SpeechRequestCode = 10;
 
-	public TextEntryFragment(string title, string description, int mode, int imageIndex, string text)
+	public TextEntryFragment(string title, string description, int step, int count, string text)
 	{
 		this.text = text;
-		this.mode = mode;
-		this.imageIndex = imageIndex;
+		this.step = step;
+		this.count = count;
 		this.description = description;
 		this.title = title + StringResources.Lookup(11744) + ViewHelper.Translate(StringResources.Lookup(11748));
 	}
@@ -69,14 +69,14 @@ internal class TextEntryFragment : Android.App.Fragment
 		nextButton.Click += OnNextClick;
 		speakButton.Click += OnSpeakClick;
 		editText.Text = text;
-		// Mode 1 removes Next, leaving only OK and Cancel.
-		if (mode == 1)
+		// The first step removes Next, leaving only OK and Cancel.
+		if (step == 1)
 		{
 			nextButton.Visibility = ViewStates.Gone;
 		}
 		rootView.FindViewById<TextView>(Resource.Id.pageTitleText).Text = title;
 		rootView.FindViewById<TextView>(Resource.Id.headerText).Text = description;
-		ButtonLayoutHelper.ShowNthImage(rootView, mode, imageIndex);
+		ButtonLayoutHelper.ShowNthImage(rootView, step, count);
 		SetButtonLabels();
 		return rootView;
 	}
