@@ -77,7 +77,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 TextBlock item = new TextBlock
                 {
-                    ConfStock = StringResources.Lookup(19531),
+                    Section = StringResources.Lookup(19531),
                     Subtitle = record.FullName,
                     Summary = record.PhoneNumber,
                     IsEnabled = record.IsPrimary,
@@ -93,7 +93,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 TextBlock item = new TextBlock
                 {
-                    ConfStock = StringResources.Lookup(18521),
+                    Section = StringResources.Lookup(18521),
                     Subtitle = record.FullName,
                     Summary = record.PhoneNumber,
                     IsEnabled = record.IsPrimary,
@@ -158,7 +158,7 @@ internal class ChecklistFragment : Android.App.Fragment
             // Mandatory rows are found by matching Title, then finding the record with the same
             // FullName for the code and checking IsPrimary. A row whose name no longer resolves is
             // never treated as mandatory.
-            if (item.ConfStock == StringResources.Lookup(18721))
+            if (item.Section == StringResources.Lookup(18721))
             {
                 foreach (var record in GetRecordsForCode(firstCode))
                 {
@@ -182,7 +182,7 @@ internal class ChecklistFragment : Android.App.Fragment
                 }
             }
 
-            if (item.ConfStock == StringResources.Lookup(19023))
+            if (item.Section == StringResources.Lookup(19023))
             {
                 foreach (var record in GetRecordsForCode(secondCode))
                 {
@@ -218,7 +218,7 @@ internal class ChecklistFragment : Android.App.Fragment
 
                     // Rows with the first title are labelled with one suffix, and every other row
                     // is labelled with the second suffix.
-                    if (item.ConfStock == StringResources.Lookup(18721))
+                    if (item.Section == StringResources.Lookup(18721))
                     {
                         photoItems = photoItems + item.Summary + StringResources.Lookup(18730) + ViewHelper.Translate(StringResources.Lookup(18732)) + StringResources.Lookup(18780);
                     }
@@ -273,7 +273,7 @@ internal class ChecklistFragment : Android.App.Fragment
             {
                 results.Add(new ElementoCheckListValorizzato
                 {
-                    MotriceRimorchio = item.ConfStock,
+                    MotriceRimorchio = item.Section,
                     Codice = item.Subtitle,
                     Stato = item.Footer,
                 });
@@ -365,7 +365,7 @@ internal class ChecklistFragment : Android.App.Fragment
             if (index >= items.Count)
                 break;
 
-            if (items[index].ConfStock == clicked.ConfStock)
+            if (items[index].Section == clicked.Section)
             {
                 if (items[index].Subtitle == clicked.Subtitle)
                 {

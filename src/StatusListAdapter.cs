@@ -44,7 +44,7 @@ class StatusListAdapter : BaseAdapter<TextBlock>
 
         // Kind is compared exactly against one looked-up string. Any other value, including null,
         // gets the second label.
-        if (item.ConfStock == StringResources.Lookup(28392))
+        if (item.Section == StringResources.Lookup(28392))
             view.FindViewById<TextView>(Resource.Id.statusKindText).Text = ViewHelper.Translate(StringResources.Lookup(28415));
         else
             view.FindViewById<TextView>(Resource.Id.statusKindText).Text = ViewHelper.Translate(StringResources.Lookup(28460));

@@ -3,16 +3,16 @@
 /// </summary>
 class TextBlock
 {
-    private string _ConfStock;
+    private string _Section;
     private string _Subtitle;
     private string _Summary;
     private bool _IsEnabled;
     private string _Footer;
 
-    public string ConfStock
+    public string Section
     {
-        get { return _ConfStock; }
-        set { _ConfStock = value; }
+        get { return _Section; }
+        set { _Section = value; }
     }
     public string Subtitle
     {
