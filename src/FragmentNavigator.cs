@@ -46,7 +46,7 @@ internal class FragmentNavigator
             transaction.Hide(homeFragment);
         }
 
-        transaction.Add(2131296485, fragment);
+        transaction.Add(Resource.Id.container, fragment);
         transaction.Commit();
         stack.Add(fragment);
     }
@@ -87,7 +87,7 @@ internal class FragmentNavigator
         FragmentTransaction transaction = fragmentManager.BeginTransaction();
         transaction.Remove(stack[stack.Count - 1]);
         stack.RemoveAt(stack.Count - 1);
-        transaction.Add(2131296485, fragment);
+        transaction.Add(Resource.Id.container, fragment);
         stack.Add(fragment);
         transaction.Commit();
     }
@@ -107,7 +107,7 @@ internal class FragmentNavigator
         stack.RemoveAt(stack.Count - 1);
         transaction.Remove(stack[stack.Count - 1]);
         stack.RemoveAt(stack.Count - 1);
-        transaction.Add(2131296485, fragment);
+        transaction.Add(Resource.Id.container, fragment);
         stack.Add(fragment);
         transaction.Commit();
     }
@@ -127,7 +127,7 @@ internal class FragmentNavigator
         stack.RemoveAt(stack.Count - 1);
         transaction.Remove(stack[stack.Count - 1]);
         stack.RemoveAt(stack.Count - 1);
-        transaction.Add(2131296485, fragment);
+        transaction.Add(Resource.Id.container, fragment);
         stack.Add(fragment);
         transaction.Commit();
     }
@@ -152,6 +152,6 @@ internal class FragmentNavigator
     {
         // Replaces whatever is in the container but leaves the stack list and homeFragment
         // untouched, so later Pop or ClearStack calls act on fragments that were swapped out.
-        fragmentManager.BeginTransaction().Replace(2131296485, new ActivationFragment()).Commit();
+        fragmentManager.BeginTransaction().Replace(Resource.Id.container, new ActivationFragment()).Commit();
     }
 }

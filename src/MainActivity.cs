@@ -23,7 +23,7 @@ public class MainActivity : Activity
         AppState.screenHeight = this.Resources.DisplayMetrics.HeightPixels;
 
         this.SetContentView(Resource.Layout.activity_main);
-        this.FragmentManager.BeginTransaction().Add(2131296485, new ActivationFragment()).Commit();
+        this.FragmentManager.BeginTransaction().Add(Resource.Id.container, new ActivationFragment()).Commit();
         // The permissions that the disclosure checks, for the location updates.
         this.RequestPermissions(new[] { StringResources.Lookup(41440), StringResources.Lookup(41603), StringResources.Lookup(41651) }, 100);
         QueueUploader.Start();

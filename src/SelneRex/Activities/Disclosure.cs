@@ -50,10 +50,10 @@ namespace SelneRex.Activities
                 }
             }
 
-            SetContentView(2131492911);
-            continueButton = FindViewById<Button>(2131296366);
-            headingText = FindViewById<TextView>(2131296698);
-            messageText = FindViewById<TextView>(2131296686);
+            SetContentView(Resource.Layout.disclosure);
+            continueButton = FindViewById<Button>(Resource.Id.continueButton);
+            headingText = FindViewById<TextView>(Resource.Id.headingText);
+            messageText = FindViewById<TextView>(Resource.Id.messageText);
 
             // The language code is upper-cased before comparing, so the looked-up keys must be
             // upper case to match.
