@@ -68,7 +68,7 @@ class RecordListLoader2
         }
 
         string notes = "";
-        // Notes hold up to two labelled parts. The separator at 183 is added only when the first
+        // Notes hold up to two labelled parts. The separator is added only when the first
         // part exists.
         if (TextParser.HasText(reader.GetString2(StringResources.Lookup(59126))))
         {
