@@ -19,23 +19,21 @@ class SelectionFragment : Fragment
     private ObservableCollection<LoginRequest> sc = new ObservableCollection<LoginRequest>();
     private MainActivity act;
     private View frag;
-    private FeatureFlags.ItemKind tb;
-    private int b1V;
-    private int b2V;
+    private FeatureFlags.ItemKind kind;
+    private int count;
+    private int step;
     private bool multiple;
     public delegate void SelectionCallback(bool x, String data);
     public SelectionFragment.SelectionCallback Callback;
 
-    public SelectionFragment(String start_serie, String end_serie, String noteVettori, int v1, int v2, FeatureFlags.ItemKind torb, String no, bool carica_inviati)
+    public SelectionFragment(String start_serie, String end_serie, String noteVettori, int step, int count, FeatureFlags.ItemKind kind, String no, bool carica_inviati)
     {
         noteF = no;
         sigillo = start_serie + " - " + end_serie;
-        // The constructor arguments are swapped on purpose: b1V takes v2 and b2V takes v1, and
-        // ShowNthImage receives them as (b2V, b1V), which is (v1, v2).
-        b1V = v2;
-        b2V = v1;
+        this.count = count;
+        this.step = step;
         noteV = noteVettori;
-        tb = torb;
+        this.kind = kind;
         multiple = carica_inviati;
     }
 
@@ -65,7 +63,7 @@ class SelectionFragment : Fragment
 
         // Clearing first keeps rows from being added a second time when the view is created again.
         this.sc.Clear();
-        foreach (CodiceDescrizione codiceDescrizione in Dialogs.getSigilli(this.tb))
+        foreach (CodiceDescrizione codiceDescrizione in Dialogs.getSigilli(this.kind))
         {
             // The row whose code equals noteF starts out selected; if no code matches, nothing is
             // preselected until the user taps a row.
@@ -124,10 +122,10 @@ class SelectionFragment : Fragment
 
         lv1.Adapter = new SelectionRowAdapter(act, this.sc);
 
-        // A value of 1 hides the cancel button, leaving save as the only way to return a choice.
-        if (this.b2V == 1) button17.Visibility = ViewStates.Gone;
+        // The first step hides the cancel button, leaving save as the only way to return a choice.
+        if (this.step == 1) button17.Visibility = ViewStates.Gone;
 
-        ButtonLayoutHelper.ShowNthImage(this.frag, this.b2V, this.b1V);
+        ButtonLayoutHelper.ShowNthImage(this.frag, this.step, this.count);
 
         return this.frag;
     }
