@@ -1,6 +1,6 @@
-// The two decoding trees of one deflate block: literal/length (a) and distance (l).
+// The two decoding trees of one deflate block: literal/length and distance.
 internal class HuffmanTables
 {
-    public HuffmanTree a;
-    public HuffmanTree l;
+    public HuffmanTree Literals;
+    public HuffmanTree Distances;
 }

@@ -2,16 +2,16 @@
 internal class HuffmanTree
 {
     /// <summary>
-    /// True for a leaf, whose symbol is in l.
+    /// True for a leaf, whose symbol is in Symbol.
     /// </summary>
-    public bool a;
+    public bool IsLeaf;
     /// <summary>
     /// Child for a 1 bit.
     /// </summary>
-    public HuffmanTree b;
+    public HuffmanTree One;
     /// <summary>
     /// Child for a 0 bit.
     /// </summary>
-    public HuffmanTree m;
-    public int l;
+    public HuffmanTree Zero;
+    public int Symbol;
 }

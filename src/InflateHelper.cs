@@ -89,7 +89,7 @@ internal sealed class InflateHelper
             }
             blockStartBits = reader.totalBitsRead;
             // Header bits, least significant first: one final flag, then a three-bit type. Here 2
-            // is stored, 1 reads its tables from the stream, and 4 uses InflateTables.f.
+            // is stored, 1 reads its tables from the stream, and 4 uses InflateTables.Fixed.
             isFinalBlock = reader.ReadBits(1) > 0;
             blockType = reader.ReadBits(3);
             if (blockType == 2)
@@ -104,7 +104,7 @@ internal sealed class InflateHelper
             else if (blockType == 4)
             {
                 storedRemaining = 0;
-                tables = InflateTables.f;
+                tables = InflateTables.Fixed;
                 endOfBlock = false;
             }
             else if (blockType == 1)
@@ -112,7 +112,7 @@ internal sealed class InflateHelper
                 HuffmanEntry[] literals, distances;
                 ReadDynamicTables(reader, out literals, out distances);
                 storedRemaining = 0;
-                tables = InflateTables.a(literals, distances);
+                tables = InflateTables.BuildTables(literals, distances);
                 endOfBlock = false;
             }
             blockEndBits = reader.totalBitsRead;
@@ -144,7 +144,7 @@ internal sealed class InflateHelper
                 }
                 while (count > 0)
                 {
-                    int symbol = ReadSymbol(reader, tables.a);
+                    int symbol = ReadSymbol(reader, tables.Literals);
                     // 256 ends the block, values below 256 are literal bytes, and 257 to 285 are
                     // lengths followed by a distance.
                     endOfBlock = symbol == 256;
@@ -162,7 +162,7 @@ internal sealed class InflateHelper
                     if (symbol <= 285)
                     {
                         int length = DecodeLength(reader, symbol);
-                        int distance = ReadDistance(reader, tables.l);
+                        int distance = ReadDistance(reader, tables.Distances);
                         // A distance may reach back neither past the first byte ever written nor
                         // beyond the window.
                         if (distance <= 0 || distance > window.windowSize || distance > window.totalWritten)
@@ -233,21 +233,21 @@ internal sealed class InflateHelper
         private static int ReadSymbol(BitReader bits, HuffmanTree node)
         {
             // Walks one bit per step; a null node means the bits match no code.
-            while (node != null && !node.a)
+            while (node != null && !node.IsLeaf)
             {
-                node = bits.ReadBits(1) > 0 ? node.b : node.m;
+                node = bits.ReadBits(1) > 0 ? node.One : node.Zero;
             }
             if (node == null)
             {
                 throw new InvalidDataException("Invalid code in compressed data.");
             }
-            return node.l;
+            return node.Symbol;
         }
 
         private static int DecodeLength(BitReader bits, int symbol)
         {
             int baseLength, extraBits;
-            InflateTables.a(symbol, out baseLength, out extraBits);
+            InflateTables.GetLength(symbol, out baseLength, out extraBits);
             if (extraBits > 0)
             {
                 return baseLength + bits.ReadBits(extraBits);
@@ -258,12 +258,12 @@ internal sealed class InflateHelper
         private static int ReadDistance(BitReader bits, HuffmanTree tree)
         {
             int code = ReadSymbol(bits, tree);
-            if (code < 0 || code >= InflateTables.j.Length || code >= InflateTables.k.Length)
+            if (code < 0 || code >= InflateTables.DistanceBases.Length || code >= InflateTables.DistanceExtraBits.Length)
             {
                 throw new InvalidDataException("Invalid distance code in compressed data.");
             }
-            int baseDistance = InflateTables.j[code];
-            int extraBits = InflateTables.k[code];
+            int baseDistance = InflateTables.DistanceBases[code];
+            int extraBits = InflateTables.DistanceExtraBits[code];
             if (extraBits > 0)
             {
                 return baseDistance + bits.ReadBits(extraBits);
@@ -278,7 +278,7 @@ internal sealed class InflateHelper
             int literalCount = bits.ReadBits(5) + 257;
             int distanceCount = bits.ReadBits(5) + 1;
             int codeLengthCount = bits.ReadBits(4) + 4;
-            int[] order = InflateTables.g;
+            int[] order = InflateTables.CodeLengthOrder;
             int[] codeLengthLengths = new int[19];
             for (int i = 0; i < codeLengthCount; i++)
             {
@@ -286,7 +286,7 @@ internal sealed class InflateHelper
                 // 0.
                 codeLengthLengths[order[i]] = bits.ReadBits(3);
             }
-            HuffmanTree codeLengthTree = InflateTables.bgn(InflateTables.a(codeLengthLengths));
+            HuffmanTree codeLengthTree = InflateTables.BuildTree(InflateTables.FromLengths(codeLengthLengths));
             // Literal and distance lengths are decoded as one sequence, so a repeat run may cross
             // from one set into the other.
             int[] lengths = ReadCodeLengths(bits, codeLengthTree, literalCount + distanceCount);
@@ -295,13 +295,13 @@ internal sealed class InflateHelper
             {
                 literals[i].codeLength = lengths[i];
             }
-            InflateTables.a(literals);
+            InflateTables.AssignCodes(literals);
             distances = new HuffmanEntry[distanceCount];
             for (int i = 0; i < distanceCount; i++)
             {
                 distances[i].codeLength = lengths[i + literalCount];
             }
-            InflateTables.a(distances);
+            InflateTables.AssignCodes(distances);
         }
 
         /// <summary>

@@ -6,11 +6,11 @@ internal static class InflateTables
     /// <summary>
     /// Order in which a dynamic block sends the code-length code lengths.
     /// </summary>
-    public static readonly int[] g = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
+    public static readonly int[] CodeLengthOrder = { 16, 17, 18, 0, 8, 7, 9, 6, 10, 5, 11, 4, 12, 3, 13, 2, 14, 1, 15 };
     /// <summary>
     /// Base distance of distance codes 0 to 29.
     /// </summary>
-    public static readonly int[] j =
+    public static readonly int[] DistanceBases =
     {
         1, 2, 3, 4, 5, 7, 9, 13, 17, 25, 33, 49, 65, 97, 129, 193, 257, 385, 513, 769,
         1025, 1537, 2049, 3073, 4097, 6145, 8193, 12289, 16385, 24577
@@ -18,7 +18,7 @@ internal static class InflateTables
     /// <summary>
     /// Extra bits of distance codes 0 to 29.
     /// </summary>
-    public static readonly int[] k = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
+    public static readonly int[] DistanceExtraBits = { 0, 0, 0, 0, 1, 1, 2, 2, 3, 3, 4, 4, 5, 5, 6, 6, 7, 7, 8, 8, 9, 9, 10, 10, 11, 11, 12, 12, 13, 13 };
     /// <summary>
     /// Base length and extra bits of length symbols 257 to 285.
     /// </summary>
@@ -31,9 +31,9 @@ internal static class InflateTables
     /// The fixed codes: literals 0-143 take 8 bits, 144-255 9, 256-279 7, 280-287 8; the 30 distance
     /// codes take 5 bits.
     /// </summary>
-    public static readonly HuffmanEntry[] FixedLiterals = a(FixedLengths(288, 0));
-    public static readonly HuffmanEntry[] FixedDistances = a(FixedLengths(30, 5));
-    public static readonly HuffmanTables f = a(FixedLiterals, FixedDistances);
+    public static readonly HuffmanEntry[] FixedLiterals = FromLengths(FixedLengths(288, 0));
+    public static readonly HuffmanEntry[] FixedDistances = FromLengths(FixedLengths(30, 5));
+    public static readonly HuffmanTables Fixed = BuildTables(FixedLiterals, FixedDistances);
 
     private static int[] FixedLengths(int count, int length)
     {
@@ -45,15 +45,15 @@ internal static class InflateTables
         return lengths;
     }
 
-    public static HuffmanTables a(HuffmanEntry[] lit, HuffmanEntry[] dist)
+    public static HuffmanTables BuildTables(HuffmanEntry[] lit, HuffmanEntry[] dist)
     {
         HuffmanTables tables = new HuffmanTables();
-        tables.a = bgn(lit);
-        tables.l = bgn(dist);
+        tables.Literals = BuildTree(lit);
+        tables.Distances = BuildTree(dist);
         return tables;
     }
 
-    public static void a(int symbol, out int baseLength, out int extraBits)
+    public static void GetLength(int symbol, out int baseLength, out int extraBits)
     {
         if (symbol < 257 || symbol > 285)
         {
@@ -66,14 +66,14 @@ internal static class InflateTables
     /// <summary>
     /// Entries for the given code lengths (index = symbol), with their canonical codes assigned.
     /// </summary>
-    public static HuffmanEntry[] a(int[] lengths)
+    public static HuffmanEntry[] FromLengths(int[] lengths)
     {
         HuffmanEntry[] entries = new HuffmanEntry[lengths.Length];
         for (int i = 0; i < lengths.Length; i++)
         {
             entries[i].codeLength = lengths[i];
         }
-        a(entries);
+        AssignCodes(entries);
         return entries;
     }
 
@@ -81,7 +81,7 @@ internal static class InflateTables
     /// Assigns the canonical code of each entry (index = symbol) from its codeLength; the code goes
     /// into the entry's symbol field. Length 0 means the symbol is unused.
     /// </summary>
-    public static void a(HuffmanEntry[] entries)
+    public static void AssignCodes(HuffmanEntry[] entries)
     {
         int[] counts = new int[16];
         foreach (HuffmanEntry entry in entries)
@@ -110,7 +110,7 @@ internal static class InflateTables
     /// Builds the decoding tree; a code's bits run from its most significant bit down, as deflate
     /// packs them. Codes that collide are rejected; missing codes stay null children.
     /// </summary>
-    public static HuffmanTree bgn(HuffmanEntry[] entries)
+    public static HuffmanTree BuildTree(HuffmanEntry[] entries)
     {
         HuffmanTree root = new HuffmanTree();
         for (int i = 0; i < entries.Length; i++)
@@ -123,32 +123,32 @@ internal static class InflateTables
             HuffmanTree node = root;
             for (int bit = length - 1; bit >= 0; bit--)
             {
-                if (node.a)
+                if (node.IsLeaf)
                 {
                     throw new InvalidDataException("Invalid Huffman code in compressed data.");
                 }
                 bool one = ((entries[i].symbol >> bit) & 1) != 0;
-                HuffmanTree child = one ? node.b : node.m;
+                HuffmanTree child = one ? node.One : node.Zero;
                 if (child == null)
                 {
                     child = new HuffmanTree();
                     if (one)
                     {
-                        node.b = child;
+                        node.One = child;
                     }
                     else
                     {
-                        node.m = child;
+                        node.Zero = child;
                     }
                 }
                 node = child;
             }
-            if (node.a || node.b != null || node.m != null)
+            if (node.IsLeaf || node.One != null || node.Zero != null)
             {
                 throw new InvalidDataException("Invalid Huffman code in compressed data.");
             }
-            node.a = true;
-            node.l = i;
+            node.IsLeaf = true;
+            node.Symbol = i;
         }
         return root;
     }

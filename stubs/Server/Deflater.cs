@@ -28,15 +28,15 @@ namespace SelneRexServer
             for (int symbol = 257; symbol <= 285; symbol++)
             {
                 int baseLength, extraBits;
-                InflateTables.a(symbol, out baseLength, out extraBits);
+                InflateTables.GetLength(symbol, out baseLength, out extraBits);
                 for (int length = baseLength; length < baseLength + (1 << extraBits) && length <= MaxMatch; length++)
                 {
                     lengthSymbols[length] = symbol;
                 }
             }
-            for (int code = 0; code < InflateTables.j.Length; code++)
+            for (int code = 0; code < InflateTables.DistanceBases.Length; code++)
             {
-                for (int distance = InflateTables.j[code]; distance < InflateTables.j[code] + (1 << InflateTables.k[code]) && distance <= WindowSize; distance++)
+                for (int distance = InflateTables.DistanceBases[code]; distance < InflateTables.DistanceBases[code] + (1 << InflateTables.DistanceExtraBits[code]) && distance <= WindowSize; distance++)
                 {
                     distanceCodes[distance] = code;
                 }
@@ -181,19 +181,19 @@ namespace SelneRexServer
             int symbol = lengthSymbols[length];
             int code = distanceCodes[distance];
             return InflateTables.FixedLiterals[symbol].codeLength + InflateTables.LengthExtraBits[symbol - 257]
-                + InflateTables.FixedDistances[code].codeLength + InflateTables.k[code];
+                + InflateTables.FixedDistances[code].codeLength + InflateTables.DistanceExtraBits[code];
         }
 
         private static void WriteMatch(BitWriter writer, int length, int distance)
         {
             int symbol = lengthSymbols[length];
             int baseLength, extraBits;
-            InflateTables.a(symbol, out baseLength, out extraBits);
+            InflateTables.GetLength(symbol, out baseLength, out extraBits);
             WriteCode(writer, InflateTables.FixedLiterals[symbol]);
             writer.Write(length - baseLength, extraBits);
             int code = distanceCodes[distance];
             WriteCode(writer, InflateTables.FixedDistances[code]);
-            writer.Write(distance - InflateTables.j[code], InflateTables.k[code]);
+            writer.Write(distance - InflateTables.DistanceBases[code], InflateTables.DistanceExtraBits[code]);
         }
 
         /// <summary>
