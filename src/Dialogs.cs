@@ -69,7 +69,7 @@ internal static partial class Dialogs
     /// </summary>
     public static void ShowWarning(Activity activity, string text)
     {
-        Android.Widget.Toast.MakeText(activity, text, Android.Widget.ToastLength.Long).Show();
+        Toast.MakeText(activity, text, ToastLength.Long).Show();
     }
 
     public static void ShowConnectionError(Activity activity)
@@ -198,11 +198,11 @@ internal static partial class Dialogs
     /// </summary>
     public static double Distance(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
     {
-        double toRadians = System.Math.PI / 180;
+        double toRadians = Math.PI / 180;
         double dLat = (double)(latitude2 - latitude1) * toRadians;
         double dLon = (double)(longitude2 - longitude1) * toRadians;
-        double h = System.Math.Pow(System.Math.Sin(dLat / 2), 2) + System.Math.Cos((double)latitude1 * toRadians) * System.Math.Cos((double)latitude2 * toRadians) * System.Math.Pow(System.Math.Sin(dLon / 2), 2);
-        return 2 * 6371000 * System.Math.Asin(System.Math.Sqrt(h));
+        double h = Math.Pow(Math.Sin(dLat / 2), 2) + Math.Cos((double)latitude1 * toRadians) * Math.Cos((double)latitude2 * toRadians) * Math.Pow(Math.Sin(dLon / 2), 2);
+        return 2 * 6371000 * Math.Asin(Math.Sqrt(h));
     }
 
     public static double DistanceInMeters(decimal latitude1, decimal longitude1, decimal latitude2, decimal longitude2)
@@ -215,7 +215,7 @@ internal static partial class Dialogs
         root.FindViewById<View>(id).Visibility = visible ? ViewStates.Visible : ViewStates.Gone;
     }
 
-    public static string Format(System.DateTime date) { return date.ToShortDateTimeString(); }
+    public static string Format(DateTime date) { return date.ToShortDateTimeString(); }
 
     /// <summary>
     /// After a failed exchange with the server.
@@ -376,7 +376,7 @@ internal static partial class Dialogs
     /// </summary>
     public static string DescribeFlags(bool first, bool second, bool third)
     {
-        return SelneRex.Classi.Extensions_Bool.ToStringSiNo(first) + SelneRex.Classi.Extensions_Bool.ToStringSiNo(second) + SelneRex.Classi.Extensions_Bool.ToStringSiNo(third);
+        return Extensions_Bool.ToStringSiNo(first) + Extensions_Bool.ToStringSiNo(second) + Extensions_Bool.ToStringSiNo(third);
     }
 
     /// <summary>

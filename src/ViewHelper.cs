@@ -27,7 +27,7 @@ internal static partial class ViewHelper
 
     public static void SetHint(View root, int id, string key)
     {
-        root.FindViewById<Android.Widget.TextView>(id).Hint = Translate(key);
+        root.FindViewById<TextView>(id).Hint = Translate(key);
     }
 
     /// <summary>
