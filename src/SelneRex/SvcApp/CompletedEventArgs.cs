@@ -28,15 +28,3 @@ namespace SelneRex.SvcApp
     public class CallCompletedEventArgs : ServiceCompletedEventArgs { public CallCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
     public class BlockCompletedEventArgs : ServiceCompletedEventArgs { public BlockCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
 }
-
-namespace SelneRex.SvcAppOld
-{
-    using SelneRex.SvcApp;
-
-    public class MobileCompletedEventArgs : ServiceCompletedEventArgs { public MobileCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-    public class AdminCompletedEventArgs : ServiceCompletedEventArgs { public AdminCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-    public class DeployCompletedEventArgs : ServiceCompletedEventArgs { public DeployCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-    public class SyncCompletedEventArgs : ServiceCompletedEventArgs { public SyncCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-    public class MobileCompressedCompletedEventArgs : ServiceCompletedEventArgs { public MobileCompressedCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-    public class SyncCompressedCompletedEventArgs : ServiceCompletedEventArgs { public SyncCompressedCompletedEventArgs(object[] r, Exception e, bool c, object s) : base(r, e, c, s) { } }
-}
