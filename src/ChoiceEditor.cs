@@ -10,7 +10,7 @@ internal class ChoiceEditor {
     /// Resets the steps and shows the first one. Entered values remain from any earlier run on the
     /// same instance.
     /// </summary>
-    public void QueueStates() {
+    public void BuildSteps() {
         this.steps.Clear();
         this.AddStep(ChoiceEditor.ChoiceKind.Picklist, true);
         this.AddStep(ChoiceEditor.ChoiceKind.Checklist, true);

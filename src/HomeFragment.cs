@@ -215,7 +215,7 @@ class HomeFragment : Android.App.Fragment
         this.Entry(Resource.Id.fieldCreateEntry, StringResources.Lookup(54784), () => new FieldEditor().BeginCreate(RecordId(), ItemId()));
         this.Entry(Resource.Id.fieldUpdateEntry, StringResources.Lookup(54200), () => new FieldEditor().BeginUpdate(RecordId(), ItemId()));
         this.Entry(Resource.Id.fieldDeleteEntry, StringResources.Lookup(54126), () => new FieldEditor().BeginDelete(RecordId(), ItemId()));
-        this.Entry(Resource.Id.choiceEditorEntry, StringResources.Lookup(53391), () => new ChoiceEditor().QueueStates());
+        this.Entry(Resource.Id.choiceEditorEntry, StringResources.Lookup(53391), () => new ChoiceEditor().BuildSteps());
         // The stand-alone signature is queued as an image named after the signer.
         this.AddScreenEntry(Resource.Id.signatureEntry, StringResources.Lookup(2034), () => new SignatureFragment("", "", new System.Drawing.PointF[0])
         {
