@@ -6,16 +6,16 @@ using Android.Widget;
 
 class NumberChoiceFragment : Fragment
 {
-	public delegate void ValueSelectedHandler(int zoomStatus);
+	public delegate void ValueSelectedHandler(int status);
 	public ValueSelectedHandler SelectionChanged;
 
 	MainActivity MyActivity;
 	View MyView;
 	int Status;
 
-	public NumberChoiceFragment(int zoomStatus)
+	public NumberChoiceFragment(int status)
 	{
-		this.Status = zoomStatus;
+		this.Status = status;
 	}
 
 	public override void OnCreate(Bundle savedInstanceState)
