@@ -71,7 +71,7 @@ internal class ItemDetailFragment : Fragment
         // 2.
         if (this.currentIndex == 0)
         {
-            this.currentIndex = (AppState2.GetFirstRecord().Items.Count - 1);
+            this.currentIndex = AppState2.GetFirstRecord().Items.Count - 1;
         }
         else
         {
@@ -85,7 +85,7 @@ internal class ItemDetailFragment : Fragment
     {
         // Stepping forward from the last item wraps to the first, e.g. with 3 items index 2
         // becomes 0.
-        if ((this.currentIndex == (AppState2.GetFirstRecord().Items.Count - 1)))
+        if (this.currentIndex == AppState2.GetFirstRecord().Items.Count - 1)
         {
             this.currentIndex = 0;
         }
