@@ -10,9 +10,9 @@ class ActivityReporter
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(1498), StringResources.Lookup(1520));
-        rich.AddString(StringResources.Lookup(1562), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(1578), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(1645), AppState.cp);
+        rich.AddString(StringResources.Lookup(1562), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(1578), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(1645), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(1652), id_riga);
         rich.AddDateTime(StringResources.Lookup(1663), data_ora);
         rich.AddDateTime(StringResources.Lookup(1668), data_ora.ToUniversalTime());

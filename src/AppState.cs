@@ -53,12 +53,10 @@ internal static partial class AppState
     public static IdCode cy, cz, du, cs, cu, cv, cw;
 
     /// <summary>
-    /// The device, user and company as the older requests name them: the first three fields of
-    /// every request envelope.
+    /// The device as the requests name it, as an identity code: the first field of every request
+    /// envelope, before UserId and CompanyId.
     /// </summary>
-    public static IdCode cq { get { return DeviceId; } }
-    public static IdCode cr { get { return UserId; } }
-    public static IdCode cp { get { return CompanyId; } }
+    public static IdCode DeviceIdCode { get { return DeviceId; } }
     public static string UserName = "", SessionUserName = "", Password = "";
     public static UserRole Role;
     public static bool OfflineMode, LoginRequired = true;
@@ -147,10 +145,10 @@ internal static partial class AppState
     }
 
     /// <summary>
-    /// The codes that scanned labels carry, under the names the count screens use for cr and cq.
+    /// The codes that scanned labels carry, under the names the count screens use for UserId and DeviceIdCode.
     /// </summary>
-    public static short CompanyCode { get { return (short)(int)cr; } }
-    public static int SiteCode { get { return cq; } }
+    public static short CompanyCode { get { return (short)(int)UserId; } }
+    public static int SiteCode { get { return DeviceIdCode; } }
 
     // The identity under the names the older requests use.
     public static string deviceCode { get { return DeviceId; } }

@@ -14,9 +14,9 @@ class AttachmentSender
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(5311), StringResources.Lookup(5319));
-        rich.AddString(StringResources.Lookup(231), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(7360), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(7342), AppState.cp);
+        rich.AddString(StringResources.Lookup(231), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(7360), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(7342), AppState.CompanyId);
         rich.AddDateTime(StringResources.Lookup(5275), DateTime.Now);
         rich.AddDateTime(StringResources.Lookup(7351), DateTime.Now.ToUniversalTime());
         rich.AddInt32(StringResources.Lookup(5354), AppState.cy);

@@ -9,9 +9,9 @@ class AuthCheck
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(61730), StringResources.Lookup(61738));
-        builder.AddString(StringResources.Lookup(61811), AppState.cq);
-        builder.AddString(StringResources.Lookup(61819), AppState.cr);
-        builder.AddString(StringResources.Lookup(61827), AppState.cp);
+        builder.AddString(StringResources.Lookup(61811), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(61819), AppState.UserId);
+        builder.AddString(StringResources.Lookup(61827), AppState.CompanyId);
         builder.AddInt32(StringResources.Lookup(61844), code);
 
         byte[] response = new byte[0];

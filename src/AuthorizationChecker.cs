@@ -10,9 +10,9 @@ internal class AuthorizationChecker
 	{
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(60372), StringResources.Lookup(58475));
-		builder.AddString(StringResources.Lookup(58543), AppState.cq);
-		builder.AddString(StringResources.Lookup(58841), AppState.cr);
-		builder.AddString(StringResources.Lookup(58133), AppState.cp);
+		builder.AddString(StringResources.Lookup(58543), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(58841), AppState.UserId);
+		builder.AddString(StringResources.Lookup(58133), AppState.CompanyId);
 		builder.AddInt32(StringResources.Lookup(58155), id);
 		byte[] response = new byte[0];
 		if (!Dialogs.SendRequest(builder.Serialize(), ref response))

@@ -18,8 +18,8 @@ class BitmapReportExporter
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(64749), StringResources.Lookup(64823));
-        builder.AddString(StringResources.Lookup(65014), AppState.cq);
-        builder.AddString(StringResources.Lookup(64987), AppState.cr);
+        builder.AddString(StringResources.Lookup(65014), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(64987), AppState.UserId);
         builder.AddString(StringResources.Lookup(65003), AppState.du);
         builder.AddInt16(StringResources.Lookup(64739), typeCode);
         builder.AddInt16(StringResources.Lookup(64623), subtypeCode);
@@ -27,7 +27,7 @@ class BitmapReportExporter
         builder.AddString(StringResources.Lookup(64936), text2);
         // The caller's date is stored alongside the two creation timestamps taken at export time.
         builder.AddDateTime(StringResources.Lookup(64968), date);
-        builder.AddString(StringResources.Lookup(64703), AppState.cp);
+        builder.AddString(StringResources.Lookup(64703), AppState.CompanyId);
         // The local and UTC stamps are separate DateTime.Now reads and may differ by the time
         // between the calls.
         builder.AddDateTime(StringResources.Lookup(64916), DateTime.Now);

@@ -25,9 +25,9 @@ internal class ChecklistExporter
 		}
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(5577), StringResources.Lookup(5585));
-		builder.AddString(StringResources.Lookup(5569), AppState.cq);
-		builder.AddString(StringResources.Lookup(5698), AppState.cr);
-		builder.AddString(StringResources.Lookup(5478), AppState.cp);
+		builder.AddString(StringResources.Lookup(5569), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(5698), AppState.UserId);
+		builder.AddString(StringResources.Lookup(5478), AppState.CompanyId);
 		builder.AddString(StringResources.Lookup(5633), AppState.du);
 		builder.AddInt16(StringResources.Lookup(5706), reportId);
 		builder.AddDateTime(StringResources.Lookup(5716), System.DateTime.Now);

@@ -109,8 +109,8 @@ internal class CodeEntryFragment : Android.App.Fragment
 
 	/// <summary>
 	/// Fills the field only when the barcode is tied to the current record. With two '#' parts, the
-	/// text after the two-character prefix must match AppState.cr. With three parts, it must match
-	/// AppState.cq and the middle part must match AppState.cr. The value is always taken from the
+	/// text after the two-character prefix must match AppState.UserId. With three parts, it must match
+	/// AppState.DeviceIdCode and the middle part must match AppState.UserId. The value is always taken from the
 	/// last part.
 	/// </summary>
 	private void ApplyScanResult(ZXing.Result result)
@@ -129,11 +129,11 @@ internal class CodeEntryFragment : Android.App.Fragment
 		if (result.Text.StartsWith(StringResources.Lookup(15816)))
 		{
 			string[] array = result.Text.Split('#');
-			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.cr)
+			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.UserId)
 			{
 				num = TextParser.ToInt(array[1]);
 			}
-			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.cq && TextParser.ToShort(array[1]) == AppState.cr)
+			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.DeviceIdCode && TextParser.ToShort(array[1]) == AppState.UserId)
 			{
 				num = TextParser.ToInt(array[2]);
 			}

@@ -8,9 +8,9 @@ internal class ConfigExporter
 	{
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(60104), StringResources.Lookup(60127));
-		builder.AddString(StringResources.Lookup(60158), AppState.cq);
-		builder.AddString(StringResources.Lookup(60289), AppState.cr);
-		builder.AddString(StringResources.Lookup(60305), AppState.cp);
+		builder.AddString(StringResources.Lookup(60158), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(60289), AppState.UserId);
+		builder.AddString(StringResources.Lookup(60305), AppState.CompanyId);
 		builder.AddInt32(StringResources.Lookup(60312), id);
 		byte[] response = new byte[0];
 		// The && chain short-circuits, so nothing is written unless the request succeeded and

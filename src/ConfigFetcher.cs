@@ -9,9 +9,9 @@ class ConfigFetcher
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(5433), StringResources.Lookup(5450));
-        rich.AddString(StringResources.Lookup(4205), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(4213), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(4221), AppState.cp);
+        rich.AddString(StringResources.Lookup(4205), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(4213), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(4221), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(4228), id);
 
         byte[] risp = new byte[0];

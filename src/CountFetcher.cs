@@ -9,9 +9,9 @@ class CountFetcher
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(774), StringResources.Lookup(782));
-        rich.AddString(StringResources.Lookup(864), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(872), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(880), AppState.cp);
+        rich.AddString(StringResources.Lookup(864), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(872), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(880), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(891), AppState.cs);
 
         byte[] risp = new byte[0];

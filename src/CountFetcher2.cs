@@ -9,9 +9,9 @@ class CountFetcher2
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(65301), StringResources.Lookup(64366));
-		wreq.AddString(StringResources.Lookup(62764), AppState.cq);
-		wreq.AddString(StringResources.Lookup(63002), AppState.cr);
-		wreq.AddString(StringResources.Lookup(63327), AppState.cp);
+		wreq.AddString(StringResources.Lookup(62764), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(63002), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(63327), AppState.CompanyId);
 
 		byte[] res = new byte[0];
 		// A call that succeeds but returns nothing still returns true and leaves the previous

@@ -10,9 +10,9 @@ class DetailListLoader
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(64133), StringResources.Lookup(64254));
-        builder.AddString(StringResources.Lookup(64305), AppState.cq);
-        builder.AddString(StringResources.Lookup(62754), AppState.cr);
-        builder.AddString(StringResources.Lookup(63482), AppState.cp);
+        builder.AddString(StringResources.Lookup(64305), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(62754), AppState.UserId);
+        builder.AddString(StringResources.Lookup(63482), AppState.CompanyId);
         builder.AddInt32(StringResources.Lookup(61463), code);
 
         byte[] response = new byte[0];

@@ -17,9 +17,9 @@ class DetailReader
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(56449), StringResources.Lookup(56464));
-		wreq.AddString(StringResources.Lookup(56577), AppState.cq);
-		wreq.AddString(StringResources.Lookup(56737), AppState.cr);
-		wreq.AddString(StringResources.Lookup(56782), AppState.cp);
+		wreq.AddString(StringResources.Lookup(56577), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(56737), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(56782), AppState.CompanyId);
 		wreq.AddInt32(StringResources.Lookup(54681), operationId);
 
 		byte[] res = new byte[0];

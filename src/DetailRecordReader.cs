@@ -33,9 +33,9 @@ class DetailRecordReader
 	{
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(7841), StringResources.Lookup(7849));
-		wreq.AddString(StringResources.Lookup(7908), AppState.cq);
-		wreq.AddString(StringResources.Lookup(7984), AppState.cr);
-		wreq.AddString(StringResources.Lookup(8087), AppState.cp);
+		wreq.AddString(StringResources.Lookup(7908), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(7984), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(8087), AppState.CompanyId);
 		wreq.AddInt32(StringResources.Lookup(8094), operationId);
 
 		byte[] res = new byte[0];

@@ -13,9 +13,9 @@ class DiagnosticsSaver
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(6700), StringResources.Lookup(6708));
-        rich.AddString(StringResources.Lookup(6664), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(6773), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(6407), AppState.cp);
+        rich.AddString(StringResources.Lookup(6664), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(6773), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(6407), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(6831), AppState.cs);
         rich.AddInt32(StringResources.Lookup(6691), AppState.cu);
         rich.AddInt32(StringResources.Lookup(6672), AppState.cv);

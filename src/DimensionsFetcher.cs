@@ -10,9 +10,9 @@ class DimensionsFetcher
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(602), StringResources.Lookup(610));
-        rich.AddString(StringResources.Lookup(652), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(660), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(668), AppState.cp);
+        rich.AddString(StringResources.Lookup(652), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(660), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(668), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(679), AppState.cs);
         rich.AddInt32(StringResources.Lookup(687), AppState.cu);
         rich.AddInt32(StringResources.Lookup(696), AppState.cv);

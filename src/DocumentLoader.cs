@@ -12,9 +12,9 @@ class DocumentLoader
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(410), StringResources.Lookup(7542));
-        rich.AddString(StringResources.Lookup(7756), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(7764), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(7772), AppState.cp);
+        rich.AddString(StringResources.Lookup(7756), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(7764), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(7772), AppState.CompanyId);
 
         byte[] risp = new byte[0];
         if (!Dialogs.SendRequest(rich.Serialize(), ref risp))

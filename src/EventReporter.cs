@@ -9,9 +9,9 @@ class EventReporter
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(1314), StringResources.Lookup(1329));
-        rich.AddString(StringResources.Lookup(1372), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(1380), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(1403), AppState.cp);
+        rich.AddString(StringResources.Lookup(1372), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(1380), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(1403), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(1412), id_riga);
         // The event time is taken now, not passed in, unlike ActivityReporter.
         rich.AddDateTime(StringResources.Lookup(1423), DateTime.Now);

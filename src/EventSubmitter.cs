@@ -15,12 +15,12 @@ internal class EventSubmitter
 	{
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(57988), StringResources.Lookup(57996));
-		builder.AddString(StringResources.Lookup(58646), AppState.cq);
-		builder.AddString(StringResources.Lookup(58080), AppState.cr);
+		builder.AddString(StringResources.Lookup(58646), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(58080), AppState.UserId);
 		builder.AddString(StringResources.Lookup(58140), AppState.du);
 		builder.AddInt16(StringResources.Lookup(58254), code);
 		builder.AddInt16(StringResources.Lookup(58119), subCode);
-		builder.AddString(StringResources.Lookup(64612), AppState.cp);
+		builder.AddString(StringResources.Lookup(64612), AppState.CompanyId);
 		builder.AddDateTime(StringResources.Lookup(58177), System.DateTime.Now);
 		builder.AddDateTime(StringResources.Lookup(57979), System.DateTime.Now.ToUniversalTime());
 		builder.AddDecimal(StringResources.Lookup(58662), AppState.cy);

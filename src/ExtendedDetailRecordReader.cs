@@ -33,9 +33,9 @@ class ExtendedDetailRecordReader
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(60774), StringResources.Lookup(60834));
-		wreq.AddString(StringResources.Lookup(60986), AppState.cq);
-		wreq.AddString(StringResources.Lookup(60994), AppState.cr);
-		wreq.AddString(StringResources.Lookup(61009), AppState.cp);
+		wreq.AddString(StringResources.Lookup(60986), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(60994), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(61009), AppState.CompanyId);
 
 		byte[] res = new byte[0];
 		if (Dialogs.SendRequest(wreq.Serialize(), ref res)) {

@@ -18,9 +18,9 @@ class ExtendedRecordListLoader
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(53871), StringResources.Lookup(53879));
-		wreq.AddString(StringResources.Lookup(53915), AppState.cq);
-		wreq.AddString(StringResources.Lookup(53923), AppState.cr);
-		wreq.AddString(StringResources.Lookup(53931), AppState.cp);
+		wreq.AddString(StringResources.Lookup(53915), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(53923), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(53931), AppState.CompanyId);
 		wreq.AddString(StringResources.Lookup(53938), AppState.cs);
 		wreq.AddString(StringResources.Lookup(53981), AppState.cu);
 		wreq.AddString(StringResources.Lookup(54027), AppState.cv);

@@ -12,9 +12,9 @@ class FileListLoader
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(4312), StringResources.Lookup(4396));
-        rich.AddString(StringResources.Lookup(60877), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(60908), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(60964), AppState.cp);
+        rich.AddString(StringResources.Lookup(60877), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(60908), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(60964), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(61002), id);
 
         byte[] risp = new byte[0];

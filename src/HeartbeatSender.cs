@@ -10,9 +10,9 @@ class HeartbeatSender
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(2842), StringResources.Lookup(2850));
-        rich.AddString(StringResources.Lookup(2878), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(2886), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(2901), AppState.cp);
+        rich.AddString(StringResources.Lookup(2878), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(2886), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(2901), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(2908), AppState.du);
         rich.AddInt16(StringResources.Lookup(2923), tipo_processo);
         // Local and UTC time are both sent, so the receiver gets the device offset as well.

@@ -12,15 +12,15 @@ class ImageListExporter
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(63660), StringResources.Lookup(63703));
-        builder.AddString(StringResources.Lookup(63795), AppState.cq);
-        builder.AddString(StringResources.Lookup(63840), AppState.cr);
+        builder.AddString(StringResources.Lookup(63795), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(63840), AppState.UserId);
         builder.AddString(StringResources.Lookup(63938), AppState.du);
         builder.AddInt16(StringResources.Lookup(63860), typeCode);
         builder.AddInt16(StringResources.Lookup(64003), subtypeCode);
         builder.AddString(StringResources.Lookup(63973), text1);
         builder.AddString(StringResources.Lookup(63763), text2);
         builder.AddDateTime(StringResources.Lookup(63776), date);
-        builder.AddString(StringResources.Lookup(63815), AppState.cp);
+        builder.AddString(StringResources.Lookup(63815), AppState.CompanyId);
         // The local and UTC stamps are two separate DateTime.Now reads.
         builder.AddDateTime(StringResources.Lookup(63994), DateTime.Now);
         builder.AddDateTime(StringResources.Lookup(63831), DateTime.Now.ToUniversalTime());

@@ -13,15 +13,15 @@ class ImageReportExporter
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(63519), StringResources.Lookup(63527));
-        builder.AddString(StringResources.Lookup(65334), AppState.cq);
-        builder.AddString(StringResources.Lookup(65273), AppState.cr);
+        builder.AddString(StringResources.Lookup(65334), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(65273), AppState.UserId);
         builder.AddString(StringResources.Lookup(65294), AppState.du);
         builder.AddInt16(StringResources.Lookup(65430), typeCode);
         builder.AddInt16(StringResources.Lookup(65361), subtypeCode);
         builder.AddString(StringResources.Lookup(65507), text1);
         builder.AddString(StringResources.Lookup(65344), text2);
         builder.AddDateTime(StringResources.Lookup(65531), date);
-        builder.AddString(StringResources.Lookup(65327), AppState.cp);
+        builder.AddString(StringResources.Lookup(65327), AppState.CompanyId);
         // The local and UTC stamps come from two separate clock reads.
         builder.AddDateTime(StringResources.Lookup(65522), DateTime.Now);
         builder.AddDateTime(StringResources.Lookup(65483), DateTime.Now.ToUniversalTime());

@@ -16,9 +16,9 @@ class ImageUploader
 
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(2016), StringResources.Lookup(2034));
-        rich.AddString(StringResources.Lookup(101), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(88), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(40), AppState.cp);
+        rich.AddString(StringResources.Lookup(101), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(88), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(40), AppState.CompanyId);
         rich.AddDateTime(StringResources.Lookup(68), DateTime.Now);
         rich.AddDateTime(StringResources.Lookup(109), DateTime.Now.ToUniversalTime());
         rich.AddInt32(StringResources.Lookup(77), AppState.cy);

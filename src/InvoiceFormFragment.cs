@@ -222,11 +222,11 @@ class InvoiceFormFragment : Fragment
 			// of the first part are skipped before comparing it, and the last part becomes the
 			// number.
 			string[] array = result.Text.Split('#');
-			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.cr)
+			if (array.Length == 2 && array[0].Length > 2 && TextParser.ToShort(array[0].Substring(2)) == AppState.UserId)
 			{
 				num = TextParser.ToInt(array[1]);
 			}
-			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.cq && TextParser.ToShort(array[1]) == AppState.cr)
+			if (array.Length == 3 && array[0].Length > 2 && TextParser.ToInt(array[0].Substring(2)) == AppState.DeviceIdCode && TextParser.ToShort(array[1]) == AppState.UserId)
 			{
 				num = TextParser.ToInt(array[2]);
 			}

@@ -18,9 +18,9 @@ class ItemListLoader
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(63381), StringResources.Lookup(52301));
-		wreq.AddString(StringResources.Lookup(52401), AppState.cq);
-		wreq.AddString(StringResources.Lookup(52417), AppState.cr);
-		wreq.AddString(StringResources.Lookup(52425), AppState.cp);
+		wreq.AddString(StringResources.Lookup(52401), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(52417), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(52425), AppState.CompanyId);
 		wreq.AddString(StringResources.Lookup(52432), AppState.cs);
 
 		byte[] res = new byte[0];

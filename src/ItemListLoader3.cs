@@ -10,9 +10,9 @@ class ItemListLoader3
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(62647), StringResources.Lookup(62792));
-        builder.AddString(StringResources.Lookup(62886), AppState.cq);
-        builder.AddString(StringResources.Lookup(62932), AppState.cr);
-        builder.AddString(StringResources.Lookup(62940), AppState.cp);
+        builder.AddString(StringResources.Lookup(62886), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(62932), AppState.UserId);
+        builder.AddString(StringResources.Lookup(62940), AppState.CompanyId);
         builder.AddInt32(StringResources.Lookup(62951), code);
 
         byte[] response = new byte[0];

@@ -12,9 +12,9 @@ class ItemLoader
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(1720), StringResources.Lookup(1739));
-        rich.AddString(StringResources.Lookup(1810), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(1831), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(1850), AppState.cp);
+        rich.AddString(StringResources.Lookup(1810), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(1831), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(1850), AppState.CompanyId);
 
         byte[] risp = new byte[0];
         if (!Dialogs.SendRequest(rich.Serialize(), ref risp))

@@ -14,12 +14,12 @@ internal class ItemSubmitter
 	{
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(63089), StringResources.Lookup(63097));
-		builder.AddString(StringResources.Lookup(65229), AppState.cq);
-		builder.AddString(StringResources.Lookup(63028), AppState.cr);
+		builder.AddString(StringResources.Lookup(65229), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(63028), AppState.UserId);
 		builder.AddString(StringResources.Lookup(63082), AppState.du);
 		builder.AddInt16(StringResources.Lookup(65309), code);
 		builder.AddInt16(StringResources.Lookup(63047), subCode);
-		builder.AddString(StringResources.Lookup(63036), AppState.cp);
+		builder.AddString(StringResources.Lookup(63036), AppState.CompanyId);
 		builder.AddDateTime(StringResources.Lookup(63023), System.DateTime.Now);
 		builder.AddDateTime(StringResources.Lookup(63065), System.DateTime.Now.ToUniversalTime());
 		builder.AddDecimal(StringResources.Lookup(63158), AppState.cy);

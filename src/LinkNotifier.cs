@@ -7,9 +7,9 @@ class LinkNotifier
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(7534), StringResources.Lookup(7573));
-        rich.AddString(StringResources.Lookup(7610), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(7618), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(7626), AppState.cp);
+        rich.AddString(StringResources.Lookup(7610), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(7618), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(7626), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(7629), AppState.du);
         rich.AddString(StringResources.Lookup(7640), collegamento);
 

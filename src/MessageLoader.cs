@@ -11,9 +11,9 @@ class MessageLoader
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(2972), StringResources.Lookup(2980));
-        rich.AddString(StringResources.Lookup(3028), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(3036), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(3044), AppState.cp);
+        rich.AddString(StringResources.Lookup(3028), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(3036), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(3044), AppState.CompanyId);
 
         byte[] risp = new byte[0];
         if (!Dialogs.SendRequest(rich.Serialize(), ref risp))

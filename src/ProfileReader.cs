@@ -17,9 +17,9 @@ class ProfileReader
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(155), StringResources.Lookup(163));
-        rich.AddString(StringResources.Lookup(197), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(205), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(213), AppState.cp);
+        rich.AddString(StringResources.Lookup(197), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(205), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(213), AppState.CompanyId);
 
         byte[] risp = new byte[0];
         if (!Dialogs.SendRequest(rich.Serialize(), ref risp))

@@ -14,9 +14,9 @@ internal class ProjectSync
 	{
 		RecordBuilder builder = new RecordBuilder();
 		builder.AddString(StringResources.Lookup(5931), StringResources.Lookup(5941));
-		builder.AddString(StringResources.Lookup(4108), AppState.cq);
-		builder.AddString(StringResources.Lookup(4116), AppState.cr);
-		builder.AddString(StringResources.Lookup(4131), AppState.cp);
+		builder.AddString(StringResources.Lookup(4108), AppState.DeviceIdCode);
+		builder.AddString(StringResources.Lookup(4116), AppState.UserId);
+		builder.AddString(StringResources.Lookup(4131), AppState.CompanyId);
 		builder.AddInt32(StringResources.Lookup(4137), id);
 		byte[] response = new byte[0];
 		if (!Dialogs.SendRequest(builder.Serialize(), ref response))

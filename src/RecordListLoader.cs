@@ -18,9 +18,9 @@ class RecordListLoader
 
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(7655), StringResources.Lookup(7663));
-		wreq.AddString(StringResources.Lookup(7722), AppState.cq);
-		wreq.AddString(StringResources.Lookup(7730), AppState.cr);
-		wreq.AddString(StringResources.Lookup(7738), AppState.cp);
+		wreq.AddString(StringResources.Lookup(7722), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(7730), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(7738), AppState.CompanyId);
 		wreq.AddString(StringResources.Lookup(7741), AppState.cs);
 
 		byte[] res = new byte[0];

@@ -15,9 +15,9 @@ class ReportExporter {
 	{
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(55110), StringResources.Lookup(55118));
-		wreq.AddString(StringResources.Lookup(53265), AppState.cq);
-		wreq.AddString(StringResources.Lookup(53273), AppState.cr);
-		wreq.AddString(StringResources.Lookup(53281), AppState.cp);
+		wreq.AddString(StringResources.Lookup(53265), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(53273), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(53281), AppState.CompanyId);
 		wreq.AddString(StringResources.Lookup(53288), AppState.du);
 		// Both local and UTC times of the send are included.
 		wreq.AddDateTime(StringResources.Lookup(53303), DateTime.Now);

@@ -18,12 +18,12 @@ class ReportExporter2
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(63233), StringResources.Lookup(63241));
-        builder.AddString(StringResources.Lookup(63181), AppState.cq);
-        builder.AddString(StringResources.Lookup(63373), AppState.cr);
+        builder.AddString(StringResources.Lookup(63181), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(63373), AppState.UserId);
         builder.AddString(StringResources.Lookup(61591), AppState.du);
         builder.AddInt16(StringResources.Lookup(61571), typeCode);
         builder.AddInt16(StringResources.Lookup(63314), subtypeCode);
-        builder.AddString(StringResources.Lookup(63178), AppState.cp);
+        builder.AddString(StringResources.Lookup(63178), AppState.CompanyId);
         // Local time and its UTC counterpart come from two separate DateTime.Now reads, so they
         // can differ by the time elapsed between the calls.
         builder.AddDateTime(StringResources.Lookup(63165), DateTime.Now);

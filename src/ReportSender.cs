@@ -106,9 +106,9 @@ internal class ReportSender
 		}
 		RecordBuilder reportBuilder = new RecordBuilder();
 		reportBuilder.AddString(StringResources.Lookup(58393), StringResources.Lookup(58401));
-		reportBuilder.AddString(StringResources.Lookup(58378), AppState.cq);
-		reportBuilder.AddString(StringResources.Lookup(60297), AppState.cr);
-		reportBuilder.AddString(StringResources.Lookup(60061), AppState.cp);
+		reportBuilder.AddString(StringResources.Lookup(58378), AppState.DeviceIdCode);
+		reportBuilder.AddString(StringResources.Lookup(60297), AppState.UserId);
+		reportBuilder.AddString(StringResources.Lookup(60061), AppState.CompanyId);
 		reportBuilder.AddString(StringResources.Lookup(58386), AppState.du);
 		reportBuilder.AddInt16(StringResources.Lookup(58448), reportId);
 		reportBuilder.AddDateTime(StringResources.Lookup(58466), System.DateTime.Now);

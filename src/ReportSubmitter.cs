@@ -13,9 +13,9 @@ class ReportSubmitter
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(7916), StringResources.Lookup(7924));
-        rich.AddString(StringResources.Lookup(957), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(6360), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(946), AppState.cp);
+        rich.AddString(StringResources.Lookup(957), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(6360), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(946), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(8072), valore);
         rich.AddDateTime(StringResources.Lookup(8111), DateTime.Now);
         rich.AddDateTime(StringResources.Lookup(7952), DateTime.Now.ToUniversalTime());

@@ -14,12 +14,12 @@ class ReportWriter
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(64178), StringResources.Lookup(64186));
-        builder.AddString(StringResources.Lookup(64246), AppState.cq);
-        builder.AddString(StringResources.Lookup(64783), AppState.cr);
+        builder.AddString(StringResources.Lookup(64246), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(64783), AppState.UserId);
         builder.AddString(StringResources.Lookup(64791), AppState.du);
         builder.AddInt16(StringResources.Lookup(64602), typeCode);
         builder.AddInt16(StringResources.Lookup(64632), subtypeCode);
-        builder.AddString(StringResources.Lookup(64012), AppState.cp);
+        builder.AddString(StringResources.Lookup(64012), AppState.CompanyId);
         // Local and UTC times come from separate DateTime.Now reads and can differ slightly.
         builder.AddDateTime(StringResources.Lookup(64023), DateTime.Now);
         builder.AddDateTime(StringResources.Lookup(58290), DateTime.Now.ToUniversalTime());

@@ -10,9 +10,9 @@ class ScoreLoader
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(62224), StringResources.Lookup(62271));
-        builder.AddString(StringResources.Lookup(52409), AppState.cq);
-        builder.AddString(StringResources.Lookup(52538), AppState.cr);
-        builder.AddString(StringResources.Lookup(52968), AppState.cp);
+        builder.AddString(StringResources.Lookup(52409), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(52538), AppState.UserId);
+        builder.AddString(StringResources.Lookup(52968), AppState.CompanyId);
         builder.AddInt32(StringResources.Lookup(53064), code);
 
         byte[] response = new byte[0];

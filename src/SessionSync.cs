@@ -9,9 +9,9 @@ class SessionSync
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(2652), StringResources.Lookup(2683));
-        rich.AddString(StringResources.Lookup(2799), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(2807), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(2815), AppState.cp);
+        rich.AddString(StringResources.Lookup(2799), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(2807), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(2815), AppState.CompanyId);
         rich.AddInt32(StringResources.Lookup(2822), id_utente);
 
         byte[] risp = new byte[0];

@@ -14,9 +14,9 @@ class StatusChecker
 	{
 		RecordBuilder wreq = new RecordBuilder();
 		wreq.AddString(StringResources.Lookup(65027), StringResources.Lookup(65050));
-		wreq.AddString(StringResources.Lookup(65083), AppState.cq);
-		wreq.AddString(StringResources.Lookup(65091), AppState.cr);
-		wreq.AddString(StringResources.Lookup(65099), AppState.cp);
+		wreq.AddString(StringResources.Lookup(65083), AppState.DeviceIdCode);
+		wreq.AddString(StringResources.Lookup(65091), AppState.UserId);
+		wreq.AddString(StringResources.Lookup(65099), AppState.CompanyId);
 		wreq.AddString(StringResources.Lookup(65206), AppState.du);
 
 		byte[] res = new byte[0];

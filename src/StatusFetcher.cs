@@ -11,9 +11,9 @@ class StatusFetcher
     {
         RecordBuilder rich = new RecordBuilder();
         rich.AddString(StringResources.Lookup(7976), StringResources.Lookup(7992));
-        rich.AddString(StringResources.Lookup(8056), AppState.cq);
-        rich.AddInt32(StringResources.Lookup(8064), AppState.cr);
-        rich.AddInt32(StringResources.Lookup(8100), AppState.cp);
+        rich.AddString(StringResources.Lookup(8056), AppState.DeviceIdCode);
+        rich.AddInt32(StringResources.Lookup(8064), AppState.UserId);
+        rich.AddInt32(StringResources.Lookup(8100), AppState.CompanyId);
         rich.AddInt16(StringResources.Lookup(8116), tipo_processo);
         rich.AddString(StringResources.Lookup(8138), oggetto);
         rich.AddInt32(StringResources.Lookup(8144), id);

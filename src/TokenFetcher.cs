@@ -11,9 +11,9 @@ class TokenFetcher
     {
         RecordBuilder builder = new RecordBuilder();
         builder.AddString(StringResources.Lookup(61563), StringResources.Lookup(61615));
-        builder.AddString(StringResources.Lookup(61682), AppState.cq);
-        builder.AddString(StringResources.Lookup(61690), AppState.cr);
-        builder.AddString(StringResources.Lookup(61698), AppState.cp);
+        builder.AddString(StringResources.Lookup(61682), AppState.DeviceIdCode);
+        builder.AddString(StringResources.Lookup(61690), AppState.UserId);
+        builder.AddString(StringResources.Lookup(61698), AppState.CompanyId);
         builder.AddString(StringResources.Lookup(61701), value);
 
         byte[] response = new byte[0];
