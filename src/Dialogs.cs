@@ -235,11 +235,8 @@ internal static partial class Dialogs
 
     public static string LookupDescription(FeatureFlags.ItemKind kind, string code) { return GetKindDescription(kind, code); }
 
-    public const int CameraMinSdk = StorageThresholdWhereHideCamera;
-    public const int ExternalCameraMinSdk = StorageThresholdWhereHideExternalIntent;
     public static bool CheckCameraPermission(Activity activity) { return PermessiConcessi(activity); }
     public static bool CheckStoragePermission(Activity activity) { return RemainingStorageForCameraPicture(activity); }
-    public static int GetSdkVersion() { return StorageInUsePerc(); }
 
     /// <summary>
     /// A packed payload. Newer requests carry it as bytes; older ones, made for the web service,
@@ -281,10 +278,10 @@ internal static partial class Dialogs
     }
 
     // Pictures: permissions are asked with request code 110, whose answer MainActivity hands on.
-    public const int StorageThresholdWhereHideCamera = 20;
-    public const int StorageThresholdWhereHideExternalIntent = 20;
+    public const int CameraMinSdk = 20;
+    public const int ExternalCameraMinSdk = 20;
 
-    public static int StorageInUsePerc() { return AppState.AndroidSDKNumber; }
+    public static int GetSdkVersion() { return AppState.AndroidSDKNumber; }
 
     public static bool PermessiConcessi(Activity activity)
     {

@@ -161,9 +161,9 @@ class ImagePickerFragment : Fragment
 
         try
         {
-            // The camera is launched only when Dialogs.StorageInUsePerc() exceeds Dialogs.StorageThresholdWhereHideCamera; otherwise an
+            // The camera is launched only when Dialogs.GetSdkVersion() exceeds Dialogs.CameraMinSdk; otherwise an
             // error toast is shown.
-            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideCamera)
+            if (Dialogs.GetSdkVersion() > Dialogs.CameraMinSdk)
                 this.LaunchCamera();
             else
             {
@@ -224,7 +224,7 @@ class ImagePickerFragment : Fragment
 
         try
         {
-            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideExternalIntent)
+            if (Dialogs.GetSdkVersion() > Dialogs.ExternalCameraMinSdk)
                 StartActivity(Application.Context.PackageManager.GetLaunchIntentForPackage("com.android.gallery3d"));
             else
             {

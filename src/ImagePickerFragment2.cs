@@ -196,7 +196,7 @@ class ImagePickerFragment2 : Fragment
         {
             // The camera opens only when the storage percentage is above the threshold. Otherwise
             // a warning toast is shown and the thread blocks for one second.
-            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideCamera)
+            if (Dialogs.GetSdkVersion() > Dialogs.CameraMinSdk)
             {
                 this.LaunchCamera();
                 return;
@@ -261,7 +261,7 @@ class ImagePickerFragment2 : Fragment
 
         try
         { 
-            if (Dialogs.StorageInUsePerc() > Dialogs.StorageThresholdWhereHideExternalIntent)
+            if (Dialogs.GetSdkVersion() > Dialogs.ExternalCameraMinSdk)
             {
                 // GetLaunchIntentForPackage returns null when the gallery app is absent.
                 // StartActivity then throws, and the catch below opens the store page instead.
