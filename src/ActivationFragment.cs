@@ -38,31 +38,31 @@ class ActivationFragment : Android.App.Fragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        this.view = inflater.Inflate(2131492935, container, false);
+        this.view = inflater.Inflate(Resource.Layout.fragment_activation, container, false);
 
-        EditText userField = view.FindViewById<EditText>(2131296864);
-        EditText passwordField = view.FindViewById<EditText>(2131296882);
-        EditText warehouseField = view.FindViewById<EditText>(2131296874);
-        Button loginButton = view.FindViewById<Button>(2131296362);
-        Button exitButton = view.FindViewById<Button>(2131296390);
+        EditText userField = view.FindViewById<EditText>(Resource.Id.userField);
+        EditText passwordField = view.FindViewById<EditText>(Resource.Id.passwordField);
+        EditText warehouseField = view.FindViewById<EditText>(Resource.Id.warehouseField);
+        Button loginButton = view.FindViewById<Button>(Resource.Id.loginButton);
+        Button exitButton = view.FindViewById<Button>(Resource.Id.exitButton);
 
-        ImageButton languageButton1 = view.FindViewById<ImageButton>(2131296406);
-        ImageButton languageButton2 = view.FindViewById<ImageButton>(2131296405);
-        ImageButton languageButton3 = view.FindViewById<ImageButton>(2131296404);
-        ImageButton languageButton4 = view.FindViewById<ImageButton>(2131296409);
-        ImageButton languageButton5 = view.FindViewById<ImageButton>(2131296402);
-        ImageButton languageButton6 = view.FindViewById<ImageButton>(2131296414);
-        ImageButton languageButton7 = view.FindViewById<ImageButton>(2131296408);
-        ImageButton languageButton8 = view.FindViewById<ImageButton>(2131296417);
-        ImageButton languageButton9 = view.FindViewById<ImageButton>(2131296401);
-        ImageButton languageButton10 = view.FindViewById<ImageButton>(2131296413);
-        ImageButton languageButton11 = view.FindViewById<ImageButton>(2131296403);
-        ImageButton languageButton12 = view.FindViewById<ImageButton>(2131296407);
-        ImageButton languageButton13 = view.FindViewById<ImageButton>(2131296410);
-        ImageButton languageButton14 = view.FindViewById<ImageButton>(2131296411);
-        ImageButton languageButton15 = view.FindViewById<ImageButton>(2131296412);
-        ImageButton languageButton16 = view.FindViewById<ImageButton>(2131296416);
-        ImageButton languageButton17 = view.FindViewById<ImageButton>(2131296415);
+        ImageButton languageButton1 = view.FindViewById<ImageButton>(Resource.Id.languageButton1);
+        ImageButton languageButton2 = view.FindViewById<ImageButton>(Resource.Id.languageButton2);
+        ImageButton languageButton3 = view.FindViewById<ImageButton>(Resource.Id.languageButton3);
+        ImageButton languageButton4 = view.FindViewById<ImageButton>(Resource.Id.languageButton4);
+        ImageButton languageButton5 = view.FindViewById<ImageButton>(Resource.Id.languageButton5);
+        ImageButton languageButton6 = view.FindViewById<ImageButton>(Resource.Id.languageButton6);
+        ImageButton languageButton7 = view.FindViewById<ImageButton>(Resource.Id.languageButton7);
+        ImageButton languageButton8 = view.FindViewById<ImageButton>(Resource.Id.languageButton8);
+        ImageButton languageButton9 = view.FindViewById<ImageButton>(Resource.Id.languageButton9);
+        ImageButton languageButton10 = view.FindViewById<ImageButton>(Resource.Id.languageButton10);
+        ImageButton languageButton11 = view.FindViewById<ImageButton>(Resource.Id.languageButton11);
+        ImageButton languageButton12 = view.FindViewById<ImageButton>(Resource.Id.languageButton12);
+        ImageButton languageButton13 = view.FindViewById<ImageButton>(Resource.Id.languageButton13);
+        ImageButton languageButton14 = view.FindViewById<ImageButton>(Resource.Id.languageButton14);
+        ImageButton languageButton15 = view.FindViewById<ImageButton>(Resource.Id.languageButton15);
+        ImageButton languageButton16 = view.FindViewById<ImageButton>(Resource.Id.languageButton16);
+        ImageButton languageButton17 = view.FindViewById<ImageButton>(Resource.Id.languageButton17);
 
         string key, userName, password;
 
@@ -134,9 +134,9 @@ class ActivationFragment : Android.App.Fragment
             return;
         }
 
-        EditText userField = this.view.FindViewById<EditText>(2131296864);
-        EditText passwordField = this.view.FindViewById<EditText>(2131296882);
-        EditText warehouseField = this.view.FindViewById<EditText>(2131296874);
+        EditText userField = this.view.FindViewById<EditText>(Resource.Id.userField);
+        EditText passwordField = this.view.FindViewById<EditText>(Resource.Id.passwordField);
+        EditText warehouseField = this.view.FindViewById<EditText>(Resource.Id.warehouseField);
 
         if (!TextParser.HasValue(userField.Text))
         {
@@ -179,22 +179,22 @@ class ActivationFragment : Android.App.Fragment
         AppState.LoginRequired = false;
         if (AppState.CompanyId == 0)
         {
-            this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296485, new HomeFragment()).Commit());
+            this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.container, new HomeFragment()).Commit());
             return;
         }
         if (AppState.Role == AppState.UserRole.Operator)
         {
-            this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296485, new HomeFragment()).Commit());
+            this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.container, new HomeFragment()).Commit());
             return;
         }
-        this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(2131296485, new DashboardFragment()).Commit());
+        this.activity.RunOnUiThread(() => base.FragmentManager.BeginTransaction().Replace(Resource.Id.container, new DashboardFragment()).Commit());
     }
 
     private bool Authenticate()
     {
-        EditText userField = this.view.FindViewById<EditText>(2131296864);
-        EditText passwordField = this.view.FindViewById<EditText>(2131296882);
-        EditText warehouseField = this.view.FindViewById<EditText>(2131296874);
+        EditText userField = this.view.FindViewById<EditText>(Resource.Id.userField);
+        EditText passwordField = this.view.FindViewById<EditText>(Resource.Id.passwordField);
+        EditText warehouseField = this.view.FindViewById<EditText>(Resource.Id.warehouseField);
         string versionName = ((Context)this.activity).ApplicationContext.PackageManager.GetPackageInfo(((Context)this.activity).ApplicationContext.PackageName, 0).VersionName;
 
         ServerResponse response = new ServerResponse();
@@ -466,18 +466,18 @@ class ActivationFragment : Android.App.Fragment
 
     private void ApplyLanguage()
     {
-        ViewHelper.SetText(this.view, 2131296564, StringResources.Lookup(61344));
-        ViewHelper.SetText(this.view, 2131296705, StringResources.Lookup(61419));
-        ViewHelper.SetText(this.view, 2131296653, StringResources.Lookup(59605));
-        ViewHelper.SetButtonText(this.view, 2131296362, StringResources.Lookup(59439));
-        this.view.FindViewById<TextView>(2131296687).Text = StringResources.Lookup(61408);
+        ViewHelper.SetText(this.view, Resource.Id.loginText1, StringResources.Lookup(61344));
+        ViewHelper.SetText(this.view, Resource.Id.loginText2, StringResources.Lookup(61419));
+        ViewHelper.SetText(this.view, Resource.Id.loginText3, StringResources.Lookup(59605));
+        ViewHelper.SetButtonText(this.view, Resource.Id.loginButton, StringResources.Lookup(59439));
+        this.view.FindViewById<TextView>(Resource.Id.loginText4).Text = StringResources.Lookup(61408);
 
         string versionText = ViewHelper.Translate(StringResources.Lookup(61368)) + StringResources.Lookup(61398) + ((Context)this.activity).ApplicationContext.PackageManager.GetPackageInfo(((Context)this.activity).ApplicationContext.PackageName, 0).VersionName;
         if (Dialogs.ServiceAddress.Contains(StringResources.Lookup(61396)))
         {
             versionText += StringResources.Lookup(59622);
         }
-        this.view.FindViewById<TextView>(2131296708).Text = versionText;
+        this.view.FindViewById<TextView>(Resource.Id.versionText).Text = versionText;
     }
 
     private void LoginWorker(object state)
@@ -508,13 +508,13 @@ class ConfirmDialogFragment : DialogFragment
 
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        this.view = inflater.Inflate(2131492901, container, true);
-        this.view.FindViewById<TextView>(2131296698).Text = ViewHelper.Translate(StringResources.Lookup(59726));
-        this.view.FindViewById<TextView>(2131296686).Text = this.message;
+        this.view = inflater.Inflate(Resource.Layout.dialog_confirm, container, true);
+        this.view.FindViewById<TextView>(Resource.Id.headingText).Text = ViewHelper.Translate(StringResources.Lookup(59726));
+        this.view.FindViewById<TextView>(Resource.Id.messageText).Text = this.message;
         base.Dialog.SetCancelable(false);
         // The fragment later sets its own flag on the dialog, so that flag is cleared too.
         base.Cancelable = false;
-        this.okButton = this.view.FindViewById<Button>(2131296369);
+        this.okButton = this.view.FindViewById<Button>(Resource.Id.okButton);
         base.Dialog.Window.SetLayout(-2, -2);
         base.Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
         base.SetStyle(DialogFragmentStyle.NoFrame, 3);

@@ -59,82 +59,82 @@ class OrderDetailAdapter : BaseAdapter<CustomerRecord>
         {
             // The row is inflated without a parent, so layout params in the row's root are not
             // applied against the list.
-            view = _activity.LayoutInflater.Inflate(2131492965, null);
+            view = _activity.LayoutInflater.Inflate(Resource.Layout.row_order_detail, null);
         }
 
         // Labels are rewritten on every call, which also covers rows inflated before the localized
         // strings were available.
-        ViewHelper.SetText(view, 2131296549, StringResources.Lookup(28059));
-        ViewHelper.SetText(view, 2131296656, StringResources.Lookup(28398));
-        ViewHelper.SetText(view, 2131296654, StringResources.Lookup(28427));
+        ViewHelper.SetText(view, Resource.Id.label1, StringResources.Lookup(28059));
+        ViewHelper.SetText(view, Resource.Id.label2, StringResources.Lookup(28398));
+        ViewHelper.SetText(view, Resource.Id.label3, StringResources.Lookup(28427));
         // This overload takes an extra argument of 4, and the label is used again below with the
         // same value.
-        ViewHelper.SetText(view, 2131296655, StringResources.Lookup(28121), 4);
-        ViewHelper.SetText(view, 2131296701, StringResources.Lookup(28373));
-        ViewHelper.SetText(view, 2131296702, StringResources.Lookup(28121), 4);
-        ViewHelper.SetText(view, 2131296681, StringResources.Lookup(28136));
-        ViewHelper.SetText(view, 2131296542, StringResources.Lookup(28450));
-        ViewHelper.SetText(view, 2131296676, StringResources.Lookup(28652));
-        ViewHelper.SetText(view, 2131296588, StringResources.Lookup(26752));
-        ViewHelper.SetText(view, 2131296668, StringResources.Lookup(26222));
-        ViewHelper.SetText(view, 2131296664, StringResources.Lookup(26647));
-        ViewHelper.SetText(view, 2131296584, StringResources.Lookup(26701));
-        ViewHelper.SetText(view, 2131296704, StringResources.Lookup(28343));
-        ViewHelper.SetText(view, 2131296555, StringResources.Lookup(28357));
-        ViewHelper.SetText(view, 2131296582, StringResources.Lookup(28091));
-        ViewHelper.SetText(view, 2131296685, StringResources.Lookup(28115));
+        ViewHelper.SetText(view, Resource.Id.label4, StringResources.Lookup(28121), 4);
+        ViewHelper.SetText(view, Resource.Id.label5, StringResources.Lookup(28373));
+        ViewHelper.SetText(view, Resource.Id.label6, StringResources.Lookup(28121), 4);
+        ViewHelper.SetText(view, Resource.Id.label7, StringResources.Lookup(28136));
+        ViewHelper.SetText(view, Resource.Id.label8, StringResources.Lookup(28450));
+        ViewHelper.SetText(view, Resource.Id.label9, StringResources.Lookup(28652));
+        ViewHelper.SetText(view, Resource.Id.label10, StringResources.Lookup(26752));
+        ViewHelper.SetText(view, Resource.Id.label11, StringResources.Lookup(26222));
+        ViewHelper.SetText(view, Resource.Id.label12, StringResources.Lookup(26647));
+        ViewHelper.SetText(view, Resource.Id.label13, StringResources.Lookup(26701));
+        ViewHelper.SetText(view, Resource.Id.label14, StringResources.Lookup(28343));
+        ViewHelper.SetText(view, Resource.Id.label15, StringResources.Lookup(28357));
+        ViewHelper.SetText(view, Resource.Id.label16, StringResources.Lookup(28091));
+        ViewHelper.SetText(view, Resource.Id.label17, StringResources.Lookup(28115));
 
-        view.FindViewById<TextView>(2131296603).Text = risorsa.DocumentText;
-        view.FindViewById<TextView>(2131296626).Text = risorsa.DateText;
-        view.FindViewById<TextView>(2131296624).Text = risorsa.AddressText;
-        view.FindViewById<TextView>(2131296625).Text = risorsa.OpenedAt.ToShortDateTimeString();
-        view.FindViewById<TextView>(2131296649).Text = risorsa.SecondAddressText;
-        view.FindViewById<TextView>(2131296650).Text = risorsa.ClosedAt.ToShortDateTimeString();
-        view.FindViewById<TextView>(2131296640).Text = risorsa.Count1;
-        view.FindViewById<TextView>(2131296598).Text = risorsa.Count2;
-        view.FindViewById<TextView>(2131296639).Text = risorsa.Count3;
-        view.FindViewById<TextView>(2131296620).Text = risorsa.NameText;
-        view.FindViewById<TextView>(2131296636).Text = risorsa.ContactText;
-        view.FindViewById<TextView>(2131296632).Text = risorsa.PhoneText;
-        view.FindViewById<TextView>(2131296619).Text = risorsa.REMARKS;
-        view.FindViewById<TextView>(2131296652).Text = risorsa.TotalsText;
-        view.FindViewById<TextView>(2131296604).Text = risorsa.DescriptionText;
+        view.FindViewById<TextView>(Resource.Id.codeText).Text = risorsa.DocumentText;
+        view.FindViewById<TextView>(Resource.Id.nameText).Text = risorsa.DateText;
+        view.FindViewById<TextView>(Resource.Id.startNoteText).Text = risorsa.AddressText;
+        view.FindViewById<TextView>(Resource.Id.startDateText).Text = risorsa.OpenedAt.ToShortDateTimeString();
+        view.FindViewById<TextView>(Resource.Id.endNoteText).Text = risorsa.SecondAddressText;
+        view.FindViewById<TextView>(Resource.Id.endDateText).Text = risorsa.ClosedAt.ToShortDateTimeString();
+        view.FindViewById<TextView>(Resource.Id.piecesText).Text = risorsa.Count1;
+        view.FindViewById<TextView>(Resource.Id.packagesText).Text = risorsa.Count2;
+        view.FindViewById<TextView>(Resource.Id.palletsText).Text = risorsa.Count3;
+        view.FindViewById<TextView>(Resource.Id.addressText).Text = risorsa.NameText;
+        view.FindViewById<TextView>(Resource.Id.cityText).Text = risorsa.ContactText;
+        view.FindViewById<TextView>(Resource.Id.provinceText).Text = risorsa.PhoneText;
+        view.FindViewById<TextView>(Resource.Id.phoneText).Text = risorsa.REMARKS;
+        view.FindViewById<TextView>(Resource.Id.emailText).Text = risorsa.TotalsText;
+        view.FindViewById<TextView>(Resource.Id.referenceText).Text = risorsa.DescriptionText;
         // The amount is formatted with a pattern read from the string resources, so a change to
         // that resource changes how every amount is displayed.
-        view.FindViewById<TextView>(2131296617).Text = ViewHelper.FormatNumber(risorsa.Amount, StringResources.Lookup(28440));
-        view.FindViewById<TextView>(2131296644).Text = risorsa.Quantity.ToOreMinuti();
+        view.FindViewById<TextView>(Resource.Id.amountText).Text = ViewHelper.FormatNumber(risorsa.Amount, StringResources.Lookup(28440));
+        view.FindViewById<TextView>(Resource.Id.minutesText).Text = risorsa.Quantity.ToOreMinuti();
 
         // The name block is shown only when this flag is set and the name has a value. Otherwise
         // it is always hidden.
         if (FeatureFlags.IsFirstRun)
         {
-            Dialogs.SetVisible(view, 2131296527, TextParser.HasValue(risorsa.DateText));
+            Dialogs.SetVisible(view, Resource.Id.nameRow, TextParser.HasValue(risorsa.DateText));
         }
         else
         {
-            Dialogs.SetVisible(view, 2131296527, false);
+            Dialogs.SetVisible(view, Resource.Id.nameRow, false);
         }
 
         // Each contact block is hidden when its text has no value, so empty rows do not show a
         // label without content.
-        Dialogs.SetVisible(view, 2131296521, TextParser.HasValue(risorsa.NameText));
-        Dialogs.SetVisible(view, 2131296534, TextParser.HasValue(risorsa.ContactText));
-        Dialogs.SetVisible(view, 2131296530, TextParser.HasValue(risorsa.PhoneText));
-        Dialogs.SetVisible(view, 2131296520, TextParser.HasValue(risorsa.REMARKS));
-        Dialogs.SetVisible(view, 2131296538, TextParser.HasValue(risorsa.TotalsText));
-        Dialogs.SetVisible(view, 2131296508, TextParser.HasValue(risorsa.DescriptionText));
+        Dialogs.SetVisible(view, Resource.Id.addressRow, TextParser.HasValue(risorsa.NameText));
+        Dialogs.SetVisible(view, Resource.Id.cityRow, TextParser.HasValue(risorsa.ContactText));
+        Dialogs.SetVisible(view, Resource.Id.provinceRow, TextParser.HasValue(risorsa.PhoneText));
+        Dialogs.SetVisible(view, Resource.Id.phoneRow, TextParser.HasValue(risorsa.REMARKS));
+        Dialogs.SetVisible(view, Resource.Id.emailRow, TextParser.HasValue(risorsa.TotalsText));
+        Dialogs.SetVisible(view, Resource.Id.referenceRow, TextParser.HasValue(risorsa.DescriptionText));
 
         // The amount and time blocks are shown only when this flag is set, and then only when the
         // value is set. Otherwise both are hidden, even if values are present.
         if (FeatureFlags.IsArchived)
         {
-            Dialogs.SetVisible(view, 2131296517, risorsa.Amount.IsValorizzato());
-            Dialogs.SetVisible(view, 2131296535, risorsa.Quantity.IsValorizzato());
+            Dialogs.SetVisible(view, Resource.Id.amountRow, risorsa.Amount.IsValorizzato());
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, risorsa.Quantity.IsValorizzato());
         }
         else
         {
-            Dialogs.SetVisible(view, 2131296517, false);
-            Dialogs.SetVisible(view, 2131296535, false);
+            Dialogs.SetVisible(view, Resource.Id.amountRow, false);
+            Dialogs.SetVisible(view, Resource.Id.minutesRow, false);
         }
 
         return view;

@@ -170,29 +170,29 @@ internal class SettingsFragment : Fragment
     /// </summary>
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        View = inflater.Inflate(2131493008, container, false);
+        View = inflater.Inflate(Resource.Layout.fragment_settings, container, false);
 
-        Button ButtonHome = View.FindViewById<Button>(2131296390);
-        CheckBox CheckboxPdcProgetto = View.FindViewById<CheckBox>(2131296468);
-        CheckBox CheckboxPdcPavimento = View.FindViewById<CheckBox>(2131296467);
-        Button ButtonSave = View.FindViewById<Button>(2131296366);
-        Button ButtonUndo = View.FindViewById<Button>(2131296399);
+        Button ButtonHome = View.FindViewById<Button>(Resource.Id.exitButton);
+        CheckBox CheckboxPdcProgetto = View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcProgetto);
+        CheckBox CheckboxPdcPavimento = View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcPavimento);
+        Button ButtonSave = View.FindViewById<Button>(Resource.Id.continueButton);
+        Button ButtonUndo = View.FindViewById<Button>(Resource.Id.nextButton);
 
-        Spinner SpinnerTipo1 = View.FindViewById<Spinner>(2131296459);
-        EditText TextBoxQuantita1 = View.FindViewById<EditText>(2131296876);
-        EditText TextBoxQuantita1_A = View.FindViewById<EditText>(2131296859);
+        Spinner SpinnerTipo1 = View.FindViewById<Spinner>(Resource.Id.SpinnerTipo1);
+        EditText TextBoxQuantita1 = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita1);
+        EditText TextBoxQuantita1_A = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita1_A);
 
-        Spinner SpinnerTipo2 = View.FindViewById<Spinner>(2131296460);
-        EditText TextBoxQuantita2 = View.FindViewById<EditText>(2131296877);
-        EditText TextBoxQuantita2_A = View.FindViewById<EditText>(2131296860);
+        Spinner SpinnerTipo2 = View.FindViewById<Spinner>(Resource.Id.SpinnerTipo2);
+        EditText TextBoxQuantita2 = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita2);
+        EditText TextBoxQuantita2_A = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita2_A);
 
-        Spinner SpinnerTipo3 = View.FindViewById<Spinner>(2131296461);
-        EditText TextBoxQuantita3 = View.FindViewById<EditText>(2131296878);
-        EditText TextBoxQuantita3_A = View.FindViewById<EditText>(2131296861);
+        Spinner SpinnerTipo3 = View.FindViewById<Spinner>(Resource.Id.SpinnerTipo3);
+        EditText TextBoxQuantita3 = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita3);
+        EditText TextBoxQuantita3_A = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita3_A);
 
-        Spinner SpinnerTipo4 = View.FindViewById<Spinner>(2131296462);
-        EditText TextBoxQuantita4 = View.FindViewById<EditText>(2131296879);
-        EditText TextBoxQuantita4_A = View.FindViewById<EditText>(2131296862);
+        Spinner SpinnerTipo4 = View.FindViewById<Spinner>(Resource.Id.SpinnerTipo4);
+        EditText TextBoxQuantita4 = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita4);
+        EditText TextBoxQuantita4_A = View.FindViewById<EditText>(Resource.Id.TextBoxQuantita4_A);
 
         // Both lists are cleared first, because the view can be created again for the same
         // fragment. Without this the items would be appended a second time.
@@ -267,8 +267,8 @@ internal class SettingsFragment : Fragment
         if (Livello == 1)
             ButtonUndo.Visibility = ViewStates.Gone;
 
-        View.FindViewById<TextView>(2131296699).Text = Titolo;
-        View.FindViewById<TextView>(2131296562).Text = NomeForm;
+        View.FindViewById<TextView>(Resource.Id.pageTitleText).Text = Titolo;
+        View.FindViewById<TextView>(Resource.Id.headerText).Text = NomeForm;
         ButtonLayoutHelper.ShowNthImage(View, Livello, PK);
 
         SetLabels();
@@ -311,29 +311,29 @@ internal class SettingsFragment : Fragment
     private void ButtonSave_Click(object sender, System.EventArgs e)
     {
         string
-            PdcProgetto = View.FindViewById<CheckBox>(2131296468).Checked.ToStringSiNo(),
-            PdcPavim = View.FindViewById<CheckBox>(2131296467).Checked.ToStringSiNo();
+            PdcProgetto = View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcProgetto).Checked.ToStringSiNo(),
+            PdcPavim = View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcPavimento).Checked.ToStringSiNo();
 
         // SelTipo is filled only when a category code was chosen, and stays empty otherwise.
-        string CodTipo1 = GetCodiceSelezionato(2131296459),
+        string CodTipo1 = GetCodiceSelezionato(Resource.Id.SpinnerTipo1),
             SelTipo1 = TextParser.HasText(CodTipo1) ? StringResources.Lookup(18729) : "";
-        short Quantita1 = TextParser.ToShort(View.FindViewById<EditText>(2131296876).Text),
-            Quantita1_A = TextParser.ToShort(View.FindViewById<EditText>(2131296859).Text);
+        short Quantita1 = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita1).Text),
+            Quantita1_A = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita1_A).Text);
 
-        string CodTipo2 = GetCodiceSelezionato(2131296460),
+        string CodTipo2 = GetCodiceSelezionato(Resource.Id.SpinnerTipo2),
             SelTipo2 = TextParser.HasText(CodTipo2) ? StringResources.Lookup(18729) : "";
-        short Quantita2 = TextParser.ToShort(View.FindViewById<EditText>(2131296877).Text),
-            Quantita2_A = TextParser.ToShort(View.FindViewById<EditText>(2131296860).Text);
+        short Quantita2 = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita2).Text),
+            Quantita2_A = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita2_A).Text);
 
-        string CodTipo3 = GetCodiceSelezionato(2131296461),
+        string CodTipo3 = GetCodiceSelezionato(Resource.Id.SpinnerTipo3),
             SelTipo3 = TextParser.HasText(CodTipo3) ? StringResources.Lookup(18729) : "";
-        short Quantita3 = TextParser.ToShort(View.FindViewById<EditText>(2131296878).Text),
-            Quantita3_A = TextParser.ToShort(View.FindViewById<EditText>(2131296861).Text);
+        short Quantita3 = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita3).Text),
+            Quantita3_A = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita3_A).Text);
 
-        string CodTipo4 = GetCodiceSelezionato(2131296462),
+        string CodTipo4 = GetCodiceSelezionato(Resource.Id.SpinnerTipo4),
             SelTipo4 = TextParser.HasText(CodTipo4) ? StringResources.Lookup(18729) : "";
-        short Quantita4 = TextParser.ToShort(View.FindViewById<EditText>(2131296879).Text),
-            Quantita4_A = TextParser.ToShort(View.FindViewById<EditText>(2131296862).Text);
+        short Quantita4 = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita4).Text),
+            Quantita4_A = TextParser.ToShort(View.FindViewById<EditText>(Resource.Id.TextBoxQuantita4_A).Text);
 
         // Saving needs at least one category chosen. Without one, the first message is shown and
         // nothing is returned.
@@ -423,31 +423,31 @@ internal class SettingsFragment : Fragment
     /// </summary>
     private void SetLabels()
     {
-        View.FindViewById<TextView>(2131296569).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22364);
-        View.FindViewById<TextView>(2131296570).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22413);
-        View.FindViewById<TextView>(2131296571).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22477);
-        View.FindViewById<TextView>(2131296572).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(20494);
+        View.FindViewById<TextView>(Resource.Id.typeLabel1).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22364);
+        View.FindViewById<TextView>(Resource.Id.typeLabel2).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22413);
+        View.FindViewById<TextView>(Resource.Id.typeLabel3).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(22477);
+        View.FindViewById<TextView>(Resource.Id.typeLabel4).Text = ViewHelper.Translate(StringResources.Lookup(22315)) + StringResources.Lookup(20494);
 
-        View.FindViewById<CheckBox>(2131296468).Text = ViewHelper.Translate(StringResources.Lookup(20499));
-        View.FindViewById<CheckBox>(2131296467).Text = ViewHelper.Translate(StringResources.Lookup(22492));
+        View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcProgetto).Text = ViewHelper.Translate(StringResources.Lookup(20499));
+        View.FindViewById<CheckBox>(Resource.Id.CheckboxPdcPavimento).Text = ViewHelper.Translate(StringResources.Lookup(22492));
 
-        View.FindViewById<TextView>(2131296689).Text = ViewHelper.Translate(StringResources.Lookup(22435));
-        View.FindViewById<TextView>(2131296670).Text = ViewHelper.Translate(StringResources.Lookup(22400));
-        View.FindViewById<TextView>(2131296550).Text = ViewHelper.Translate(StringResources.Lookup(22416));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel1).Text = ViewHelper.Translate(StringResources.Lookup(22435));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel1_A).Text = ViewHelper.Translate(StringResources.Lookup(22400));
+        View.FindViewById<TextView>(Resource.Id.stateLabel1).Text = ViewHelper.Translate(StringResources.Lookup(22416));
 
-        View.FindViewById<TextView>(2131296690).Text = ViewHelper.Translate(StringResources.Lookup(22435));
-        View.FindViewById<TextView>(2131296671).Text = ViewHelper.Translate(StringResources.Lookup(22400));
-        View.FindViewById<TextView>(2131296551).Text = ViewHelper.Translate(StringResources.Lookup(22416));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel2).Text = ViewHelper.Translate(StringResources.Lookup(22435));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel2_A).Text = ViewHelper.Translate(StringResources.Lookup(22400));
+        View.FindViewById<TextView>(Resource.Id.stateLabel2).Text = ViewHelper.Translate(StringResources.Lookup(22416));
 
-        View.FindViewById<TextView>(2131296691).Text = ViewHelper.Translate(StringResources.Lookup(22435));
-        View.FindViewById<TextView>(2131296672).Text = ViewHelper.Translate(StringResources.Lookup(22400));
-        View.FindViewById<TextView>(2131296552).Text = ViewHelper.Translate(StringResources.Lookup(22416));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel3).Text = ViewHelper.Translate(StringResources.Lookup(22435));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel3_A).Text = ViewHelper.Translate(StringResources.Lookup(22400));
+        View.FindViewById<TextView>(Resource.Id.stateLabel3).Text = ViewHelper.Translate(StringResources.Lookup(22416));
 
-        View.FindViewById<TextView>(2131296692).Text = ViewHelper.Translate(StringResources.Lookup(22435));
-        View.FindViewById<TextView>(2131296673).Text = ViewHelper.Translate(StringResources.Lookup(22400));
-        View.FindViewById<TextView>(2131296553).Text = ViewHelper.Translate(StringResources.Lookup(22416));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel4).Text = ViewHelper.Translate(StringResources.Lookup(22435));
+        View.FindViewById<TextView>(Resource.Id.quantityLabel4_A).Text = ViewHelper.Translate(StringResources.Lookup(22400));
+        View.FindViewById<TextView>(Resource.Id.stateLabel4).Text = ViewHelper.Translate(StringResources.Lookup(22416));
 
-        View.FindViewById<Button>(2131296399).Text = ViewHelper.Translate(StringResources.Lookup(22453));
-        View.FindViewById<Button>(2131296366).Text = ViewHelper.Translate(StringResources.Lookup(20645));
+        View.FindViewById<Button>(Resource.Id.nextButton).Text = ViewHelper.Translate(StringResources.Lookup(22453));
+        View.FindViewById<Button>(Resource.Id.continueButton).Text = ViewHelper.Translate(StringResources.Lookup(20645));
     }
 }
