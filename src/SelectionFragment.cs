@@ -15,8 +15,8 @@ class SelectionFragment : Fragment
 {
     private String sigillo = "";
     private String noteV = "";
-    private String noteF = "";
-    private ObservableCollection<LoginRequest> sc = new ObservableCollection<LoginRequest>();
+    private String codiceScelto = "";
+    private ObservableCollection<LoginRequest> sigilli = new ObservableCollection<LoginRequest>();
     private MainActivity act;
     private View frag;
     private FeatureFlags.ItemKind kind;
@@ -28,7 +28,7 @@ class SelectionFragment : Fragment
 
     public SelectionFragment(String start_serie, String end_serie, String noteVettori, int step, int count, FeatureFlags.ItemKind kind, String no, bool carica_inviati)
     {
-        noteF = no;
+        codiceScelto = no;
         sigillo = start_serie + " - " + end_serie;
         this.count = count;
         this.step = step;
@@ -62,18 +62,18 @@ class SelectionFragment : Fragment
         ListView lv1 = this.frag.FindViewById<ListView>(Resource.Id.listview1);
 
         // Clearing first keeps rows from being added a second time when the view is created again.
-        this.sc.Clear();
+        this.sigilli.Clear();
         foreach (CodiceDescrizione codiceDescrizione in Dialogs.getSigilli(this.kind))
         {
-            // The row whose code equals noteF starts out selected; if no code matches, nothing is
+            // The row whose code equals codiceScelto starts out selected; if no code matches, nothing is
             // preselected until the user taps a row.
-            if (codiceDescrizione.Codice == noteF)
+            if (codiceDescrizione.Codice == codiceScelto)
             {
                 LoginRequest item = new LoginRequest();
                 item.UserName = codiceDescrizione.Codice;
                 item.Password = codiceDescrizione.Descrizione;
                 item.RememberMe = true;
-                this.sc.Add(item);
+                this.sigilli.Add(item);
             }
             else
             {
@@ -81,7 +81,7 @@ class SelectionFragment : Fragment
                 item.UserName = codiceDescrizione.Codice;
                 item.Password = codiceDescrizione.Descrizione;
                 item.RememberMe = false;
-                this.sc.Add(item);
+                this.sigilli.Add(item);
             }
         }
 
@@ -89,24 +89,24 @@ class SelectionFragment : Fragment
 
         lv1.ItemClick += (object sender, AdapterView.ItemClickEventArgs e) =>
         {
-            if (this.sc.Count == 0) return;
+            if (this.sigilli.Count == 0) return;
 
             int i = 0;
             // Every row whose _id equals the tapped row's _id is marked, so duplicate codes would
             // all end up selected together.
-            LoginRequest sigillo = sc[e.Position];
-            while (!(i >= this.sc.Count))
+            LoginRequest sigillo = sigilli[e.Position];
+            while (!(i >= this.sigilli.Count))
             {
-                if (this.sc[i].UserName != sigillo.UserName)
+                if (this.sigilli[i].UserName != sigillo.UserName)
                 {
                     // The element is read, changed and written back to the same index, so
                     // RememberMe only persists if it is stored again, as a value-type element
                     // would need; writing back also raises the collection's Replace notification.
-                    var item = this.sc[i]; item.RememberMe = false; this.sc[i] = item;
+                    var item = this.sigilli[i]; item.RememberMe = false; this.sigilli[i] = item;
                 }
                 else
                 {
-                    var item = this.sc[i]; item.RememberMe = true; this.sc[i] = item;
+                    var item = this.sigilli[i]; item.RememberMe = true; this.sigilli[i] = item;
                 }
                 i++;
             }
@@ -120,7 +120,7 @@ class SelectionFragment : Fragment
         this.frag.FindViewById<TextView>(Resource.Id.number_sigilli).Text = this.sigillo;
         this.frag.FindViewById<TextView>(Resource.Id.note_vett).Text = this.noteV;
 
-        lv1.Adapter = new SelectionRowAdapter(act, this.sc);
+        lv1.Adapter = new SelectionRowAdapter(act, this.sigilli);
 
         // The first step hides the cancel button, leaving save as the only way to return a choice.
         if (this.step == 1) button17.Visibility = ViewStates.Gone;
@@ -137,19 +137,19 @@ class SelectionFragment : Fragment
     }
     private void popupChangeClick(object sender, EventArgs e)
     {
-        String xx = "";
-        foreach (var z in this.sc)
+        String scelto = "";
+        foreach (var riga in this.sigilli)
         {
-            if (z.RememberMe)
+            if (riga.RememberMe)
             {
-                xx = z.UserName;
+                scelto = riga.UserName;
                 break;
             }
         }
         // With multiple set, a selection is required even when the list is empty.
         if (this.multiple)
         {
-            if (String.IsNullOrEmpty(xx))
+            if (String.IsNullOrEmpty(scelto))
             {
                 this.act.RunOnUiThread(this.showTipiE);
                 return;
@@ -159,7 +159,7 @@ class SelectionFragment : Fragment
         {
             // An empty seal list passes this check, so saving with no seals hands back an empty
             // string rather than showing an error.
-            if ((this.sc.Count != 0 && String.IsNullOrEmpty(xx)))
+            if ((this.sigilli.Count != 0 && String.IsNullOrEmpty(scelto)))
             {
                 this.act.RunOnUiThread(this.showTipiE1);
                 return;
@@ -168,17 +168,17 @@ class SelectionFragment : Fragment
         // The fragment is popped before the callback runs, so the callback executes after this
         // screen has been removed.
         FragmentNavigator.Pop();
-        this.Callback(false, xx);
+        this.Callback(false, scelto);
     }
 
     private void popupChangeClick1(Object sender, EventArgs e1)
     {
-        String xx = "";
-        foreach (var z in this.sc)
+        String scelto = "";
+        foreach (var riga in this.sigilli)
         {
-            if (z.RememberMe)
+            if (riga.RememberMe)
             {
-                xx = z.UserName;
+                scelto = riga.UserName;
                 break;
             }
         }
@@ -186,7 +186,7 @@ class SelectionFragment : Fragment
         FragmentNavigator.Pop();
         // Cancelling still returns the current selection, flagged with true so the caller can tell
         // it apart from a save.
-        this.Callback(true, xx);
+        this.Callback(true, scelto);
     }
 
 	private void showTipiE()
