@@ -61,8 +61,8 @@ class ScanEntryFragment : Fragment
 
     MainActivity activity;
     View rootView;
-    int detailType;
-    int displayType;
+    int step;
+    int count;
     bool authorized;
     ItemRecord.ItemState state;
     MobileBarcodeScanner scanner;
@@ -83,7 +83,7 @@ class ScanEntryFragment : Fragment
     /// <summary>
     /// Stores the caller's values; the title joins the heading with two localized pieces.
     /// </summary>
-    public ScanEntryFragment(string idTesta, string desc, int tipoDettaglio, int tipoVisualizzazione, string idLotto, DateTime scadenza, string collegamento, ItemRecord.ItemState stato, string codice, string datoExtra)
+    public ScanEntryFragment(string idTesta, string desc, int step, int count, string idLotto, DateTime scadenza, string collegamento, ItemRecord.ItemState stato, string codice, string datoExtra)
     {
         itemId = idLotto;
         expiryDate = scadenza;
@@ -91,8 +91,8 @@ class ScanEntryFragment : Fragment
         state = stato;
         code = codice;
         extra = datoExtra;
-        detailType = tipoDettaglio;
-        displayType = tipoVisualizzazione;
+        this.step = step;
+        this.count = count;
         description = desc;
         title = idTesta + StringResources.Lookup(32149) + ViewHelper.Translate(StringResources.Lookup(32153));
     }
@@ -144,7 +144,7 @@ class ScanEntryFragment : Fragment
         eTmese.Text = DateTime.Today.Month.ToString();
         eTanno.Text = DateTime.Today.Year.ToString();
 
-        if (detailType == 1)
+        if (step == 1)
         {
             btnConferma.Visibility = ViewStates.Gone;
         }
@@ -171,7 +171,7 @@ class ScanEntryFragment : Fragment
         rootView.FindViewById<TextView>(TitleTextId).Text = title;
         rootView.FindViewById<TextView>(DescriptionTextId).Text = description;
 
-        ButtonLayoutHelper.ShowNthImage(rootView, detailType, displayType);
+        ButtonLayoutHelper.ShowNthImage(rootView, step, count);
         LocalizeButtons();
 
         // A fresh scanner is made on every view creation; the scan handler is attached only after

@@ -31,7 +31,7 @@ internal class SettingsFragment : Fragment
         Quantita3 = 0, Quantita3_A = 0,
         Quantita4 = 0, Quantita4_A = 0;
 
-    int Livello, PK;
+    int step, count;
 
     string Titolo = "", NomeForm = "", CodStatoContratto = "",
         CodTipo1 = "", DescrTipo1 = "",
@@ -43,7 +43,7 @@ internal class SettingsFragment : Fragment
     List<string> CodModalDescrList = new List<string>();
 
 
-    public SettingsFragment(string Operazione, string NomeForm, int Livello, int PK, bool bFromDir,
+    public SettingsFragment(string Operazione, string NomeForm, int step, int count, bool bFromDir,
         string StatoContratto, bool bCopia,
         string CodTipo1, string DescrTipo1, short Quantita1,
         string CodTipo2, string DescrTipo2, short Quantita2,
@@ -73,7 +73,7 @@ internal class SettingsFragment : Fragment
                 CodTipo3Salv, DescrTipo3Salv, Quantita3Salv, Quantita3Salv_A,
                 CodTipo4Salv, DescrTipo4Salv, Quantita4Salv, Quantita4Salv_A);
 
-        this.Livello = Livello; this.PK = PK;
+        this.step = step; this.count = count;
         this.NomeForm = NomeForm;
         this.Titolo = Operazione + StringResources.Lookup(19529) + ViewHelper.Translate(StringResources.Lookup(19578));
     }
@@ -264,12 +264,12 @@ internal class SettingsFragment : Fragment
         ButtonUndo.Click += new System.EventHandler(this.ButtonUndo_Click);
 
         // At level 1 the undo button is hidden, leaving home and save as the ways out.
-        if (Livello == 1)
+        if (step == 1)
             ButtonUndo.Visibility = ViewStates.Gone;
 
         View.FindViewById<TextView>(Resource.Id.pageTitleText).Text = Titolo;
         View.FindViewById<TextView>(Resource.Id.headerText).Text = NomeForm;
-        ButtonLayoutHelper.ShowNthImage(View, Livello, PK);
+        ButtonLayoutHelper.ShowNthImage(View, step, count);
 
         SetLabels();
         return View;
