@@ -194,7 +194,7 @@ class ImagePickerFragment2 : Fragment
 
         try
         {
-            // The camera opens only when the storage percentage is above the threshold. Otherwise
+            // The camera opens only when the SDK version is above Dialogs.CameraMinSdk. Otherwise
             // a warning toast is shown and the thread blocks for one second.
             if (Dialogs.GetSdkVersion() > Dialogs.CameraMinSdk)
             {
