@@ -220,7 +220,7 @@ class ImagePickerFragment : Fragment
         }
 
         // Stays true only when the gallery app was launched; every later step depends on it.
-        bool ibJellyBean = true;
+        bool galleryLaunched = true;
 
         try
         {
@@ -228,7 +228,7 @@ class ImagePickerFragment : Fragment
                 StartActivity(Application.Context.PackageManager.GetLaunchIntentForPackage("com.android.gallery3d"));
             else
             {
-                ibJellyBean = false;
+                galleryLaunched = false;
                 attivita.RunOnUiThread(new Action(this.MostraSalvaOFF));
                 GC.Collect();
                 System.Threading.Thread.Sleep(1000);
@@ -246,7 +246,7 @@ class ImagePickerFragment : Fragment
         Button btnSalva = vista.FindViewById<Button>(Resource.Id.btnOK);
 
 
-        if (ibJellyBean)
+        if (galleryLaunched)
         {
             // While the gallery is open only Cancella stays usable, so the user has to stop
             // polling before saving or leaving.
@@ -258,7 +258,7 @@ class ImagePickerFragment : Fragment
         }
 
 
-        if (ibJellyBean)
+        if (galleryLaunched)
         {
             // Snapshots the files already in the folder so that only files appearing afterwards
             // are added as attachments.
@@ -275,10 +275,10 @@ class ImagePickerFragment : Fragment
         }
 
 
-        if (ibJellyBean)
+        if (galleryLaunched)
             this.timerGalleria = new System.Timers.Timer();
 
-        if (ibJellyBean)
+        if (galleryLaunched)
         {
             // Polls the folder every 2000 ms on a thread-pool thread, not the UI thread. Ticks run one
             // at a time, so a tick that outlasts the interval does not share the snapshot with the next.
@@ -287,7 +287,7 @@ class ImagePickerFragment : Fragment
             this.timerGalleria.Enabled = true;
         }
 
-        if (ibJellyBean)
+        if (galleryLaunched)
             this.timerGalleria.Start();
 
     }

@@ -42,29 +42,29 @@ class SelectionDialog : DialogFragment
         List<string> listArgomenti = new List<string>();
 
         // Collects each distinct Name once, in first-seen order, which becomes the row order.
-        foreach (FeatureFlags.LinkRecord database in FeatureFlags.LinkRecords)
+        foreach (FeatureFlags.LinkRecord link in FeatureFlags.LinkRecords)
         {
-            if (!listArgomenti.Contains(database.Name))
-                listArgomenti.Add(database.Name);
+            if (!listArgomenti.Contains(link.Name))
+                listArgomenti.Add(link.Name);
         }
 
         foreach (string arg in listArgomenti)
         {
             bool ifExist = false;
-            foreach (FeatureFlags.LinkRecord file in FeatureFlags.LinkRecords)
+            foreach (FeatureFlags.LinkRecord link in FeatureFlags.LinkRecords)
             {
-                if (file.Name != arg)
+                if (link.Name != arg)
                     continue;
 
                 // A record matches when its Address equals the current key, or when the current
                 // key is one special lookup value and the Address another.
-                if (file.Address == AppState.currentKey
-                    || (AppState.currentKey == StringResources.Lookup(12730) && file.Address == StringResources.Lookup(12920)))
+                if (link.Address == AppState.currentKey
+                    || (AppState.currentKey == StringResources.Lookup(12730) && link.Address == StringResources.Lookup(12920)))
                 {
                     listCustomFileListView.Add(new ContactInfo()
                     {
-                        Email = file.Phone,
-                        Phone = file.Notes
+                        Email = link.Phone,
+                        Phone = link.Notes
                     });
                     ifExist = true;
                     break;
@@ -75,14 +75,14 @@ class SelectionDialog : DialogFragment
             // Address is used; if none exists the Name gets no row.
             if (!ifExist)
             {
-                foreach (FeatureFlags.LinkRecord fileDownload in FeatureFlags.LinkRecords)
+                foreach (FeatureFlags.LinkRecord link in FeatureFlags.LinkRecords)
                 {
-                    if (fileDownload.Name == arg && !TextParser.IsEmpty(fileDownload.Address))
+                    if (link.Name == arg && !TextParser.IsEmpty(link.Address))
                     {
                         listCustomFileListView.Add(new ContactInfo()
                         {
-                            Email = fileDownload.Phone,
-                            Phone = fileDownload.Notes
+                            Email = link.Phone,
+                            Phone = link.Notes
                         });
                         break;
                     }
