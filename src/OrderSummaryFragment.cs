@@ -52,19 +52,17 @@ class OrderSummaryFragment : Fragment
     [Obsolete]
     public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
     {
-        Button button3 = default(Button);
-
         view = inflater.Inflate(Resource.Layout.V2dFinitoDir, container, false);
 
         TextView textView = view.FindViewById<TextView>(Resource.Id.textViewInfo);
 
-        Button button = view.FindViewById<Button>(Resource.Id.buttonConferma);
-        Button button2 = view.FindViewById<Button>(Resource.Id.buttonElimina);
-        button3 = view.FindViewById<Button>(Resource.Id.buttonFirma);
+        Button buttonConferma = view.FindViewById<Button>(Resource.Id.buttonConferma);
+        Button buttonElimina = view.FindViewById<Button>(Resource.Id.buttonElimina);
+        Button buttonFirma = view.FindViewById<Button>(Resource.Id.buttonFirma);
 
-        button.Click += button_Conferma_Click;
-        button2.Click += button_Elimina_Click;
-        button3.Click += button_Firma_Click;
+        buttonConferma.Click += button_Conferma_Click;
+        buttonElimina.Click += button_Elimina_Click;
+        buttonFirma.Click += button_Firma_Click;
 
         textView.Text = Dialogs.GetInfoText(AppState.InfoType);
 
@@ -76,7 +74,7 @@ class OrderSummaryFragment : Fragment
         // buttons are spread across rows, so a hidden button takes up no slot.
         if (!FeatureFlags.IsFocused)
         {
-            button3.Visibility = ViewStates.Gone;
+            buttonFirma.Visibility = ViewStates.Gone;
         }
 
         LinearLayout bar = view.FindViewById<LinearLayout>(Resource.Id.MainBar);
